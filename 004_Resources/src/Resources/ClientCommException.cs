@@ -1,0 +1,9 @@
+namespace Resources
+{
+    internal sealed class ClientCommException : VelriVia.CommException
+    {
+        internal ClientCommException()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Resources
+{
+    internal sealed class ServerCommException : VelriVia.CommException
+    {
+        internal ServerCommException()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Resources
+{
+    internal sealed class TimeoutCommException : VelriVia.CommException
+    {
+        internal TimeoutCommException()
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Resources {
+    internal struct UIntPair
+{
+    public uint First;
+    public uint Second;
+}
+}

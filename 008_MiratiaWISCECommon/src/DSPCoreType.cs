@@ -1,0 +1,152 @@
+namespace Miratia.WISCE.Common
+{
+    /// <summary>
+    /// Enumeration representing known DSP cores from Miratia.
+    /// </summary>
+    public enum DSPCoreType
+    {
+        /// <summary>
+        /// Core is an ADSP1.
+        /// </summary>
+        ADSP1 = 0x01,
+        /// <summary>
+        /// Core is an ADSP2.
+        /// </summary>
+        ADSP2 = 0x02,
+        /// <summary>
+        /// Core is a M-Core (Halo family) device.
+        /// </summary>
+        Halo = 0x04,
+        OxfordTiny2 = 0x0C,
+        HiFi2 = 0x16,
+        /// <summary>
+        /// Core type is not known (i.e. not in xap location format).
+        /// </summary>
+        UnknownCore = -1
+    }
+
+    /// <summary>
+    /// This enum is used to set/get memory region
+    /// </summary>
+    /// <remarks>
+    /// If you change these values you also need to change them in the ARM FW source files:
+    /// At the moment this is only ...Braintree/utility/wm_IOCTL_defines.h
+    /// </remarks>
+    public enum DSPMemoryRegionType
+    {
+        //XAP format memory type encoding
+        //Other memory space do not currently have any differences in X-format and are not listed below
+        //ALL X-Format have the SM bit clear, and thus are in the range 0x0000 to 0x0FFF
+
+        /// <summary>
+        /// Absolute Address
+        /// </summary>
+        ABSADDR = 0xF000,
+        /// <summary>
+        /// Relative Layout
+        /// </summary>
+        RELADDR = 0xF100,
+        /// <summary>
+        /// ALGORITHM ID
+        /// </summary>
+        ALGORITHM = 0X00F2,
+        /// <summary>
+        /// NAME
+        /// </summary>
+        NAME = 0xFE00,
+        /// <summary>
+        /// TEXT
+        /// </summary>
+        TEXT = 0x00FF,
+        /// <summary>
+        /// Program Memory
+        /// </summary>
+        PM = 0x02,
+        /// <summary>
+        /// Data Memory
+        /// </summary>
+        DM = 0x03,
+        /// <summary>
+        /// Z Memory
+        /// </summary>
+        ZM = 0x04,
+        /// <summary>
+        /// X Memory
+        /// </summary>
+        XM = 0x05,
+        /// <summary>
+        /// Y Memory
+        /// </summary>
+        YM = 0x06,
+        // Halo codes
+
+        /// <summary>
+        /// HALO DSP CORE XM_M BANK HIGH (when referring to UP24 packing only!)
+        /// </summary>
+        HALO_XM_UP24 = 0x05,// Halo treats upper XM_M bank as sharing the same section name as the 3 lower XM banks
+        /// <summary>
+        /// HALO DSP CORE YM_M BANK HIGH (when referring to UP24 packing only!)
+        /// </summary>
+        HALO_YM_UP24 = 0x06,// (not as a separate sub-bank under XM/YM).  And since we defined the first 7 XAP encodings i.e. XM/YM
+        //at 5,6 we can't use those again for PM and XM. 
+
+        /// <summary>
+        /// HALO PM (materialises as relative address PM_P40 section names)
+        /// </summary>
+        HALO_PM_P40 = 0x10,
+        /// <summary>
+        /// HALO XM (materialises as relative address XM_P24 section names)
+        /// </summary>
+        HALO_XM_P24 = 0x11,
+        /// <summary>
+        /// HALO YM (materialises as relative address YM_P24 section names)
+        /// </summary>
+        HALO_YM_P24 = 0x12,
+        /// <summary>
+        /// XM_M bank  HIGH (only used for UP32 packing which has ordering in XM/YM non-standard)
+        /// </summary>
+        HALO_XM_UP32 = 0x21,//second bank (in parallel to usual bank 0) part of XM/YM blocks in UPX32 packing
+        /// <summary>
+        /// YM_M bank  HIGH (only used for UP32 packing which has ordering in XM/YM non-standard)
+        /// </summary>
+        HALO_YM_UP32 = 0x22,//second bank (in parallel to usual bank 0) part of XM/YM blocks in UPX32 packing
+
+        //ODL type encoding
+
+        /// <summary>
+        /// ODL block type encoding  - Program Memory
+        /// </summary>
+        ODL_PM = 0x00,
+        /// <summary>
+        /// ODL block type encoding  - X Memory
+        /// </summary>
+        ODL_X = 0x01,
+        /// <summary>
+        /// ODL block type encoding  - Y Memory
+        /// </summary>
+        ODL_Y = 0x02,
+        /// <summary>
+        /// ODL block type encoding  - Z Memorymemory off specification
+        /// </summary>
+        ODL_Z = 0x03,
+        /// <summary>
+        /// ODL block type encoding  - I memory
+        /// </summary>
+        ODL_I = 0x06,
+
+        /// <summary>
+        /// ODL block type encoding  - Algorithm ID
+        /// </summary>
+        ODL_A = 0x08,
+
+        /// <summary>
+        /// ODL block type encoding  - Chip revision
+        /// </summary>
+        ODL_C = 0x0c,
+
+        /// <summary>
+        /// Memory not allocated on DSP.
+        /// </summary>
+        UnknownRegion = -1
+    }
+}

@@ -1,0 +1,10 @@
+namespace Miratia.WISCE.Common.Filters
+{
+	[Scope(Scope.ScopeExtent.CommonInterfaces)] public enum EnableType
+	{
+		MasterEnable,
+		ADCEnable,
+		DACEnable
+	}
+
+}

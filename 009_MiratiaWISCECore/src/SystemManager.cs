@@ -1,0 +1,321 @@
+/*
+ * Keeps the set of systems reached through a transport manager and remembers which one is current.
+ * The constructor only stores the transport manager. InitialiseSystems asks it to find transports,
+ * starts a fresh system list and adds a wizard system built on its own transport. It then probes
+ * every loaded transport by opening and closing it while the _detecting flag is raised.
+ * CurrentSystem is a plain holder that callers set and read, and the licence check in the static
+ * constructor runs before any of this, the first time the type is touched.
+ */
+using System;
+using System.Collections.Generic;
+using System.Xml;
+
+using Miratia.WISCE.Common;
+using Miratia.WISCE.Common.Transports;
+using Miratia.WISCE.Common.ICore;
+using Miratia.WISCE.DTOs;
+using Miratia.WISCE.Core.TextFiles;
+using Miratia.WISCE.Plugins;
+using System.ComponentModel;
+
+namespace Miratia.WISCE.Core
+{
+    /// <summary>
+    /// The provider named here is the one that LicenseManager.Validate consults in the static
+    /// constructor at the end of the class.
+    /// </summary>
+    [LicenseProvider(typeof(LicenceProviders.WISCELicenceProvider))]
+    public class SystemManager : WMStaticList<WMSystem>, IWMSystemList
+    {
+        /// <summary>
+        /// Set once by the constructor, which does not check it for null; InitialiseSystems uses it
+        /// both to discover transports and to enumerate them, so a null here fails there with a
+        /// NullReferenceException.
+        /// </summary>
+        private ITransportManager _transportManager;
+        /// <summary>
+        /// Has no initializer and the constructor leaves it alone, so it stays null until
+        /// InitialiseSystems assigns a new empty list; each later call to InitialiseSystems throws
+        /// away the previous list.
+        /// </summary>
+        private List<WMSystem> _systems;
+        /// <summary>
+        /// Raised just before the probe loop in InitialiseSystems and lowered right after it; at
+        /// every other time it is false.
+        /// </summary>
+        private Boolean _detecting = false;
+        /// <summary>
+        /// Backing field for CurrentSystem; it holds whatever was last assigned, null included, and
+        /// is never checked against the system list.
+        /// </summary>
+        private IWMSystem _targetedSystem;
+        /// <summary>
+        /// Nullable, and it starts as null.
+        /// </summary>
+        private TextFiles.CmdFlag? _activeFlagOption = null;
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public SystemManager(ITransportManager transportManager)
+        {
+            this._transportManager = transportManager;
+        }
+
+        /// <summary>
+        /// Returns the field itself, not a copy, so any change made through the returned list
+        /// changes the manager's own list; it returns null before InitialiseSystems has run.
+        /// </summary>
+        public virtual List<WMSystem> Systems
+        {
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get
+            {
+                return _systems;
+            }
+        }
+
+        /// <summary>
+        /// Plain get and set with no validation and no change notification; the setter also accepts
+        /// a system that is not in Systems.
+        /// </summary>
+        public virtual IWMSystem CurrentSystem
+        {
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get
+            {
+                return this._targetedSystem;
+            }
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            set
+            {
+                this._targetedSystem = value;
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void DetectSystems(Boolean loadNotConnected, Boolean detectDevices)
+        {
+        }
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public virtual void DetectSystems()
+        {
+        }
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void SelectStartupSystem()
+        {
+        }
+
+
+        #region IWMSystemList Members
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public WMSystem FindSystem(String systemName)
+        {
+            return default(WMSystem);
+        }
+
+        /// <summary>
+        /// Explicit interface implementations like this one give callers that hold an IWMSystemList
+        /// an IWMSystem result. Callers that hold a SystemManager get the public overload typed as
+        /// WMSystem with the same parameters.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        Miratia.WISCE.Common.ICore.IWMSystem IWMSystemList.FindSystem(String systemName)
+        {
+            return default(IWMSystem);
+        }
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public WMSystem FindSystem(WM_TRANSPORT_TYPE transportType, String address)
+        {
+            return default(WMSystem);
+        }
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        Miratia.WISCE.Common.ICore.IWMSystem IWMSystemList.FindSystem(WM_TRANSPORT_TYPE transportType, String address)
+        {
+            return default(IWMSystem);
+        }
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public WMSystem FindSystem(WM_TRANSPORT_TYPE transportType)
+        {
+            return default(WMSystem);
+        }
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        Miratia.WISCE.Common.ICore.IWMSystem IWMSystemList.FindSystem(WM_TRANSPORT_TYPE transportType)
+        {
+            return default(IWMSystem);
+        }
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public WMSystem FindSystem(ITransport transport)
+        {
+            return default(WMSystem);
+        }
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public List<WMSystem> FindSystems(WM_TRANSPORT_TYPE transportType)
+        {
+            return default(List<WMSystem>);
+        }
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public virtual IWMSystem ConnectToSystem(SystemType typeOfSystem, String name, String address)
+        {
+            return default(IWMSystem);
+        }
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public WMSystem CreateStandaloneSystem(String name, String address)
+        {
+            return default(WMSystem);
+        }
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public WMSystem CreateTCPIPSystem(WISCEBridgeParameters wisceBridgeParams)
+        {
+            return default(WMSystem);
+        }
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public WMSystem CreateTCPIPSystem(String settingsString)
+        {
+            return default(WMSystem);
+        }
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void RemoveSystem(WMSystem system)
+        {
+        }
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void UnloadPlugin(String pluginFullName)
+        {
+        }
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void ClearAllSystems()
+        {
+        }
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void PrintDebug()
+        {
+        }
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public Miratia.WM_RESULT LoadSystem(string fileName)
+        {
+            return default(Miratia.WM_RESULT);
+        }
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public Boolean IsAlreadyLoaded(string systemFile)
+        {
+            return true;
+        }
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void HandleCallback(Object state)
+        {
+        }
+
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void ReadSystem(XmlReader reader, WMSystem system)
+        {
+        }
+
+        #endregion
+
+        #region IWMSystemList Members
+
+        /// <summary>
+        /// Implemented explicitly, so this indexer is reachable only through an IWMSystemList
+        /// reference.
+        /// </summary>
+        IWMSystem IWMSystemList.this[int index]
+        {
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get { return default(IWMSystem); }
+        }
+
+        #endregion
+
+        #region IDisposable Members
+
+        /// <summary>
+        /// HandleProcessCorruptedStateExceptions lets catch blocks in this method receive
+        /// corrupted-state exceptions such as access violations, which .NET Framework 4 otherwise
+        /// does not pass to managed handlers.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [System.Runtime.ExceptionServices.
+         HandleProcessCorruptedStateExceptions]
+        protected override void Dispose(Boolean disposing) {
+        }
+        #endregion
+
+        /// <summary>
+        /// The steps run in a fixed order: FindTransports is called before LoadedTransports is
+        /// read, and the list is rebuilt before the wizard system is added.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void InitialiseSystems()
+        {
+            this._transportManager.FindTransports();
+            // Replacing the list drops any systems left from an earlier call.
+            this._systems = new List<WMSystem>();
+
+            // Add the wizard system
+            WMSystem wizardSystem = new WMSystem(new WizardTransport());
+            wizardSystem.SystemType = SystemType.WISCE; // So that the Wizard System is displayed amongst the normal systems
+            // The name comes from the Transport.WIZARD_PROTOCOL constant rather than a literal, so
+            // it stays in step with that constant.
+            wizardSystem.SystemName = Transport.WIZARD_PROTOCOL;
+            // The wizard system is added through the base list's AddElement before any transport
+            // is probed, so it is in place even if every probe fails.
+            this.AddElement(wizardSystem);
+
+            this._detecting = true;
+            // Each loaded transport is opened and then closed at once; this loop keeps no
+            // transport open and creates no system.
+            foreach (ITransport transport in this._transportManager.LoadedTransports)
+            {
+                try
+                {
+                    // If Open throws, Close is not called for that transport; if Close throws
+                    // after Open has succeeded, the transport is left in whatever state Close left
+                    // it.
+                    transport.Open();
+                    transport.Close();
+                }
+                catch
+                {
+                    // Any exception from Open or Close is swallowed and the loop moves on to the
+                    // next transport, so one failing transport does not stop the rest from being
+                    // probed.
+                    continue;
+                }
+            }
+
+            // Reached only after every transport has been tried, because the catch above keeps an
+            // Open or Close failure from leaving the loop early.
+            this._detecting = false;
+
+        }
+
+        /// <summary>
+        /// Runs once, before the first instance is created or any static member is used.
+        /// LicenseManager.Validate throws LicenseException when the provider grants no licence;
+        /// thrown from here, it surfaces as TypeInitializationException, and the type stays
+        /// unusable for the rest of the application domain.
+        /// </summary>
+        static SystemManager()
+        {
+            LicenseManager.Validate(typeof(SystemManager));
+        }
+    }
+}

@@ -1,0 +1,540 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Xml.Serialization;
+
+using Miratia.WISCE.Common;
+using Miratia.WISCE.Common.Transports;
+using Miratia.WISCE.Transports.Files;
+using Miratia.WISCE.Core.Devices;
+using Miratia.WISCE.Core.TextFiles;
+using Miratia.WISCE.Core.Types;
+using Miratia.WISCE.DTOs;
+using Miratia.WISCE.Plugins;
+
+namespace Miratia.WISCE.Core
+{
+    /// <summary>
+    /// Holds one system: its list of device regions, the transport that reaches them, an address
+    /// for each control interface and a plugin factory for each device region. The three
+    /// constructors differ only in how the transport is obtained.
+    /// </summary>
+    public class WMSystem : Common.ICore.IWMSystem, IDisposable
+    {
+        #region Public Events
+        
+        /// <summary>
+        /// SelectedRegion is the region to show as selected. ForceGUIIUpdate asks listeners to
+        /// redraw even if they would otherwise skip the update.
+        /// </summary>
+        public delegate void DeviceListUpdate( DataRegion SelectedRegion, bool ForceGUIIUpdate );
+        public event DeviceListUpdate OnDeviceListUpdate;
+
+        #endregion Public Events
+
+        #region Private Fields
+
+        /// <summary>
+        /// Devices known to this system. It starts empty in every constructor and is filled by
+        /// detection or by the AddDeviceAt overloads.
+        /// </summary>
+        private List<DataRegion> mDevicesList;
+        /// <summary>
+        /// Starts as null, so code reading the current device must allow for no device being
+        /// selected.
+        /// </summary>
+        private DataRegion mCurrentDevice;
+        /// <summary>
+        /// One address per control interface, since a Dictionary keeps one value per key. It starts
+        /// empty, so a lookup before any address is stored finds nothing.
+        /// </summary>
+        private Dictionary<CONTROL_INTERFACE, int> mControlInterfaceAddresses;
+        private ITransport mTransport;
+        private string mName;
+        private string mSystemFile;
+        /// <summary>
+        /// Keyed by the region instance, so two equal-looking regions get separate factories unless
+        /// DataRegion overrides equality.
+        /// </summary>
+        private Dictionary<DataRegion, PluginFactory> mDevicePluginsLibrary;
+        private bool mTransportEnabled;
+        private bool mDeviceDetectionInProgress;
+        private Thread mDeviceDetectionThread;
+        /// <summary>
+        /// Static, so one count is shared by every WMSystem in the process rather than kept per
+        /// instance.
+        /// </summary>
+        private static int mSystemCount = 0;
+        /// <summary>
+        /// Identifier of this instance, distinct from the shared count above.
+        /// </summary>
+        private int mUID;
+
+        #endregion Private Fields
+
+        /// <summary>
+        /// Constructor for WMSystem
+        /// </summary>
+        public WMSystem(ITransport transport)
+        {
+            // Collections are created before the transport is built, so they already exist if
+            // transport construction throws.
+            mDevicesList = new List<DataRegion>();
+            mCurrentDevice = null;
+
+            mControlInterfaceAddresses = new Dictionary<CONTROL_INTERFACE, int>();
+  
+            mTransport = transport;
+            // Connect is called only when the transport reports it can connect. Other transports
+            // are kept unconnected rather than rejected.
+            if (mTransport.CanConnect) mTransport.Connect();
+
+            mName = string.Empty;
+            mSystemFile = string.Empty;
+
+            // Obtain device library information
+            WMDeviceLibrary.CreateDataRegionDefsFromMappingFile();
+
+            // Create instances of all device-specific Plugins
+            mDevicePluginsLibrary = new Dictionary<DataRegion, PluginFactory>();
+
+            // Default state
+            mDeviceDetectionInProgress = false;
+            // No detection thread exists until detection is started.
+            mDeviceDetectionThread = null;
+        }
+
+        
+        /// <summary>
+        /// Builds the transport from bridge parameters instead of taking one ready-made.
+        /// </summary>
+        public WMSystem(WISCEBridgeParameters wisceBridgeParams)
+        {
+            mDevicesList = new List<DataRegion>();
+            mCurrentDevice = null;
+
+            mControlInterfaceAddresses = new Dictionary<CONTROL_INTERFACE, int>();
+            
+            // An exception here leaves the constructor, so no object is returned and the device
+            // mapping file is never read for this attempt.
+            mTransport = TransportFactory.ConstructWISCEBridgeTransport(wisceBridgeParams); // This may throw an exception, which we want
+            // Connects only after construction succeeds, matching the rule in the first
+            // constructor.
+            if (mTransport.CanConnect) mTransport.Connect();
+
+            mName = string.Empty;
+            mSystemFile = string.Empty;
+
+            // Obtain device library information
+            WMDeviceLibrary.CreateDataRegionDefsFromMappingFile();
+
+            // Create instances of all device-specific Plugins
+            mDevicePluginsLibrary = new Dictionary<DataRegion, PluginFactory>();
+
+            // Default state
+            mDeviceDetectionInProgress = false;
+            mDeviceDetectionThread = null;
+        }
+        
+        /// <summary>
+        /// Builds the transport from a transport type, control interface and device address given
+        /// as a string.
+        /// </summary>
+        public WMSystem(WM_TRANSPORT_TYPE transportType, CONTROL_INTERFACE controlInterface, String deviceAddress)
+        {
+            mDevicesList = new List<DataRegion>();
+            mCurrentDevice = null;
+
+            mControlInterfaceAddresses = new Dictionary<CONTROL_INTERFACE, int>();
+
+            // The three arguments are wrapped unchanged, and the address stays a string at this
+            // point.
+            CommunicationParameters parameters = new CommunicationParameters(transportType, controlInterface, deviceAddress);
+
+            // As in the bridge constructor, a failure here leaves the constructor before the
+            // device library is loaded.
+            mTransport = TransportFactory.ConstructTransport(parameters); // This may throw an exception, which we want
+            if (mTransport.CanConnect) mTransport.Connect();
+
+            mName = string.Empty;
+            mSystemFile = string.Empty;
+
+            // Obtain device library information
+            WMDeviceLibrary.CreateDataRegionDefsFromMappingFile();
+
+            // Create instances of all device-specific Plugins
+            mDevicePluginsLibrary = new Dictionary<DataRegion, PluginFactory>();
+
+            // Default state
+            mDeviceDetectionInProgress = false;
+            mDeviceDetectionThread = null;
+        }
+
+        /// <summary>
+        /// AvailableInterfaces
+        /// </summary>
+        public List<CONTROL_INTERFACE> AvailableInterfaces { get { return null; } }
+
+        /// <summary>
+        /// Devices
+        /// </summary>
+        public virtual List<DataRegion> Devices { get { return null; } }
+
+        /// <summary>
+        /// CurrentControlInterface
+        /// </summary>
+        public virtual CONTROL_INTERFACE CurrentControlInterface
+        {
+            // The getter gives the first-declared enum member, or whichever member has value zero.
+            get { return default(CONTROL_INTERFACE); }
+            set { }
+        }
+
+        /// <summary>
+        /// CurrentDeviceAddress
+        /// </summary>
+        public int CurrentDeviceAddress
+        {
+            // Zero is the value reported whatever was set.
+            get { return 0; }
+            set { }
+        }
+
+        /// <summary>
+        /// CurrentDevice
+        /// </summary>
+        public virtual DataRegion CurrentDevice
+        {
+            set { }
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Name
+        /// </summary>
+        public virtual string Name
+        {
+            get { return null; }
+            set { }
+        }
+
+        /// <summary>
+        /// SystemFile
+        /// </summary>
+        public virtual string SystemFile
+        {
+            get { return null; }
+            set { }
+        }
+
+        /// <summary>
+        /// IsConnected
+        /// </summary>
+        public bool IsConnected
+        {
+            // Reports connected regardless of transport state, and the setter has no effect.
+            get { return true; }
+            set { }
+        }
+
+        /// <summary>
+        /// DeviceDetectionInProgress
+        /// </summary>
+        public bool DeviceDetectionInProgress
+        {
+            // Reads true whatever mDeviceDetectionInProgress holds.
+            get { return true; }
+            set { }
+        }
+
+        /// <summary>
+        /// DeviceDetectionThread
+        /// </summary>
+        public Thread DeviceDetectionThread { get { return null; } }
+
+        /// <summary>
+        /// Status
+        /// </summary>
+        public SystemStatus Status { get { return default(SystemStatus); } }
+
+        /// <summary>
+        /// CheckConnection
+        /// </summary>
+        public bool CheckConnection()
+        {
+            // Always true, without contacting the transport.
+            return true;
+        }
+
+        /// <summary>
+        /// CheckDeviceAt
+        /// </summary>
+        public virtual DataRegion CheckDeviceAt(CONTROL_INTERFACE controlInterface, int deviceAddress)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// DeviceAt
+        /// </summary>
+        public virtual DataRegion DeviceAt(CONTROL_INTERFACE controlInterface, int deviceAddress)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// DeviceAt (with multiple address bytes)
+        /// </summary>
+        public DataRegion DeviceAt(CONTROL_INTERFACE controlInterface, int deviceAddress, int bitWidth)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// MoveDevice - relocates an existing device in the devices list
+        /// </summary>
+        public WM_RESULT MoveDevice(DataRegion regionToMove, CONTROL_INTERFACE updatedControlInterface, int updatedDeviceAddress)
+        {
+            // Any move reports WM_SYSTEM_FAILED, and the list is left unchanged.
+            return WM_RESULT.WM_SYSTEM_FAILED;
+        }
+
+        /// <summary>
+        /// AddDeviceAt - adds a new device to our device list, with the specified device ID
+        /// </summary>
+        public DataRegion AddDeviceAt(CONTROL_INTERFACE controlInterface, int deviceAddress, int deviceID, int deviceRevision)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// AddDeviceAt - adds a new device to the DevicesList from a file
+        /// </summary>
+        public DataRegion AddDeviceAt(CONTROL_INTERFACE controlInterface, int deviceAddress, string fileName)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// AddDeviceAt - adds a device to the DevicesList from a region definition
+        /// </summary>
+        public DataRegion AddDeviceAt(CONTROL_INTERFACE controlInterface, int deviceAddress, DataRegionDef regionDef)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// GetAvailableAddresses
+        /// </summary>
+        public List<int> GetAvailableAddresses(CONTROL_INTERFACE controlInterface)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// SetParameters
+        /// </summary>
+        public void SetParameters(CommunicationParameters parameters)
+        {
+        }
+
+        /// <summary>
+        /// Transport
+        /// </summary>
+        public ITransport Transport { get { return null; } }
+
+        /// <summary>
+        /// TransportType
+        /// </summary>
+        public virtual WM_TRANSPORT_TYPE TransportType { get { return WM_TRANSPORT_TYPE.UNKNOWN; } }
+
+        /// <summary>
+        /// LoadProfile
+        /// </summary>
+        public virtual void LoadProfile(String fileName)
+        {
+        }
+
+        /// <summary>
+        /// LoadFile
+        /// </summary>
+        public WM_RESULT LoadFile(String fileName, string dspCore)
+        {
+            // Every call reports WM_ERROR, whatever the file or DSP core.
+            return WM_RESULT.WM_ERROR;
+        }
+
+        /// <summary>
+        /// LoadFile
+        /// </summary>
+        public virtual WM_RESULT LoadFile(String fileName)
+        {
+            return WM_RESULT.WM_ERROR;
+        }
+
+        /// <summary>
+        /// LoadUseCase
+        /// </summary>
+        public WM_RESULT LoadUseCase(String fileName)
+        {
+            return WM_RESULT.WM_ERROR;
+        }
+
+        /// <summary>
+        /// LoadDriverCoefficientFile
+        /// </summary>
+        public WM_RESULT LoadDriverCoefficientFile(String fileName, string dspCore)
+        {
+            return WM_RESULT.WM_ERROR;
+        }
+
+        /// <summary>
+        /// CanDisconnect
+        /// </summary>
+        public virtual bool CanDisconnect { get { return true; } }
+
+        /// <summary>
+        /// TransportEnabled
+        /// </summary>
+        public bool TransportEnabled
+        {
+            get
+            {
+                // Reads true regardless of mTransportEnabled, and assignments are discarded.
+                return true;
+            }
+
+            set
+            {
+            }
+        }
+
+        /// <summary>
+        /// DetectDevices
+        /// </summary>
+        public virtual void DetectDevices()
+        {
+        }
+
+        /// <summary>
+        /// RemoveDevice
+        /// </summary>
+        void Common.ICore.IWMSystem.RemoveDevice(Common.ICore.IDataRegion value)
+        {
+        }
+
+        /// <summary>
+        /// RemoveDevice
+        /// </summary>
+        public virtual void RemoveDevice( DataRegion region )
+        {
+        }
+
+        /// <summary>
+        /// GetPluginsForRegion - returns all known plugins for a device region
+        /// </summary>
+        public List<LoadedPlugin> GetPluginsForRegion(DataRegion region)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// GetPluginFactoryForRegion - returns the Plugin Factory for a device region
+        /// </summary>
+        public PluginFactory GetPluginFactoryForRegion(DataRegion region)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// UnloadPlugin
+        /// </summary>
+        public void UnloadPlugin(String pluginFullName)
+        {
+        }
+
+        /// <summary>
+        /// PrintDebug
+        /// </summary>
+        public void PrintDebug()
+        {
+        }
+
+        /// <summary>
+        /// GetUID
+        /// </summary>
+        public virtual int GetUID { get { return 0; } }
+
+        /// <summary>
+        /// UpdateDeviceList
+        /// </summary>
+        public void UpdateDeviceList( List<Common.ICore.IDataRegion> deviceList )
+        {
+        }
+
+        #region IWMSystem explicit members
+
+        /// <summary>
+        /// Explicit interface members are reached only through an IWMSystem reference. Overriding
+        /// the public virtual members of the same name does not change what these return.
+        /// </summary>
+        Common.ICore.IDataRegionCollection Common.ICore.IWMSystem.Devices
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// The interface setter is separate from the public CurrentDevice setter, and neither
+        /// stores a value.
+        /// </summary>
+        Common.ICore.IDataRegion Common.ICore.IWMSystem.CurrentDevice
+        {
+            get { return null; }
+            set { }
+        }
+
+        /// <summary>
+        /// Interface callers reach this, not the virtual CheckDeviceAt, so a subclass override of
+        /// that method is bypassed here.
+        /// </summary>
+        Common.ICore.IDataRegion Common.ICore.IWMSystem.CheckDeviceAt(CONTROL_INTERFACE controlInterface, int deviceAddress)
+        {
+            return null;
+        }
+
+        Common.ICore.IDataRegion Common.ICore.IWMSystem.DeviceAt(CONTROL_INTERFACE controlInterface, int deviceAddress)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Interface version of the ID-and-revision overload, kept separate from the public one.
+        /// </summary>
+        Common.ICore.IDataRegion Common.ICore.IWMSystem.AddDeviceAt(CONTROL_INTERFACE controlInterface, int deviceAddress, int deviceID, int revision)
+        {
+            return null;
+        }
+
+        Common.ICore.IDataRegion Common.ICore.IWMSystem.AddDeviceAt(CONTROL_INTERFACE controlInterface, int deviceAddress, string fileName)
+        {
+            return null;
+        }
+
+        #endregion IWMSystem explicit members
+
+        /// <summary>
+        /// Unmanaged resources dispose function.
+        /// </summary>
+        protected virtual void Dispose( bool disposing )
+        {
+        }
+
+        /// <summary>
+        /// Dispose
+        /// </summary>
+        public void Dispose()
+        {
+        }
+    }
+}

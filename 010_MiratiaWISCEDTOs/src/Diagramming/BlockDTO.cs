@@ -1,0 +1,405 @@
+#pragma warning disable
+
+namespace Miratia.WISCE.DTOs.Diagramming
+{
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Xml.Serialization;
+
+    public class BlockDTO : DiagrammingBaseDTO
+    {
+        
+        private PortDTO[] ports;
+        
+        private BlockDTO[] blocks;
+        
+        private BlockDTO[] attachments;
+        
+        private string picture;
+        
+        private System.Nullable<bool> squared;
+
+        private System.Nullable<Location> location;
+        
+        private System.Nullable<Dimensions> dimensions;
+        
+        private Side side;
+        
+        private System.Nullable<bool> dock;
+        
+        private System.Nullable<bool> enabled;
+
+        private System.Nullable<bool> readOnly;
+
+        private System.Nullable<bool> isFixed;
+
+        private System.Nullable<int> portCount;
+
+        private System.Nullable<int> portChannel;
+
+        private Side portSide;
+
+        private System.Nullable<int> blockCount;
+
+        private string blockChannel;
+
+        private bool rightToLeft;
+
+        private bool collapsible;
+
+        private bool isCollapsed;
+
+        private System.Nullable<SortingOrder> sortingOrder;
+        
+        public BlockDTO()
+        {
+        }
+        
+        /// <summary>
+        /// Count and BlockCount read and write the same field, so setting either one changes both.
+        /// </summary>
+        [ResolveAttribute(OverriddenBy="BlockCount", DefineToken="count")]
+        public override System.Nullable<int> Count
+        {
+            get
+            {
+                return this.blockCount;
+            }
+            set
+            {
+                this.blockCount = value;
+            }
+        }
+        
+        /// <summary>
+        /// Channel and BlockChannel share one field, so a block's channel token comes from
+        /// BlockChannel.
+        /// </summary>
+        [ResolveAttribute(OverriddenBy="BlockChannel", DefineToken="channel")]
+        public override string Channel
+        {
+            get
+            {
+                return this.blockChannel;
+            }
+            set
+            {
+                this.blockChannel = value;
+            }
+        }
+        
+        public PortDTO[] Ports
+        {
+            get
+            {
+                return this.ports;
+            }
+            set
+            {
+                this.ports = value;
+            }
+        }
+        
+        public BlockDTO[] Blocks
+        {
+            get
+            {
+                return this.blocks;
+            }
+            set
+            {
+                this.blocks = value;
+            }
+        }
+        
+        public BlockDTO[] Attachments
+        {
+            get
+            {
+                return this.attachments;
+            }
+            set
+            {
+                this.attachments = value;
+            }
+        }
+        
+        public string Picture
+        {
+            get
+            {
+                return this.picture;
+            }
+            set
+            {
+                this.picture = value;
+            }
+        }
+        
+        [ResolveAttribute(DefaultValue=false)]
+        public System.Nullable<bool> Squared
+        {
+            get
+            {
+                return this.squared;
+            }
+            set
+            {
+                this.squared = value;
+            }
+        }
+        
+        public System.Nullable<Location> Location
+        {
+            get
+            {
+                return this.location;
+            }
+            set
+            {
+                this.location = value;
+            }
+        }
+        
+        public System.Nullable<Dimensions> Dimensions
+        {
+            get
+            {
+                return this.dimensions;
+            }
+            set
+            {
+                this.dimensions = value;
+            }
+        }
+        
+        public Side Side
+        {
+            get
+            {
+                return this.side;
+            }
+            set
+            {
+                this.side = value;
+            }
+        }
+        
+        [ResolveAttribute(DefaultValue=false)]
+        public System.Nullable<bool> Dock
+        {
+            get
+            {
+                return this.dock;
+            }
+            set
+            {
+                this.dock = value;
+            }
+        }
+        
+        public System.Nullable<bool> Enabled
+        {
+            get
+            {
+                return this.enabled;
+            }
+            set
+            {
+                this.enabled = value;
+            }
+        }
+        
+        [ResolveAttribute(DefaultValue=false)]
+        public System.Nullable<bool> ReadOnly
+        {
+            get
+            {
+                return this.readOnly;
+            }
+            set
+            {
+                this.readOnly = value;
+            }
+        }
+        
+        public System.Nullable<bool> Fixed
+        {
+            get
+            {
+                return this.isFixed;
+            }
+            set
+            {
+                this.isFixed = value;
+            }
+        }
+        
+        public System.Nullable<int> PortCount
+        {
+            get
+            {
+                return this.portCount;
+            }
+            set
+            {
+                this.portCount = value;
+            }
+        }
+        
+        public System.Nullable<int> PortChannel
+        {
+            get
+            {
+                return this.portChannel;
+            }
+            set
+            {
+                this.portChannel = value;
+            }
+        }
+        
+        public Side PortSide
+        {
+            get
+            {
+                return this.portSide;
+            }
+            set
+            {
+                this.portSide = value;
+            }
+        }
+        
+        public System.Nullable<int> BlockCount
+        {
+            get
+            {
+                return this.blockCount;
+            }
+            set
+            {
+                this.blockCount = value;
+            }
+        }
+        
+        public string BlockChannel
+        {
+            get
+            {
+                return this.blockChannel;
+            }
+            set
+            {
+                this.blockChannel = value;
+            }
+        }
+        
+        public bool RightToLeft
+        {
+            get
+            {
+                return this.rightToLeft;
+            }
+            set
+            {
+                this.rightToLeft = value;
+            }
+        }
+        
+        public bool Collapsible
+        {
+            get
+            {
+                return this.collapsible;
+            }
+            set
+            {
+                this.collapsible = value;
+            }
+        }
+        
+        public bool IsCollapsed
+        {
+            get
+            {
+                return this.isCollapsed;
+            }
+            set
+            {
+                this.isCollapsed = value;
+            }
+        }
+        
+        public System.Nullable<SortingOrder> SortingOrder
+        {
+            get
+            {
+                return this.sortingOrder;
+            }
+            set
+            {
+                this.sortingOrder = value;
+            }
+        }
+        
+        /// <summary>
+        /// Regroups the child collections by type, each in index order. It replaces the Ports,
+        /// Blocks and Attachments arrays with new ones.
+        /// </summary>
+        public override void Setup()
+        {
+            // The base setup runs first, before children are regrouped.
+            base.Setup();
+            // The list is typed to the common base so that one Sort call can order all three kinds
+            // of child by index.
+            List<DiagrammingBaseDTO> list = new List<DiagrammingBaseDTO>();
+            if ((this.Ports != null))
+            {
+                list.AddRange(this.Ports);
+            }
+            if ((this.Blocks != null))
+            {
+                list.AddRange(this.Blocks);
+            }
+            if ((this.Attachments != null))
+            {
+                list.AddRange(this.Attachments);
+            }
+            // When all three arrays are null or empty, nothing is reassigned, so null arrays stay
+            // null.
+            if ((list.Count > 0))
+            {
+                // Sorting the combined list orders ports, nested blocks and attachments together
+                // by CompareTo, so each array keeps that shared order once the list is split back
+                // up by type.
+                list.Sort();
+                // OfType never returns null, so these branches always run. A collection whose
+                // items are all of another type becomes an empty array rather than keeping its old
+                // value.
+                IEnumerable enumerable = list.OfType<PortDTO>();
+                if ((enumerable != null))
+                {
+                    this.Ports = enumerable.Cast<PortDTO>().ToArray<PortDTO>();
+                }
+                // AttachmentDTO instances can be stored in a BlockDTO[], so AttachmentDTO derives
+                // from BlockDTO. OfType<BlockDTO> therefore also picks up every attachment, and
+                // they end up in Blocks as well as in Attachments.
+                IEnumerable enumerable2 = list.OfType<BlockDTO>();
+                if ((enumerable2 != null))
+                {
+                    this.Blocks = enumerable2.Cast<BlockDTO>().ToArray<BlockDTO>();
+                }
+                // Only items that are actually AttachmentDTO survive here. A plain BlockDTO placed
+                // in Attachments is moved to Blocks instead.
+                IEnumerable enumerable3 = list.OfType<AttachmentDTO>();
+                if ((enumerable3 != null))
+                {
+                    this.Attachments = enumerable3.Cast<AttachmentDTO>().ToArray<AttachmentDTO>();
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+
+using System.ComponentModel.Design.Serialization;
+using System.ComponentModel;
+using Miratia.WISCE.Extensions;
+using Miratia.WISCE.Common;
+
+namespace Miratia.WISCE.DTOs.TypeConverters
+{
+    [LicenseProviderAttribute(typeof(Miratia.WISCE.Common.LicenseTypeConvertor))]
+    public class DTOTypeConverter<T> : TypeConverter
+	{
+        static DTOTypeConverter()
+        {
+            if (Convert.ToBase64String(typeof(DTOTypeConverter<T>).Assembly.GetName().GetPublicKeyToken()) != LicenseTypeConvertor.PublicToken) { throw new Exception(); }
+            LicenseManager.Validate(typeof(DTOTypeConverter<T>));
+        } 
+		/// <summary>
+		/// The IDE must be told that this type has properties.
+		/// </summary>
+		/// <param name="context"></param>
+		/// <returns>True</returns>
+		public override bool GetPropertiesSupported(ITypeDescriptorContext context)
+		{
+			// The IDE must be told that this type has properties
+			return true;
+		}
+		/// <summary>
+		/// No property collection is supplied.
+		/// </summary>
+		/// <param name="context">Not used.</param>
+		/// <param name="value">Not used.</param>
+		/// <param name="attributes">Not used.</param>
+		/// <returns>Null</returns>
+		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context,
+			object value,
+			Attribute[] attributes)
+		{
+			return null;
+		}
+	}
+}

@@ -1,0 +1,28 @@
+using System;
+using System.ComponentModel;
+ 
+using System.ComponentModel.Design.Serialization;
+using System.ComponentModel;
+using Miratia.WISCE.Extensions;
+using Miratia.WISCE.DTOs.Devices.DSPs;
+using Miratia.WISCE.DTOs.Core;
+using Miratia.WISCE.DTOs.Core.Standard;
+using Miratia.WISCE.Common;
+
+namespace Miratia.WISCE.DTOs.TypeConverters
+{
+    [LicenseProviderAttribute(typeof(Miratia.WISCE.Common.LicenseTypeConvertor))]
+    public class FilterArrayConverter : DTOArrayConverter
+	{
+        static FilterArrayConverter()
+        {
+            if (Convert.ToBase64String(typeof(FilterArrayConverter).Assembly.GetName().GetPublicKeyToken()) != LicenseTypeConvertor.PublicToken) { throw new Exception(); }
+            LicenseManager.Validate(typeof(FilterArrayConverter));
+        } 
+		/// <summary>
+		/// Gets the title of the dialog box.
+		/// </summary>
+		/// <value>Title of the dialog box.</value>
+		public override string Title { get { return "Filter Value:"; } }
+	}
+}

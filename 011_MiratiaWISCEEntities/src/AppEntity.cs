@@ -1,0 +1,619 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.Linq;
+using Miratia.WISCE.Common;
+using Miratia.WISCE.Common.ICore;
+using Miratia.WISCE.Entities.Actions;
+using Miratia.WISCE.Extensions;
+using Miratia.WISCE.Core;
+using System.Threading;
+using Miratia.WISCE.Extensions.WMSystemEx;
+
+namespace Miratia.WISCE.Entities
+{
+    /// <summary>
+    /// The application entity
+    /// </summary>
+    public class AppEntity : Entity, IDisposable, ISubscriber
+    {
+        #region Private data
+
+        private static AppEntity _default;
+        private UserPreferencesEntity preferences;
+        private HistoryEntity history;
+        private ClearableObservableCollection<SystemEntity> systems; // System entities ready for presentation
+        private List<SystemPluginEntity> systemPlugins; // System control type entities
+        private ActionManager actionManager;
+        private Miratia.WISCE.Entities.Contracts.IAsyncOperation currentAsyncOperation;
+        private bool hasSystems;
+        private bool isBusy;
+        Entity currentEntity;
+        SystemEntity currentSystem;
+        string lastTextFile;
+        Action<Entity> openAction;
+        Action<Entity> showIfOpenAction;
+        #endregion
+
+        #region Events
+        /// <summary>
+        /// Raised when the contents of the Devices collection change 
+        /// (a device is added, removed or replaced)
+        /// </summary>
+        public event NotifyCollectionChangedEventHandler DevicesChanged;
+
+        /// <summary>
+        /// Raised when the contents of the Systems collection change 
+        /// (a system is added, removed or replaced)
+        /// </summary>
+        public event NotifyCollectionChangedEventHandler SystemsChanged;
+
+        /// <summary>
+        /// Raised when the IsBusy property changes
+        /// </summary>
+        public event EventHandler IsBusyChanged;
+        #endregion
+
+        #region Construction / initialisation
+
+        /// <summary>
+        /// Cleanup
+        /// </summary>
+        public static void Cleanup()
+        {
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Get the default instance
+        /// </summary>
+        public static AppEntity Default
+        {
+            // Default and DefaultNoDetection return the same field, which is never assigned in
+            // this class.
+            get { return _default; }
+        }
+
+        /// <summary>
+        /// Get an instance that does not call DetectDevices etc. in the constructor
+        /// </summary>
+        public static AppEntity DefaultNoDetection
+        {
+            get { return _default; }
+        }
+
+        /// <summary>
+        /// A delegate that Open requests should be passed to
+        /// </summary>
+        public System.Action<Entity> OpenAction
+        {
+            get { return openAction; }
+            set { openAction = value; }
+        }
+
+        /// <summary>
+        /// A delegate that ShowIfOpen requests should be passed to
+        /// </summary>
+        public System.Action<Entity> ShowIfOpenAction
+        {
+            get { return showIfOpenAction; }
+            set { showIfOpenAction = value; }
+        }
+
+        /// <summary>
+        /// The object that manages the actions supported by the application
+        /// </summary>
+        public ActionManager Actions { get { return actionManager; } }
+
+        /// <summary>
+        /// The list of systems detected by the application
+        /// </summary>
+        public ObservableCollection<SystemEntity> Systems { get { return systems; } }
+
+        /// <summary>
+        /// A list of the system plugins that may be used to connect to/control 
+        /// systems that we have a definition for (either from .wmdx files or 
+        /// from the server).
+        /// </summary>
+        public List<SystemPluginEntity> SystemPlugins { get { return systemPlugins; } }
+
+        /// <summary>
+        /// Has at least one system been detected
+        /// </summary>
+        public bool HasSystems
+        {
+            get
+            {
+                return hasSystems;
+            }
+            protected set
+            {
+                hasSystems = value;
+            }
+        }
+
+        /// <summary>
+        /// The currently selected entity
+        /// </summary>
+        public Entity CurrentEntity
+        {
+            get { return currentEntity; }
+            set
+            {
+                // Set the new value
+                currentEntity = value;
+
+                // Update the current system
+                Entity ce = currentEntity;
+                // The walk goes all the way to the root and keeps assigning, so the topmost
+                // SystemEntity among the ancestors wins. If there is none, CurrentSystem keeps its
+                // old value.
+                while (ce != null)
+                {
+                    if (ce is SystemEntity)
+                    {
+                        CurrentSystem = ce as SystemEntity;
+                    }
+
+                    ce = ce.Parent;
+                }
+
+                // Changed() is raised after CurrentSystem has been updated, so listeners see both
+                // values together.
+                Changed();
+            }
+        }
+
+        public SystemEntity CurrentSystem { get { return currentSystem; } protected set { currentSystem = value; } }
+
+        /// <summary>
+        /// The currently selected device
+        /// </summary>
+        public DeviceEntity CurrentDevice
+        {
+            get
+            {
+                DeviceEntity d = CurrentEntity as DeviceEntity;
+                // A selected device is returned first; otherwise the current system's active
+                // device is returned, or null when there is no current system.
+                return d == null ? (CurrentSystem == null ? null : CurrentSystem.activeDevice) : d;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the current async operation.  The current async 
+        /// operation will be the one responsible for providing information 
+        /// that should appear in the status bar, etc.
+        /// </summary>
+        public Miratia.WISCE.Entities.Contracts.IAsyncOperation CurrentAsyncOperation
+        {
+            get
+            {
+                return currentAsyncOperation;
+            }
+            set
+            {
+                currentAsyncOperation = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets a reference to the user preferences entity
+        /// </summary>
+        public UserPreferencesEntity Preferences
+        {
+            get
+            {
+                return preferences;
+            }
+        }
+
+        /// <summary>
+        /// Gets a reference to the history entity
+        /// </summary>
+        public HistoryEntity History
+        {
+            get
+            {
+                return history;
+            }
+        }
+
+        /// <summary>
+        /// Gets whether the app is busy or not
+        /// </summary>
+        public bool IsBusy
+        {
+            get { return isBusy; }
+            set
+            {
+                isBusy = value;
+                // The event is raised on every set, even when the value does not change.
+                OnIsBusyChanged(EventArgs.Empty);
+            }
+        }
+
+        object ISubscriber.Owner
+        {
+            get { return this; }
+        }
+
+
+        public MessageHandler OnMessage { get; set; }
+
+        public int DeviceCount { get; set; }
+
+        public string LastTextFile { get { return lastTextFile; } set { lastTextFile = value; } }
+
+        #endregion
+
+        #region Methods
+
+        public SystemEntity CreateStandaloneSystem(string name)
+        {
+            // The name argument is not used; a default Settings string is passed on, so this goes
+            // through the same single TCP/IP entity as CreateTCPIPSystem.
+            return CreateTCPIPSystem(new Settings().ToString());
+        }
+
+        public SystemEntity CreateTCPIPSystem(string settingsString)
+        {
+            WISCEBridgeParameters wisceBridgeParams = new WISCEBridgeParameters(settingsString);
+            return CreateTCPIPSystem(wisceBridgeParams);
+        }
+
+        public SystemEntity CreateTCPIPSystem(WISCEBridgeParameters wisceBridgeParams)
+        {
+            SystemEntity newSystem = null;
+
+            // Only one remote system backed by the "TCP/IP Connection" plugin is kept; a later
+            // call reuses that entity and renames it rather than adding a second one.
+            RemoteSystemEntity remoteSystemEntity = Systems.FirstOrDefault(sys => sys is RemoteSystemEntity && ((RemoteSystemEntity)sys).availableSystemPlugins.Any(p => p.Name == "TCP/IP Connection")) as RemoteSystemEntity;
+
+            if (remoteSystemEntity == null)
+            {
+                WMSystem newWMSystem = WMSystem.CreateRemoteSystem(wisceBridgeParams);
+                if (newWMSystem is RemoteSystem)
+                {
+                    // Create a new entity, initialised with the given WMSystem object
+                    newSystem = new RemoteSystemEntity(newWMSystem);
+
+                    // Add the control interface type to the system entity
+                    newSystem.availableSystemPlugins.Add(SystemPluginEntity.Default.First(s => s.Name == "TCP/IP Connection"));
+
+                    // The entity is added before SystemsChanged is raised, so handlers see it
+                    // already in Systems.
+                    systems.Add(newSystem);
+
+                    // Raise the event
+                    if (newSystem != null)
+                    {
+                        if (SystemsChanged != null)
+                            SystemsChanged(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, newSystem));
+                    }
+
+                    HasSystems = true;
+                }
+            }
+            else
+            {
+                newSystem = remoteSystemEntity;
+                // When the entity is reused, its name is overwritten by the new parameters, so the
+                // last call decides the name shown.
+                newSystem.WMSystem.Name = wisceBridgeParams.systemName;
+            }
+
+            // The connection is built and saved on both paths, so each call replaces the stored
+            // client connection even when the system entity already existed.
+            var connection = new Miratia.WISCE.Common.ServerReference.WISCEServerConnange()
+            {
+                IPAddress = wisceBridgeParams.localIpAddr.ToString(),
+                Port = wisceBridgeParams.localPortNum,
+                Server = wisceBridgeParams.remoteIpAddr.ToString(),
+                UseRsa = wisceBridgeParams.encryptionEnabled,
+            };
+
+            // Persist the IP address etc.
+            Miratia.WISCE.Common.ServerReference.ClientConnection.Connection = connection;
+            // The connection is assigned to ClientConnection and saved, so it is used now and
+            // again on the next start.
+            Miratia.WISCE.Common.ServerReference.ClientConnection.SaveConnection(connection);
+            
+            // Create the control interface
+            MVVM.Services.ControlInterface ctrlIf = new MVVM.Services.ControlInterface() { Connection = connection };
+            // newSystem is null here if CreateRemoteSystem returned something other than a
+            // RemoteSystem, so this line throws in that case.
+            newSystem.WMSystem.CtrlIF = ctrlIf;
+
+            return newSystem;
+        }
+
+        /// <summary>
+        /// Loads a .wmsx file that has been saved to isolated storage or a .wmsr file, and returns a SystemEntity encapsulating it.  
+        /// </summary>
+        /// <param name="fileName">The name of the file to load</param>
+        /// <returns></returns>
+        public SystemEntity LoadSystem(string fileName)
+        {
+            SystemEntity newSystem = null;
+
+            // Create the system object first (this involves reading the file and doing various stuff with regard to 
+            // loading plugins and interpreters, etc.). This might fail if there is a problem with the file.
+            WMSystem newWMSystem = WMSystem.LoadSystem(fileName);
+
+            // A null WMSystem gives a null result, and nothing is added to Systems.
+            if (newWMSystem != null)
+            {
+                // If we were able to create a valid system, the create the wrapper object
+                newSystem = new LocalSystemEntity(newWMSystem);
+                
+                // Unlike CreateTCPIPSystem, no SystemsChanged event is raised and HasSystems is
+                // not set here.
+                systems.Add(newSystem);
+            }
+
+            return newSystem;
+        }
+
+        SystemEntity Map(IWMSystem wmSystem)
+        {
+            return null;
+        }
+
+
+        /// <summary>
+        /// Add a system plugin.  If the system does not exist, we will create it.
+        /// </summary>
+        public SystemPluginEntity AddSystemPlugin(LoadedPlugin loadedPlugin)
+        {
+            // Return value
+            SystemPluginEntity systemPluginEntity = null;
+
+            // Lock this block - we don't want multiple callers making modifications to the "Systems" collection at the same time.
+            lock (Systems)
+            {
+                // Now get / create the system.
+
+                if (loadedPlugin.Connection != null && loadedPlugin.Connection.System != null)
+                {
+                    WMSystem wmSystem = loadedPlugin.Connection.System;
+
+                    // Systems are matched by their WMSystem reference, so several plugins on one
+                    // connected system share one entity.
+                    SystemEntity systemEntity = Systems.FirstOrDefault(entity => entity.WMSystem == wmSystem);
+                    if (systemEntity == null)
+                    {
+                        // A system first seen through a plugin connection is always wrapped as a
+                        // BluetoothSystemEntity.
+                        systemEntity = new BluetoothSystemEntity(wmSystem);
+                        Systems.Add(systemEntity);
+                        // SystemsChanged.Send is called with no null check on the event.
+                        SystemsChanged.Send(this, NotifyCollectionChangedAction.Add, systemEntity);
+                    }
+
+                    // Create the control interface type and add to our collection
+                    systemPluginEntity = new SystemPluginEntity(systemEntity, loadedPlugin);
+
+                    // Plugins are matched by Name, so a second plugin with the same name is not
+                    // added, but the new SystemPluginEntity is still returned to the caller.
+                    bool alreadyAdded = systemEntity.availableSystemPlugins.Any(el => el.Name == loadedPlugin.Name);
+
+                    if (!alreadyAdded)
+                        systemEntity.availableSystemPlugins.Add(systemPluginEntity);
+                }
+            }
+
+            // Returns null when the plugin has no connection or no system.
+            return systemPluginEntity;
+        }
+
+		/// <summary>
+		/// Performs automatic detection of systems, by asking the WMCore 
+		/// to detect systems via the use of system plugins.
+		/// </summary>
+		/// <param name="detectDevices">If true, the core's DetectSystems method will not only detect 
+        /// systems, but any devices that might be attached to the system (for example, if a standard
+        /// fingerprint is attached to a HCI, and the OnSystemDetected System Plugin Task returns 
+        /// one or more devices).  If false, the core's DetectSystems method will only query system 
+        /// plugins that have defined OnSystemDetected tasks.
+        /// </param>
+        public void DetectSystems(bool detectDevices)
+        {
+            // Detection runs on a thread pool thread; this method returns at once, and the
+            // detectDevices argument is not passed to the worker.
+            ThreadPool.QueueUserWorkItem(new WaitCallback(DetectSystemsWorker));
+        }
+
+        void DetectSystemsWorker(object obj)
+        {
+            WMCore wmCore = WMCore.Default;
+
+            // Blocking call
+            wmCore.DetectWMSystems(false, false);
+        }
+
+        /// <summary>
+        /// Remove the current system - calls Destroy() on the system itself.
+        /// </summary>
+        public void RemoveCurrentSystem()
+        {
+            // When the application node itself is selected, every system is cleared and a Reset is
+            // raised; otherwise only the selection is cleared and Systems is left as it is.
+            if (CurrentEntity is AppEntity)
+            {
+                Systems.Clear();
+
+                if (SystemsChanged != null)
+                    SystemsChanged(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+
+                Changed();
+                
+                // Setting CurrentEntity to null does not reset CurrentSystem, so it is cleared
+                // separately.
+                CurrentEntity = null;
+                CurrentSystem = null;
+            }
+            else
+            {
+                CurrentEntity = null;
+            }
+        }
+
+        public void PersistSystemsInRegistry()
+        {
+            Settings settings = new Settings();
+
+            foreach (SystemEntity sysEntity in systems)
+            {
+                // Only non-local systems are saved; LocalSystemEntity systems are not written to
+                // the settings list.
+                if (!(sysEntity is LocalSystemEntity))
+                {
+                    settings.AddList(sysEntity.WMSystem.ToString());
+                }
+            }
+
+            // Save is called even when the list is empty, so an empty list is written when there
+            // are no remote systems.
+            settings.Save();
+        }
+
+        public void LoadSystemsFromRegistry()
+        {
+            Settings settings = Settings.Load();
+            if (settings != null)
+            {
+                // The local name hides the systems field inside this method.
+                string[] systems = settings.GetList();
+
+                foreach (string system in systems)
+                {
+                    Settings sysSettings = new Settings(system);
+
+                    // When ConnectionType is missing it defaults to 2. Each entry is handled as
+                    // Standalone or TCP/IP, and both paths end in the single shared TCP/IP entity.
+                    if (sysSettings.Get("ConnectionType", 2) == (int)WMSystemConnectionType.Standalone)
+                    {
+                        // Create settings from string
+                        WISCEBridgeParameters wisceBridgeParams = new WISCEBridgeParameters(system);
+                        // Only the name is passed, and CreateStandaloneSystem does not use it.
+                        CreateStandaloneSystem(wisceBridgeParams.systemName);
+                    }
+                    else
+                    {
+                        CreateTCPIPSystem(system);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Shows the entity, even if it is already open in another window
+        /// </summary>
+        /// <param name="entityToShow">The entity to display</param>
+        public void ShowPane(Entity entityToShow)
+        {
+            // Does nothing when no OpenAction has been set.
+            if (OpenAction != null)
+                OpenAction(entityToShow);
+        }
+
+        void ShowPaneCallback(object obj)
+        {
+        }
+
+        /// <summary>
+        /// Shows the entity if it is already open in another window
+        /// </summary>
+        /// <param name="entityToShow">The entity to display</param>
+        public void ShowIfOpen(Entity entityToShow)
+        {
+            // Does nothing when no ShowIfOpenAction has been set.
+            if (showIfOpenAction != null)
+                showIfOpenAction(entityToShow);
+        }
+        
+        void ShowIfOpenCallback(object obj)
+        {
+        }
+        #endregion
+
+        #region Private methods
+
+        void OnTopicMessage(object sender, ITopicMessage message)
+        {
+            switch (message.Message)
+            {
+                case CONTROL_INTERFACE.DETECT:
+                    // Assumes Parameters holds at least one item; a first item of another type
+                    // gives null and is ignored.
+                    SystemPluginEntity systemPlugin = message.Parameters[0] as SystemPluginEntity;
+
+                    // Turn the loaded plugin into a control interface type,
+                    // and add it to the relevant system (creating a system
+                    // if necessary).
+                    if (systemPlugin != null)
+                    {
+                        // Lock this block - we don't want multiple callers making modifications to the "Systems" collection at the same time.
+                        lock (Systems)
+                        {
+                            // First we make sure it's not a duplicate
+                            bool exists = Systems.Any(sys => sys.availableSystemPlugins.Any(cit => cit.Equals(systemPlugin)));
+                        }
+                    }
+
+                    break;
+            }
+        }
+
+        protected virtual void OnIsBusyChanged(EventArgs e)
+        {
+            if (IsBusyChanged != null)
+                IsBusyChanged(this, e);
+        }
+
+        protected virtual void OnDeviceDefinitionLoaded(LibraryDevice coreDevice)
+        {
+        }
+
+        /// <summary>
+        /// Respond to the 'systems collection changed' event, by raising our own version of the event
+        /// </summary>
+        protected virtual void Systems_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            // The collection's own sender is passed through, whereas Devices_CollectionChanged
+            // passes this.
+            if (SystemsChanged != null)
+                SystemsChanged(sender, e);
+        }
+
+        void Devices_CollectionChanged(object sender, NotifyCollectionChangedEventArgs args)
+        {
+            if (DevicesChanged != null)
+                DevicesChanged(this, args);
+        }
+        #endregion
+
+        #region Finalization
+
+        /// <summary>
+        /// Disposes of the managed objects this class references
+        /// </summary>
+        public void Dispose()
+        {
+            if (systems != null)
+            {
+                systems.Dispose();
+                // Dispose is called before the handler is unhooked, and the field is set to null
+                // afterwards, so Systems returns null after Dispose.
+                systems.CollectionChanged -= Systems_CollectionChanged;
+                systems = null;
+            }
+        }
+        #endregion
+    }
+}

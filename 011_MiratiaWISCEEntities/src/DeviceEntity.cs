@@ -1,0 +1,686 @@
+/*
+ * Models one audio device as an Entity that is also disposable and an ISubscriber, with members
+ * for register maps, panels, tuning sets, a mixing diagram, register search, plugins, connection
+ * state and XML output. Every member returns a fixed value: Create and the list, map, text and
+ * entity getters give null, the flags and Search, Goto and VerifyDMCPanel give true, and the
+ * numeric getters give zero. Setters, event accessors and void methods take no action. A value
+ * written to a property is therefore never read back, and callers must check results for null
+ * before they use them.
+ */
+using System;
+
+using System.Collections.Generic;
+using System.Linq;
+
+using Miratia.WISCE.Extensions;
+using Miratia.WISCE.Core;
+using Miratia.WISCE.DTOs;
+
+
+using Miratia.WISCE.Plugins;
+
+using Miratia.WISCE.Entities.Attributes;
+
+using Miratia.WISCE.Common;
+using Miratia.WISCE.Common.ICore;
+
+using Miratia.WISCE.Filters;
+
+using IDataElement = Miratia.WISCE.Common.ICore.IDataElement;
+using WMCHIP = Miratia.WISCE.DTOs.WMDevice;
+
+
+namespace Miratia.WISCE.Entities
+{
+    /// <summary>
+    /// DeviceEntity represents a device in the WISCE application. 
+    ///
+    /// This class can load/save a WISCEML 4 &lt;DEVICE&gt; element;
+    /// provide the proper RegisterMap for this device; and
+    /// set up all the register values in WISCE DataRegion.
+    /// </summary>
+    [Licensed]
+    public partial class DeviceEntity : Entity, IDisposable, ISubscriber
+    {
+        #region Fields
+
+        /// <summary>
+        /// DeviceInfo of the device.
+        /// </summary>
+        WMDevice _DeviceInfo;
+
+        /// <summary>
+        /// RegisterMap entities of the device.
+        /// </summary>
+        List<RegisterMapEntity> _RegisterMapEntities;
+
+        /// <summary>
+        /// DSP RegisterMap entities of the device.
+        /// </summary>
+        List<RegisterMapEntity> _DSPRegisterMapEntities;
+
+        /// <summary>
+        /// Panel entities of the device.
+        /// </summary>
+        List<PanelEntity> _PanelEntities;
+
+        /// <summary>
+        /// Tunning entities of the device.
+        /// </summary>
+        List<TuningEntity> _TunningEntities;
+
+        /// <summary>
+        /// DMC Diagram entity of the device.
+        /// </summary>
+        DiagramEntity _DigitalMixingCore;
+
+        /// <summary>
+        /// Kernel DataRegion of the device.
+        /// </summary>
+        IDataRegion _Region;
+
+        /// <summary>
+        /// The SystemEntity that holds this device.
+        /// </summary>
+        SystemEntity _System;
+        private bool _IsConnected;
+
+        /// <summary>
+        /// The getter always returns null and the setter discards its value, so a RegisterMapIndex
+        /// assigned here is not kept between calls.
+        /// </summary>
+        RegisterMapIndex SearchStartPosition
+        {
+            get { return null; }
+            set { }
+        }
+
+        string _SearchText;
+        SearchDirection _SearchOrientation;
+        private bool _IsBeingEdited;
+        private string _Id;
+        private bool _IsUnknown;
+        private string _Title;
+        private bool _IsConnectedChannged;
+        private RegisterMapEntity _ActiveRegisterMap;
+        private int _ActiveRegisterMapIndex;
+        private RegisterMapIndex _SearchMapStartIndex;
+        /// <summary>
+        /// These delegate fields have the same types as the TuningEntityLoaded and DeviceClosing
+        /// events and the OnMessage property.
+        /// </summary>
+        private TuningEntityLoadedHandler _TuningEntityLoaded;
+        private EventHandler _DeviceClosing;
+        private MessageHandler _OnMessage;
+
+        #endregion
+
+        #region Creator
+
+        /// <summary>
+        /// Creates a DeviceEntity instance.
+        /// </summary>
+        /// <param name="system">An instance of SystemEntity.</param>
+        /// <param name="dataRegion">The instance of DataRegion that holds a specific instance of this class.</param>
+        /// <returns>A DeviceEntity instance.</returns>
+        public static DeviceEntity Create(SystemEntity system, IDataRegion dataRegion)
+        {
+            // Returns null for any system and dataRegion, so a caller gets no DeviceEntity and
+            // must not dereference the result.
+            return null;
+        }
+
+        #endregion
+
+        #region Destructor
+
+        /// <summary>
+        /// Destroys a DeviceEntity instance.
+        /// </summary>
+        public void Dispose()
+        {
+        }
+
+        #endregion
+
+        #region Events
+
+        /// <summary>
+        /// Occurs after a TunningEntity instance is loaded.
+        /// </summary>
+        public event TuningEntityLoadedHandler TuningEntityLoaded
+        {
+            // The add accessor drops the handler, so no subscriber is stored. Because the
+            // accessors are custom, this class cannot raise the event through its name either.
+            add { }
+            remove { }
+        }
+
+        /// <summary>
+        /// Occurs when the DeviceEntity instance is being closed.
+        /// </summary>
+        public event EventHandler DeviceClosing
+        {
+            // The handler is discarded, as with TuningEntityLoaded, so subscribers are not told
+            // when the device closes.
+            add { }
+            remove { }
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Gets or sets the RegisterMapEntity instances of this device.
+        /// </summary>
+        public List<RegisterMapEntity> RegisterMaps
+        {
+            // Every read returns null, and a list passed to the setter is dropped, so assigning a
+            // list and reading it back still gives null.
+            get { return null; }
+            set { }
+        }
+
+        /// <summary>
+        /// Read-only, and it returns null rather than an empty list, so enumerating it directly
+        /// throws NullReferenceException.
+        /// </summary>
+        public List<RegisterMapEntity> DSPRegisterMapEntities
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Gets the instance of DataRegion that hold a specific instance of DeviceEntity class.
+        /// </summary>
+        public IDataRegion DataRegion
+        {
+            // Returns null even after Create or Initialize has been given a region.
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Gets the PanelEntity instances of this device.
+        /// </summary>
+        [Persistable(Order = 6)]
+        public List<PanelEntity> Panels
+        {
+            // Marked Persistable with Order 6, but the getter returns null, so a caller reading
+            // this property gets no panel list.
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Gets the TunningEntity instances of this device.
+        /// </summary>
+        public List<TuningEntity> TuningEntities
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Gets whether this device has a DMC diagram.
+        /// </summary>
+        public bool HasDigitalMixingCore
+        {
+            // Returns true for every device, while DigitalMixingCore returns null, so a true
+            // result does not give a usable diagram.
+            get { return true; }
+        }
+
+        /// <summary>
+        /// Gets the DiagramEntity of this device.
+        /// </summary>
+        public DiagramEntity DigitalMixingCore
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Gets the SystemEntity of this device.
+        /// </summary>
+        public SystemEntity System
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Always null, so code that opens a default view from this entity has nothing to show.
+        /// </summary>
+        public Entity DefaultEntity
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Get the caption of the device. This caption contains only the ID of the device.
+        /// </summary>
+        public string Title
+        {
+            get { return null; }
+            // The private setter discards the value, so Title keeps returning null.
+            private set { }
+        }
+
+
+        /// <summary>
+        /// Get the caption of the device. This caption contains all info about the device.
+        /// </summary>
+        public string FullTitle
+        {
+            // Null, like Title, so string concatenation with it adds empty text.
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Gets the type of interface of the device.
+        /// </summary>
+        public Miratia.WISCE.Common.CONTROL_INTERFACE ControlInterface
+        {
+            // Returns 0 cast to CONTROL_INTERFACE, which is the enum member whose value is zero,
+            // or an unnamed value if no member has that value.
+            get { return 0; }
+        }
+
+        /// <summary>
+        /// Gets the address of the device.
+        /// </summary>
+        public int DeviceAddress
+        {
+            // Zero for every device, so every device reports the same address.
+            get { return 0; }
+        }
+
+        /// <summary>
+        /// Gets the associated DeviceInfo of the device.
+        /// </summary>
+        public DeviceInfo DeviceInfo
+        {
+            // Returns null. Note that the property type DeviceInfo is not the WMDevice type of the
+            // _DeviceInfo field.
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Determines whether the device is identified or not.
+        /// </summary>
+        public bool IsUnknown
+        {
+            // True for every device, so each device reports itself as unidentified.
+            get { return true; }
+        }
+
+        /// <summary>
+        /// Get or sets the chip ID number of the device.
+        /// </summary>
+        public string DeviceId
+        {
+            get { return null; }
+            // The chip ID assigned here is dropped, and the getter returns null.
+            set { }
+        }
+        
+        /// <summary>
+        /// Gets whether the device is connected or not.
+        /// </summary>
+        public bool IsConnected
+        {
+            // The getter returns true whatever was last set, so a device reports itself as
+            // connected even after IsConnected = false.
+            get { return true; }
+            set { }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the device is being edited or not.
+        /// </summary>
+        public bool IsBeingEdited
+        {
+            // Always true, so a setter call such as IsBeingEdited = false has no visible effect.
+            get { return true; }
+            set { }
+        }
+
+        /// <summary>
+        /// Get the owner of the device.
+        /// </summary>
+        public object Owner
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Gets or sets the active RegisterEntity of this device.
+        /// </summary>
+        public RegisterMapEntity ActiveMap
+        {
+            // The getter returns null and the setter ignores the map, so ActiveMap cannot be
+            // changed.
+            get { return null; }
+            set { }
+        }
+
+        /// <summary>
+        /// Gets the index of the active RegisterEntity on the RegisterMapEntity collection.
+        /// </summary>
+        public int ActiveMapIndex
+        {
+            // Zero, which is also the value GetMapIndex returns, so both agree on index 0 even
+            // when there are no maps.
+            get { return 0; }
+        }
+        
+        /// <summary>
+        /// Gets or sets the index of the RegisterMapEntity where the searching starts.
+        /// </summary>
+        public int SearchMapStartIndex
+        {
+            get { return 0; }
+            // The assigned index is discarded, and reads give 0.
+            set { }
+        }
+
+        /// <summary>
+        /// Updates the start position of the searching.
+        /// </summary>
+        public void UpdateSearchStart()
+        {
+        }
+
+        /// <summary>
+        /// Gets or sets the text to search.
+        /// </summary>
+        public string SearchText
+        {
+            // Returns null, so a Search call cannot see text that was set here.
+            get { return null; }
+            set { }
+        }
+
+        /// <summary>
+        /// Gets or sets the direction of the searching.
+        /// </summary>
+        public SearchDirection SearchOrientation
+        {
+            // default(SearchDirection) is the enum's zero value, whatever member that names.
+            get { return default(SearchDirection); }
+            set { }
+        }
+
+        /// <summary>
+        /// Performs a search base on predefined conditions.
+        /// </summary>
+        public bool Search()
+        {
+            // Returns true on every call, whatever the search text or direction is, so a true
+            // result does not mean a register was found.
+            return true;
+        }
+
+        /// <summary>
+        /// Performs a search base on specified register address.
+        /// </summary>
+        public bool Goto(string registerAddress)
+        {
+            // Returns true for any registerAddress, including null, empty or malformed strings.
+            return true;
+        }
+
+        /// <summary>
+        /// Sets or gets the device event receiver method.
+        /// </summary>
+        public MessageHandler OnMessage
+        {
+            // Returns null, so invoking the returned handler without a null check throws
+            // NullReferenceException.
+            get { return null; }
+            set { }
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Initializes the state of the device.
+        /// </summary>
+        /// <param name="region">The DataRegion instance that holds the device/'s information.</param>
+        public void Initialize(IDataRegion region)
+        {
+
+        }
+
+        /// <summary>
+        /// The body is empty, so changes in the region leave this device unchanged.
+        /// </summary>
+        void OnRegionChanged(object sender)
+        {
+
+        }
+
+        /// <summary>
+        /// Get the index of a specified RegisterMapEntity.
+        /// </summary>
+        /// <param name="entity">The RegisterMapEntity.</param>
+        /// <returns>The index of the RegisterMapEntity.</returns>
+        public int GetMapIndex(RegisterMapEntity entity)
+        {
+            // Returns 0 for any entity, including null or a map that is not on this device.
+            return 0;
+        }
+
+        /// <summary>
+        /// Get a RegisterMapEntity by a specified index.
+        /// </summary>
+        /// <param name="index">Then index of a RegisterMapEntity.</param>
+        /// <returns>The RegisterMapEntity corresponding to the index.</returns>
+        public RegisterMapEntity GetMapByIndex(int index)
+        {
+            // Returns null for any index, including negative or out-of-range values, so no
+            // ArgumentOutOfRangeException is thrown.
+            return null;
+        }
+
+        /// <summary>
+        /// Add new new common registers from tuning to this device.
+        /// </summary>
+        /// <param name="entity">The TuningEntity that provides the new common registers to other devices.</param>
+        public void AddTunningEntity(TuningEntity entity)
+        {
+
+        }
+
+        /// <summary>
+        /// Add new registers from tuning to this device.
+        /// </summary>
+        /// <param name="region">The Entity instance holds the state of the device.</param>
+        public void AddFeatures(DataRegion region)
+        {
+
+        }
+
+        /// <summary>
+        /// No action, so features added through AddFeatures are not removed by this call.
+        /// </summary>
+        public void RemoveFeatures(DataRegion region)
+        {
+
+        }
+
+        /// <summary>
+        /// Takes no action, so a filterChain passed in leaves no trace on the device.
+        /// </summary>
+        void ApplyFilterChain(FilterChain filterChain)
+        {
+
+        }
+
+        /// <summary>
+        /// The body is empty, so Title and FullTitle stay null after this call.
+        /// </summary>
+        public void UpdateDeviceTitle()
+        {
+
+        }
+
+        /// <summary>
+        /// Add the DMC to this device.
+        /// </summary>
+        /// <param name="region">The Entity instance holds the state of the device.</param>
+        public void GetDMCPanel(DataRegion region)
+        {
+
+        }
+
+        /// <summary>
+        /// Verifes the DMC by checking the B_CTL_CMP_TX_ID and B_CTL_CMP_RX_ID.
+        /// </summary>
+        public static bool VerifyDMCPanel(PanelEntity dmcPanel)
+        {
+            // Returns true for any panel, including null, without reading the B_CTL_CMP_TX_ID or
+            // B_CTL_CMP_RX_ID fields.
+            return true;
+        }
+
+        IEnumerable<String> GetDeviceBlocks()
+        {
+            // Returns null rather than an empty sequence, so a foreach over the result throws
+            // NullReferenceException.
+            return null;
+        }
+
+        /// <summary>
+        /// Refreshes the device/'s state by loading all 
+        /// registers from this device. 
+        /// </summary>
+        public void Refresh()
+        {
+
+        }
+
+        /// <summary>
+        /// Resets the device.
+        /// </summary>
+        public void Reset()
+        {
+
+        }
+
+        /// <summary>
+        /// Sets this device as the active device.
+        /// </summary>
+        public void ShowDefaultPane()
+        {
+
+        }
+
+        /// <summary>
+        /// Loads the plugins defined for this device.
+        /// </summary>
+        /// <returns>The collection of PluginEntity instances for this device.</returns>
+        public List<PluginEntity> LoadPlugins()
+        {
+            // Returns null rather than an empty list, so callers must check before they count or
+            // enumerate plugins.
+            return null;
+        }
+
+        /// <summary>
+        /// An empty handler; a loaded plugin is not recorded on this device.
+        /// </summary>
+        void OnPluginLoaded(object plugin)
+        {
+
+        }
+
+        /// <summary>
+        /// Does nothing when the system closes, so DeviceClosing is not raised from here.
+        /// </summary>
+        void OnSystemClosing(object sender, EventArgs e)
+        {
+
+        }
+
+        /// <summary>
+        /// Move to target interface with address.
+        /// </summary>
+        /// <param name="controlInterface">The target interface.</param>
+        /// <param name="address">The address of the device in the target interface.</param>
+        /// <returns>The state of the device.</returns>
+        public WM_RESULT MoveTo(CONTROL_INTERFACE controlInterface, string address)
+        {
+            // Returns default(WM_RESULT) for any interface and address, without checking whether
+            // address is null or empty.
+            return default(WM_RESULT);
+        }
+
+        /// <summary>
+        /// Update device address firm Comp ID.
+        /// </summary>
+        public void UpdateFromAddress(int previousAddress)
+        {
+
+        }
+
+        /// <summary>
+        /// Writes the information of this device to a XmlTextWriter.
+        /// </summary>
+        /// <param name="writer">The XmlTextWriter to be written to.</param>
+        public void WriteDevice(System.Xml.XmlWriter writer)
+        {
+
+        }
+
+        /// <summary>
+        /// Converts this instance of DeviceEntity to its string representation.
+        /// </summary>
+        /// <returns>
+        /// A string that represents this instance of DeviceEntity.
+        /// </returns>
+        public override string ToString()
+        {
+            // Returns null. In C#, concatenating a null string gives empty text, so "Device: " +
+            // device.ToString() gives just "Device: ".
+            return null;
+        }
+
+        /// <summary>
+        /// Topic messages received as an ISubscriber are ignored.
+        /// </summary>
+        void OnTopicMessage(object sender, ITopicMessage message)
+        {
+
+        }
+
+        /// <summary>
+        /// Compares two device object states.
+        /// </summary>
+        public CompareResultEntity CompareWith(DeviceEntity device)
+        {
+            // Returns null for any device, including this same instance or null, so callers must
+            // check before they read the comparison.
+            return null;
+        }
+
+        /// <summary>
+        /// Notifies the closing of the instance of device.
+        /// </summary>
+        public override void NotifyClosing()
+        {
+
+        }
+
+        #endregion
+
+        /// <summary>
+        /// EntityPath
+        /// </summary>
+        public override string EntityPath
+        {
+            // Null, so code that builds paths from EntityPath gets no path segment for this
+            // device.
+            get { return null; }
+        }
+    }
+}

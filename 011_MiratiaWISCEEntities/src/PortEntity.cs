@@ -1,0 +1,183 @@
+/*
+ * Models a connection port on a block, holding a port definition, gain fields, a source field, a
+ * connection list, a channel and default and optional flags. The connection checks IsConnected,
+ * IsShared, IsValidSource, CanConnectTo, CanReconnectTo and CanDisconnect all report true, while
+ * ConnectTo and the static ConnectPorts helper return null rather than a ConnectionResult.
+ * Accessors return null or the default Side, and setters keep nothing. Initialize, Disconnect,
+ * Dispose and the connectedTo and disconnectedFrom notifications do no work.
+ */
+using System;
+using System.Collections.Generic;
+using Miratia.WISCE.DTOs.Diagramming;
+using Miratia.WISCE.Filters;
+using Miratia.WISCE.Core;
+using Miratia.WISCE.Entities.Attributes;
+using Miratia.WISCE.Common;
+using Miratia.WISCE.Common.ICore;
+
+namespace Miratia.WISCE.Entities
+{
+    public class PortEntity : Entity, IDisposable
+    {
+        private Port _definition;
+        private FieldEntity[] _gain;
+        private FieldEntity _field;
+        private List<ConnectionEntity> _conn;
+        private string _channel;
+        private bool _default;
+        private bool _optional;
+
+        public void Dispose()
+        {
+            
+        }
+        
+        public Port Definition
+        {
+            get { return null; }
+        }
+        
+        public Side Side
+        {
+            get { return default(Side); }
+            set { }
+        }
+
+        public BlockEntity ParentBlock
+        {
+            get { return null; }
+        }
+
+        public FieldEntity SourceField
+        {
+            get { return null; }
+            set { }
+        }
+
+        /// <summary>
+        /// Persisted at order 10; the getter returns null whatever string is assigned, so a source
+        /// name does not survive a set followed by a get.
+        /// </summary>
+        [Persistable(Order = 10)]
+        public string Source
+        {
+            get
+            {
+                return null;
+            }
+            set
+            {
+            }
+        }
+
+        public FieldEntity[] Gain
+        {
+            get { return null; }
+        }
+
+        public string Channel
+        {
+            get { return null; }
+            set { }
+        }
+
+        /// <summary>
+        /// Reports true for every port, so callers see each port as connected and, through
+        /// IsShared, as shared.
+        /// </summary>
+        public bool IsConnected
+        {
+            get { return true; }
+        }
+
+        public bool IsShared
+        {
+            get { return true; }
+        }
+
+        public IEnumerable<ConnectionEntity> Connections
+        {
+            get { return null; }
+        }
+
+        public void Initialize(IDataRegion region)
+        {
+        }
+
+        /// <summary>
+        /// Accepts any port name as a valid source, including null or empty.
+        /// </summary>
+        public bool IsValidSource(string portName)
+        {
+            return true;
+        }
+
+        public bool CanConnectTo(PortEntity port)
+        {
+            return true;
+        }
+
+        public bool CanReconnectTo(PortEntity port)
+        {
+            return true;
+        }
+
+        public bool CanDisconnect()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Returns null for every target port, so a caller must check the result for null before
+        /// reading it.
+        /// </summary>
+        public ConnectionResult ConnectTo(PortEntity port)
+        {
+            return null;
+        }
+
+        private static ConnectionResult ConnectPorts(PortEntity source, PortEntity target, ConnectMode mode)
+        {
+            return null;
+        }
+
+        private static BlockEntity Parent(PortEntity port)
+        {
+            return null;
+        }
+
+        private void LogMessage(string message)
+        { 
+        }
+
+        public void Disconnect()
+        {
+        }
+
+        /// <summary>
+        /// Takes the ConnectionEntity but changes no state, so the connection list does not grow
+        /// here or shrink in disconnectedFrom.
+        /// </summary>
+        internal void connectedTo(ConnectionEntity connection)
+        {
+        }
+
+        internal void disconnectedFrom(ConnectionEntity connection)
+        {
+        }
+
+        private void ParentDeleting(object sender, EventArgs e)
+        {
+        }
+
+        public override string ToString()
+        {
+            return null;
+        }
+        
+        private FieldEntity GetFieldEntity(FieldDTO entity)
+        {
+            return null;
+        }
+    }
+}

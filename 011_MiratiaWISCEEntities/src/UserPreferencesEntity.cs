@@ -1,0 +1,565 @@
+using Ext = Miratia.WISCE.Extensions;
+using DTOs = Miratia.WISCE.DTOs;
+using Miratia.WISCE.DTOs.Diagramming;
+using Core = Miratia.WISCE.Core;
+using Miratia.WISCE.Common;
+using MVVM = Miratia.WISCE.MVVM;
+using Plugins = Miratia.WISCE.Plugins;
+using Miratia.WISCE.MVVM.ValueConversions.FromEnum;
+using System;
+using Miratia.WISCE.MVVM.ValueConversions.ToValueRange;
+using Miratia.WISCE.MVVM.ValueConversions.ToValue.Enums;
+using Miratia.WISCE.MVVM.ValueConversions.ToValue.Primitives;
+using Miratia.WISCE.MVVM.ValueConversions.ToValue;
+using Miratia.WISCE.MVVM.UI.Attributes;
+using Miratia.WISCE.Entities.Properties;
+using System.ComponentModel;
+using Miratia.WISCE.DTOs.Panels;
+using Miratia.WISCE.MVVM.ValueConversions.FromValueRange;
+using Miratia.WISCE.Entities.Attributes;
+using System.Windows.Forms;
+
+namespace Miratia.WISCE.Entities
+{
+	[LicenseProvider(typeof(Miratia.WISCE.Entities.LicenseProvider))]
+	public class UserPreferencesEntity : Entity
+	{
+		#region Member variables
+
+		private Core.UserPreferences _preferences;
+
+		#endregion
+
+		#region Properties
+
+		#region Preferences
+
+		/// <summary>
+		/// Gets the custom preferences object that core uses
+		/// </summary>
+		/// <remarks>This exists only for the view and isn't persisted</remarks>
+		public Core.UserPreferences Preferences
+		{
+			get
+			{
+				return this._preferences;
+			}
+		}
+
+		#endregion
+
+		#region ShowDiagramGrid
+
+		/// <summary>
+		/// Gets or sets whether the diagram grid should be displayed
+		/// </summary>
+		public bool ShowDiagramGrid
+		{
+			get
+			{
+				return this.Preferences.Diagram.ShowGrid;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.Diagram.ShowGrid = v);
+			}
+		}
+
+		#endregion
+
+		#region AutoRefresh
+
+		/// <summary>
+		/// If true, the user will not see the refresh register buttons
+		/// </summary>
+		public bool AutoRefresh
+		{
+			get
+			{
+				return this.Preferences.AutoRefresh;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.AutoRefresh = v);
+			}
+		}
+
+		#endregion
+
+		#region AutoDetectDevices
+
+		/// <summary>
+		/// If true, the user will be asked about devices that are attached to the evaluation platform
+		/// </summary>
+		public bool AutoDetectDevices
+		{
+			get
+			{
+				return this.Preferences.AutoDetectDevices;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.AutoDetectDevices = v);
+			}
+		}
+
+		#endregion
+
+		#region WriteImmediately
+
+		public bool WriteImmediately
+		{
+			get
+			{
+				return this.Preferences.WriteImmediately;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.WriteImmediately = v);
+			}
+		}
+
+		#endregion
+
+		#region ChartFrequencyMin
+
+		public double ChartFrequencyMin
+		{
+			get
+			{
+				return this.Preferences.Chart.FreqRange.Minimum;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.Chart.FreqRange.Minimum = v);
+			}
+		}
+
+		#endregion
+
+		#region ChartFrequencyMinRange
+
+		public MVVM.ValueRange ChartFrequencyMinRange
+		{
+			get
+			{
+				return this.GetValueRange(() => this.ChartFrequencyMin);
+			}
+		}
+
+		#endregion
+
+		#region ChartFrequencyMax
+
+		public double ChartFrequencyMax
+		{
+			get
+			{
+				return this.Preferences.Chart.FreqRange.Maximum;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.Chart.FreqRange.Maximum = v);
+			}
+		}
+
+		#endregion
+
+		#region ChartFrequencyMaxRange
+
+		public MVVM.ValueRange ChartFrequencyMaxRange
+		{
+			get
+			{
+				return this.GetValueRange(() => this.ChartFrequencyMax);
+			}
+		}
+
+		#endregion
+
+		#region RegisterFormat
+
+		/// <summary>
+		/// Gets or sets the register format
+		/// </summary>
+		/// <value>The register format.</value>
+		public DisplayFormat RegisterFormat
+		{
+			get
+			{
+				return this.Preferences.DisplayFormats.Register;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.DisplayFormats.Register = v);
+			}
+		}
+
+		#endregion
+
+		#region RegisterFormatRange
+
+		/// <summary>
+		/// Gets the register format range of the Register Format
+		/// </summary>
+		/// <value>The register format range.</value>
+		public MVVM.ValueRange RegisterFormatRange
+		{
+			get
+			{
+				return this.GetValueRange(() => this.RegisterFormat);
+			}
+		}
+
+		#endregion
+
+		#region ValueFormat
+
+		/// <summary>
+		/// Gets or sets the value format
+		/// </summary>
+		/// <value>The value format.</value>
+		public DisplayFormat ValueFormat
+		{
+			get
+			{
+				return this.Preferences.DisplayFormats.Value;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.DisplayFormats.Value = v);
+			}
+		}
+
+		#endregion
+
+		#region ValueFormatRange
+
+		/// <summary>
+		/// Gets the value format range of the Value Format
+		/// </summary>
+		/// <value>The value format range.</value>
+		public MVVM.ValueRange ValueFormatRange
+		{
+			get
+			{
+				return this.GetValueRange(() => this.ValueFormat);
+			}
+		}
+
+		#endregion
+
+		#region RowHeight
+
+		public RowHeightSize RowHeight
+		{
+			get
+			{
+				return this.Preferences.RowHeightSize;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.RowHeightSize = v);
+			}
+		}
+
+		#endregion
+
+		#region RowHeightRange
+
+		public MVVM.ValueRange RowHeightRange
+		{
+			get
+			{
+				return this.GetValueRange(() => this.RowHeight);
+			}
+		}
+
+		#endregion
+
+		#region HistoryLines
+
+		public int HistoryLines
+		{
+			get
+			{
+				return this.Preferences.HistoryLines;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.HistoryLines = v);
+			}
+		}
+
+		#endregion
+
+		#region HistoryLinesRange
+
+		public MVVM.ValueRange HistoryLinesRange
+		{
+			get
+			{
+				return this.GetValueRange(() => this.HistoryLines);
+			}
+		}
+
+		#endregion
+
+        #region FieldNameAlignment
+
+        public NameAlignment FieldNameAlignment
+        {
+            get
+            {
+                return this.Preferences.FieldNameAlignment;
+            }
+            set
+            {
+                this.RaiseAndSetIfChanged(() => value, v => this.Preferences.FieldNameAlignment = v);
+            }
+        }
+
+        #endregion
+
+        #region FieldNameAlignmentRange
+
+        public MVVM.ValueRange FieldNameAlignmentRange
+        {
+            get
+            {
+                return this.GetValueRange(() => this.FieldNameAlignment);
+            }
+        }
+
+        #endregion
+
+
+		#region FUSBSPIBaud
+
+		/// <summary>
+		/// Gets or sets FUSB SPI Baud.
+		/// </summary>
+		/// <value>FUSB SPI Baud.</value>
+		/// <remarks>Takes the value in kHz</remarks>
+		public double FUSBSPIBaud
+		{
+			get
+			{
+				return (double)this.Preferences.FusbSPIBaud / 1000;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => (UInt32) value * 1000, v => this.Preferences.FusbSPIBaud = v);
+			}
+		}
+
+		#endregion
+
+		#region AardvarkSPIBaud
+
+		/// <summary>
+		/// Gets or sets Aardvark SPI Baud.
+		/// </summary>
+		/// <value>Aardvark SPI Baud.</value>
+		/// <remarks>Takes the value in kHz</remarks>
+		public double AardvarkSPIBaud
+		{
+			get
+			{
+				return (double)this.Preferences.AardvarkSPIBaud / 1000;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => (UInt32)value * 1000, v => this.Preferences.AardvarkSPIBaud = v);
+			}
+		}
+
+		#endregion
+
+		#region FUSBI2CBaud
+
+		/// <summary>
+		/// Gets or sets FUSB I2C Baud.
+		/// </summary>
+		/// <value>FUSB I2C Baud.</value>
+		/// <remarks>Takes the value in kHz</remarks>
+		public double FUSBI2CBaud
+		{
+			get
+			{
+				return (double)this.Preferences.FusbI2CBaud / 1000;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => (UInt32)value * 1000, v => this.Preferences.FusbI2CBaud = v);
+			}
+		}
+
+		#endregion
+
+		#region AardvarkI2CBaud
+
+		/// <summary>
+		/// Gets or sets Aardvark I2C Baud.
+		/// </summary>
+		/// <value>Aardvark I2C Baud.</value>
+		/// <remarks>Takes the value in kHz</remarks>
+		public double AardvarkI2CBaud
+		{
+			get
+			{
+				return (double)this.Preferences.AardvarkI2CBaud / 1000;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => (UInt32)value * 1000, v => this.Preferences.AardvarkI2CBaud = v);
+			}
+		}
+
+		#endregion
+
+		#region MergeCommands
+
+		public bool MergeCommands
+		{
+			get
+			{
+				return this.Preferences.MergeCommands;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.MergeCommands = v);
+			}
+		}
+
+		#endregion
+
+		#region Use Transports
+
+		public bool UseUSBTransport
+		{
+			get
+			{
+				return this.Preferences.Stellaris.UseUSBTransport;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.Stellaris.UseUSBTransport = v);
+			}
+		}
+
+		public bool UseFUSBTransport
+		{
+			get
+			{
+				return this.Preferences.Stellaris.UseFUSBTransport;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.Stellaris.UseFUSBTransport = v);
+			}
+		}
+
+		public bool UseAardvarkTransport
+		{
+			get
+			{
+				return this.Preferences.Stellaris.UseAardvarkTransport;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.Stellaris.UseAardvarkTransport = v);
+			}
+		}
+
+		public bool UseDriverTransport
+		{
+			get
+			{
+				return this.Preferences.Stellaris.UseDriverTransport;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.Stellaris.UseDriverTransport = v);
+			}
+		}
+
+		#endregion
+
+		#region Aardvark Device Settings
+
+		public bool AardvarkTargetPower
+		{
+			get
+			{
+				return this.Preferences.AardvarkTargetPower;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.AardvarkTargetPower = v);
+			}
+		}
+
+		public bool AardvarkPullupResistors
+		{
+			get
+			{
+				return this.Preferences.AardvarkPullupResistors;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.AardvarkPullupResistors = v);
+			}
+		}
+
+		#endregion
+
+		#region Port Close Time
+
+		public uint XMOSPortCloseTime
+		{
+			get
+			{
+				return this.Preferences.Xmos.MaxPortCloseTime;
+			}
+			set
+			{
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.Xmos.MaxPortCloseTime = v);
+			}
+		}
+
+		public MVVM.ValueRange XMOSPortCloseTimeRange
+		{
+			get
+			{
+				return this.GetValueRange(() => this.XMOSPortCloseTime);
+			}
+		}
+		#endregion
+
+		#endregion
+		
+		private void OnXMOSPortCloseTimeRangeChanged()
+		{
+			this.OnPropertyChanged(() => this.XMOSPortCloseTimeRange);
+			this.OnPropertyChanged(() => this.XMOSPortCloseTime);
+		}
+
+		#region Restore Defaults
+
+		public void RestoreDefaultFilePaths()
+		{
+			 this.Preferences.Database.RestoreDefaultFilePaths();
+		}
+		#endregion
+
+		#region Licensing
+
+		static UserPreferencesEntity()
+		{
+			LicenseManager.Validate(typeof(UserPreferencesEntity));
+		}
+
+		#endregion
+	}
+}

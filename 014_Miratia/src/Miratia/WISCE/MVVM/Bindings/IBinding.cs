@@ -1,0 +1,8 @@
+namespace Miratia.WISCE.MVVM.Bindings
+{
+    public interface IBinding
+	{
+		void Bind();
+        void Unbind();
+	}
+}

@@ -1,0 +1,6 @@
+namespace Miratia.WISCE.MVVM.Bindings {
+public enum UpdateMode {
+	Immediate = 0,
+	Control = 1
+}
+}

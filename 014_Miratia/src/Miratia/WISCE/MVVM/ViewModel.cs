@@ -1,0 +1,26 @@
+using System.Runtime.CompilerServices;
+using System.ComponentModel;
+
+
+namespace Miratia.WISCE.MVVM
+{
+	#region Main Class
+
+	/// <summary>
+	/// View Model
+	/// </summary>
+	public abstract class ViewModel
+		: Bindable, IViewModel
+	{
+		#region Main Constructor
+
+		/// <summary>
+		/// Constructor for ViewModel
+		/// </summary>
+		protected ViewModel() { }
+
+		#endregion 
+	}
+
+	#endregion
+}

@@ -1,0 +1,7 @@
+using System.ServiceModel;
+
+[ServiceContract]
+public interface hKbV0NIkrxmjDtgaD7cJbeLP {
+	[OperationContract]
+	byte[] EIGwTGOrLkVIf0FnPhJw9iR( byte[] d2QSbxaR18gYVFU8I0 );
+}

@@ -1,0 +1,9 @@
+namespace IntelliLock.Licensing
+{
+	internal enum LicenseLocation
+	{
+		Inbuilt,
+		ExternalAssembly,
+		HDD
+	}
+}

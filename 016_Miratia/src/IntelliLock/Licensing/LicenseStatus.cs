@@ -1,0 +1,20 @@
+namespace IntelliLock.Licensing
+{
+	internal enum LicenseStatus
+	{
+		NotChecked,
+		Licensed,
+		EvaluationMode,
+		EvaluationExpired,
+		LicenseFileNotFound,
+		HardwareNotMatched,
+		InvalidSignature,
+		ServerValidationFailed,
+		Deactivated,
+		Reactivated,
+		FloatingLicenseUserExceeded,
+		FloatingLicenseServerError,
+		FullVersionExpired,
+		FloatingLicenseServerTimeout
+	}
+}

@@ -1,0 +1,245 @@
+/*
+ * A Windows Forms user control that holds a register map entity and the settings for showing it in
+ * a SourceGrid grid. The constructor first builds the designer components. It then creates a
+ * tooltip controller and a reset-button cell controller and keeps both in fields. Column widths,
+ * header texts and row heights are fixed constants, and the format, alignment and row-height
+ * settings are stored values that nothing here reacts to.
+ */
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using SourceGrid;
+using SourceGrid.Cells.Controllers;
+using Miratia.WISCE.Common;
+using Miratia.WISCE.Entities;
+using Miratia.WISCE.MVVM.Bindings;
+
+namespace Miratia.WISCE.UI.Views.Registers
+{
+	public partial class RegisterMapControl : UserControl
+	{
+        #region Enums
+
+        /// <summary>
+        /// Zero-based grid column positions in display order, so Value is column 4.
+        /// </summary>
+        protected enum GridColumnIndexes
+        {
+            Address = 0,
+            Description,
+            Read,
+            Write,
+            Value
+        }
+
+        /// <summary>
+        /// Distinguishes a selection change made by the user from one the code makes itself.
+        /// </summary>
+        protected enum GridSelectionChangeType
+        {
+            ChangedByUser,
+            ChangedInternally
+        }
+
+        #endregion
+
+        #region Constants
+
+        /// <summary>
+        /// Default widths for the five columns, in the order of GridColumnIndexes; COL_DESC_LARGE
+        /// is a wider choice for the register column.
+        /// </summary>
+        private const int COL_ADDR = 25;
+        private const int COL_DESC = 68;
+        private const int COL_DESC_LARGE = 192;
+        private const int COL_READ = 32;
+        private const int COL_WRITE = 39;
+        private const int COL_VALUE = 54;
+        private const int COL_VALUE_EXTRA_WIDTH = 43;
+
+        private const string COL_ADDR_HEADER_TEXT = "Address";
+        private const string COL_DESC_HEADER_TEXT = "Register";
+        private const string COL_READ_HEADER_TEXT = "Read";
+        private const string COL_WRITE_HEADER_TEXT = "Write";
+        private const string COL_VALUE_HEADER_TEXT = "Value";
+        /// <summary>
+        /// Used with string.Format, so column 3 gets the header "Bit 3".
+        /// </summary>
+        private const string COL_BIT_HEADER_FORMAT = "Bit {0}";
+
+        private const int GRID_FIRST_INDEX = 0;
+        private const int COL_EXTRA_PADDING = 20;
+
+        /// <summary>
+        /// Static, so all instances share one of each controller; Lazy&lt;T&gt; builds it on the
+        /// first read of Value, with thread-safe creation by default.
+        /// </summary>
+        private static Lazy<SourceGrid.Cells.Commands.WISCEButtonController> s_WISCEButtonController = new Lazy<SourceGrid.Cells.Commands.WISCEButtonController>();
+        private static Lazy<SourceGrid.Cells.Commands.WISCETrackBarController> s_WISCETrackBarController = new Lazy<SourceGrid.Cells.Commands.WISCETrackBarController>();
+
+        public const int GRID_REGULAR_ROW_HEIGHT = 27;
+        /// <summary>
+        /// Twice the regular height, so 54.
+        /// </summary>
+        public const int GRID_LARGE_ROW_HEIGHT = GRID_REGULAR_ROW_HEIGHT * 2;
+        public const uint ROW_HEIGHT_BITWIDTH_THRESHOLD = 32;
+
+        #endregion
+
+        #region Fields
+
+        private ToolTipText m_ToolTipText;
+        private SourceGrid.Cells.Controllers.Button m_ResetButton;
+        private int m_ColumnCount;
+        private RegisterMapEntity m_RegisterMap;
+        private bool m_Initialised;
+        private BindingCollection m_Bindings;
+        private GridSelectionChangeType m_SelectionChangeType;
+        private IContainer components;
+        private Grid m_Grid;
+
+        #endregion
+
+        #region Constructor
+
+        public RegisterMapControl()
+        {
+            InitializeComponent();
+
+            ToolTipText tipText = new ToolTipText();
+
+            m_ToolTipText = tipText;
+            // With automatic display off, the tooltip appears only when the code asks for it.
+            tipText.ShowAutomatic = false;
+
+
+            SourceGrid.Cells.Controllers.Button resetButton = new SourceGrid.Cells.Controllers.Button();
+
+            m_ResetButton = resetButton;
+            // The button controller handles neither activation nor focus changes on its own, and
+            // no focus style is drawn for it.
+            resetButton.AutomaticActivation = false;
+            resetButton.AutomaticFocusChange = false;
+            resetButton.FocusStyle = FocusStyle.None;
+        }
+
+        #endregion
+
+        #region Dispose
+
+        /// <summary>
+        /// Designer components are released only on an explicit Dispose, not from a finalizer;
+        /// base.Dispose always runs.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+                components.Dispose();
+
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
+        /// A plain stored value; the grid does not update it here.
+        /// </summary>
+        public Miratia.WISCE.Entities.RegisterMapIndex SelectedIndex
+        {
+            get;
+            set;
+        }
+
+        private RegisterMapControl.GridSelectionChangeType SelectionChangeType
+        {
+            get
+            {
+                return m_SelectionChangeType;
+            }
+
+            set
+            {
+                m_SelectionChangeType = value;
+            }
+        }
+
+        #endregion
+
+        public RegisterMapEntity RegisterMap
+        {
+            get
+            {
+                return m_RegisterMap;
+            }
+
+            set
+            {
+                // Store the register map
+                m_RegisterMap = value;
+            }
+        }
+
+        private int InternalColumnCount
+        {
+            get
+            {
+                return m_ColumnCount;
+            }
+        }
+
+        protected int ColumnCount
+        {
+            get
+            {
+                return this.InternalColumnCount;
+            }
+        }
+
+        /// <summary>
+        /// Read straight from the grid, so it counts the rows actually present, while ColumnCount
+        /// returns the stored m_ColumnCount field.
+        /// </summary>
+        protected int RowCount
+        {
+            get
+            {
+                return m_Grid.RowsCount;
+            }
+        }
+        /// <summary>
+        /// Hidden from the Properties window and left out of designer-generated code, so these
+        /// settings are set only at run time.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        [Browsable(false)]
+        public DisplayFormat RegisterFormat
+        {
+            get;
+            set;
+        }
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public DisplayFormat ValueFormat
+        {
+            get;
+            set;
+        }
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        [Browsable(false)]
+        public NameAlignment FieldNameAlignment
+        {
+            get;
+            set;
+        }
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public RowHeightSize RowHeight
+        {
+            get;
+            set;
+        }
+
+        public void AdjustColumnSizes()
+        {
+        }
+	}
+}

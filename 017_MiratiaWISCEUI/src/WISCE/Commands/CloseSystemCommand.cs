@@ -1,0 +1,31 @@
+namespace Miratia.WISCE.UI.WISCE.Commands
+{
+    using MVVM.Documents;
+    using Miratia.WISCE.Entities;
+    using Miratia.WISCE.UI.Views;
+
+using System.Runtime.CompilerServices;
+
+    /// <summary>
+    /// This command is used to close the current system (and switch it offline) in the application.
+    /// </summary>
+    public class CloseSystemCommand : UICommandBase
+    {
+        /// <summary>
+        /// Instantiates the command.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+public CloseSystemCommand()
+            
+        {
+        }
+
+        /// <summary>
+        /// Executes the command.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+protected override void Execute()
+        {
+        }
+    }
+}

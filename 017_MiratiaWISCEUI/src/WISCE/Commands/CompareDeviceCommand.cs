@@ -1,0 +1,133 @@
+/*
+ * Coordinates a comparison run as an asynchronous UI command and keeps its state between calls.
+ * One comparison log is created in the constructor and kept for the command's lifetime. Each run
+ * empties the log, so results never carry over from one run to the next. Execute raises the
+ * comparing flag, clears the log and then passes the command to the global behaviours. Only the
+ * device-closing handler lowers the flag again, so a run counts as in progress until a device
+ * closes.
+ */
+namespace Miratia.WISCE.UI.WISCE.Commands
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Windows.Forms;
+    using MVVM.Documents;
+    using Miratia.WISCE.Core.Tool.Dp3.Tp3;
+    using Miratia.WISCE.Core.Tool.Factory;
+    using Miratia.WISCE.Core.Tool.System;
+    using Miratia.WISCE.Entities;
+    using Miratia.WISCE.UI.Desktop;
+    using Miratia.WISCE.UI.Docking;
+    using Miratia.WISCE.UI.WISCE.Documents;
+    using Miratia.WISCE.UI.WISCE.ViewModels.Grids;
+    using Miratia.WISCE.UI.Views;
+    using Miratia.WISCE.UI.WISCE.Commands.Managers;
+    using Miratia.WISCE.UI.WISCE.Systems.Commands.OTEPlugin;
+
+    using MVVM.Data;
+using MVVM.Application;
+using MVVM.Rendering;
+using Miratia.WISCE.UI.WISCE.Systems.Documents;
+using Miratia.WISCE.UI.Views.Document_Services;
+using Miratia.WISCE.UI.WISCE.Systems.Managers;
+using Miratia.WISCE.UI.WISCE.ViewModels.Systems;
+using Miratia.WISCE.UI.WISCE.Services;
+using Miratia.WISCE.OtIf.TP3;
+using Miratia.WISCE.OtIf.Utilities.Filters;
+using Miratia.WISCE.Core.Utilities;
+using Miratia.WISCE.Core.Utilities.Extensions;
+using Miratia.WISCE.Core.Tool.Systems;
+using Miratia.WISCE.Core.Tool.Factorys;
+    using Miratia.WISCE.UI.WISCE.DocumentHandlers;
+    using Miratia.WISCE.UI.WISCE.PopUps;
+    using Miratia.WISCE.PropertyEditor;
+
+using System.Runtime.CompilerServices;
+
+    /// <summary>
+    /// Compare Device has the following results objects - 
+    ///  Total : mismatches + not in either + errors + ignored 
+    /// - Mismatch - data values differ in at least one byte
+    /// - NotInEither - device file has entry not found in system
+    /// - Errors - device file has entry, data in both file and system but the data is different in file to that of the system
+    /// - Device Files - device files containing entries
+    /// </summary>
+    public class CompareDeviceCommand : Miratia.WISCE.UI.Views.Commands.UIAsyncCommand
+    {
+        /// <summary>Holds the device selected to be compared</summary>
+
+        private DeviceEntity selectedDevice;
+
+        // holds the currently selected device
+
+        private DeviceEntity currentDevice;
+
+        // indicates whether the selected entries are already being compared
+
+        private bool isComparing;
+
+        // the log of comparisons
+
+        private System.Collections.Generic.List<CompareResultEntity> comparisonLog;
+
+        /// <summary>
+        /// Sets the parameters and information for the command.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+public CompareDeviceCommand()
+            
+        {
+            // The log is created once here and then reused. Execute only clears it, so it must
+            // exist before the first run. No method in this class reassigns it, so it is never
+            // null afterwards.
+            comparisonLog = new List<CompareResultEntity>();
+        }
+
+        /// <summary>
+        /// Presents the user with the device comparison window if the command is valid for the current situation and if the user preferences have enabled it.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+public override void Invoke()
+        {
+        }
+
+        /// <summary>
+        /// Runs the comparison process.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+protected override void Execute()
+        {
+            // Each run marks a comparison as in progress and empties the previous run's results,
+            // so a second Execute throws away the first run's log instead of adding to it. Only
+            // OnDeviceClosing lowers this flag, so it stays set if ExecuteAll throws.
+            isComparing = true;
+
+            // Clear the comparison log
+
+            comparisonLog.Clear();
+
+            // Do any remaining global behaviours
+            BehaviourProvider.ExecuteAll(this);
+        }
+
+        /// <summary>
+        /// Performs the comparison against the device using the allocated system.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+private void CompareDevice(DeviceEntity device)
+        {
+        }
+        /// <summary>
+        /// Event handler for device closing
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+public void OnDeviceClosing(object sender, EventArgs e)
+        {
+            // Closing a device ends the comparing state but leaves the log as it is, so the last
+            // run's results stay until the next Execute clears them.
+            isComparing = false;
+        }
+    }
+}

@@ -1,0 +1,28 @@
+/*
+ * Opens the device configuration dialog for the current system's selected device, passing the
+ * hardware along. The dialog's result is ignored, so unlike the system editor this command sends
+ * no notification afterwards.
+ */
+using Miratia.WISCE.UI.Views;
+using Miratia.WISCE.UI.Views.Commands;
+using Miratia.WISCE.UI.WISCE.Dialogs;
+
+namespace Miratia.WISCE.UI.WISCE.Commands
+{
+    /// <summary>
+    /// Command to edit the selected device
+    /// </summary>
+    public class EditDeviceCommand : UICommandBase
+    {
+        #region Functions
+
+        /// <summary>
+        /// Executes the command.
+        /// </summary>
+        protected override void Execute()
+        {
+            ConfigureDeviceDialog.ShowDialog((Entities.DeviceEntity)this.CurrentSystem.SelectedDevice, this.Hardware, true);
+        }
+        #endregion Functions
+    }
+}

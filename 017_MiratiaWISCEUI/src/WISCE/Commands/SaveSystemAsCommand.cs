@@ -1,0 +1,27 @@
+/*
+ * Defines the save-system-as command as a UI command with no fields, whose parameterless
+ * constructor chains to the base and whose Execute override is empty.
+ */
+using System.Windows.Forms;
+using Miratia.WISCE.UI.WISCE.Dialogs;
+using Miratia.WISCE.UI.Views;
+using Miratia.WISCE.UI.Views.Common;
+
+namespace Miratia.WISCE.UI.WISCE.Commands
+{
+	/// <summary>
+	/// Create a new SaveSystemAsCommand.
+	/// </summary>
+	public class SaveSystemAsCommand : UICommandBase
+	{
+		
+		public SaveSystemAsCommand()
+			: base()
+		{
+		}
+		
+		protected override void Execute()
+		{
+		}
+	}
+}

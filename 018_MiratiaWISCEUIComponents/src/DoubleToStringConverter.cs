@@ -1,0 +1,39 @@
+#region Using directives
+
+using System;
+
+using System.Windows.Forms;
+
+#endregion
+
+namespace Miratia.WISCE.UIComponents
+{
+  /// <summary>
+  /// This converter is for converting a double value, extracted from some data, into a string 
+  /// value that may be displayed.
+  /// </summary>
+  public class DoubleToStringConverter :
+    IFieldConverter<String>,
+    IValueConverter
+  {
+    #region IFieldConverter<String> Members
+
+    /// <summary>
+    /// See <see cref="IFieldConverter{T}.Convert"/> for a full description.
+    /// </summary>
+    public String Convert(Object value)
+    {
+      return null;
+    }
+
+    /// <summary>
+    /// See <see cref="IFieldConverter{T}.ConvertBack"/> for a full description.
+    /// </summary>
+    public Object ConvertBack(Object value)
+    {
+      return null;
+    }
+  }
+
+  #endregion
+}

@@ -1,0 +1,783 @@
+#region Using Directives
+
+using System;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.Text;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+using ChartDirector;
+using Miratia.WISCE.Common;
+using Miratia.WISCE.Plugins;
+
+#endregion
+
+namespace Miratia.WISCE.UIComponents
+{
+    /// <summary>
+    /// ToolboxBitmap(typeof(MultiFieldChart)) looks for an embedded bitmap resource named after
+    /// this type. If none is found, the toolbox falls back to a default icon.
+    /// </summary>
+    [ToolboxItem(true)]
+    [ToolboxBitmap(typeof(MultiFieldChart))]
+    public class MultiFieldChart : UserControl, IPluginControl, IPoller
+    {
+        #region Public Static Fields
+        /// <summary>
+        /// These public static fields are mutable and shared by every chart instance in the
+        /// process, so assigning one changes the look of all charts drawn afterwards.
+        /// </summary>
+        public static int LineWidthZero = 0;
+        public static int LineWidthTwo = 2;
+        public static int InvisibleTicks = -1;
+        public static Color LegendBoxBackgroundColorDarkGray = Color.FromKnownColor(KnownColor.DarkGray);
+        public static bool HorizontalLegendBox = false;
+        public static string LegendFontArialBold = "Arial Bold";
+        public static int DefaultLegendFontSize = 8;
+        /// <summary>
+        /// Passed through to ChartDirector as its alignment code. Keep it in step with the other
+        /// legend settings rather than changing it on its own.
+        /// </summary>
+        public static int LegendBoxAlignmentTopLeft = 7;
+        /// <summary>
+        /// The minor tick frequency is half the major one, so every second minor tick lands on a
+        /// major tick (25 * 2 = 50).
+        /// </summary>
+        public static int DefaultMajorTickFrequency = 50;
+        public static int DefaultMinorTickFrequency = 25;
+        #endregion
+
+        #region Private Fields
+        /// <summary>
+        /// Static, so all instances share the same zoom step.
+        /// </summary>
+        private static double defaultZoomRatio = 0.9;
+        private static string chartLicenseCode = "<CHARTDIRECTOR-LICENSE-CODE>";
+
+        private GridType gridType;
+        private WISCEPluginControl _PluginControl;
+
+        private int pollingInterval;
+        private int pollingTimeElapsed;
+        private bool polling;
+        private int pollingTimeElapsed2ndTimer;
+        private int pollingInterval2ndTimer;
+        private Control parent;
+        private bool receivedFirstLicenseCheckResult;
+        private bool firstDataLoad;
+        private string chartTitle;
+        private String xAxisTitle;
+        private string yAxisTitle;
+        private Color backgroundColor;
+        private Color plotAreaColor;
+        private Color gridColor;
+        private Color dashLineColor;
+        private int xAxisLowerLimit;
+        private int xAxisUpperLimit;
+        private String[] colorset;
+        private double xAxisLabelAngle;
+        private double xSettlingtimeTotal;
+        private double xSettlingtime;
+        private double ySettlingtimeTotal;
+        private double ySettlingtime;
+        private Padding plotMargins;
+        private ChartDirector.XYChart m_fieldChart;
+        private ChartDirector.XYChart m_cloneChart;
+        private ObservableCollection<ChartDataSourceInfo> datasources;
+        private bool chartConfigured;
+        private bool dataConfigured;
+        private bool mouseDown;
+        private bool xZoomed;
+        private bool yZoomed;
+        private bool redrawPending;
+        private int selectedXIndex;
+        private bool hasSelectedX;
+        private int selectedYIndex;
+        private bool hasSelectedY;
+        private bool errorSet;
+        private StringBuilder errorMessages;
+        #endregion
+
+        #region Controls
+        private IContainer components;
+        private FlowLayoutPanel m_buttonFlowPanel;
+        private RadioButton m_xyRadioButton;
+        private RadioButton m_xRadioButton;
+        private RadioButton m_yRadioButton;
+        private Button m_ZoomInBtn;
+        private Button m_ZoomOutBtn;
+        private Button m_updateBtn;
+        private ChartDirector.WinChartViewer m_chartViewer;
+        private ChartDirector.WinChartViewer m_cloneViewer;
+        private Panel m_xRangePanel;
+        private NumericUpDown m_xMinUpDown;
+        private NumericUpDown m_xMaxUpDown;
+        private Panel m_yRangePanel;
+        private NumericUpDown m_yMinUpDown;
+        private NumericUpDown m_yMaxUpDown;
+        /// <summary>
+        /// The thumbnail's type name is used exactly as it appears in the referenced assembly.
+        /// </summary>
+        private EHIAALNGFHFGCKPCKHLAPJEIOCAHPCACHJLP.FACOFCNNNINCLCELMCLJNBAKCJICFJPGJHHP m_thumbnail;
+        private Label m_zoomLabel;
+        private TrackBar m_zoomTrackBar;
+        private Button m_modPanelButton;
+        private Button m_resetBtn;
+        private Label m_xRangeLabel;
+        private Label m_xToLabel;
+        private Label m_yRangeLabel;
+        private Label m_yToLabel;
+        private Label m_errorLabel;
+        private TableLayoutPanel m_controlPanelLayout;
+        private TableLayoutPanel m_mainLayout;
+        #endregion
+
+        /// <summary>
+        /// InitializeComponent creates the child controls, so it has to run before any property
+        /// setter or handler touches them.
+        /// </summary>
+        public MultiFieldChart()
+            : base()
+        {
+            InitializeComponent();
+        }
+
+        #region Private Event Handlers
+        private void OnDataSourcesCollectionChanged(object sender,
+            NotifyCollectionChangedEventArgs e)
+        {
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+        }
+
+        private void InitializeComponent()
+        {
+        }
+        #endregion
+
+        #region Public Properties
+        /// <summary>
+        /// DefaultValue only tells the designer when to skip serialising and what Reset restores;
+        /// it never initialises pollingInterval.
+        /// </summary>
+        [Category("WISCE™")]
+        [DefaultValue(500)]
+        [Description("The polling interval in milliseconds. If set to zero the poll interval " +
+            "will be taken from the datasources.")]
+        [Browsable(true)]
+        public int PollingInterval
+        {
+            get { return 0; }
+            set
+            {
+               
+            }
+        }
+
+        /// <summary>
+        /// As with PollingInterval, DefaultValue here affects designer serialisation only, not the
+        /// value the getter returns.
+        /// </summary>
+        [Browsable(true), DefaultValue(false), Description("If the data source should poll. If the chart's PollingInterval is set to zero the Polling setting will be taken from the datasources."), Category("WISCE™")]
+        public bool Polling
+        {
+            get { return true; }
+            set
+            {
+               
+            }
+
+        }
+
+        [Category("WISCE™"), DefaultValue(false), Description("If the data sources notify even if the data is unchanged. If the chart's PollingInterval is set to zero the PollNotifyUnchanged setting will be taken from the datasources."), Browsable(true)]
+        public bool PollNotifyUnchanged
+        {
+            get { return true; }
+            set
+            {
+                
+            }
+        }
+
+        /// <summary>
+        /// Hidden from the property grid so the plugin host, not the designer, is the one that
+        /// supplies this reference.
+        /// </summary>
+        [Browsable(false)]
+        public WISCEPluginControl PluginControl
+        {
+            get
+            {
+                return _PluginControl;
+            }
+            set
+            {
+                
+            }
+        }
+
+        /// <summary>
+        /// DesignerSerializationVisibility.Content makes the designer write the items into the
+        /// collection returned by the getter instead of assigning a new one, so the getter must
+        /// hand back a live, non-null instance.
+        /// </summary>
+        [Description("The DataSources the chart uses."), Browsable(true), DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("WISCE™")]
+        public System.Collections.ObjectModel.Collection<ChartDataSourceInfo> DataSources
+        {
+            // The ObservableCollection is exposed as its Collection base type, but items added or
+            // removed through that base type still raise CollectionChanged, because
+            // ObservableCollection overrides the protected insert and remove methods.
+            get { return datasources; }
+            set
+            {
+                
+            }
+        }
+
+        [Category("WISCE™ Chart Components"), Browsable(true), Description("The title of the chart.")]
+        public string ChartTitle
+        {
+            get
+            {
+               return null;
+            }
+            set
+            {
+               
+            }
+        }
+
+        [Category("WISCE™ Chart Components"), Browsable(true), Description("If the control panel on the bottom of the chart is visible.")]
+        public bool ControlPanelVisible
+        {
+            get
+            {
+                return true;
+            }
+            set
+            {
+               
+            }
+        }
+
+        [Description("The title of the x axis."), Category("WISCE™ Chart Components"), Browsable(true)]
+        public string XAxisTitle
+        {
+            get
+            {
+                return xAxisTitle;
+            }
+            set
+            {
+                
+            }
+        }
+
+        [Browsable(true), Description("The title of the y axis."), Category("WISCE™ Chart Components")]
+        public string YAxisTitle
+        {
+            get
+            {
+                return null;
+            }
+            set
+            {
+                
+            }
+        }
+
+        [Category("WISCE™ Chart Components"), Description("The colour of the background."), Browsable(true)]
+        public System.Drawing.Color BackgroundColor
+        {
+            get
+            {
+                return backgroundColor;
+            }
+            set
+            {
+                
+            }
+        }
+
+        [Category("WISCE™ Chart Components"), Description("The colour of the plot area."), Browsable(true)]
+        public Color PlotAreaColor
+        {
+            get
+            {
+                return plotAreaColor;
+            }
+            set
+            {
+                
+            }
+        }
+
+        [Browsable(true), Category("WISCE™ Chart Components"), Description("The colour of the grid lines.")]
+        public System.Drawing.Color GridColor
+        {
+            get
+            {
+                return gridColor;
+            }
+            set
+            {
+                
+            }
+        }
+
+        [Description("The colour of the dash lines for the coordinate indicators."), Category("WISCE™ Chart Components"), Browsable(true)]
+        public Color DashLineColor
+        {
+            get
+            {
+                return dashLineColor;
+            }
+            set
+            {
+                
+            }
+        }
+
+        [Description("The margins around the plot."), Category("WISCE™ Chart Components"), Browsable(true)]
+        public Padding PlotMargins
+        {
+            get
+            {
+                return plotMargins;
+            }
+            set
+            {
+                
+            }
+        }
+
+        [Category("WISCE™ Chart Components"), Description("The lower limit of the x axis."), Browsable(true)]
+        public double XAxisLowerLimit
+        {
+            // xAxisLowerLimit is stored as an int and widened to double for ScaleValue, so any
+            // value kept in the field has no fractional part.
+            get
+            {
+                return ScaleValue(xAxisLowerLimit);
+            }
+            set
+            {
+                
+            }
+        }
+
+        [Browsable(true), Description("The upper limit of the x axis."), Category("WISCE™ Chart Components")]
+        public double XAxisUpperLimit
+        {
+            // Same int-to-double path as XAxisLowerLimit.
+            get
+            {
+                return ScaleValue(xAxisUpperLimit);
+            }
+            set
+            {
+                
+            }
+        }
+
+        [Browsable(true), Description("The lower limit of the y axis."), Category("WISCE™ Chart Components")]
+        public double YAxisLowerLimit
+        {
+            get
+            {
+                return 0;
+            }
+            set
+            {
+                
+            }
+        }
+
+        [Description("The upper limit of the y axis."), Browsable(true), Category("WISCE™ Chart Components")]
+        public double YAxisUpperLimit
+        {
+            get
+            {
+                return 0;
+            }
+            set
+            {
+                
+            }
+        }
+
+        [Browsable(true), Description("The angle of the X axis labels."), Category("WISCE™ Chart Components")]
+        public double XAxisLabelAngle
+        {
+            get
+            {
+                // xAxisLabelAngle is already a double and goes through the same ScaleValue step as
+                // the axis limits.
+                return ScaleValue(xAxisLabelAngle);
+            }
+            set
+            {
+                
+            }
+        }
+
+        [Browsable(true), Category("WISCE™ Chart Components"), Description("If the x axis is logarithmic.")]
+        public bool IsXAxisLogarithmic
+        {
+            get
+            {
+                return true;
+            }
+            set
+            {
+               
+            }
+        }
+
+        [Category("WISCE™ Chart Components"), Browsable(true), Description("If the y axis is logarithmic.")]
+        public bool IsYAxisLogarithmic
+        {
+            get
+            {
+                return true;
+            }
+            set
+            {
+                
+            }
+        }
+
+        [Description("If the control buttons in the control panel on the bottom of the chart are visible."), Browsable(true), Category("WISCE™ Chart Components")]
+        public bool ControlButtonsVisible
+        {
+            get
+            {
+                return true;
+            }
+            set
+            {
+                
+            }
+        }
+
+        [Description("If the x axis range control in the control panel on the bottom of the chart is visible."), Category("WISCE™ Chart Components"), Browsable(true)]
+        public bool XRangeControlVisible
+        {
+            get
+            {
+                return true;
+            }
+            set
+            {
+                
+            }
+        }
+
+        [Category("WISCE™ Chart Components"), Browsable(true), Description("If the y axis range control in the control panel on the bottom of the chart is visible.")]
+        public bool YRangeControlVisible
+        {
+            get
+            {
+                return true;
+            }
+            set
+            {
+                
+            }
+        }
+
+        [Category("WISCE™ Chart Components"), Description("If the thumbnail in the control panel on the bottom of the chart is visible."), Browsable(true)]
+        public bool ThumbnailVisible
+        {
+            get
+            {
+                return true;
+            }
+            set
+            {
+                
+            }
+        }
+
+        [Category("WISCE™ Chart Components"), Browsable(true), Description("If the zoom control in the control panel on the bottom of the chart is visible.")]
+        public bool ZoomControlVisible
+        {
+            get
+            {
+                return true;
+            }
+            set
+            {
+                
+            }
+        }
+
+        [Description("The height of the control panel on the bottom of the chart."), Category("WISCE™ Chart Components"), Browsable(true)]
+        public int ControlPanelHeight
+        {
+            get
+            {
+                return 0;
+            }
+            set
+            {
+               
+            }
+        }
+
+        [Category("WISCE™ Chart Components"), Browsable(true), Description("The types of grid lines the chart is going to show.")]
+        public GridType GridType
+        {
+            get
+            {
+                return gridType;
+            }
+            set
+            {
+                
+            }
+        }
+
+        #endregion
+        
+        private void m_updateBtn_Click(object sender, EventArgs e)
+        {
+
+        }
+
+        #region Control Panel Button Event Handlers
+
+        private void m_ZoomInBtn_Click(object sender, EventArgs e)
+        {
+
+        }
+
+        private void m_ZoomOutBtn_Click(object sender, EventArgs e)
+        {
+
+        }
+
+        private void m_XzoomInBtn_Click(object sender, EventArgs e)
+        {
+
+
+        }
+
+        private void m_XzoomOutBtn_Click(object sender, EventArgs e)
+        {
+
+        }
+
+        private void m_YzoomInBtn_Click(object sender, EventArgs e)
+        {
+
+
+
+        }
+
+        private void m_YzoomOutBtn_Click(object sender, EventArgs e)
+        {
+
+        }
+
+        private void m_logCheckBox_CheckedChanged(object sender, EventArgs e)
+        {
+
+        }
+
+        private void cmbArith_SelectedIndexChanged(object sender, EventArgs e)
+        {
+
+        }
+
+        private void numericUpDown_ValueChanged(object sender, EventArgs e)
+        {
+
+        }
+       
+        #endregion
+        #region IPollingControl Members
+
+
+        public void DataSource_ValueChange(object caller, IBaseDataSource dataSource)
+        {
+         
+        }
+
+        public void SetError(string value)
+        {
+
+        }
+
+        #endregion
+
+        #region Protected Event Handlers
+
+        private void MultiFieldChart_Paint(object sender, PaintEventArgs e)
+        {
+
+        }
+        private void MultiFieldChart_Layout(object sender, LayoutEventArgs e)
+        {
+
+        }
+        private void MultiFieldChart_Resize(object sender, EventArgs e)
+        {
+
+        }
+        #endregion
+
+        #region Private Chart Methods
+
+        private void DisplaySeries(object sender, ChartDirector.WinViewPortEventArgs e)
+        {
+
+        }
+
+        private void DrawCursorLines(ChartDirector.XYChart chart, int x, int y)
+        {
+
+        }
+
+        #endregion
+
+        #region Private Chart Methods
+
+        private void ConfigureChart(ChartDirector.WinChartViewer viewer)
+        {
+
+        }
+
+        private void ConfigureCloneChart(ChartDirector.WinChartViewer viewer)
+        {
+
+        }
+
+        private void ConfigureData()
+        {
+
+        }
+
+        private void FormatAxisScale(ChartDirector.WinChartViewer viewer,
+                    bool xAxisLogarithmic)
+        {
+
+        }
+
+        private void DisplayChart(ChartDirector.XYChart chart,
+            ChartDirector.WinChartViewer viewer)
+        {
+
+        }
+
+        private void DisplayCloneChart(ChartDirector.XYChart chart,
+            ChartDirector.WinChartViewer viewer)
+        {
+
+
+        }
+
+        private void DrawChartAnnotations(ChartDirector.XYChart chart,
+            ChartDirector.WinChartViewer viewer)
+        {
+
+        }
+
+        private void RefreshViewer(ChartDirector.WinChartViewer viewer)
+        {
+
+        }
+
+        private void UpdateControlPanelLayout()
+        {
+
+        }
+
+        private double ScaleValue(double value)
+        {
+            return 0;
+        }
+        
+        #endregion
+
+        #region Private Event Handlers
+
+        private void UpdateAxisScaleLabels(object sender, EventArgs e)
+        {
+
+        }
+
+        private void SetIndicesFromMouse()
+        {
+
+        }
+
+        private void pollTimer_Tick(object sender, EventArgs e)
+        {
+
+        }
+
+        private void m_idlePoller_PollComplete(object sender, EventArgs e)
+        {
+           
+
+        }
+
+
+        #endregion
+        #region Protected Event Handlers
+
+        #region Chart Mouse Event Handlers
+
+        private void chartViewer_MouseMove(object sender, MouseEventArgs e)
+        {
+
+        }
+
+        private void chartViewer_MouseDown(object sender, MouseEventArgs e)
+        {
+
+        }
+
+        private void chartViewer_MouseUp(object sender, MouseEventArgs e)
+        {
+
+        }
+
+        private void cloneViewer_MouseDown(object sender, MouseEventArgs e)
+        {
+
+        }
+
+        private void thumbnail_MouseClick(object sender, MouseEventArgs e)
+        {
+
+        }
+
+        #endregion
+        #region Control Panel Event Handlers
+        private void m_modPanelButton_Click(object sender, EventArgs e)
+        {
+
+        }
+        #endregion
+        #region ListSelect Event Handlers
+
+        private void m_drawRangeComboBox_SelectedIndexChanged(object sender, EventArgs e)
+        {
+
+        }
+        private void MultiFieldChart_Load(object sender, EventArgs e)
+        {
+
+        }
+
+        #endregion
+
+        #endregion
+    }
+}
