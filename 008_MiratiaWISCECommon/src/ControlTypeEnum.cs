@@ -11,6 +11,8 @@ namespace Miratia.WISCE.Common
         /// functionality.
         /// </summary>
         /// <seealso cref="Library.ControlValueHandling"/>
+        Unknown = -1,
+
         Default = 0,
 
         /// <summary>

@@ -6,6 +6,10 @@ namespace Miratia.WISCE.Common
     public enum DSPCoreType
     {
         /// <summary>
+        /// No core.
+        /// </summary>
+        NONE = 0x00,
+        /// <summary>
         /// Core is an ADSP1.
         /// </summary>
         ADSP1 = 0x01,

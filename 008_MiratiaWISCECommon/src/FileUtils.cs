@@ -50,7 +50,7 @@ namespace Miratia.WISCE.Common
         {
             try
             {
-                using ( FileStream fStream = new FileStream( fileName, FileMode.OpenOrCreate, FileAccess.Write ) )
+                using ( FileStream fStream = new FileStream( fileName, FileMode.Create, FileAccess.Write ) )
                 {
                     using ( BinaryWriter bStream = new BinaryWriter( fStream ) )
                     {

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 
-using Miratia.Controls;
 using Miratia.WISCE.Common;
 using Miratia.WISCE.Common.CoreInterfaces;
 

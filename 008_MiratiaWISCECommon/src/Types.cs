@@ -177,6 +177,7 @@ namespace Miratia.WISCE.Common
         Power2,
         Compound,
         Value,
+        VARIABLE,
     }
 
     [Scope(Scope.ScopeExtent.CommonInterfaces)]

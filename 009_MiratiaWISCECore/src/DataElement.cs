@@ -21,7 +21,6 @@ using Miratia.WISCE.DTOs;
 using Miratia.WISCE.IDeviceAccess;
 
 using Miratia.WISCE.Plugins;
-using Miratia.WISCE.Plugins.Device;
 
 #endregion
 

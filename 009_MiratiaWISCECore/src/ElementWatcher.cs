@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Miratia.WISCE.Common.ICore;
-using Protection;
 using Licensing;
 
 

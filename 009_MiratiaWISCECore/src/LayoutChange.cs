@@ -1,5 +1,4 @@
 using Miratia.WISCE.Common;
-using Miratia.WISCE.Common.ICore.ICommunication;
 using Miratia.WISCE.DTOs;
 using Miratia.WISCE.DTOs.Diagramming;
 using Miratia.WISCE.Common.ICore;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Licensing;
-using Protection;
 using Miratia.WISCE.DTOs;
 using Miratia.WISCE.Plugins;
 

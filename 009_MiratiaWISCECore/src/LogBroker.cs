@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using Licensing;
-using Protection;
 using Miratia.WISCE.Licence;
 using Miratia.WISCE.Plugins;
 

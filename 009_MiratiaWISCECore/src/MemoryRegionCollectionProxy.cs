@@ -2,7 +2,6 @@ using Miratia.WISCE.Common.ICore;
 using Miratia.WISCE.DTOs;
 using Miratia.WISCE.IDeviceAccess;
 
-using BinaryReader = Miratia.WISCE.DTOs.BinaryReader;
 
 namespace Miratia.WISCE.Core
 {

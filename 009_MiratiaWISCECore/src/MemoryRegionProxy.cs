@@ -1,6 +1,5 @@
 namespace Miratia.WISCE.Core
 {
-    using Properties;
     using System;
     using System.ComponentModel;
     using System.ComponentModel.Design;

@@ -3,13 +3,8 @@ using System.Runtime.ExceptionServices;
 using System.Xml;
 using System.Xml.Schema;
 using Miratia.WISCE.Common;
-using Miratia.WISCE.Core.Exceptions;
-using Miratia.WISCE.DTOs.Ports;
-using Block = Miratia.WISCE.DTOs.Panels.Block;
 using Panel = Miratia.WISCE.DTOs.Panels.Panel;
-using Port = Miratia.WISCE.DTOs.Ports.Port;
 using Miratia.WISCE.Licence;
-using Miratia.WISCE.Common.Tasks;
 using Miratia.WISCE.Common.ICore;
 
 namespace Miratia.WISCE.Core

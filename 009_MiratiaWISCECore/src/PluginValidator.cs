@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Licensing;
-using Protection;
 using Miratia.WISCE.Common;
 using Miratia.WISCE.Licence;
 using Miratia.WISCE.Plugins;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Miratia.WISCE.Common.ICore;
-using Protection;
 using Licensing;
 
 

@@ -2,7 +2,6 @@ namespace Miratia.WISCE.Core {using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Miratia.WISCE.Common.ICore;
-using Protection;
 using Licensing;
 
 

@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 
 using Miratia.WISCE.Common;
 using Miratia.WISCE.Common.Transports;
-using Miratia.WISCE.Transports.Files;
 using Miratia.WISCE.Core.Devices;
 using Miratia.WISCE.Core.TextFiles;
 using Miratia.WISCE.Core.Types;

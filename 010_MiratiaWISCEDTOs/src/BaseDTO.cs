@@ -203,7 +203,7 @@ namespace Miratia.WISCE.DTOs
         /// <param name="brief">Brief description</param>
         /// <param name="compress">true to compress saved file, false to leave uncompressed (GZip).</param>
         /// <param name="encrypt">true to encrypt saved file, false to leave unencrypted.</param>
-        /// <returns>Miratia.WISCE.Common.WMR.OK on success, appropriate error code
+        /// <returns>Miratia.WM_RESULT.WMR_SUCCESS on success, appropriate error code
         /// otherwise.</returns>
         public Miratia.WM_RESULT SaveDTO<T>(T dto 
                                             , string filePath
@@ -257,7 +257,7 @@ namespace Miratia.WISCE.DTOs
                     xmlTextWriter.Close();
 
                     #region v3 approach
-                    WM_RESULT wmr = Miratia.WM_RESULT.OK;
+                    WM_RESULT wmr = Miratia.WM_RESULT.WMR_SUCCESS;
 
                     // ASCIIEncoding.UTF8 is the inherited Encoding.UTF8, so the bytes are UTF-8,
                     // not ASCII.
@@ -312,7 +312,7 @@ namespace Miratia.WISCE.DTOs
             {
                 // Every exception, including NotSupportedException for an unknown type and any I/O
                 // error, is reported as this single code.
-                return WMR.EX_SaveFailed;
+                return WM_RESULT.WMR_WRITE_FAILED;
             }
         }
 
@@ -323,7 +323,7 @@ namespace Miratia.WISCE.DTOs
         /// <param name="filePath">Path to file</param>
         /// <param name="decrypt">true to decrypt file, false to leave unencrypted</param>
         /// <param name="dto">Out, DTO Object</param>
-        /// <returns>Miratia.WM_RESULT.OK on success, appropriate error code
+        /// <returns>Miratia.WM_RESULT.WMR_SUCCESS on success, appropriate error code
         /// otherwise.</returns>
         public static Miratia.WM_RESULT LoadDTO<T>(string filePath
                                                     , bool decrypt
@@ -351,7 +351,7 @@ namespace Miratia.WISCE.DTOs
                 dto = default(T);
                 // Any failure, whether reading, decrypting or parsing, gives this code and a
                 // default dto (null for reference types).
-                return WMR.EX_ConfigFileInvalid;
+                return WM_RESULT.WMR_BAD_FILE_FORMAT;
             }
         }
 
@@ -362,7 +362,7 @@ namespace Miratia.WISCE.DTOs
         /// <typeparam name="T">DTO type.</typeparam>
         /// <param name="xmlDataString">The xml string to load into T.</param>
         /// <param name="dto">Out, DTO Object.</param>
-        /// <returns>Miratia.WM_RESULT.OK on success, appropriate error code
+        /// <returns>Miratia.WM_RESULT.WMR_SUCCESS on success, appropriate error code
         /// otherwise.</returns>
         public static Miratia.WM_RESULT LoadDTOFromString<T>(string xmlDataString
                                                             , out T dto)
@@ -371,7 +371,7 @@ namespace Miratia.WISCE.DTOs
             if (string.IsNullOrEmpty(xmlDataString))
             {
                 dto = default(T);
-                return WMR.EX_ConfigFileInvalid;
+                return WM_RESULT.WMR_BAD_FILE_FORMAT;
             }
             try
             {
@@ -383,7 +383,7 @@ namespace Miratia.WISCE.DTOs
             catch
             {
                 dto = default(T);
-                return WMR.EX_ConfigFileInvalid;
+                return WM_RESULT.WMR_BAD_FILE_FORMAT;
             }
         }
 
@@ -444,8 +444,90 @@ namespace Miratia.WISCE.DTOs
                     else
                         throw ex;
                 }
-                return WMR.OK;
+                return WM_RESULT.WMR_SUCCESS;
             }
+        }
+
+        /// <summary>
+        /// Set when a property of the DTO changes.
+        /// </summary>
+        protected bool m_changeFlag = false;
+
+        /// <summary>
+        /// The file image of the DTO that Verify made and Save writes.
+        /// </summary>
+        [NonSerialized]
+        protected WM_File m_file;
+
+        /// <summary>
+        /// Writes DTO parts with no namespace declarations.
+        /// </summary>
+        protected static readonly XmlSerializerNamespaces s_namespace = new XmlSerializerNamespaces(new XmlQualifiedName[] { new XmlQualifiedName(string.Empty, string.Empty) });
+
+        /// <summary>
+        /// Namespace of the WISCE device files.
+        /// </summary>
+        protected const string NamespaceURI = "http://www.wolfsoft.com/WIS-CE";
+
+        /// <summary>
+        /// True when no public property of the DTO holds a value.
+        /// </summary>
+        [Browsable(false)]
+        [XmlIgnore]
+        public virtual bool IsEmpty
+        {
+            get
+            {
+                foreach (PropertyInfo property in GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+                {
+                    if (!property.CanWrite || property.GetIndexParameters().Length > 0 || property.IsDefined(typeof(XmlIgnoreAttribute), true)
+                        || (property.PropertyType.IsValueType && Nullable.GetUnderlyingType(property.PropertyType) == null))
+                        continue;
+                    object value = property.GetValue(this, null);
+                    if (value != null && !"".Equals(value))
+                        return false;
+                }
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Escapes text for an XML attribute.
+        /// </summary>
+        protected static string r_Escape(string text)
+        {
+            return System.Security.SecurityElement.Escape(text);
+        }
+
+        /// <summary>
+        /// Undoes r_Escape.
+        /// </summary>
+        protected static string r_Unescape(string text)
+        {
+            return text.Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quot;", "\"").Replace("&apos;", "'").Replace("&amp;", "&");
+        }
+
+        /// <summary>
+        /// Serializes the DTO into m_file with the given encoding and checks the image reads back.
+        /// </summary>
+        public WM_RESULT Verify(System.Text.Encoding encoding)
+        {
+            m_file = new WM_File();
+            return m_file.Store(this, encoding);
+        }
+
+        /// <summary>
+        /// Saves the DTO to a file.
+        /// </summary>
+        public WM_RESULT Save(string filePath)
+        {
+            WM_RESULT ret = Verify(new System.Text.UTF8Encoding(false));
+            if (ret != WM_RESULT.WMR_SUCCESS)
+                return ret;
+            using (FileStream fs = new FileStream(filePath, FileMode.Create, FileAccess.Write, FileShare.None))
+                ret = m_file.writeTo(fs);
+            m_file.Close();
+            return ret;
         }
 
         /// <summary>
@@ -490,7 +572,7 @@ namespace Miratia.WISCE.DTOs
                 gzipStream.Close();
 
                 compressedStream = outputStream;
-                return Miratia.WM_RESULT.OK;
+                return Miratia.WM_RESULT.WMR_SUCCESS;
             }
             catch (Exception ex)
             {
@@ -500,7 +582,7 @@ namespace Miratia.WISCE.DTOs
                     throw ex;
 
                 compressedStream = new MemoryStream();
-                return Miratia.WM_RESULT.EX_INTERNAL_ERROR;
+                return Miratia.WM_RESULT.WMR_FAILURE;
             }
         }
 
@@ -530,12 +612,12 @@ namespace Miratia.WISCE.DTOs
                 outputStream.Flush();
 
                 decompressedStream = outputStream;
-                return Miratia.WM_RESULT.OK;
+                return Miratia.WM_RESULT.WMR_SUCCESS;
             }
             catch
             {
                 decompressedStream = new MemoryStream();
-                return Miratia.WM_RESULT.EX_INTERNAL_ERROR;
+                return Miratia.WM_RESULT.WMR_FAILURE;
             }
         }
 

@@ -158,6 +158,26 @@ namespace Miratia.WISCE.DTOs
         /// <param name="reader"></param>
         public void ReadXml(XmlReader reader)
         {
+            m_controlInterface = GetTransportControlInterface(DTOExtensions.Parse<ControlInterfacesDTO>(reader.GetAttribute("type") ?? "UNKNOWN"));
+            m_interfaceProtocolField = reader.GetAttribute("protocol");
+            m_addressCountField = reader.GetAttribute("addressCount");
+            m_secureAccessField = reader.GetAttribute("secureAccess");
+            m_deviceAddressFields = new List<string>();
+            reader.MoveToElement();
+            if (reader.IsEmptyElement)
+            {
+                reader.Read();
+                return;
+            }
+            reader.ReadStartElement();
+            while (reader.MoveToContent() == XmlNodeType.Element)
+            {
+                if (reader.LocalName == "DeviceAddress")
+                    m_deviceAddressFields.Add(reader.ReadElementContentAsString());
+                else
+                    reader.Skip();
+            }
+            reader.ReadEndElement();
         }
         /// <summary>
         /// Custom XML serialization for this object.
@@ -165,6 +185,13 @@ namespace Miratia.WISCE.DTOs
         /// <param name="writer"></param>
         public void WriteXml(XmlWriter writer)
         {
+            writer.WriteAttributeString("type", GetControlInterfacesDTO(m_controlInterface).ToString());
+            this.WriteAttributeBool(writer, "protocol", m_interfaceProtocolField);
+            this.WriteAttributeBool(writer, "addressCount", m_addressCountField);
+            this.WriteAttributeBool(writer, "secureAccess", m_secureAccessField);
+            if (m_deviceAddressFields != null)
+                foreach (string address in m_deviceAddressFields)
+                    writer.WriteElementString("DeviceAddress", address);
         }
 
         /// <summary>
@@ -201,21 +228,21 @@ namespace Miratia.WISCE.DTOs
         /// <returns></returns>
         private static CONTROL_INTERFACE GetTransportControlInterface(ControlInterfacesDTO controlInterfacesDTO)
         {
-            // Values that are not listed, including UNKNOWN, map to CONTROL_INTERFACE.NONE.
+            // Values that are not listed, including UNKNOWN, map to CONTROL_INTERFACE.CTRL_UNKNOWN.
             switch (controlInterfacesDTO)
             {
                 case ControlInterfacesDTO.HDA:
-                    return CONTROL_INTERFACE.HDA;
+                    return CONTROL_INTERFACE.CTRL_HDA;
                 case ControlInterfacesDTO.TwoWire:
-                    return CONTROL_INTERFACE.TWO_WIRE;
+                    return CONTROL_INTERFACE.CTRL_2WIRE;
                 case ControlInterfacesDTO.ThreeWire:
-                    return CONTROL_INTERFACE.THREE_WIRE;
+                    return CONTROL_INTERFACE.CTRL_3WIRE;
                 case ControlInterfacesDTO.FourWire:
-                    return CONTROL_INTERFACE.FOUR_WIRE;
+                    return CONTROL_INTERFACE.CTRL_4WIRE;
                 case ControlInterfacesDTO.AC97:
-                    return CONTROL_INTERFACE.AC97;
+                    return CONTROL_INTERFACE.CTRL_AC97;
                 default:
-                    return CONTROL_INTERFACE.NONE;
+                    return CONTROL_INTERFACE.CTRL_UNKNOWN;
             }
         }
 
@@ -230,15 +257,15 @@ namespace Miratia.WISCE.DTOs
             // switches must be changed together when an interface is added.
             switch (controlInterface)
             {
-                case CONTROL_INTERFACE.HDA:
+                case CONTROL_INTERFACE.CTRL_HDA:
                     return ControlInterfacesDTO.HDA;
-                case CONTROL_INTERFACE.TWO_WIRE:
+                case CONTROL_INTERFACE.CTRL_2WIRE:
                     return ControlInterfacesDTO.TwoWire;
-                case CONTROL_INTERFACE.THREE_WIRE:
+                case CONTROL_INTERFACE.CTRL_3WIRE:
                     return ControlInterfacesDTO.ThreeWire;
-                case CONTROL_INTERFACE.FOUR_WIRE:
+                case CONTROL_INTERFACE.CTRL_4WIRE:
                     return ControlInterfacesDTO.FourWire;
-                case CONTROL_INTERFACE.AC97:
+                case CONTROL_INTERFACE.CTRL_AC97:
                     return ControlInterfacesDTO.AC97;
                 default:
                     return ControlInterfacesDTO.UNKNOWN;

@@ -6,7 +6,6 @@ using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 using Miratia.WISCE.DTOs.TypeConverters;
-using Miratia.WISCE.Extensions;
 using Miratia.WISCE.DTOs.Fields;
 using Miratia.WISCE.DTOs.Panels;
 using Miratia.WISCE.DTOs.Filters;
@@ -330,6 +329,17 @@ namespace Miratia.WISCE.DTOs
         private void LoadRegisters( Registers[] registers )
         {
             m_registerArray = registers;
+            m_registers = new Dictionary< uint, Register >();
+            m_fields = new Dictionary< string, BitField >();
+            if ( registers == null )
+            {
+                return;
+            }
+            foreach ( var block in registers )
+            {
+                block.Device = this;
+                LoadRegisters( block.RegisterList?.ToArray() );
+            }
         }
 
         /// <summary>
@@ -350,6 +360,18 @@ namespace Miratia.WISCE.DTOs
 
         private void LoadRegisters( Register register )
         {
+            m_registers[ register.Address ] = register;
+            if ( register.BitFields == null )
+            {
+                return;
+            }
+            foreach ( var field in register.BitFields )
+            {
+                if ( field.Name != null )
+                {
+                    m_fields[ field.Name ] = field;
+                }
+            }
         }
 
         /// <summary>

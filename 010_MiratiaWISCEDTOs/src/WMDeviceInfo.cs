@@ -5,7 +5,6 @@ using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 using Miratia.WISCE.DTOs.TypeConverters;
-using Miratia.WISCE.Extensions;
 using Miratia.WISCE.Common;
 using Miratia.WISCE;
 

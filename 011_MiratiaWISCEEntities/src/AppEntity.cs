@@ -9,7 +9,6 @@ using Miratia.WISCE.Entities.Actions;
 using Miratia.WISCE.Extensions;
 using Miratia.WISCE.Core;
 using System.Threading;
-using Miratia.WISCE.Extensions.WMSystemEx;
 
 namespace Miratia.WISCE.Entities
 {

@@ -9,8 +9,6 @@ using Miratia.WISCE.Core;
 using Miratia.WISCE.DTOs;
 using Miratia.WISCE.DTOs.Diagramming;
 using Miratia.WISCE.Entities.Attributes;
-using Miratia.WISCE.Entities.Helpers;
-using Miratia.WISCE.Filters;
 using Miratia.WISCE.Plugins;
 
 namespace Miratia.WISCE.Entities

@@ -24,7 +24,7 @@ using Miratia.WISCE.Entities.Attributes;
 using Miratia.WISCE.Common;
 using Miratia.WISCE.Common.ICore;
 
-using Miratia.WISCE.Filters;
+using Miratia.WISCE.DTOs.Filters;
 
 using IDataElement = Miratia.WISCE.Common.ICore.IDataElement;
 using WMCHIP = Miratia.WISCE.DTOs.WMDevice;

@@ -15,8 +15,6 @@ using Miratia.WISCE.MVVM;
 
 using Miratia.WISCE.Entities.Attributes;
 using System.ServiceModel;
-using Miratia.WISCE.Extensions.Services;
-using Miratia.WISCE.Common.Services;
 using System.Runtime.CompilerServices;
 
 namespace Miratia.WISCE.Entities

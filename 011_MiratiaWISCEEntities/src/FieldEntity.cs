@@ -10,11 +10,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Miratia.WISCE.Common;
 using Miratia.WISCE.Common.ICore;
-using Miratia.WISCE.Common.Services;
 using Miratia.WISCE.DTOs.Diagramming;
 using Miratia.WISCE.Entities.Attributes;
 using Miratia.WISCE.Extensions;
-using Miratia.WISCE.Extensions.Services;
 using System.ServiceModel;
 
 namespace Miratia.WISCE.Entities

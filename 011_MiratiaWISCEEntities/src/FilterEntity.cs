@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Miratia.WISCE.Common;
-using Miratia.WISCE.Filters;
+using Miratia.WISCE.DTOs.Filters;
 
 namespace Miratia.WISCE.Entities
 {

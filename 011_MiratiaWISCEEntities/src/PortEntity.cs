@@ -9,7 +9,6 @@
 using System;
 using System.Collections.Generic;
 using Miratia.WISCE.DTOs.Diagramming;
-using Miratia.WISCE.Filters;
 using Miratia.WISCE.Core;
 using Miratia.WISCE.Entities.Attributes;
 using Miratia.WISCE.Common;

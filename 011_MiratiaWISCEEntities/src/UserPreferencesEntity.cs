@@ -5,17 +5,10 @@ using Core = Miratia.WISCE.Core;
 using Miratia.WISCE.Common;
 using MVVM = Miratia.WISCE.MVVM;
 using Plugins = Miratia.WISCE.Plugins;
-using Miratia.WISCE.MVVM.ValueConversions.FromEnum;
 using System;
-using Miratia.WISCE.MVVM.ValueConversions.ToValueRange;
-using Miratia.WISCE.MVVM.ValueConversions.ToValue.Enums;
-using Miratia.WISCE.MVVM.ValueConversions.ToValue.Primitives;
-using Miratia.WISCE.MVVM.ValueConversions.ToValue;
-using Miratia.WISCE.MVVM.UI.Attributes;
 using Miratia.WISCE.Entities.Properties;
 using System.ComponentModel;
 using Miratia.WISCE.DTOs.Panels;
-using Miratia.WISCE.MVVM.ValueConversions.FromValueRange;
 using Miratia.WISCE.Entities.Attributes;
 using System.Windows.Forms;
 
@@ -57,11 +50,11 @@ namespace Miratia.WISCE.Entities
 		{
 			get
 			{
-				return this.Preferences.Diagram.ShowGrid;
+				return this.Preferences.ShowDiagramGrid;
 			}
 			set
 			{
-				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.Diagram.ShowGrid = v);
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.ShowDiagramGrid = v);
 			}
 		}
 
@@ -127,11 +120,11 @@ namespace Miratia.WISCE.Entities
 		{
 			get
 			{
-				return this.Preferences.Chart.FreqRange.Minimum;
+				return this.Preferences.ChartFrequencyMin;
 			}
 			set
 			{
-				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.Chart.FreqRange.Minimum = v);
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.ChartFrequencyMin = v);
 			}
 		}
 
@@ -155,11 +148,11 @@ namespace Miratia.WISCE.Entities
 		{
 			get
 			{
-				return this.Preferences.Chart.FreqRange.Maximum;
+				return this.Preferences.ChartFrequencyMax;
 			}
 			set
 			{
-				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.Chart.FreqRange.Maximum = v);
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.ChartFrequencyMax = v);
 			}
 		}
 
@@ -187,11 +180,11 @@ namespace Miratia.WISCE.Entities
 		{
 			get
 			{
-				return this.Preferences.DisplayFormats.Register;
+				return this.Preferences.RegisterFormat;
 			}
 			set
 			{
-				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.DisplayFormats.Register = v);
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.RegisterFormat = v);
 			}
 		}
 
@@ -223,11 +216,11 @@ namespace Miratia.WISCE.Entities
 		{
 			get
 			{
-				return this.Preferences.DisplayFormats.Value;
+				return this.Preferences.ValueFormat;
 			}
 			set
 			{
-				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.DisplayFormats.Value = v);
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.ValueFormat = v);
 			}
 		}
 
@@ -255,11 +248,11 @@ namespace Miratia.WISCE.Entities
 		{
 			get
 			{
-				return this.Preferences.RowHeightSize;
+				return this.Preferences.RowHeight;
 			}
 			set
 			{
-				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.RowHeightSize = v);
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.RowHeight = v);
 			}
 		}
 
@@ -345,11 +338,11 @@ namespace Miratia.WISCE.Entities
 		{
 			get
 			{
-				return (double)this.Preferences.FusbSPIBaud / 1000;
+				return (double)this.Preferences.FUSBSPIBaud / 1000;
 			}
 			set
 			{
-				this.RaiseAndSetIfChanged(() => (UInt32) value * 1000, v => this.Preferences.FusbSPIBaud = v);
+				this.RaiseAndSetIfChanged(() => (UInt32)(value * 1000), v => this.Preferences.FUSBSPIBaud = v);
 			}
 		}
 
@@ -370,7 +363,7 @@ namespace Miratia.WISCE.Entities
 			}
 			set
 			{
-				this.RaiseAndSetIfChanged(() => (UInt32)value * 1000, v => this.Preferences.AardvarkSPIBaud = v);
+				this.RaiseAndSetIfChanged(() => (UInt32)(value * 1000), v => this.Preferences.AardvarkSPIBaud = v);
 			}
 		}
 
@@ -387,11 +380,11 @@ namespace Miratia.WISCE.Entities
 		{
 			get
 			{
-				return (double)this.Preferences.FusbI2CBaud / 1000;
+				return (double)this.Preferences.FUSBI2CBaud / 1000;
 			}
 			set
 			{
-				this.RaiseAndSetIfChanged(() => (UInt32)value * 1000, v => this.Preferences.FusbI2CBaud = v);
+				this.RaiseAndSetIfChanged(() => (UInt32)(value * 1000), v => this.Preferences.FUSBI2CBaud = v);
 			}
 		}
 
@@ -412,7 +405,7 @@ namespace Miratia.WISCE.Entities
 			}
 			set
 			{
-				this.RaiseAndSetIfChanged(() => (UInt32)value * 1000, v => this.Preferences.AardvarkI2CBaud = v);
+				this.RaiseAndSetIfChanged(() => (UInt32)(value * 1000), v => this.Preferences.AardvarkI2CBaud = v);
 			}
 		}
 
@@ -440,11 +433,11 @@ namespace Miratia.WISCE.Entities
 		{
 			get
 			{
-				return this.Preferences.Stellaris.UseUSBTransport;
+				return this.Preferences.UseUSBTransport;
 			}
 			set
 			{
-				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.Stellaris.UseUSBTransport = v);
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.UseUSBTransport = v);
 			}
 		}
 
@@ -452,11 +445,11 @@ namespace Miratia.WISCE.Entities
 		{
 			get
 			{
-				return this.Preferences.Stellaris.UseFUSBTransport;
+				return this.Preferences.UseFUSBTransport;
 			}
 			set
 			{
-				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.Stellaris.UseFUSBTransport = v);
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.UseFUSBTransport = v);
 			}
 		}
 
@@ -464,11 +457,11 @@ namespace Miratia.WISCE.Entities
 		{
 			get
 			{
-				return this.Preferences.Stellaris.UseAardvarkTransport;
+				return this.Preferences.UseAardvarkTransport;
 			}
 			set
 			{
-				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.Stellaris.UseAardvarkTransport = v);
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.UseAardvarkTransport = v);
 			}
 		}
 
@@ -476,11 +469,11 @@ namespace Miratia.WISCE.Entities
 		{
 			get
 			{
-				return this.Preferences.Stellaris.UseDriverTransport;
+				return this.Preferences.UseDriverTransport;
 			}
 			set
 			{
-				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.Stellaris.UseDriverTransport = v);
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.UseDriverTransport = v);
 			}
 		}
 
@@ -520,11 +513,11 @@ namespace Miratia.WISCE.Entities
 		{
 			get
 			{
-				return this.Preferences.Xmos.MaxPortCloseTime;
+				return this.Preferences.XMOSPortCloseTime;
 			}
 			set
 			{
-				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.Xmos.MaxPortCloseTime = v);
+				this.RaiseAndSetIfChanged(() => value, v => this.Preferences.XMOSPortCloseTime = v);
 			}
 		}
 
@@ -549,7 +542,7 @@ namespace Miratia.WISCE.Entities
 
 		public void RestoreDefaultFilePaths()
 		{
-			 this.Preferences.Database.RestoreDefaultFilePaths();
+			 this.Preferences.RestoreDefaultFilePaths();
 		}
 		#endregion
 

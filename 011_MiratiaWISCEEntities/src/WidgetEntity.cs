@@ -3,28 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using Miratia.WISCE.Extensions;
 using Miratia.WISCE.MVVM;
-using Miratia.WISCE.MVVM.UI.Attributes;
 using Core = Miratia.WISCE.Common.ICore;
-using Miratia.WISCE.MVVM.UI.Services;
-using Miratia.WISCE.MVVM.ValueConversions.ToValue.Enums;
-using Miratia.WISCE.MVVM.FileSystem;
 using System.ComponentModel;
-using Miratia.WISCE.Entities.Validation;
 using Ext = Miratia.WISCE.Extensions;
-using Miratia.WISCE.MVVM.ValueConversions.FromEnum;
-using Miratia.WISCE.MVVM.ValueConversions.FromDictionary;
-using Miratia.WISCE.MVVM.ValueConversions.FromValueRange;
-using Miratia.WISCE.MVVM.ValueConversions.ToValueRange;
 using Common = Miratia.WISCE.Common;
 using System.Drawing;
 using Miratia.WISCE.DTOs.Panels;
 using DTOs = Miratia.WISCE.DTOs;
 using Miratia.WISCE.DTOs.Diagramming;
-using Edit = Miratia.WISCE.DTOs.Panels.Edit;
-using Miratia.WISCE.MVVM.ValueConversions.FromBoolean;
-using Miratia.WISCE.MVVM.ValueConversions.ToValue.Primitives;
-using Miratia.WISCE.MVVM.ValueConversions.ToValue;
-using Be = Miratia.WISCE.MVVM.Behaviors;
 #if !MONO
 using System.Windows.Forms;
 #endif

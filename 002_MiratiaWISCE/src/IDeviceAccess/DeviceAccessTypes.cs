@@ -51,3 +51,19 @@ namespace Miratia.WISCE.IDeviceAccess
         UNKNOWN_CORE = -1,
     }
 }
+
+namespace Miratia.WISCE.IDeviceAccess
+{
+    /// <summary>
+    /// Describes a change on a device, passed to plug-ins that subscribed to it
+    /// </summary>
+    public class DeviceChangeEventArgs : System.EventArgs
+    {
+        public DeviceChangeEventArgs(DeviceChange change)
+        {
+            Change = change;
+        }
+
+        public DeviceChange Change { get; private set; }
+    }
+}

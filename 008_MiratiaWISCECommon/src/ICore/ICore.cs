@@ -125,6 +125,14 @@ namespace Miratia.WISCE.Common.ICore
     {
         WM_RESULT ResetCoreForDownload();
     }
+
+    public interface IDSPCore3 : IDSPCore2
+    {
+    }
+
+    public interface IRegionChangeList : IWMStaticList
+    {
+    }
     #endregion
 
     #region Algorithm

@@ -1,4 +1,3 @@
-using Miratia.WISCE.Common.Utility;
 using Miratia.WISCE.Common.ICore;
 
 namespace Miratia.WISCE.Common.ICore

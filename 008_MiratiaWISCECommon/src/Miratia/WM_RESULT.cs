@@ -266,6 +266,14 @@ namespace Miratia
         /// </summary>
         WMR_INSUFFICIENT_BUFFER = -66,
         /// <summary>
+        /// The device is not present on the bus
+        /// </summary>
+        WMR_DEVICE_NOT_PRESENT = -67,
+        /// <summary>
+        /// The connection to the device was lost
+        /// </summary>
+        WMR_DISCONNECTED = -68,
+        /// <summary>
         /// Data more than specified by pas returned
         /// </summary>
         WMR_TRUNCATED = -70,

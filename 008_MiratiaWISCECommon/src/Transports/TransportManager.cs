@@ -1,5 +1,4 @@
 using Miratia.WISCE.Common.ICore;
-using Miratia.WISCE.Common.Utility;
 
 namespace Miratia.WISCE.Common.Transports
 {

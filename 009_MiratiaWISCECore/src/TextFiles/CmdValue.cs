@@ -8,7 +8,6 @@
  */
 using System;
 using System.ComponentModel;
-using Miratia.Utility;
 
 namespace Miratia.WISCE.Core.TextFiles
 {

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using Miratia;
 using Miratia.WISCE.Common;
 using Miratia.WISCE.Common.ICore;
-using Miratia.WISCE.Plugins.Firmware;
 
 #endregion
 

@@ -9,7 +9,6 @@ using System.Xml;
 using System.Xml.Schema;
 
 using Miratia.WISCE.Common;
-using Miratia.WISCE.Extensions;
 using System.Xml.Serialization;
 using Miratia.WISCE.DTOs.TypeConverters;
 
@@ -170,7 +169,7 @@ namespace Miratia.WISCE.DTOs.Algorithms
 				// The file is created only when the check succeeds; otherwise the failing result
 				// is returned and any existing file at the path is not touched.
 				ret = this.Verify(utf8EncWithoutByteOrderMark);
-				if (ret == WM_RESULT.VERIFY_DSPAlgorithmDef_SUCCESS)
+				if (ret == WM_RESULT.WMR_SUCCESS)
 				{
 					// FileMode.Create truncates an existing file, and FileShare.None blocks other
 					// access until the write finishes.

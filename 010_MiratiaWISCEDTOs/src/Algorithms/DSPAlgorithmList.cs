@@ -9,7 +9,6 @@ using System.Xml;
 using System.Xml.Schema;
 
 using Miratia.WISCE.Common;
-using Miratia.WISCE.Extensions;
 using System.Xml.Serialization;
 
 #endregion USING

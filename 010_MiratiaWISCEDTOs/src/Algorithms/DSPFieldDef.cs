@@ -121,7 +121,7 @@ namespace Miratia.WISCE.DTOs.Algorithms
             {
                 // For fields that are not bitfields, End must be nonzero or the modulo throws
                 // DivideByZeroException. Example: ByteLength 4 and End 24 give 32 % 24 = 8.
-                if (!Field.Type.FieldType.Equals(FieldTypes.DATA_BITFIELD))
+                if (!Field.Type.TypeOfField.Equals(FieldTypes.BitField))
                 {
                     return ((Field.Type.ByteLength * 8)%Field.End);
                 }

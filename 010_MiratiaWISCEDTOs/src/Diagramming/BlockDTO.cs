@@ -52,6 +52,8 @@ namespace Miratia.WISCE.DTOs.Diagramming
         private bool isCollapsed;
 
         private System.Nullable<SortingOrder> sortingOrder;
+
+        private List<ActionDTO> actions = new List<ActionDTO>();
         
         public BlockDTO()
         {
@@ -349,6 +351,14 @@ namespace Miratia.WISCE.DTOs.Diagramming
         /// Regroups the child collections by type, each in index order. It replaces the Ports,
         /// Blocks and Attachments arrays with new ones.
         /// </summary>
+        /// <summary>
+        /// Adds an action this block offers.
+        /// </summary>
+        public void AddAction(ActionDTO action)
+        {
+            this.actions.Add(action);
+        }
+
         public override void Setup()
         {
             // The base setup runs first, before children are regrouped.
@@ -384,10 +394,8 @@ namespace Miratia.WISCE.DTOs.Diagramming
                 {
                     this.Ports = enumerable.Cast<PortDTO>().ToArray<PortDTO>();
                 }
-                // AttachmentDTO instances can be stored in a BlockDTO[], so AttachmentDTO derives
-                // from BlockDTO. OfType<BlockDTO> therefore also picks up every attachment, and
-                // they end up in Blocks as well as in Attachments.
-                IEnumerable enumerable2 = list.OfType<BlockDTO>();
+                // AttachmentDTO derives from BlockDTO, so attachments are left out of Blocks here.
+                IEnumerable enumerable2 = list.OfType<BlockDTO>().Where(block => !(block is AttachmentDTO));
                 if ((enumerable2 != null))
                 {
                     this.Blocks = enumerable2.Cast<BlockDTO>().ToArray<BlockDTO>();

@@ -7,7 +7,6 @@ namespace Miratia.WISCE.DTOs.Diagramming
     using System.Linq;
     using System.Xml.Serialization;
     using System;
-    using Miratia.WISCE.Abstractions.Constructs;
 
     public abstract class DiagrammingBaseDTO : BaseDTO, IComparable<DiagrammingBaseDTO>
     {
@@ -39,6 +38,11 @@ namespace Miratia.WISCE.DTOs.Diagramming
 
         private string typeDisplayName;
 
+        /// <summary>
+        /// Backing field of ID.
+        /// </summary>
+        protected string m_backingField = string.Empty;
+
         protected DiagrammingBaseDTO()
         {
         }
@@ -46,6 +50,22 @@ namespace Miratia.WISCE.DTOs.Diagramming
         /// <summary>
         /// The name both defines the name token and has other tokens replaced within it.
         /// </summary>
+        /// <summary>
+        /// Identifier of the item (a panel's reference code).
+        /// </summary>
+        [XmlIgnore]
+        public string ID
+        {
+            get
+            {
+                return this.m_backingField;
+            }
+            set
+            {
+                this.m_backingField = value;
+            }
+        }
+
         [ResolveAttribute(ReplaceTokens=true, DefineToken="name")]
         public virtual string Name
         {

@@ -32,10 +32,11 @@ namespace Miratia.WISCE.DTOs.Fields
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-            	return true;
+            	return m_readField;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set{
+				m_readField = value;
 				}
         }
         public bool Write
@@ -43,10 +44,11 @@ namespace Miratia.WISCE.DTOs.Fields
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-            	return true;
+            	return m_writeField;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set{
+				m_writeField = value;
 				}
         }
         public bool Internal
@@ -54,10 +56,11 @@ namespace Miratia.WISCE.DTOs.Fields
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-            	return true;
+            	return m_internalField;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set{
+				m_internalField = value;
 				}
         }
         public bool Dual
@@ -65,10 +68,11 @@ namespace Miratia.WISCE.DTOs.Fields
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-            	return true;
+            	return m_dualField;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set{
+				m_dualField = value;
 				}
         }
         public bool NotUsed
@@ -76,10 +80,11 @@ namespace Miratia.WISCE.DTOs.Fields
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-            	return true;
+            	return m_notUsedField;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set{
+				m_notUsedField = value;
 				}
         }
 
@@ -90,6 +95,18 @@ namespace Miratia.WISCE.DTOs.Fields
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		 public void ReadXml(XmlReader reader) 
         {
+            m_readField = IsTrue(reader.GetAttribute("Read"));
+            m_writeField = IsTrue(reader.GetAttribute("Write"));
+            m_internalField = IsTrue(reader.GetAttribute("Internal"));
+            m_dualField = IsTrue(reader.GetAttribute("Dual"));
+            m_notUsedField = IsTrue(reader.GetAttribute("NotUsed"));
+            reader.MoveToElement();
+            reader.Skip();
+        }
+
+        private static bool IsTrue(string value)
+        {
+            return value != null && (value == "1" || value.Equals("true", StringComparison.OrdinalIgnoreCase));
         }
         /// <summary>
         /// Only content and attributes go here. The serializer has already opened the element.
@@ -97,6 +114,9 @@ namespace Miratia.WISCE.DTOs.Fields
         [MethodImpl(MethodImplOptions.NoInlining)]
 		public void WriteXml(XmlWriter writer) 
 		{
+            foreach (string flag in ToString().Split(','))
+                if (flag.Length > 0)
+                    writer.WriteAttributeString(flag, "true");
 		  }
 		
 		/// <summary>
@@ -106,11 +126,17 @@ namespace Miratia.WISCE.DTOs.Fields
 		[MethodImpl(MethodImplOptions.NoInlining)]
         public Register.Flags GetFlags()
         { 
-        	return default(Register.Flags);
+        	return (m_readField ? Register.Flags.Read : 0) | (m_writeField ? Register.Flags.Write : 0) | (m_internalField ? Register.Flags.Internal : 0)
+        	     | (m_dualField ? Register.Flags.Dual : 0) | (m_notUsedField ? Register.Flags.NotUsed : 0);
         }
 		[MethodImpl(MethodImplOptions.NoInlining)]
         public void SetFlags(Register.Flags flags)
         {
+            m_readField = (flags & Register.Flags.Read) != 0;
+            m_writeField = (flags & Register.Flags.Write) != 0;
+            m_internalField = (flags & Register.Flags.Internal) != 0;
+            m_dualField = (flags & Register.Flags.Dual) != 0;
+            m_notUsedField = (flags & Register.Flags.NotUsed) != 0;
         }
 		/// <summary>
 		/// Null is the conventional IXmlSerializable return when no schema is supplied.
@@ -122,7 +148,7 @@ namespace Miratia.WISCE.DTOs.Fields
         }
              	[MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
-             { 		        return null;}
+             { 		        return string.Join(",", System.Array.FindAll(new string[] { "Read", "Write", "Internal", "Dual", "NotUsed" }, flag => (bool)GetType().GetProperty(flag).GetValue(this, null)));}
              	[MethodImpl(MethodImplOptions.NoInlining)]
             public Access() 
             { 

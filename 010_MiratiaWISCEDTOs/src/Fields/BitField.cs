@@ -249,6 +249,24 @@ namespace Miratia.WISCE.DTOs.Fields
             set { m_base = value; }
         }
 
+        /// <summary>
+        /// One past the top bit: the number of bits the field spans from bit 0.
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public int End
+        {
+            get { return m_top + 1; }
+        }
+
+        /// <summary>
+        /// Lowest and highest bit of the field.
+        /// </summary>
+        public void GetMinMaxBits(out UInt64 minBit, out UInt64 topBit)
+        {
+            topBit = (UInt64)m_top;
+            minBit = (UInt64)Math.Max(0, m_top - m_width + 1);
+        }
+
         public UInt64 BitMask
         {
             get
@@ -435,6 +453,21 @@ namespace Miratia.WISCE.DTOs.Fields
                         case "Key":
                         {m_keyField = Serialization.Deserialize<BitFieldKey>(reader);;}
                             break;
+                        case "Type":
+                        {m_fieldTypeField = Serialization.Deserialize<FieldType>(reader);}
+                            break;
+                        case "Access":
+                        {m_accessField = Serialization.Deserialize<Access>(reader);}
+                            break;
+                        case "Default":
+                        {(m_defaultFields = m_defaultFields ?? new List<Default>()).Add(Serialization.Deserialize<Default>(reader));}
+                            break;
+                        case "Visibility":
+                        {m_visibility = Serialization.Deserialize<FieldVisibility>(reader);}
+                            break;
+                        case "ControlType":
+                        {m_controlType = Serialization.Deserialize<FieldControlType>(reader);}
+                            break;
                         default:
                         {
                             reader.Skip();
@@ -458,6 +491,7 @@ namespace Miratia.WISCE.DTOs.Fields
                     {
                         case "BitField" :
                         {
+                            reader.ReadEndElement();
                             exit = true;
                         }
                         break;
@@ -579,8 +613,6 @@ namespace Miratia.WISCE.DTOs.Fields
 //BitFieldSchema OutputXmlWriter			
         // Odd one out.
         this.WriteXmlInternalTop(writer, "BitField");
-        // All there is...
-        writer.WriteEndElement();
 //End
         }
 
@@ -629,17 +661,17 @@ namespace Miratia.WISCE.DTOs.Fields
 
         public Register.Flags GetFlags()
         {
-            Register.Flags flags = new Register.Flags();
+            Register.Flags flags = Register.Flags.None;
             
-            flags.Combine = Combine;
-            flags.ConfigSelector = ConfigSelector;
-            flags.MetalMask = MetalMask;
-            flags.NotUsed = NotUsed;
-            flags.Phantom = Phantom;
-            flags.Spare = Spare;
-            flags.SoftReset = SoftReset;
-            flags.Test = Test;
-            flags.Volatile = Volatile;
+            if (Combine) flags |= Register.Flags.Combine;
+            if (ConfigSelector) flags |= Register.Flags.ConfigSel;
+            if (MetalMask) flags |= Register.Flags.MetalMask;
+            if (NotUsed) flags |= Register.Flags.NotUsed;
+            if (Phantom) flags |= Register.Flags.Phantom;
+            if (Spare) flags |= Register.Flags.Spare;
+            if (SoftReset) flags |= Register.Flags.SoftReset;
+            if (Test) flags |= Register.Flags.Test;
+            if (Volatile) flags |= Register.Flags.Volatile;
 
             return flags;
         }

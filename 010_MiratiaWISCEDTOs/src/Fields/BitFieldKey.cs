@@ -98,9 +98,7 @@ namespace Miratia.WISCE.DTOs.Fields
         // Element container.
         this.WriteXmlInternalTop(writer, "Key");
         // Odd one out.
-        this.WriteAttributeBool(writer, "key", m_key.ToString());
-        // All there is...
-        writer.WriteEndElement();
+        writer.WriteString(m_key.ToString());
 //End
         }
 

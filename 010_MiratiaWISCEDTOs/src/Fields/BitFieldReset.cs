@@ -98,9 +98,7 @@ namespace Miratia.WISCE.DTOs.Fields
         // Element container.
         this.WriteXmlInternalTop(writer, "Reset");
         // Odd one out.
-        this.WriteAttributeBool(writer, "reset", m_reset.ToString());
-        // All there is...
-        writer.WriteEndElement();
+        writer.WriteString(m_reset.ToString());
 //End
         }
 

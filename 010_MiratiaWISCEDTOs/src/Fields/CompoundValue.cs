@@ -25,9 +25,9 @@ namespace Miratia.WISCE.DTOs.Fields
 
         public CompoundValue(Miratia.WISCE.Common.FieldTypes type, string start, string end, string value, string label, string baseValue, string multiplier, string shift)
         {
-            this.Type = type;
-            this.StartValue = start;
-            this.EndValue = end;
+            this.TypeOfField = type;
+            this.Start = start;
+            this.End = end;
             this.Value = value;
             this.Label = label;
             this.Base = baseValue;
@@ -37,9 +37,9 @@ namespace Miratia.WISCE.DTOs.Fields
 
         public CompoundValue(Miratia.WISCE.Common.FieldTypes type, uint start, uint end, string value, string label, double baseValue, double multiplier, double shift)
         {
-            this.Type = type;
-            this.StartValue = start.ToString();
-            this.EndValue = end.ToString();
+            this.TypeOfField = type;
+            this.Start = start.ToString();
+            this.End = end.ToString();
             this.Value = value;
             this.Label = label;
             this.Base = baseValue.ToString();
@@ -92,7 +92,7 @@ namespace Miratia.WISCE.DTOs.Fields
                 {reader.ParseAttribute(ref m_valueField, XmlTypeCode.Empty);}
                     break;
 				case "Label":
-				{ reader.ParseAttribute(ref m_label, XmlTypeCode.Empty); }
+				{ reader.ParseAttribute(ref m_labelField, XmlTypeCode.Empty); }
 					break;
 				case "Base":
 				{reader.ParseAttribute(ref m_baseField, XmlTypeCode.Empty);}
@@ -137,7 +137,7 @@ namespace Miratia.WISCE.DTOs.Fields
                 {reader.ParseAttribute(ref m_valueField, XmlTypeCode.Empty);}
                     break;
                 case "Label":
-				{ reader.ParseAttribute(ref m_label, XmlTypeCode.Empty); }
+				{ reader.ParseAttribute(ref m_labelField, XmlTypeCode.Empty); }
                     break;
                 case "Base":
                 {reader.ParseAttribute(ref m_baseField, XmlTypeCode.Empty);}
@@ -168,12 +168,10 @@ namespace Miratia.WISCE.DTOs.Fields
         writer.WriteAttributeString("Start", m_startField);
         writer.WriteAttributeString("End", m_endField);
         this.WriteAttributeBool(writer, "Value", m_valueField);
-        writer.WriteAttributeString("Label", m_label);
+        writer.WriteAttributeString("Label", m_labelField);
         writer.WriteAttributeString("Base", m_baseField);
         writer.WriteAttributeString("Multiplier", m_multiplierField);
         writer.WriteAttributeString("Shift", m_shiftField);
-        // All there is...
-        writer.WriteEndElement();
 //End
         }
 
@@ -184,7 +182,7 @@ namespace Miratia.WISCE.DTOs.Fields
 
         public override string ToString()
         {
-            return String.Format("{0}: {1} ({2}) >>> [ {3} ( {4} + ( {5} * {6}^({7} ) ) ) ]", Type, StartValue, EndValue, Value, Base, Multiplier, Shift, Type == FieldTypes.VARIABLE ? "i" : "");
+            return String.Format("{0}: {1} ({2}) >>> [ {3} ( {4} + ( {5} * {6}^({7} ) ) ) ]", TypeOfField, Start, End, Value, Base, Multiplier, Shift, TypeOfField == FieldTypes.VARIABLE ? "i" : "");
         }
     }
 }

@@ -5,8 +5,6 @@ using System.Xml.Serialization;
 using System.Xml.Schema;
 
 using Miratia.WISCE.Common;
-using Miratia.WISCE.DTOs.Core;
-using Miratia.WISCE.DTOs.Files;
 
 namespace Miratia.WISCE.DTOs.Fields
 {
@@ -65,6 +63,16 @@ namespace Miratia.WISCE.DTOs.Fields
 		{
 			get { return m_value; }
 			set { m_value = value; }
+		}
+
+		/// <summary>
+		/// The default text as a number (hex with 0x, or decimal).
+		/// </summary>
+		[XmlIgnore()]
+		public ulong Mask
+		{
+			get { return StringUtils.ParseValue(m_valueField); }
+			set { m_valueField = "0x" + value.ToString("X"); }
 		}
 
 		[Browsable(false)]

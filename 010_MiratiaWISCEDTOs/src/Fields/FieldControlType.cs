@@ -5,8 +5,6 @@ using System.Xml.Serialization;
 using System.Xml.Schema;
 
 using Miratia.WISCE.Common;
-using Miratia.WISCE.DTOs.Core;
-using Miratia.WISCE.DTOs.Files;
 
 namespace Miratia.WISCE.DTOs.Fields
 {
@@ -53,6 +51,7 @@ namespace Miratia.WISCE.DTOs.Fields
 		/// </summary>
 		public void ReadXml(System.Xml.XmlReader reader)
 		{
+			m_controlType = ControlTypeEnum.Unknown;
 			// As an attribute
 			string controlTypeString = null;
 			controlTypeString = reader.GetAttribute("controlType");
@@ -71,8 +70,9 @@ namespace Miratia.WISCE.DTOs.Fields
 
 			// As an element
 			//
+			reader.MoveToElement();
 			if (m_controlType == ControlTypeEnum.Unknown && 
-				!reader.EOF)
+				!reader.EOF && !reader.IsEmptyElement)
 			{
 				// This moves past the start tag, and the ReadEndElement below then consumes the
 				// end tag, so the reader is left after this element.
@@ -89,6 +89,10 @@ namespace Miratia.WISCE.DTOs.Fields
 					reader.Read();
 				}
 				reader.ReadEndElement();
+			}
+			else
+			{
+				reader.Skip();
 			}
 		}
 

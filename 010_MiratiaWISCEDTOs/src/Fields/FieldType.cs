@@ -5,8 +5,6 @@ using System.Xml.Serialization;
 using System.Xml.Schema;
 
 using Miratia.WISCE.Common;
-using Miratia.WISCE.DTOs.Core;
-using Miratia.WISCE.DTOs.Files;
 
 
 namespace Miratia.WISCE.DTOs.Fields
@@ -30,6 +28,21 @@ namespace Miratia.WISCE.DTOs.Fields
 		{
 			get { return m_compoundField; }
 			set { m_compoundField = value; }
+		}
+
+		/// <summary>
+		/// Bytes a value of this type takes: enough for its largest value, at least one.
+		/// </summary>
+		[XmlIgnore]
+		public int ByteLength
+		{
+			get
+			{
+				int bytes = 1;
+				for (uint max = ValueMax >> 8; max != 0; max >>= 8)
+					bytes++;
+				return bytes;
+			}
 		}
 		#endregion
 
@@ -74,6 +87,22 @@ namespace Miratia.WISCE.DTOs.Fields
 			{
 				this.Shift = r_Unescape(reader.ReadContentAsString());
 			}
+			// A compound type holds its values in a Compound element.
+			reader.MoveToElement();
+			if (reader.IsEmptyElement)
+			{
+				reader.Read();
+				return;
+			}
+			reader.ReadStartElement();
+			while (reader.MoveToContent() == System.Xml.XmlNodeType.Element)
+			{
+				if (reader.LocalName == "Compound")
+					m_compoundField = Serialization.Deserialize<TypeCompound>(reader);
+				else
+					reader.Skip();
+			}
+			reader.ReadEndElement();
 		}
 
 		public void WriteXml(System.Xml.XmlWriter writer)
@@ -111,6 +140,10 @@ namespace Miratia.WISCE.DTOs.Fields
 			if (this.Shift != null)
 			{
 				writer.WriteAttributeString("shift", r_Escape(this.Shift));
+			}
+			if (m_compoundField != null)
+			{
+				Serialization.Serialize(writer, m_compoundField, "Compound");
 			}
 		}
 

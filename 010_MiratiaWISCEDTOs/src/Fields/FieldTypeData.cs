@@ -4,8 +4,6 @@ using System.Xml.Serialization;
 using System.Xml.Schema;
 
 using Miratia.WISCE.Common;
-using Miratia.WISCE.DTOs.Core;
-using Miratia.WISCE.DTOs.Files;
 
 
 namespace Miratia.WISCE.DTOs.Fields
@@ -21,42 +19,42 @@ namespace Miratia.WISCE.DTOs.Fields
 		/// <summary>
 		/// Field Type 
 		/// </summary>
-		private FieldTypes m_fieldType;
+		protected FieldTypes m_fieldType;
 
 		/// <summary>
 		/// Start Element
 		/// </summary>
-		private string m_startField;
+		protected string m_startField;
 
 		/// <summary>
 		/// End Element
 		/// </summary>
-		private string m_endField;
+		protected string m_endField;
 
 		/// <summary>
 		/// Value Element
 		/// </summary>
-		private string m_valueField;
+		protected string m_valueField;
 
 		/// <summary>
 		/// Base Element
 		/// </summary>
-		private string m_baseField;
+		protected string m_baseField;
 
 		/// <summary>
 		/// Multiplier Element
 		/// </summary>
-		private string m_multiplierField;
+		protected string m_multiplierField;
 
 		/// <summary>
 		/// Shift element
 		/// </summary>
-		private string m_shiftField;
+		protected string m_shiftField;
 
 		/// <summary>
 		/// IWS Formatted Label
 		/// </summary>
-		private string m_labelField;
+		protected string m_labelField;
 
 		#region Construction
 		/// <summary>

@@ -5,8 +5,6 @@ using System.Xml.Serialization;
 using System.Xml.Schema;
 
 using Miratia.WISCE.Common;
-using Miratia.WISCE.DTOs.Core;
-using Miratia.WISCE.DTOs.Files;
 
 
 namespace Miratia.WISCE.DTOs.Fields
@@ -60,6 +58,8 @@ namespace Miratia.WISCE.DTOs.Fields
 				visibilityTypeString = r_Unescape(visibilityTypeString);
 				m_visibility = (VisibilityType) Enum.Parse(typeof(VisibilityType), visibilityTypeString, true);
 			}
+			reader.MoveToElement();
+			reader.Skip();
 		}
 
 		public void WriteXml(System.Xml.XmlWriter writer)

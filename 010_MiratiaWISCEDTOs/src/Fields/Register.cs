@@ -37,7 +37,11 @@ namespace Miratia.WISCE.DTOs.Fields
             MultiSetWrite = 0x4000,
             MultiSetRead = 0x8000,
             ConfigSel = 0x10000,
-            Unsecured = 0x20000
+            Unsecured = 0x20000,
+            Combine = 0x40000,
+            NotUsed = 0x80000,
+            SoftReset = 0x100000,
+            Test = 0x200000
         }
 
         uint m_addressField;
@@ -112,6 +116,21 @@ namespace Miratia.WISCE.DTOs.Fields
             set { m_accessField = value; }
         }
 
+        /// <summary>
+        /// A register with no Access element can be read and written.
+        /// </summary>
+        [XmlIgnore]
+        public bool IsReadable
+        {
+            get { return m_accessField == null || m_accessField.Read; }
+        }
+
+        [XmlIgnore]
+        public bool IsWritable
+        {
+            get { return m_accessField == null || m_accessField.Write; }
+        }
+
         public List<BitField> BitFields
         {
             get { return m_bitFieldFields; }
@@ -183,15 +202,18 @@ namespace Miratia.WISCE.DTOs.Fields
             // A self-closing element has no end tag, so returning here avoids ReadEndElement
             // throwing.
             if (reader.IsEmptyElement)
+            {
+                reader.Read();
                 return;
+            }
 
             reader.ReadStartElement();
 
             // Each pass either hands a child element to its serializer, which consumes it whole,
             // or steps over one ignorable node; anything else, such as text, is rejected.
-            do
+            // Children are read up to this element's own end tag.
+            while (reader.MoveToContent() != XmlNodeType.EndElement && reader.EOF != true)
             {
-                reader.MoveToContent();
                 if (reader.NodeType == XmlNodeType.Element)
                 {
                     switch (reader.Name)
@@ -226,12 +248,11 @@ namespace Miratia.WISCE.DTOs.Fields
                             }
                     }
                 }
-                else if (reader.NodeType == XmlNodeType.Whitespace || reader.NodeType == XmlNodeType.EndElement || reader.NodeType == XmlNodeType.None)//Ignore it.
+                else if (reader.NodeType == XmlNodeType.Whitespace || reader.NodeType == XmlNodeType.None)//Ignore it.
                     reader.Read();
                 else
                     throw new InvalidOperationException("Deserialization sequence error. Tag name containing text '" + reader.Value.ToString() + "' and of type " + reader.NodeType.ToString() + " was not expected.");
             }
-            while (reader.EOF != true);
 
             reader.ReadEndElement();
         }

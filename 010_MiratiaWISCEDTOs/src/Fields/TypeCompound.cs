@@ -107,13 +107,17 @@ namespace Miratia.WISCE.DTOs.Fields
 
             // Self-closing element: there is no content or end tag to consume.
             if (reader.IsEmptyElement)
+            {
+                reader.Read();
                 return;
+            }
 
             reader.ReadStartElement();
 
-            do
+            // Children are read up to this element's own end tag.
+
+            while (reader.MoveToContent() != XmlNodeType.EndElement && reader.EOF != true)
             {
-                reader.MoveToContent();
                 if (reader.NodeType == XmlNodeType.Element)
                 {
                     switch (reader.Name)
@@ -135,12 +139,11 @@ namespace Miratia.WISCE.DTOs.Fields
                         }
                     }
                 }
-                else if (reader.NodeType == XmlNodeType.Whitespace || reader.NodeType == XmlNodeType.EndElement || reader.NodeType == XmlNodeType.None)//Ignore it.
+                else if (reader.NodeType == XmlNodeType.Whitespace || reader.NodeType == XmlNodeType.None)//Ignore it.
                     reader.Read();
                 else
                     throw new InvalidOperationException("Deserialization sequence error. Tag name containing text '" + reader.Value.ToString() + "' and of type " + reader.NodeType.ToString() + " was not expected.");
             }
-            while (reader.EOF != true);
             reader.ReadEndElement();
         }
 

@@ -31,10 +31,10 @@ namespace Miratia.WISCE.DTOs.Filters
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-                	return null;
+                	return m_strFName;
                 }
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                set{
+                set{ m_strFName = value;
 				}
             }
             [XmlElement(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
@@ -43,10 +43,10 @@ namespace Miratia.WISCE.DTOs.Filters
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-                	return null;
+                	return m_strPrefix;
                 }
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                set{
+                set{ m_strPrefix = value;
 				}
             }
             /// <summary>
@@ -59,10 +59,10 @@ namespace Miratia.WISCE.DTOs.Filters
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-                	return null;
+                	return m_ftType;
                 }
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                set{
+                set{ m_ftType = value;
 				}
             }
 
@@ -75,10 +75,10 @@ namespace Miratia.WISCE.DTOs.Filters
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-                	return null;
+                	return m_fcChannel;
                 }
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                set{
+                set{ m_fcChannel = value;
 				}
             }
 
@@ -87,7 +87,7 @@ namespace Miratia.WISCE.DTOs.Filters
              	/// </summary>
              	[MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
-             { 		        return null;}
+             { 		        return m_strFName;}
              	[MethodImpl(MethodImplOptions.NoInlining)]
             public Filter()
              {

@@ -25,10 +25,10 @@ namespace Miratia.WISCE.DTOs.Filters
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-                	return null;
+                	return m_strFName;
                 }
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                set{
+                set{ m_strFName = value;
 				}
             }
             [XmlElement(Form = System.Xml.Schema.XmlSchemaForm.Unqualified)]
@@ -37,10 +37,10 @@ namespace Miratia.WISCE.DTOs.Filters
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-                	return null;
+                	return m_strPrefix;
                 }
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                set{
+                set{ m_strPrefix = value;
 				}
             }
             /// <summary>
@@ -55,10 +55,10 @@ namespace Miratia.WISCE.DTOs.Filters
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get
                 {
-                	return null;
+                	return m_fFilters;
                 }
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                set{
+                set{ m_fFilters = value;
 				}
             }
 
@@ -67,7 +67,7 @@ namespace Miratia.WISCE.DTOs.Filters
              	/// </summary>
              	[MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
-             { 		        return null;}
+             { 		        return m_strFName;}
              	[MethodImpl(MethodImplOptions.NoInlining)]
             public FilterChain()
              {

@@ -26,10 +26,10 @@ namespace Miratia.WISCE.DTOs.Filters
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get 
                 {
-                	return default(Channels);
+                	return m_cChannels;
                 }
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                set{
+                set{ m_cChannels = value;
 				}
             }
 
@@ -41,6 +41,7 @@ namespace Miratia.WISCE.DTOs.Filters
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			 public void ReadXml(XmlReader reader) 
             {
+                m_cChannels = DTOExtensions.Parse<Channels>(reader.ReadElementContentAsString());
             }
             /// <summary>
             /// XmlSerializer has already written the enclosing start element. Write only the
@@ -49,6 +50,7 @@ namespace Miratia.WISCE.DTOs.Filters
             [MethodImpl(MethodImplOptions.NoInlining)]
 			public void WriteXml(XmlWriter writer) 
 			{
+                writer.WriteString(m_cChannels.ToString());
 			 }
 			/// <summary>
 			/// Returning null is the expected value for IXmlSerializable implementations that
@@ -61,7 +63,7 @@ namespace Miratia.WISCE.DTOs.Filters
 			}
              	[MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
-             { 		        return null;}
+             { 		        return m_cChannels.ToString();}
              	[MethodImpl(MethodImplOptions.NoInlining)]
         	public FilterChannels()
              {

@@ -26,10 +26,10 @@ namespace Miratia.WISCE.DTOs.Filters
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 get 
                 {
-                	return default(FilterTypes);
+                	return m_ftFilter;
                 }
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                set{
+                set{ m_ftFilter = value;
 				}
             }
 
@@ -40,6 +40,7 @@ namespace Miratia.WISCE.DTOs.Filters
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			 public void ReadXml(XmlReader reader) 
             {
+                m_ftFilter = DTOExtensions.Parse<FilterTypes>(reader.ReadElementContentAsString());
             }
             /// <summary>
             /// Write content only. The enclosing element belongs to the serializer.
@@ -47,6 +48,7 @@ namespace Miratia.WISCE.DTOs.Filters
             [MethodImpl(MethodImplOptions.NoInlining)]
 			public void WriteXml(XmlWriter writer) 
 			{
+                writer.WriteString(m_ftFilter.ToString());
 			 }
 			/// <summary>
 			/// Null is the conventional return when no schema is provided.
@@ -58,7 +60,7 @@ namespace Miratia.WISCE.DTOs.Filters
 			}
              	[MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString()
-             { 		        return null;}
+             { 		        return m_ftFilter.ToString();}
              	[MethodImpl(MethodImplOptions.NoInlining)]
         	public FilterType()
              {

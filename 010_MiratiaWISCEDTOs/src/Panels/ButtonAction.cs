@@ -1,4 +1,3 @@
-using Miratia.WISCE.Common.Extensions;
 using System;
 using Miratia.WISCE.DTOs.TypeConverters;
 using System.Xml.Schema;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using System.Xml.Schema;
-using Miratia.Utility;
 using Miratia.WISCE.DTOs.Fields;
 using Miratia.WISCE.DTOs.TypeConverters;
 

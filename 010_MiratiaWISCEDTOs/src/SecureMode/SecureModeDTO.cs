@@ -1,4 +1,3 @@
-using Miratia.WISCE.Common.Extensions;
 using System;
 using System.ComponentModel;
 using Miratia.WISCE.DTOs.TypeConverters;

@@ -3,9 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.ComponentModel.Design.Serialization;
 using Miratia.WISCE.Common;
-using Miratia.WISCE.DTOs.Utility;
-using Miratia.WISCE.Extensions;
-using Miratia.WISCE.DTOs.Core;
  
 namespace Miratia.WISCE.DTOs.TypeConverters
 {
@@ -45,13 +42,13 @@ namespace Miratia.WISCE.DTOs.TypeConverters
 				return base.ConvertTo(context, culture, value, destinationType);
 			}
 
-            DeviceDescriptor[] array = (DeviceDescriptor[])value;
+            object[] array = (object[])value;
             if (array.Length > 1)
             {
                 return String.Concat(array.Length, " items");
             }
 
-            string def = (array.Length > 0 && array[0] != null) ? array[0].GetDisplayName() : "";
+            string def = (array.Length > 0 && array[0] != null) ? array[0].ToString() : "";
             return def;
 			
 		}

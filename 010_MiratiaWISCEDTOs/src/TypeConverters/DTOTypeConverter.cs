@@ -2,7 +2,6 @@ using System;
 
 using System.ComponentModel.Design.Serialization;
 using System.ComponentModel;
-using Miratia.WISCE.Extensions;
 using Miratia.WISCE.Common;
 
 namespace Miratia.WISCE.DTOs.TypeConverters

@@ -3,10 +3,6 @@ using System.ComponentModel;
  
 using System.ComponentModel.Design.Serialization;
 using System.ComponentModel;
-using Miratia.WISCE.Extensions;
-using Miratia.WISCE.DTOs.Devices.DSPs;
-using Miratia.WISCE.DTOs.Core;
-using Miratia.WISCE.DTOs.Core.Standard;
 using Miratia.WISCE.Common;
 
 namespace Miratia.WISCE.DTOs.TypeConverters

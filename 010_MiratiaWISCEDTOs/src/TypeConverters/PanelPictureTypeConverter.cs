@@ -1,9 +1,6 @@
 using System;
 using System.ComponentModel;
  
-using Miratia.WISCE.Extensions;
-using Miratia.WISCE.DTOs.Devices.DSPs;
-using Miratia.WISCE.DTOs.Core;
 using Miratia.WISCE.Common;
 using System.Windows.Forms;
 

@@ -5,7 +5,6 @@ using System.Security.Cryptography;
 using System.IO;
 using Miratia.WISCE.Common;
 using System.ComponentModel;
-using Miratia.WISCE.Extensions;
  
 namespace Miratia.WISCE.DTOs.Utility
 {

@@ -166,7 +166,7 @@ namespace Miratia.WISCE
         #region Implementation
         private static void GenerateNextLogName()
         {
-            sm_logFile = AppData + "\\" + WISCE_LOG_DIR + "\\" + AppName + "-" + ComputerName + "_" + SessionName + "_" + sm_logNumber.ToString() + LOG_EXTENSION;
+            sm_logFile = Path.Combine(Path.Combine(AppData, WISCE_LOG_DIR), AppName + "-" + ComputerName + "_" + SessionName + "_" + sm_logNumber.ToString() + LOG_EXTENSION);
             if(sm_logNumber == int.MaxValue)
                 sm_logNumber = 0;
             else
@@ -186,6 +186,7 @@ namespace Miratia.WISCE
             {
                 try
                 {
+                    Directory.CreateDirectory(Path.GetDirectoryName(LogFileName));
                     Writer = new StreamWriter(LogFileName, append);
                     CleanSessions();
 
@@ -286,15 +287,17 @@ namespace Miratia.WISCE
         {
             try
             {
-                Dictionary<string, List<string>> logs = GetSessionsLogs(AppData + "\\" + WISCE_LOG_DIR + "\\", searchPattern);
+                Dictionary<string, List<string>> logs = GetSessionsLogs(Path.Combine(AppData, WISCE_LOG_DIR), searchPattern);
 
                 if (logs.Count > sm_maxSessionCount)
                 {
                     int sessionsToDelete = logs.Count - sm_maxSessionCount;
                     int sessionsDeleted = 0;
-                    foreach (KeyValuePair<string, List<string>> pair in logs)
+                    List<string> oldestFirst = new List<string>(logs.Keys);
+                    oldestFirst.Sort(StringComparer.Ordinal);
+                    foreach (string session in oldestFirst)
                     { 
-                        foreach (string s in pair.Value)
+                        foreach (string s in logs[session])
                         {
                             System.IO.File.Delete(s);
                         }

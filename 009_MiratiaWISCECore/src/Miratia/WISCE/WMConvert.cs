@@ -7,7 +7,6 @@ using Miratia.WISCE.Plugins;
 using Miratia.WISCE.Common;
 using System.ComponentModel;
 using System.Xml.XPath;
-using Miratia.WISCE.Core.WMWebService;
 
 
 

@@ -1,9 +1,6 @@
 using System.ComponentModel;
 using Miratia.WISCE.Common;
-using Miratia.WISCE.Common.Tasks;
 using Miratia.WISCE.Common.ICore;
-using Miratia.WISCE.DTOs.Variables;
-using Miratia.WISCE.Core.Exceptions;
 using Miratia.WISCE.Licence;
 
 namespace Miratia.WISCE

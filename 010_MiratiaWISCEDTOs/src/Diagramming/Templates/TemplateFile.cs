@@ -1,10 +1,6 @@
 using System.Collections.Generic;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using Miratia.WISCE.Common.ClientAccess;
-using Miratia.WISCE.Common.Runtime;
-using Miratia.WISCE.DTOs.Communication;
-using Miratia.WISCE.Resources;
 
 namespace Miratia.WISCE.DTOs.Diagramming.Templates
 {

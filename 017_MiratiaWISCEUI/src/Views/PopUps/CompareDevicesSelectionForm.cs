@@ -36,6 +36,7 @@ namespace Miratia.WISCE.UI.Views.PopUps
         {
             InitializeComponent();
 
+            lblBaseDevice.Text += " " + deviceSelected.SpecificHexAddress + " " + deviceSelected.Name;
             cmbDevices.Items.Clear();
 
             // Devices are matched on Identifier, not by reference. For example, with A, B and C

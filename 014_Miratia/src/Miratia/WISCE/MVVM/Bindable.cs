@@ -13,7 +13,7 @@ namespace Miratia.WISCE.MVVM
 	/// The default behavior provided by INotifyPropertyChanged is unchanged
 	/// and it's still possible to manually call OnPropertyChanged.
     /// </summary>
-	public abstract class Bindable : INotifyPropertyChanged
+	public abstract class Bindable : INotifyPropertyChanged, Bindings.INotifier
 	{
 		#region Private Fields
 
@@ -57,7 +57,11 @@ namespace Miratia.WISCE.MVVM
 		/// Virtual hook for derived types. Overrides receive the event data for a single property
 		/// change.
 		/// </summary>
-		protected virtual void OnPropertyChanged(PropertyChangedEventArgs e) { }
+		protected virtual void OnPropertyChanged(PropertyChangedEventArgs e)
+		{
+			if (propertyChanged != null)
+				propertyChanged(this, e);
+		}
 
 		#endregion
 
@@ -67,7 +71,10 @@ namespace Miratia.WISCE.MVVM
 		/// Takes the property as an expression such as () =&gt; Name rather than as a string, so a
 		/// renamed property is caught at compile time.
 		/// </summary>
-		protected virtual void NotifyPropertyChanged<T>(Expression<Func<T>> propertyExpr) { }
+		protected virtual void NotifyPropertyChanged<T>(Expression<Func<T>> propertyExpr)
+		{
+			RaisePropertyChanged(((MemberExpression)propertyExpr.Body).Member.Name);
+		}
 
 		#endregion
 
@@ -78,13 +85,21 @@ namespace Miratia.WISCE.MVVM
         /// to <see cref="PropertyChanged"/>.
         /// </summary>
         /// <returns><value>true</value> if there are subscribers.</returns>
-		public bool IsObserved() { return true; }
+		public bool IsObserved() { return propertyChanged != null; }
 
 		/// <summary>
         /// Gets the current subscribers to <see cref="PropertyChanged"/>.
         /// </summary>
         /// <returns>Array of <see cref="System.Delegate"/> or <value>null</value>.</returns>
-		public Delegate[] GetSubscribers() { return null; }
+		public Delegate[] GetSubscribers() { return propertyChanged == null ? null : propertyChanged.GetInvocationList(); }
+
+		/// <summary>
+		/// Raises <see cref="PropertyChanged"/> for the named property.
+		/// </summary>
+		public void RaisePropertyChanged(string propertyName)
+		{
+			OnPropertyChanged(new PropertyChangedEventArgs(propertyName));
+		}
 
 		/// <summary>
         /// Gets the current bindings targeting this instance.

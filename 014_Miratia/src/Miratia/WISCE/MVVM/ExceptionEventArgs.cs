@@ -3,6 +3,11 @@ using System.Runtime.CompilerServices;
 
 namespace Miratia.WISCE.MVVM
 {
+	/// <summary>
+	/// Handles an exception raised by a binding
+	/// </summary>
+	public delegate void ExceptionEventHandler(object sender, ExceptionEventArgs e);
+
 	#region 
 
 	/// <summary>
@@ -16,7 +21,7 @@ namespace Miratia.WISCE.MVVM
 		/// Initializes a new instance of the <see cref="ExceptionEventArgs"/> class.
 		/// </summary>
 		/// <param name="exception">Exception</param>
-		public ExceptionEventArgs(Exception exception) { }
+		public ExceptionEventArgs(Exception exception) { this.exception = exception; }
 
 		#endregion
 

@@ -17,7 +17,7 @@ namespace Miratia.WISCE.MVVM
 		/// </summary>
 		/// <param name="locationX">Current position locationX.</param>
 		/// <param name="locationY">Current position locationY.</param>
-		public LocationEventArgs(int locationX, int locationY) { }
+		public LocationEventArgs(int locationX, int locationY) { this.locationX = locationX; this.locationY = locationY; }
 
 		#endregion
 

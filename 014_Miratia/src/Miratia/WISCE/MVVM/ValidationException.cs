@@ -16,14 +16,14 @@ namespace Miratia.WISCE.MVVM
 		/// Initializes a new instance of the <see cref="ValidationException"/> class.
 		/// </summary>
 		/// <param name="message">The message.</param>
-		public ValidationException(string message) { }
+		public ValidationException(string message) : base(message) { }
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="ValidationException"/> class.
 		/// </summary>
 		/// <param name="message">The message.</param>
 		/// <param name="innerException">The inner exception.</param>
-		public ValidationException(string message, Exception innerException) { }
+		public ValidationException(string message, Exception innerException) : base(message, innerException) { }
 
 		#endregion
 	}

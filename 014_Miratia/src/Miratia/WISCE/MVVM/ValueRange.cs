@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 namespace Miratia.WISCE.MVVM
@@ -75,6 +76,16 @@ namespace Miratia.WISCE.MVVM
 			// arithmetic, giving infinity or NaN, so the count has no meaning. A maximum below the
 			// minimum gives a negative count.
 			get { return (int)((Maximum - Minimum) / StepSize); }
+		}
+
+		/// <summary>
+		/// Gets the steps of the range, from the minimum up to the maximum, as text.
+		/// </summary>
+		internal IEnumerable<string> names {
+			get {
+				for (int i = 0; i <= StepCount; i++)
+					yield return (Minimum + i * StepSize).ToString();
+			}
 		}
 
 		#endregion

@@ -4,6 +4,13 @@ using System.ComponentModel;
 
 namespace Miratia.WISCE.MVVM
 {
+	/// <summary>
+	/// A view model that views bind to
+	/// </summary>
+	public interface IViewModel
+	{
+	}
+
 	#region Main Class
 
 	/// <summary>

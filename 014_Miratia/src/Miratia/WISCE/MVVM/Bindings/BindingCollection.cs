@@ -25,55 +25,106 @@ namespace Miratia.WISCE.MVVM.Bindings
         public event EventHandler BindingUpdated;
 
         /// <summary>
-        /// Error display the group reports to; the ErrorProvider property getter always returns
-        /// null.
+        /// Error display the group reports to: a failed binding's target control shows the error.
         /// </summary>
         private ErrorProvider m_errorProvider;
 
 
         public Binding CreateBinding()
         {
-            return null;
+            return Add(new Binding());
         }
 
         public MultiBinding CreateMultiBinding()
         {
-            return null;
+            return Add(new MultiBinding());
+        }
+
+        B Add<B>(B binding) where B : BindingBase
+        {
+            binding.BindingError += OnBindingError;
+            binding.BindingUpdated += OnBindingUpdated;
+            m_bindings.Add(binding);
+            return binding;
         }
 
         public void Bind()
         {
-
+            m_bindings.ForEach(binding => binding.Bind());
         }
 
         public void Unbind()
         {
+            m_bindings.ForEach(binding => binding.Unbind());
         }
 
         public void Clear()
         {
+            Unbind();
+            m_bindings.Clear();
+        }
+
+        /// <summary>
+        /// Sets every target again from its source.
+        /// </summary>
+        public void UpdateTargets()
+        {
+            m_bindings.OfType<Binding>().ToList().ForEach(binding => binding.UpdateTarget());
+        }
+
+        /// <summary>
+        /// Sets again the targets of the bindings whose source path ends in the named member,
+        /// for sources that raise no change event of their own.
+        /// </summary>
+        public void NotifyChanged(string memberName)
+        {
+            m_bindings.OfType<Binding>().Where(binding => binding.SourcePath.LastMember.Name == memberName).ToList().ForEach(binding => binding.UpdateTarget());
+        }
+
+        /// <summary>
+        /// Unbinds and drops every binding of the group.
+        /// </summary>
+        public void Disconnect()
+        {
+            Clear();
+        }
+
+        public bool Disposed { get; private set; }
+
+        public void Dispose()
+        {
+            Clear();
+            Disposed = true;
         }
 
         public ErrorProvider ErrorProvider
         {
             get
             {
-                return null;
+                return m_errorProvider;
             }
             set
-            { }
+            {
+                m_errorProvider = value;
+            }
         }
 
 
         /// <summary>
-        /// Relay handlers matching the event signatures of individual bindings; currently empty
-        /// bodies.
+        /// Relay handlers matching the event signatures of individual bindings.
         /// </summary>
         void OnBindingUpdated(object e, EventArgs ad)
         {
+            if (BindingUpdated != null)
+                BindingUpdated(e, ad);
         }
         void OnBindingError(object e, ExceptionEventArgs ad)
         {
+            var target = ((BindingBase)e).TargetPath.LastMember.Subject as Control;
+            if (m_errorProvider != null && target != null)
+                m_errorProvider.SetError(target, ad.Exception.Message);
+            if (BindingError != null)
+                BindingError(e, ad);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq.Expressions;
 using Miratia.WISCE.MVVM.Bindings;
 
@@ -94,7 +95,7 @@ namespace Miratia.WISCE.MVVM.Bindings
         /// </summary>
         public static B Mode<B>(this B binding, BindingMode mode) where B : BindingBase
         {
-            binding.Mode = mode;
+            binding.BindingMode = mode;
             return binding;
         }
 
@@ -103,7 +104,7 @@ namespace Miratia.WISCE.MVVM.Bindings
         /// </summary>
         public static B Default<B>(this B binding, object value) where B : BindingBase
         {
-            binding.Default = value;
+            binding.DefaultValue = value;
             return binding;
         }
 
@@ -128,7 +129,7 @@ namespace Miratia.WISCE.MVVM.Bindings
         /// </summary>
         public static B Converter<B>(this B binding, IConverter converter) where B : Binding
         {
-            binding.Converter = converter;
+            binding.ValueConverter = converter;
             return binding;
         }
 
@@ -137,7 +138,7 @@ namespace Miratia.WISCE.MVVM.Bindings
         /// </summary>
         public static B Converter<B>(this B binding, IMultiConverter converter) where B : MultiBinding
         {
-            binding.Converter = converter;
+            binding.ValueConverter = converter;
             return binding;
         }
 
@@ -149,7 +150,7 @@ namespace Miratia.WISCE.MVVM.Bindings
         {
             // With no convertBack given, values are converted toward the target only. Any
             // converter set earlier is replaced.
-            binding.Converter = new ProxyConverter<Tin, Tout>(convert, convertBack);
+            binding.ValueConverter = new DelegateConverter<Tin, Tout>(convert, convertBack);
             return binding;
         }
 
@@ -157,12 +158,12 @@ namespace Miratia.WISCE.MVVM.Bindings
         /// Configures the binding to use the specified formatter to convert the value 
         /// to or from a string.
         /// </summary>
-        public static B Format<B>(this B binding, string format) where B : BindingBase
+        public static B Format<B>(this B binding, string format) where B : Binding
         {
             // Replaces any converter set earlier on the binding, and a later Converter call
             // replaces this one.
             var converter = new Converters.FormattingConverter(format);
-            binding.Converter = converter;
+            binding.ValueConverter = converter;
 
             return binding;
         }
@@ -175,7 +176,7 @@ namespace Miratia.WISCE.MVVM.Bindings
         {
             // Handlers accumulate; calling OnError twice runs both callbacks. sender is passed as
             // null when it is not a Binding.
-            binding.ExceptionCaught += (sender, args) => callback(sender as Binding, args.Exception);
+            binding.BindingError += (sender, args) => callback(sender as Binding, args.Exception);
             return binding;
         }
 
@@ -185,8 +186,27 @@ namespace Miratia.WISCE.MVVM.Bindings
         public static B OnSuccess<B>(this B binding, Action callback) where B : BindingBase
         {
             // Handlers accumulate as with OnError; the event arguments are dropped.
-            binding.Bound += (sender, args) => callback();
+            binding.BindingUpdated += (sender, args) => callback();
             return binding;
+        }
+
+        /// <summary>
+        /// Gets the dotted path of property names that a lambda such as x => x.A.B reads.
+        /// </summary>
+        public static string GetMemberPath(this LambdaExpression expression)
+        {
+            var names = new List<string>();
+            for (var member = expression.Body as MemberExpression; member != null; member = member.Expression as MemberExpression)
+                names.Insert(0, member.Member.Name);
+            return string.Join(".", names);
+        }
+
+        /// <summary>
+        /// Gets the name of the method that a lambda such as x => x.M(Arg.Pass&lt;int&gt;()) calls.
+        /// </summary>
+        public static string GetMethodName(this LambdaExpression expression)
+        {
+            return ((MethodCallExpression)expression.Body).Method.Name;
         }
 
         /// <summary>

@@ -14,7 +14,8 @@ namespace Miratia.WISCE.MVVM.Bindings
         /// </summary>
         public DelegateConverter(Func<TIn, TOut> convert, Func<TOut, TIn> convertBack = null)
         {
-
+            m_convert = convert;
+            m_convertBack = convertBack;
         }
 
         #region IConverter Members
@@ -23,12 +24,12 @@ namespace Miratia.WISCE.MVVM.Bindings
         /// </summary>
         public object Convert(object value, Type type)
         {
-            return null;
+            return m_convert((TIn)value);
         }
 
         public object ConvertBack(object value, Type type)
         {
-            return null;
+            return m_convertBack((TOut)value);
         }
         #endregion
     }

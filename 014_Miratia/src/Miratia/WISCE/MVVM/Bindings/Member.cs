@@ -25,6 +25,11 @@ namespace Miratia.WISCE.MVVM.Bindings
                                                       or single parameter methods are valid";
 
         /// <summary>
+        /// Creates the head of a MemberPath: its value is the subject itself.
+        /// </summary>
+        public Member(object subject) { this.subject = subject; }
+
+        /// <summary>
         /// Creates an instance from a PropertyInfo.
         /// </summary>
         public Member(PropertyInfo propInfo)
@@ -32,7 +37,7 @@ namespace Miratia.WISCE.MVVM.Bindings
             this.Name = propInfo.Name;
             this.SubjectType = propInfo.DeclaringType;
             this.ValueType = propInfo.PropertyType;
-            this.Accessor = new PropertyAccessor(propInfo);
+            this.Accessor = (IAccessor)Activator.CreateInstance(typeof(PropertyAccessor<>).MakeGenericType(propInfo.PropertyType), propInfo);
         }
 
         /// <summary>
@@ -91,8 +96,8 @@ namespace Miratia.WISCE.MVVM.Bindings
         public object GetValue()
         {
             // Subject may be null when no subject has been set; how that is handled is left to the
-            // accessor.
-            return this.Accessor.GetValue(this.subject);
+            // accessor. The head of a path has no accessor: its value is the subject.
+            return this.Accessor == null ? this.subject : this.Accessor.GetValue();
         }
 
         /// <summary>
@@ -100,8 +105,7 @@ namespace Miratia.WISCE.MVVM.Bindings
         /// </summary>
         public void SetValue(object value)
         {
-            this.Accessor.SetValue(this.subject, value);
-            return;
+            this.Accessor.SetValue(value);
         }
 
         /// <summary>
@@ -114,8 +118,12 @@ namespace Miratia.WISCE.MVVM.Bindings
                 // first unregister any subscriptions
                 this.RemoveListeners();
 
-                // now set the subject
+                // now set the subject, and hand the new value on down the chain
                 this.subject = subject;
+                if (this.Accessor != null)
+                    this.Accessor.SetSubject(subject);
+                if (this.Next != null)
+                    this.Next.SetSubject(this.GetValue());
 
                 // now re-register any subscriptions
                 if (this.HandlerRef != null)

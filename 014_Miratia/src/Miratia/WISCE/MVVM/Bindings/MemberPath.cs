@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
+using System.Reflection;
 
 namespace Miratia.WISCE.MVVM.Bindings
 {
@@ -25,9 +26,30 @@ namespace Miratia.WISCE.MVVM.Bindings
 
             foreach (Member member in members)
             {
-                lastObject.Child = member;
+                lastObject.Next = member;
                 lastObject = member;
             }
+            objectMember.SetSubject(subject);
+        }
+
+        /// <summary>
+        /// Creates a path from a subject and a dotted path of property names; the last name
+        /// may also name a method.
+        /// </summary>
+        public static MemberPath Create(object subject, string path)
+        {
+            if (subject == null)
+                throw new ArallBindingException("Subject argument may not be null.");
+
+            List<Member> members = new List<Member>();
+            Type type = subject.GetType();
+            foreach (string name in path.Split('.'))
+            {
+                PropertyInfo property = type.GetProperty(name);
+                members.Add(property != null ? new Member(property) : new Member(type.GetMethod(name)));
+                type = members[members.Count - 1].ValueType;
+            }
+            return new MemberPath(subject, members);
         }
 
         public static MemberPath CreatePropertyPath<S, P>(S subject, Expression<Func<S, P>> pathExpr)
@@ -52,12 +74,12 @@ namespace Miratia.WISCE.MVVM.Bindings
         /// Gets the object provided in the constructor which serves as the
         /// initial subject of this path.
         /// </summary>
-        public object Subject { get { return objectMember.Value; } }
+        public object Subject { get { return objectMember.GetValue(); } }
 
         /// <summary>
         /// Gets the <see cref="Type"/> of data produced by the binding path.
         /// </summary>
-        public Type ValueType { get { return lastMember.MemberType; } }
+        public Type ValueType { get { return lastMember.ValueType; } }
 
         /// <summary>
         /// Specifies whether this path is subscribed to any events.
@@ -84,12 +106,12 @@ namespace Miratia.WISCE.MVVM.Bindings
         #region methods
         public object GetValue()
         {
-            return lastMember.Value;
+            return lastMember.GetValue();
         }
 
         public void SetValue(object value)
         {
-            lastMember.Value = value;
+            lastMember.SetValue(value);
         }
 
         /// <summary>
@@ -100,18 +122,38 @@ namespace Miratia.WISCE.MVVM.Bindings
         /// <summary>
         /// Attaches event handlers to every element of this path.
         /// </summary>
-        public void Bind() { objectMember.Subscribe(); isSubscribed = true; }
+        public void Bind()
+        {
+            for (Member member = objectMember.Next; member != null; member = member.Next)
+                member.Subscribe(OnChanged, updateMode);
+            isSubscribed = true;
+        }
 
         /// <summary>
         /// Detaches all event handlers from all elements of this path.
         /// </summary>
-        public void Unbind() { objectMember.Unsubscribe(); isSubscribed = false; }
+        public void Unbind()
+        {
+            for (Member member = objectMember.Next; member != null; member = member.Next)
+                member.Unsubscribe();
+            isSubscribed = false;
+        }
+
+        /// <summary>
+        /// Hands each member its current subject again, then calls the callback.
+        /// </summary>
+        void OnChanged()
+        {
+            objectMember.SetSubject(objectMember.GetValue());
+            if (callback != null)
+                callback();
+        }
 
         /// <summary>
         /// Causes the instance holding the last member to notify all observers of a
         /// change for the value of this data path.
         /// </summary>
-        public void Update() { if (lastMember.Instance is INotifier)((INotifier)lastMember.Instance).RaisePropertyChanged(lastMember.MemberName); }
+        public void Update() { if (lastMember.Subject is INotifier)((INotifier)lastMember.Subject).RaisePropertyChanged(lastMember.Name); }
 
         public override string ToString() { return lastMember.ToString(); }
         #endregion
@@ -125,7 +167,7 @@ namespace Miratia.WISCE.MVVM.Bindings
 
             while (e != null)
             {
-                members.Insert(0, new Member(e.Member));
+                members.Insert(0, new Member((PropertyInfo)e.Member));
 
                 e = e.Expression as MemberExpression;
             }

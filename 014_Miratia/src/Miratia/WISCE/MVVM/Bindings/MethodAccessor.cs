@@ -102,10 +102,12 @@ namespace Miratia.WISCE.MVVM.Bindings
 		/// </summary>
 		private string name;
 		/// <summary>
-		/// Parameterless delegate for the wrapped method. SetSubject chooses the instance it
-		/// targets for later GetValue and SetValue calls.
+		/// Not used: GetValue and SetValue invoke the wrapped method on the subject that
+		/// SetSubject chose.
 		/// </summary>
 		private Action action;
+		private MethodInfo methodInfo;
+		private object subject;
 
 		#endregion
 
@@ -121,7 +123,11 @@ namespace Miratia.WISCE.MVVM.Bindings
 		/// The specified method must have zero parameters for a getter,
 		/// or one parameter for a setter.
 		/// </remarks>
-		public MethodAccessor(MethodInfo methodInfo) { }
+		public MethodAccessor(MethodInfo methodInfo)
+		{
+			this.methodInfo = methodInfo;
+			this.name = methodInfo.Name.StartsWith("get_") ? methodInfo.Name.Substring(4) : methodInfo.Name;
+		}
 
 		#endregion
 
@@ -131,32 +137,40 @@ namespace Miratia.WISCE.MVVM.Bindings
 		/// Returns the value returned from the underlying method.
 		/// </summary>
 		/// <returns>The value returned from the underlying method.</returns>
-		public object GetValue() { return null; }
+		public object GetValue() { return subject == null ? null : methodInfo.Invoke(subject, null); }
 
 		/// <summary>
 		/// Sets the value parameter on the underlying method.
 		/// </summary>
 		/// <param name="value">Parameter passed to the underlying method.</param>
-		public void SetValue(object value) { }
+		public void SetValue(object value)
+		{
+			if (subject != null)
+				methodInfo.Invoke(subject, methodInfo.GetParameters().Length == 0 ? null : new[] { value });
+		}
 
 		/// <summary>
 		/// Specifies the subject to be used in subsequent calls to GetValue or SetValue
 		/// on this MethodAccessor.
 		/// </summary>
 		/// <param name="subject">The components subject.</param>
-		public void SetSubject(object subject) { }
+		public void SetSubject(object subject) { this.subject = subject; }
 
 		/// <summary>
 		/// Gets the return type of property.
 		/// </summary>
 		/// <returns>The getters return type.</returns>
-		public Type GetValueType() { return null; }
+		public Type GetValueType()
+		{
+			var parameters = methodInfo.GetParameters();
+			return parameters.Length == 1 ? parameters[0].ParameterType : methodInfo.ReturnType;
+		}
 
 		/// <summary>
 		/// Gets the name of the property as specified in the source code.
 		/// </summary>
 		/// <returns>The methods names (remove get_ if getter).</returns>
-		public string GetName() { return null; }
+		public string GetName() { return name; }
 
 		#endregion
 	}

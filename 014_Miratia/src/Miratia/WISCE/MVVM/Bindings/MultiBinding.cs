@@ -43,12 +43,29 @@ namespace Miratia.WISCE.MVVM.Bindings
 
         #region methods
         /// <summary>
+        /// Adds a source: the dotted member path starting at subject.
+        /// </summary>
+        public void AddSource(object subject, string path)
+        {
+            SourcePaths.Add(MemberPath.Create(subject, path));
+        }
+
+        /// <summary>
         /// Binds each element of the data path, causing property changed notifications
-        /// to be rerouted to this binding.
+        /// to be rerouted to this binding, and sets the target once.
         /// </summary>
         public override void Bind()
         {
             BindPaths();
+            UpdateTarget();
+        }
+
+        /// <summary>
+        /// Sets the target to the converted values of all sources.
+        /// </summary>
+        void UpdateTarget()
+        {
+            Transfer(SourcePaths, TargetPath, () => ValueConverter.Convert(SourcePaths.Select(path => path.GetValue()).ToArray(), TargetPath.ValueType));
         }
 
         /// <summary>
@@ -64,7 +81,8 @@ namespace Miratia.WISCE.MVVM.Bindings
             foreach (MemberPath path in SourcePaths)
             {
                 path.Binding = this;
-                path.Callback = delegate(){};
+                path.Callback = UpdateTarget;
+                path.UpdateMode = UpdateMode;
                 path.Bind();
             }
         }
