@@ -4,7 +4,6 @@ namespace Miratia.WISCE.ClangParseInfo
     using System.Collections.Generic;
     using System.Linq;
     using System.Text.RegularExpressions;
-    using ClangSharp;
 
     #region AnnotationInfo
     public class AnnotationInfo

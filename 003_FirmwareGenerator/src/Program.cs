@@ -137,6 +137,7 @@ namespace FirmwareGenerator
                 // Separators are unified so the LastIndexOf(separator) check below finds the
                 // directory part. For example, on Windows "out/fw.bin" becomes "out\fw.bin" and
                 // outputDirectory becomes "out".
+                inputFile = inputFile.Replace(otherSeparator, separator);
                 outputFile = outputFile.Replace(otherSeparator, separator);
 
                 if (!File.Exists(inputFile))
@@ -187,7 +188,7 @@ namespace FirmwareGenerator
                         Console.WriteLine("Parsing...");
 
                         HeaderParser HeaderParser = new HeaderParser(
-                            Miratia.WISCE.Licence.LicenseManager.IsInternal ? ReleaseVersion.Internal : ReleaseVersion.Release,
+                            Miratia.WISCE.Licence.LicenseManager.IsInternal ? ReleaseVersion.INTERNAL : ReleaseVersion.CUSTOMER,
                             algorithmList,
                             algorithmSettings);
 
@@ -300,22 +301,35 @@ namespace FirmwareGenerator
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void PrintUsage()
         {
+            Console.WriteLine("Usage: FirmwareGenerator <input .vhd|.qsys> <output .bin> [options]");
+            Console.WriteLine("  The input's .map file must stand beside it; wm_algorithm_id.h beside it adds the algorithm headers.");
+            Console.WriteLine("  {0} <text>               comment (up to {1} characters)", PackagerUtil.CommentSwitch, MaxCommentLength);
+            Console.WriteLine("  {0}                   exit code is the number of errors", PackagerUtil.ErrorCountSwitch);
+            Console.WriteLine("  {0}             suppress algorithm header warnings", PackagerUtil.SuppressWarningsSwitch);
+            Console.WriteLine("  {0}   disable overall coefficient support", PackagerUtil.DisableOverallCoefficientsSwitch);
+            Console.WriteLine("  {0} <name>             algorithm to package (repeatable)", PackagerUtil.AlgorithmSwitch);
+            Console.WriteLine("  {0} <key>=<value>        algorithm setting (repeatable)", PackagerUtil.SettingSwitch);
+            Console.WriteLine("  {0} <n>                   firmware format version (default: by core type)", PackagerUtil.FormatSwitch);
+            Console.WriteLine("  {0} <region>=<n>    format override for one memory region (repeatable)", PackagerUtil.RegionFormatSwitch);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ReportProgress(string text)
         {
+            Console.WriteLine(text);
         }
         
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ReportAlgorithm(string text, uint value1, uint value2)
         {
+            Console.WriteLine("{0} (0x{1:X}, 0x{2:X})", text, value1, value2);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool CheckLicence()
         {
-            return true;
+            Miratia.WISCE.Licence.LicenseManager.TryLoadLicense(null);
+            return Miratia.WISCE.Licence.LicenseManager.IsLicenceValid();
         }
     }
 }

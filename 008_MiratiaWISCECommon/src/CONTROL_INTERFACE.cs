@@ -32,6 +32,10 @@ namespace Miratia.WISCE.Common
         /// <summary>
         /// TCP/IP interface.
         /// </summary>
-        CTRL_TCPIP = 0x20
+        CTRL_TCPIP = 0x20,
+        /// <summary>
+        /// Not an interface: the message that asks for systems to be detected.
+        /// </summary>
+        DETECT = 0x40
     }
 }

@@ -48,6 +48,15 @@ namespace Miratia.WISCE.Common
         /// <summary>
         /// ControlType for doing host buffer IO
         /// </summary>
-        HostBuffer = 6
+        HostBuffer = 6,
+
+        // Control types an algorithm header's "controltype" annotation can give.
+        AllowOverride = 7,
+        ConstantOverride = 8,
+        ConstantAlwaysWrite = 9,
+        ConstantHideFromUser = 10,
+        BypassRegister = 11,
+        PressTest = 12,
+        ReadOnly = 13
     }
 }

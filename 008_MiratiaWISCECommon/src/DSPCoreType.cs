@@ -10,6 +10,10 @@ namespace Miratia.WISCE.Common
         /// </summary>
         NONE = 0x00,
         /// <summary>
+        /// No core (default target of a new firmware header).
+        /// </summary>
+        NULL = NONE,
+        /// <summary>
         /// Core is an ADSP1.
         /// </summary>
         ADSP1 = 0x01,
@@ -18,15 +22,66 @@ namespace Miratia.WISCE.Common
         /// </summary>
         ADSP2 = 0x02,
         /// <summary>
+        /// Core is a low-power ADSP2.
+        /// </summary>
+        ADSP2_lp = 0x03,
+        /// <summary>
         /// Core is a M-Core (Halo family) device.
         /// </summary>
         Halo = 0x04,
+        /// <summary>
+        /// Core is an ADSP4 of the Halo family.
+        /// </summary>
+        ADSP4Halo = Halo,
+        /// <summary>
+        /// Core is an ADSP3.
+        /// </summary>
+        ADSP3 = 0x05,
+        /// <summary>
+        /// Core is an ADSP4.
+        /// </summary>
+        ADSP4 = 0x06,
+        /// <summary>
+        /// Core is the first revision (1.0) of the ADSP1.
+        /// </summary>
+        ADSP_1_0 = 0x08,
+        // Core types of the device definition cores (DSPCoreDef)
+        ADSP = 0x20,
+        ADSP2I = 0x21,
+        ADSP2TM = 0x22,
+        ADSPTM3 = 0x23,
+        ADSP21469 = 0x24,
+        ADSPTM5 = 0x25,
+        PGTTGJ_FFI = 0x26,
+        MTRADSP = 0x27,
+        PGTTDCT_ALU = 0x28,
+        PGTTGJ_FFTE = 0x29,
+        ACSELADSP = 0x2A,
+        PGTTCIC_ASRC = 0x2B,
+        NGEQADSP = 0x2C,
+        FAADFFDSP = 0x2D,
+        // Core types of the algorithm definitions (DSPAlgorithmDTO, DSPAlgorithmDef)
+        DSP1 = 0x30,
+        DSP2 = 0x31,
+        DSP2PLUS = 0x32,
+        DSP3 = 0x33,
+        DSP3C = 0x34,
+        Original = 0x40,
+        Dolphin = 0x41,
         OxfordTiny2 = 0x0C,
         HiFi2 = 0x16,
         /// <summary>
         /// Core type is not known (i.e. not in xap location format).
         /// </summary>
-        UnknownCore = -1
+        UnknownCore = -1,
+        /// <summary>
+        /// The core ID register holds a value that names no known core.
+        /// </summary>
+        UNDEFINED = 0xFE,
+        /// <summary>
+        /// The core type could not be read from the register dump.
+        /// </summary>
+        INVALID = 0xFF
     }
 
     /// <summary>
@@ -147,6 +202,75 @@ namespace Miratia.WISCE.Common
         /// ODL block type encoding  - Chip revision
         /// </summary>
         ODL_C = 0x0c,
+
+        // Firmware image (.bin) regions: the header holds one size for each value below Invalid,
+        // in this order, so these values are the file format.
+
+        /// <summary>
+        /// Register template of the firmware (register dump)
+        /// </summary>
+        Working = 0x00,
+        /// <summary>
+        /// Internal X and Y data memory
+        /// </summary>
+        DM_IM = 0x01,
+        /// <summary>
+        /// External X RAM
+        /// </summary>
+        ExternalRamX = 0x03,
+        /// <summary>
+        /// External Y RAM
+        /// </summary>
+        ExternalRamY = 0x04,
+        /// <summary>
+        /// Number of firmware image regions
+        /// </summary>
+        Invalid = 0x05,
+        /// <summary>
+        /// Data that belongs to no memory region
+        /// </summary>
+        LooseData = 0x06,
+        /// <summary>
+        /// Time record of the firmware image
+        /// </summary>
+        TimeStamp = 0x07,
+        /// <summary>
+        /// Audio interface peripheral address (vendor ID in the upper 16 bits)
+        /// </summary>
+        AudioIfacePeriphAddr = 0x08,
+
+        // Memory regions of the device definition cores (DSPCoreDef)
+        SYS_CONFIG = 0x100,
+        PROGRAM = 0x101,
+        DATA = 0x102,
+        UMEM = 0x103,
+        PMDATA = 0x104,
+        BM = 0x105,
+        EM = 0x106,
+        // Algorithm configuration regions (DSPAlgorithmDTO)
+        Control = 0x110,
+        Performance = 0x111,
+        Gain = 0x112,
+        Auto = 0x113,
+        Static = 0x114,
+        Unknown = 0x115,
+        // Algorithm regions (DSPAlgorithm, DSPAlgorithmDef)
+        Program = 0x120,
+        Data = 0x121,
+        Coefficient = 0x122,
+        Scratch = 0x123,
+        PackedX = 0x124,
+        PackedY = 0x125,
+        ProgramPackedX = 0x126,
+        ProgramX = 0x127,
+        DataY = 0x128,
+        DataUnifiedX = 0x129,
+        DataParamX = 0x12A,
+        ProgramParamY = 0x12B,
+        /// <summary>
+        /// The whole memory
+        /// </summary>
+        All = 0x1FF,
 
         /// <summary>
         /// Memory not allocated on DSP.

@@ -4,6 +4,13 @@ namespace Miratia.WISCE.Common
 {
     public class Subscriber : ISubscriber
     {
+        public delegate void MessageReceivedHandler(object sender, ITopicMessage message);
+
+        public Subscriber()
+            : this(null, null)
+        {
+        }
+
         public Subscriber( object owner, string name )
         {
             Owner = owner;
@@ -33,6 +40,16 @@ namespace Miratia.WISCE.Common
         {
             get;
             set;
+        }
+
+        public event MessageReceivedHandler OnMessageReceived
+        {
+            add { OnMessage += (MessageHandler)System.Delegate.CreateDelegate(typeof(MessageHandler), value.Target, value.Method); }
+            remove { OnMessage -= (MessageHandler)System.Delegate.CreateDelegate(typeof(MessageHandler), value.Target, value.Method); }
+        }
+
+        public virtual void Dispose()
+        {
         }
     }
 }

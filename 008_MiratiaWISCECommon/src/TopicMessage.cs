@@ -10,6 +10,11 @@ namespace Miratia.WISCE.Common
         {
         }
 
+        public TopicMessage(object sender)
+        {
+            this.Sender = sender;
+        }
+
         public TopicMessage(object sender, string topicName, object message)
         {
             this.Sender = sender;
@@ -23,6 +28,8 @@ namespace Miratia.WISCE.Common
         public object Message { get; set; }
 
         public object Sender { get; set; }
+
+        public object[] Parameters { get; set; }
 
         public Type GetSenderType
         {

@@ -227,6 +227,14 @@ namespace Miratia.WISCE.Common
         }
 
         /// <summary>
+        /// The name of the system, this machine's address towards the server, and whether the
+        /// connection to the server is encrypted
+        /// </summary>
+        public string systemName { get; set; }
+        public string localIpAddr { get; set; } = DEFAULT_HOST;
+        public bool encryptionEnabled { get; set; }
+
+        /// <summary>
         /// The port on which the server is running
         /// </summary>
         public ushort Port

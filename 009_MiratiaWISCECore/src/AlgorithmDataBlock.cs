@@ -28,7 +28,7 @@ namespace Miratia.WISCE.Core
     /// to the definition of a WISCE algorithm.
     /// Simple base class containing common algorithm info such as algorithm ID and description
     /// </summary>
-    public class AlgorithmDataBlock : IDisposable
+    public partial class AlgorithmDataBlock : IDisposable
    {
         #region Private data
         /// <summary>

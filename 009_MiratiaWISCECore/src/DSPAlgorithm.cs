@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 using Miratia.WISCE.Common;
-using Miratia.WISCE.DTOs.FirmwareV1;
 using Miratia.WISCE.Common.ICore;
 using Miratia.WISCE.Licence;
+using LicenseManager = System.ComponentModel.LicenseManager;
 
 namespace Miratia.WISCE.Core
 {

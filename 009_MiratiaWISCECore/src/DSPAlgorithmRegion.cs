@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Miratia.WISCE.Common;
-using Miratia.WISCE.DTOs.FirmwareV1;
 using Miratia.WISCE.Licence;
+using LicenseManager = System.ComponentModel.LicenseManager;
 using Microsoft.Win32.SafeHandles;
 
 namespace Miratia.WISCE.Core

@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
 using Miratia.WISCE.Common;
-using Miratia.WISCE.DTOs.FirmwareV1;
 using Miratia.WISCE.Licence;
+using LicenseManager = System.ComponentModel.LicenseManager;
 using Microsoft.Win32.SafeHandles;
 using System.ComponentModel;
 using Miratia.WISCE.Common.ICore;

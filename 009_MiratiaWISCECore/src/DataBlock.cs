@@ -39,6 +39,13 @@ namespace Miratia.WISCE.Core
 		{
 		}
 
+		// Create an empty block of the given kind of data
+		public DataBlock(DataType dataType, bool realMemory)
+		{
+			DataType = dataType;
+			RealMemory = realMemory;
+		}
+
 		private void Initialise()
 		{
 		}
@@ -63,6 +70,43 @@ namespace Miratia.WISCE.Core
 
 		public void WriteBlock(BinaryWriter writer)
 		{
+		}
+
+		// Write the block to a firmware image: base offset, data type, size in bytes, then the data
+		public void WriteBlockBinary(BinaryWriter writer)
+		{
+			writer.Write(BaseOffset);
+			writer.Write((byte)DataType);
+			writer.Write((UInt32)Size);
+			writer.Write(Buffer);
+		}
+
+		/// <summary>
+		/// Get/set the offset at which the data of the block starts
+		/// </summary>
+		public uint BaseOffset { get; set; }
+
+		/// <summary>
+		/// Get/set the kind of data the block holds
+		/// </summary>
+		public DataType DataType { get; set; }
+
+		/// <summary>
+		/// Get/set whether the block maps to real DSP memory
+		/// </summary>
+		public bool RealMemory { get; set; }
+
+		/// <summary>
+		/// Get/set the data of the block
+		/// </summary>
+		public byte[] Buffer { get; set; }
+
+		/// <summary>
+		/// Get the size of the data in bytes
+		/// </summary>
+		public int Size
+		{
+			get { return Buffer == null ? 0 : Buffer.Length; }
 		}
 
 		/// <summary>

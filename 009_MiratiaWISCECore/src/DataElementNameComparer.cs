@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Miratia.WISCE.Core;
 using Miratia.WISCE.Licence;
+using LicenseManager = System.ComponentModel.LicenseManager;
 
 /// <summary>
 /// Compares data elements by name.

@@ -6,6 +6,7 @@ using Miratia.WISCE.Common;
 using Miratia.WISCE.DTOs;
 using Miratia.WISCE.IDeviceAccess;
 using Miratia.WISCE.Licence;
+using LicenseManager = System.ComponentModel.LicenseManager;
 using Miratia.WISCE.Plugins;
 using ICore = Miratia.WISCE.Common.ICore;
 

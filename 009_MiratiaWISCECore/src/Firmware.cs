@@ -96,16 +96,15 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public Firmware(byte formatVersion)
         {
-            // The header is created before the region dictionary. Setting a format version of
-            // ALSAUpdates or higher needs GetMemoryRegion, which then throws
-            // NullReferenceException because m_MemoryRegions is still null.
-            m_headerBlock = new HeaderBlock(this);
-            m_headerBlock.FormatVersion = formatVersion;
-            
             m_MemoryRegions = new Dictionary<DSPMemoryRegionType, MemoryRegion>();
             m_VHDLFiles = new Dictionary<DSPMemoryRegionType, string>();
             m_MemorySizes = new Dictionary<DSPMemoryRegionType, uint>();
             m_sFileName = null;
+
+            // Format versions from ALSAUpdates on need the time record, so it is set first
+            m_headerBlock = new HeaderBlock(this);
+            m_headerBlock.Timestamp = (UInt64)(((UInt64)System.DateTime.Now.ToFileTime() - Constants.WINDOWS_TICKS_EPOCH_TO_UNIX) / Constants.WINDOWS_TICK);
+            m_headerBlock.FormatVersion = formatVersion;
         }
 
         /// <summary>
@@ -152,6 +151,70 @@ namespace Miratia.WISCE.Core
             // The invalid-core result is only reached from the public overload, which passes null
             // dictionaries.
             return WM_RESULT.WM_INVALIDCORE;
+        }
+
+        /// <summary>
+        /// Reads the DSP core type from the core ID register of a .vhd or .qsys file.
+        /// </summary>
+        /// <param name="infoRegion">[OUT] The region whose blocks carry the algorithm information.</param>
+        /// <returns>The core type, or INVALID if the file holds no core ID.</returns>
+        private static DSPCoreType ExtractVHDLCoreType(String vhdlFile, out DSPMemoryRegionType infoRegion)
+        {
+            infoRegion = DSPMemoryRegionType.Working;
+            DSPCoreType coreType = MemoryRegion.ExtractCoreType(vhdlFile);
+            return (coreType == DSPCoreType.NULL) ? DSPCoreType.INVALID : coreType;
+        }
+
+        /// <summary>
+        /// Records the file for each firmware region of a .vhd or .qsys file: its registers make the
+        /// Working region, and its internal/external X/Y RAM lines the memory regions.
+        /// </summary>
+        private static void ParseVHDLFile(String vhdlFile, Dictionary<DSPMemoryRegionType, String> vhdlFiles, Dictionary<DSPMemoryRegionType, UInt32> memorySizes)
+        {
+            if (vhdlFiles == null)
+                return;
+
+            vhdlFiles[DSPMemoryRegionType.Working] = vhdlFile;
+            foreach (String line in File.ReadAllLines(vhdlFile))
+            {
+                DSPMemoryRegionType region = GetRegionForDataType(GetDataTypeOfLine(line.ToLower()));
+                if (region != DSPMemoryRegionType.Working)
+                    vhdlFiles[region] = vhdlFile;
+            }
+        }
+
+        /// <summary>
+        /// The kind of memory a line of a VHDL file holds, from its label
+        /// </summary>
+        private static DataType GetDataTypeOfLine(String line)
+        {
+            if (line.StartsWith(DSPIdentifier.InternalXRamVHDTag))
+                return DataType.INT_XMem;
+            if (line.StartsWith(DSPIdentifier.InternalYRamVHDTag))
+                return DataType.INT_YMem;
+            if (line.StartsWith(DSPIdentifier.ExternalXRamVHDTag))
+                return DataType.EXT_XMem;
+            if (line.StartsWith(DSPIdentifier.ExternalYRamVHDTag))
+                return DataType.EXT_YMem;
+            return DataType.Register;
+        }
+
+        /// <summary>
+        /// The firmware region that holds data blocks of the given kind
+        /// </summary>
+        private static DSPMemoryRegionType GetRegionForDataType(DataType dataType)
+        {
+            switch (dataType)
+            {
+                case DataType.INT_XMem:
+                case DataType.INT_YMem:
+                    return DSPMemoryRegionType.DM_IM;
+                case DataType.EXT_XMem:
+                    return DSPMemoryRegionType.ExternalRamX;
+                case DataType.EXT_YMem:
+                    return DSPMemoryRegionType.ExternalRamY;
+            }
+            return DSPMemoryRegionType.Working;
         }
 
         /// <summary>
@@ -262,8 +325,10 @@ namespace Miratia.WISCE.Core
                     // Build the .bin file
                     MemoryRegion newRegion = new MemoryRegion(this, GetVHDLFile(region), coreType);
 
-                    // Save the new memory region
+                    // Save the new memory region, keeping only the blocks that belong to it
                     newRegion.RegionType = region;
+                    if (region != DSPMemoryRegionType.Working)
+                        newRegion.DataBlocks.RemoveAll(b => GetRegionForDataType(b.DataType) != region);
                     // Every region except Working is forced to the default API revision, whatever
                     // its file declared.
                     if (region != DSPMemoryRegionType.Working)
@@ -327,12 +392,10 @@ namespace Miratia.WISCE.Core
                     // it does not.
                     foreach (DataBlock block in m_MemoryRegions[DSPMemoryRegionType.Working].DataBlocks)
                     {
-                        // The scan stops at the first register block, so only string blocks that
-                        // sort before it are parsed.
+                        // Register blocks carry no algorithm information
                         if (block.DataType == DataType.Register)
                         {
-                            // We've written out all the registers
-                            break;
+                            continue;
                         }
                         else if (block.DataType == DataType.VHDLString)
                         {
@@ -368,6 +431,16 @@ namespace Miratia.WISCE.Core
                 // The target core is set only on success. The target revision is not touched here.
                 m_headerBlock.TargetCore = coreType;
 
+                // Write the header with the region sizes, then the blocks of each region
+                foreach (KeyValuePair<DSPMemoryRegionType, uint> size in m_MemorySizes)
+                    m_headerBlock.SetMemorySize(size.Key, size.Value);
+                using (BinaryWriter writer = new BinaryWriter(File.Create(savefile)))
+                {
+                    m_headerBlock.WriteHeader(writer);
+                    foreach (DSPMemoryRegionType region in m_MemoryRegions.Keys)
+                        WriteAllBlocks(writer, region);
+                }
+
                 return WM_RESULT.WM_OK;
             }
             catch (Exception e)
@@ -391,6 +464,14 @@ namespace Miratia.WISCE.Core
             // The region map is emptied after disposal, so disposing twice does not touch the same
             // region again.
             m_MemoryRegions.Clear();
+        }
+
+        /// <summary>
+        /// Algorithm information found in the firmware (empty if none)
+        /// </summary>
+        public List<AlgorithmDataBlock> GetAlgorithmDataBlocks()
+        {
+            return m_AlgorithmData ?? new List<AlgorithmDataBlock>();
         }
         #endregion
 
@@ -506,7 +587,7 @@ namespace Miratia.WISCE.Core
             // Both the core type and the revision must match exactly.
             return
                 core.CoreType == this.Header.TargetCore &&
-                core.Revision == this.Header.TargetRevision;
+                core.Revision.GetVersion == this.Header.TargetRevision;
         }
 
         /// <summary>
@@ -527,7 +608,7 @@ namespace Miratia.WISCE.Core
                     {
                         Logger.AddWarning("The firmware version specified (" + m_headerBlock.FormatVersion + ") is invalid for ADSP1 and will be changed to " + HeaderBlock.FormatVersionInitial + ".");
                         // Resetting the version through the setter is allowed, because going to
-                        // the initial format never needs a TimeStamp region.
+                        // the initial format never needs the time record.
                         m_headerBlock.FormatVersion = HeaderBlock.FormatVersionInitial;
                         // The method always returns true; formats that do not fit are corrected in
                         // place with a warning.
@@ -546,7 +627,7 @@ namespace Miratia.WISCE.Core
                     {
                         Logger.AddWarning("The firmware version specified (" + m_headerBlock.FormatVersion + ") is invalid for ADSP2 and will be changed to " + HeaderBlock.FormatVersionAlgorithmData + ".");
                         // Raising ADSP2_lp to FormatVersionAlgorithmData stays below ALSAUpdates,
-                        // so this does not need a TimeStamp region.
+                        // so this does not need the time record.
                         m_headerBlock.FormatVersion = HeaderBlock.FormatVersionAlgorithmData;
                         return true;
                     }
@@ -558,7 +639,7 @@ namespace Miratia.WISCE.Core
                     {
                         Logger.AddWarning("The firmware version specified (" + m_headerBlock.FormatVersion + ") is invalid for ADSP3 and will be changed to " + HeaderBlock.FormatVersionVendorID + ".");
                         // Raising ADSP3 to the vendor-ID format goes through the setter, which
-                        // throws when there is no TimeStamp region.
+                        // throws when there is no time record.
                         m_headerBlock.FormatVersion = HeaderBlock.FormatVersionVendorID;
                         return true;
                     }

@@ -114,8 +114,7 @@ namespace Miratia.WISCE.Core
         /// <param name="firmware">Firmware this header is for.</param>
         public HeaderBlock(Firmware firmware)
         {
-            // The firmware may be null here, as Firmware(string) passes. Setting FormatVersion to
-            // ALSAUpdates or higher through the property would then throw NullReferenceException.
+            // The firmware may be null here, as Firmware(string) passes.
             m_FirmwareFile = firmware;
             m_FileFormatVersion = 0;
             m_MagicID = "ADSP-WISCE-DSP-FIRMWARE";
@@ -169,8 +168,8 @@ namespace Miratia.WISCE.Core
         /// <param name="writer">Binary writer to write header to.</param>
         public void WriteHeader(BinaryWriter writer)
         {
-            // Write magic ID
-            writer.Write(m_MagicID.ToCharArray());
+            // Write magic ID (24 bytes, NUL padded)
+            writer.Write(m_MagicID.PadRight(24, '\0').ToCharArray());
 
             // Write header length
             writer.Write(HeaderLength);
@@ -241,18 +240,15 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public byte FormatVersion
         {
-            // Setting the version to ALSAUpdates or higher needs the firmware to already hold a
-            // TimeStamp region; otherwise the setter throws and the old version is kept.
+            // Setting the version to ALSAUpdates or higher needs the time record (Timestamp);
+            // otherwise the setter throws and the old version is kept.
             get { return m_FileFormatVersion; }
             set 
             {
                 // Check if we are using a version below what this member needs, or what the
                 // .hex file given to us requires
-                if (value >= HeaderBlock.FormatVersionALSAUpdates &&
-                    m_FirmwareFile.GetMemoryRegion(DSPMemoryRegionType.TimeStamp) == null)
+                if (value >= HeaderBlock.FormatVersionALSAUpdates && m_Timestamp == 0)
                 {
-                    // The check goes through m_FirmwareFile, so a header with no firmware throws
-                    // NullReferenceException here instead.
                     throw new Exception("Format version " + value + " requires time record information");
                 }
 
@@ -374,7 +370,7 @@ namespace Miratia.WISCE.Core
             
             // Resetting DSP Core to NULL
             this.TargetCore = DSPCoreType.NULL;
-            // Through the FormatVersion setter above, this reset needs a TimeStamp region to be
+            // Through the FormatVersion setter above, this reset needs the time record (Timestamp) to be
             // present, or it throws.
             this.TargetRevision = 0;
             
@@ -410,13 +406,14 @@ namespace Miratia.WISCE.Core
             // The ID is cut at the first NUL. With no NUL, all 24 chars are kept.
             m_MagicID = nullIndex >= 0 ? IDString.Substring(0, nullIndex) : IDString;
 
+            // Read the header length
+            reader.ReadUInt32();
+
             // Read the format version
             m_FileFormatVersion = reader.ReadByte();
 
             // Read the target core
             this.m_TargetCore = (DSPCoreType)reader.ReadByte();
-            // The sizes are read from Working up to just before Invalid, while WriteHeader starts
-            // from enum value 0. The two formats only agree if Working is 0.
             this.m_TargetRevision = reader.ReadUInt16();
 
             // Read the memory sizes into a dictionary
@@ -433,12 +430,8 @@ namespace Miratia.WISCE.Core
                     this.SetFormatOverride((DSPMemoryRegionType)region, reader.ReadByte());
             }
 
-            // Skip Working
+            // Skip over Working & Loose Data memory
             reader.ReadUInt32();
-            // Skip Loose Data
-            reader.ReadUInt32();
-            // Two skipped 32-bit words are read here, but WriteHeader writes only one, so files
-            // from this class are read 4 bytes out of step.
             if (m_FileFormatVersion >= FormatVersionAlgorithmData)
                 reader.ReadByte();
             

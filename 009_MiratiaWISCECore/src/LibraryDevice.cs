@@ -7,6 +7,7 @@ using System.Xml.Serialization;
 using Miratia.WISCE.Common;
 using Miratia.WISCE.DTOs;
 using Miratia.WISCE.Licence;
+using LicenseManager = System.ComponentModel.LicenseManager;
 
 namespace Miratia.WISCE.Core
 {

@@ -96,6 +96,8 @@ namespace Miratia.WISCE.Core
 
         #region Events
 
+        public delegate void PluginClosingHandler(object sender);
+
         public event PluginClosingHandler OnPluginClosing;
 
         protected void raise_OnPluginClosing(object sender)

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using Licensing;
 using Miratia.WISCE.Licence;
+using LicenseManager = System.ComponentModel.LicenseManager;
 using Miratia.WISCE.Plugins;
 
 namespace Miratia.WISCE.Core

@@ -84,7 +84,7 @@ namespace Miratia.WISCE.Core
                 tempRegion = new MemoryRegion(null, filePath, DSPCoreType.NULL);
 
                 // Extract core info from file
-                tempRegion.ExtractCoreDetails();
+                tempRegion.ExtractCoreDetails(filePath);
 
                 // Pull the core type from the region
                 result = tempRegion.CoreType;
@@ -101,9 +101,6 @@ namespace Miratia.WISCE.Core
                     tempRegion.Dispose();
             }
 
-            // ExtractCoreDetails reads m_FirmwareFile.FileName, but the temporary region was built
-            // with a null firmware, so that call throws and this path reaches here still holding
-            // NULL.
             return result;
         }
         #endregion
@@ -268,7 +265,7 @@ namespace Miratia.WISCE.Core
 
             // Read common registers
             UInt32 lastAddress = UInt32.MaxValue;
-            DataBlock thisBlock = null;
+            DataBlock thisBlock = commonRegisters;
             // Peek returns -1 at end of stream, so the loop stops cleanly on an empty file.
             while (regmap.Peek() >= 0)
             {
@@ -347,9 +344,7 @@ namespace Miratia.WISCE.Core
 
                         // Figure out how long this line is
                         string[] tokens = line.Split(':');
-                        // The length passed on is half the length of the label before ':', not of
-                        // the data after it.
-                        int length = tokens[0].Length / 2;
+                        int length = tokens[1].Length / 2;
                         // Figure out where to store it
                         if (tokens[0].StartsWith("internalxram"))
                             thisBlock = new DataBlock(DataType.INT_XMem, m_APIRevision >= HeaderBlock.ADSPxDefaultVersion);
@@ -432,14 +427,12 @@ namespace Miratia.WISCE.Core
         }
 
         /// <summary>
-        /// Extracts the DSP core type from the register file of the owning firmware.
+        /// Extracts the DSP core type from the specified register file.
         /// </summary>
         /// <returns>True if core type was found</returns>
-        protected bool ExtractCoreDetails()
+        protected bool ExtractCoreDetails(string filePath)
         {
-            // The register file comes from the owning firmware's FileName, so this throws when the
-            // region has no firmware or the firmware has no file name.
-            StreamReader regMap = new StreamReader(m_FirmwareFile.FileName);
+            StreamReader regMap = new StreamReader(filePath);
             String line;
             while (regMap.Peek() >= 0)
             {

@@ -5,6 +5,7 @@ using System.Xml.Schema;
 using Miratia.WISCE.Common;
 using Panel = Miratia.WISCE.DTOs.Panels.Panel;
 using Miratia.WISCE.Licence;
+using LicenseManager = System.ComponentModel.LicenseManager;
 using Miratia.WISCE.Common.ICore;
 
 namespace Miratia.WISCE.Core

@@ -219,7 +219,7 @@ namespace Miratia.WISCE.Core
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OnTopicMessage(object sender, ICore.ITopicMessage message)
+        private void OnTopicMessage(object sender, Common.ICore.ITopicMessage message)
         {
             // Only the first part of the flattened message is passed on; an empty message gives a
             // null event text.

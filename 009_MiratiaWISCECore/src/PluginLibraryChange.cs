@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using Miratia.WISCE.Licence;
+using LicenseManager = System.ComponentModel.LicenseManager;
 namespace Miratia.WISCE.Core
 {
     /// <summary>

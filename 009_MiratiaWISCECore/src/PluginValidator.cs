@@ -4,6 +4,7 @@ using System.ComponentModel;
 using Licensing;
 using Miratia.WISCE.Common;
 using Miratia.WISCE.Licence;
+using LicenseManager = System.ComponentModel.LicenseManager;
 using Miratia.WISCE.Plugins;
 
 namespace Miratia.WISCE.Core

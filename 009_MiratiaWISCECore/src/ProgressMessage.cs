@@ -3,6 +3,7 @@ using System.ComponentModel;
 using Miratia.WISCE.Common;
 using Miratia.WISCE.Common.ICore;
 using Miratia.WISCE.Licence;
+using LicenseManager = System.ComponentModel.LicenseManager;
 
 namespace Miratia.WISCE.Core
 {

@@ -5,6 +5,7 @@ using Miratia.WISCE.Common;
 using Miratia.WISCE.Common.ICore;
 using System.ComponentModel;
 using Miratia.WISCE.Licence;
+using LicenseManager = System.ComponentModel.LicenseManager;
 
 namespace Miratia.WISCE.Core
 {

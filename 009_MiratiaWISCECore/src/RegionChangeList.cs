@@ -7,6 +7,7 @@ using Miratia.WISCE.Common.ICore;
 using System.Windows.Forms;
 using System.ComponentModel;
 using Miratia.WISCE.Licence;
+using LicenseManager = System.ComponentModel.LicenseManager;
 
 namespace Miratia.WISCE.Core
 {

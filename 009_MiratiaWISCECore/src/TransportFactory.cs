@@ -3,6 +3,7 @@ using Miratia.WISCE;
 using Miratia.WISCE.Common;
 using Miratia.WISCE.Common.Transports;
 using Miratia.WISCE.Licence;
+using LicenseManager = System.ComponentModel.LicenseManager;
 
 namespace Miratia.WISCE.Core
 {

@@ -76,6 +76,8 @@ namespace Miratia.WISCE.Core
 
         #region Generic Properties
 
+        public uint ArrayDisplayThreshold { get; set; } = UserPreferencesDefines.DefaultArrayDisplayThreshold;
+
         /// <summary>
         /// Setters throughout this class discard their value, so a write is never seen by a later
         /// read.

@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using System.Runtime.ExceptionServices;
 using Miratia.WISCE;
 using Miratia.WISCE.Licence;
+using LicenseManager = System.ComponentModel.LicenseManager;
 
 namespace Miratia.WISCE.Core
 {

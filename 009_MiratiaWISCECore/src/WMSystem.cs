@@ -344,6 +344,11 @@ namespace Miratia.WISCE.Core
         public ITransport Transport { get { return null; } }
 
         /// <summary>
+        /// The control interface of a system reached through a remote WISCE server
+        /// </summary>
+        public MVVM.Services.ControlInterface CtrlIF { get; set; }
+
+        /// <summary>
         /// TransportType
         /// </summary>
         public virtual WM_TRANSPORT_TYPE TransportType { get { return WM_TRANSPORT_TYPE.UNKNOWN; } }

@@ -430,6 +430,7 @@ namespace Miratia.WISCE.DTOs
                         // loading and one from saving the same file may differ below one second.
                         FileInfo fileInfo = new FileInfo(filePath);
                         (dto as BaseDTO).FileLastWriteTime = fileInfo.LastWriteTime;
+                        (dto as BaseDTO).FilePath = filePath;
                     }
                 }
                 catch (Exception ex)

@@ -46,6 +46,10 @@ namespace Miratia.WISCE.DTOs
 
         [XmlElement(Form = XmlSchemaForm.Unqualified)]
         public ControlInterface ControlInterfaces { get; set; }
+
+        /// <summary>The DLL or definition (GDF) file that drives the device.</summary>
+        [XmlElement(Form = XmlSchemaForm.Unqualified)]
+        public string DLLFilename { get; set; }
     }
 
     /// <summary>
@@ -144,6 +148,35 @@ namespace Miratia.WISCE.DTOs
         {
             return Name;
         }
+    }
+
+    /// <summary>
+    /// A DSP core of a device with the algorithms it runs.
+    /// </summary>
+    [Serializable]
+    public class DSPCore : DSPCoreDTO
+    {
+        [XmlElement("Algorithm", Form = XmlSchemaForm.Unqualified)]
+        public List<DSPAlgorithm> Algorithms { get; set; } = new List<DSPAlgorithm>();
+
+        [XmlIgnore]
+        public string CorePrefix
+        {
+            get { return Prefix; }
+        }
+    }
+
+    /// <summary>
+    /// An algorithm a DSP core runs, by ID.
+    /// </summary>
+    [Serializable]
+    public class DSPAlgorithm : BaseDTO
+    {
+        [XmlAttribute]
+        public string Name { get; set; }
+
+        [XmlAttribute]
+        public int ID { get; set; }
     }
 
     /// <summary>

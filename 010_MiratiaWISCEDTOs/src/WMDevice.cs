@@ -11,6 +11,7 @@ using Miratia.WISCE.DTOs.Panels;
 using Miratia.WISCE.DTOs.Filters;
 using System.Xml.Schema;
 using Miratia.WISCE.DTOs.SecureMode;
+using Miratia.WISCE.Common;
 
 namespace Miratia.WISCE.DTOs
 {
@@ -22,7 +23,7 @@ namespace Miratia.WISCE.DTOs
     [LicenseProvider( typeof( eCore.License.DeviceLicenseProvider ) )]
     public class WMDevice : BaseDTO
     {
-        private Dictionary< string, BitField > m_fields;
+        private WMFieldCollection m_fields;
         private Dictionary<string, string> m_metaFiles;
         private Dictionary< uint, Register > m_registers;
         private DeviceInfo m_deviceInfoField;
@@ -91,7 +92,7 @@ namespace Miratia.WISCE.DTOs
 
         [Category( "Device" )]
         [XmlArray( ElementName = "DSPCores", Form = XmlSchemaForm.Unqualified )]
-        [XmlArrayItem( "DSPCore", typeof( DSPCoreDTO ), Form = XmlSchemaForm.Unqualified, IsNullable = false )]
+        [XmlArrayItem( "DSPCore", typeof( DSPCore ), Form = XmlSchemaForm.Unqualified, IsNullable = false )]
         [Description( "Used to configure DSP core attributes" )]
         [TypeConverter( typeof( DSPCoresArrayConverter ) )]
         public DSPCoreDTO[] DSPCores
@@ -264,7 +265,7 @@ namespace Miratia.WISCE.DTOs
         [XmlIgnore()]
         [Browsable( false )]
         [DesignerSerializationVisibility( DesignerSerializationVisibility.Hidden )]
-        public Dictionary< string, BitField > Fields
+        public WMFieldCollection Fields
         {
             get
             {
@@ -302,6 +303,7 @@ namespace Miratia.WISCE.DTOs
             using ( var reader = XmlReader.Create( fileName, settings ) )
             {
                 var device = (WMDevice) new XmlSerializer( typeof( WMDevice ) ).Deserialize( reader );
+                device.FilePath = fileName;
                 // Post-load hook; runs after the whole object graph is deserialized so it can see
                 // every property.
                 device.FixUp();
@@ -311,6 +313,126 @@ namespace Miratia.WISCE.DTOs
 
         public override void FixUp()
         {
+        }
+
+        /// <summary>
+        /// Reads the rest of the device file when only part of the device is loaded.
+        /// </summary>
+        public void Load()
+        {
+            if ( m_registerArray != null || string.IsNullOrEmpty( FilePath ) )
+            {
+                return;
+            }
+            WMDevice device = CreateDevice( FilePath );
+            m_deviceInfoField = device.m_deviceInfoField;
+            m_versionField = device.m_versionField;
+            m_filterChains = device.m_filterChains;
+            m_nodes = device.m_nodes;
+            m_panels = device.m_panels;
+            m_customSettings = device.m_customSettings;
+            m_dspCores = device.m_dspCores;
+            m_dmc = device.m_dmc;
+            m_secureMode = device.m_secureMode;
+            m_metafiles = device.m_metafiles;
+            LoadRegisters( device.m_registerArray );
+        }
+
+        [XmlIgnore()]
+        public uint ID
+        {
+            get
+            {
+                uint id;
+                StringUtils.ParseHex32( m_deviceInfoField?.DeviceID, out id );
+                return id;
+            }
+        }
+
+        [XmlIgnore()]
+        public string Name
+        {
+            get { return m_deviceInfoField?.Name; }
+        }
+
+        [XmlIgnore()]
+        public string FileName
+        {
+            get { return FilePath; }
+        }
+
+        [XmlIgnore()]
+        public bool IsAC97
+        {
+            get { return HasInterface( CONTROL_INTERFACE.CTRL_AC97 ); }
+        }
+
+        [XmlIgnore()]
+        public bool IsHDA
+        {
+            get { return HasInterface( CONTROL_INTERFACE.CTRL_HDA ); }
+        }
+
+        private bool HasInterface( CONTROL_INTERFACE controlInterface )
+        {
+            ControlInterface interfaces = m_deviceInfoField?.ControlInterfaces;
+            return interfaces != null && ( interfaces.Interface & controlInterface ) != 0;
+        }
+
+        /// <summary>
+        /// All ones up to the highest register index of the device's register blocks.
+        /// </summary>
+        [XmlIgnore()]
+        public uint AddressMask
+        {
+            get
+            {
+                uint mask = 0;
+                foreach ( var block in m_registerArray ?? new Registers[ 0 ] )
+                {
+                    while ( mask < block.MaximumIndex )
+                    {
+                        mask = ( mask << 1 ) | 1;
+                    }
+                }
+                return mask;
+            }
+        }
+
+        /// <summary>
+        /// The address of the register that holds a field ("0x" and hex), or null when the device
+        /// has no such field.
+        /// </summary>
+        public string GetFieldAddress( string name, out WMField field )
+        {
+            BitField bitField = null;
+            if ( m_fields != null && name != null )
+            {
+                m_fields.TryGetValue( name, out bitField );
+            }
+            field = bitField;
+            return bitField == null ? null : "0x" + bitField.RegisterAddress.ToString( "X" );
+        }
+
+        /// <summary>
+        /// The value of a setting in the custom settings of the given name, or null.
+        /// </summary>
+        public string GetCustomSetting( string settingClass, string settingName )
+        {
+            foreach ( var settings in m_customSettings ?? new CustomSettings[ 0 ] )
+            {
+                if ( settings.Name == settingClass && settings.Setting != null )
+                {
+                    foreach ( var setting in settings.Setting )
+                    {
+                        if ( setting.Name == settingName )
+                        {
+                            return setting.Value;
+                        }
+                    }
+                }
+            }
+            return null;
         }
 
         /// <summary>
@@ -330,7 +452,7 @@ namespace Miratia.WISCE.DTOs
         {
             m_registerArray = registers;
             m_registers = new Dictionary< uint, Register >();
-            m_fields = new Dictionary< string, BitField >();
+            m_fields = new WMFieldCollection();
             if ( registers == null )
             {
                 return;
@@ -367,6 +489,7 @@ namespace Miratia.WISCE.DTOs
             }
             foreach ( var field in register.BitFields )
             {
+                field.RegisterAddress = register.Address;
                 if ( field.Name != null )
                 {
                     m_fields[ field.Name ] = field;

@@ -40,6 +40,30 @@ namespace Miratia.WISCE.DTOs
             set { m_deviceInfoField = value; }
         }
 
+        [XmlIgnore()]
+        public DeviceInfo Info
+        {
+            get { return m_deviceInfoField; }
+        }
+
+        /// <summary>
+        /// The DLL or definition file that drives the device, as its DeviceInfo names it.
+        /// </summary>
+        [XmlIgnore()]
+        public string DLLFilename
+        {
+            get { return m_deviceInfoField?.DLLFilename; }
+        }
+
+        /// <summary>
+        /// The folder the device file was read from.
+        /// </summary>
+        [XmlIgnore()]
+        public string InstallDir
+        {
+            get { return string.IsNullOrEmpty( FilePath ) ? string.Empty : System.IO.Path.GetDirectoryName( FilePath ); }
+        }
+
         [XmlAttribute( "version" )]
         [ReadOnly( true )]
         public string Version

@@ -8,6 +8,7 @@ using Miratia.WISCE.Common.ICore;
 using Miratia.WISCE.Entities.Actions;
 using Miratia.WISCE.Extensions;
 using Miratia.WISCE.Core;
+using Miratia.WISCE.Core.TextFiles;
 using System.Threading;
 
 namespace Miratia.WISCE.Entities
@@ -20,6 +21,8 @@ namespace Miratia.WISCE.Entities
         #region Private data
 
         private static AppEntity _default;
+        private IWISCECore core;
+        private SystemManager systemManager;
         private UserPreferencesEntity preferences;
         private HistoryEntity history;
         private ClearableObservableCollection<SystemEntity> systems; // System entities ready for presentation
@@ -57,6 +60,26 @@ namespace Miratia.WISCE.Entities
         #region Construction / initialisation
 
         /// <summary>
+        /// Creates the application entity over the core: its system list, preferences and
+        /// notifications
+        /// </summary>
+        public AppEntity(IWISCECore core)
+            : base(null)
+        {
+            this.core = core;
+            systemManager = (SystemManager)core.Systems;
+            preferences = new UserPreferencesEntity((UserPreferences)core.Preferences);
+            history = new HistoryEntity(new CommandHistory());
+            systems = new ClearableObservableCollection<SystemEntity>();
+            systems.CollectionChanged += Systems_CollectionChanged;
+            systemPlugins = new List<SystemPluginEntity>();
+            actionManager = new ActionManager(this);
+
+            foreach (WMSystem wmSystem in systemManager.Systems)
+                Map(wmSystem);
+        }
+
+        /// <summary>
         /// Cleanup
         /// </summary>
         public static void Cleanup()
@@ -72,9 +95,15 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public static AppEntity Default
         {
-            // Default and DefaultNoDetection return the same field, which is never assigned in
-            // this class.
-            get { return _default; }
+            get
+            {
+                if (_default == null)
+                {
+                    _default = DefaultNoDetection;
+                    _default.DetectSystems(_default.Preferences.AutoDetectDevices);
+                }
+                return _default;
+            }
         }
 
         /// <summary>
@@ -82,7 +111,15 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public static AppEntity DefaultNoDetection
         {
-            get { return _default; }
+            get { return _default ?? (_default = new AppEntity(WISCECore.Data)); }
+        }
+
+        /// <summary>
+        /// The notification manager of the default instance's core, if there is one yet
+        /// </summary>
+        internal static INotificationManager Notifications
+        {
+            get { return _default == null ? null : _default.core.Notifications; }
         }
 
         /// <summary>
@@ -252,11 +289,9 @@ namespace Miratia.WISCE.Entities
 
         #region Methods
 
-        public SystemEntity CreateStandaloneSystem(string name)
+        public SystemEntity CreateStandaloneSystem(string name, string address = null)
         {
-            // The name argument is not used; a default Settings string is passed on, so this goes
-            // through the same single TCP/IP entity as CreateTCPIPSystem.
-            return CreateTCPIPSystem(new Settings().ToString());
+            return Map(systemManager.CreateStandaloneSystem(name, address), true);
         }
 
         public SystemEntity CreateTCPIPSystem(string settingsString)
@@ -275,8 +310,8 @@ namespace Miratia.WISCE.Entities
 
             if (remoteSystemEntity == null)
             {
-                WMSystem newWMSystem = WMSystem.CreateRemoteSystem(wisceBridgeParams);
-                if (newWMSystem is RemoteSystem)
+                WMSystem newWMSystem = systemManager.CreateTCPIPSystem(wisceBridgeParams);
+                if (newWMSystem != null)
                 {
                     // Create a new entity, initialised with the given WMSystem object
                     newSystem = new RemoteSystemEntity(newWMSystem);
@@ -311,8 +346,8 @@ namespace Miratia.WISCE.Entities
             var connection = new Miratia.WISCE.Common.ServerReference.WISCEServerConnange()
             {
                 IPAddress = wisceBridgeParams.localIpAddr.ToString(),
-                Port = wisceBridgeParams.localPortNum,
-                Server = wisceBridgeParams.remoteIpAddr.ToString(),
+                Port = wisceBridgeParams.Port,
+                Server = wisceBridgeParams.Host,
                 UseRsa = wisceBridgeParams.encryptionEnabled,
             };
 
@@ -324,8 +359,8 @@ namespace Miratia.WISCE.Entities
             
             // Create the control interface
             MVVM.Services.ControlInterface ctrlIf = new MVVM.Services.ControlInterface() { Connection = connection };
-            // newSystem is null here if CreateRemoteSystem returned something other than a
-            // RemoteSystem, so this line throws in that case.
+            // newSystem is null here if the core could not create the system, so this line
+            // throws in that case.
             newSystem.WMSystem.CtrlIF = ctrlIf;
 
             return newSystem;
@@ -342,7 +377,7 @@ namespace Miratia.WISCE.Entities
 
             // Create the system object first (this involves reading the file and doing various stuff with regard to 
             // loading plugins and interpreters, etc.). This might fail if there is a problem with the file.
-            WMSystem newWMSystem = WMSystem.LoadSystem(fileName);
+            WMSystem newWMSystem = systemManager.LoadSystem(fileName) == WM_RESULT.WMR_SUCCESS ? systemManager.Systems.LastOrDefault(system => system.SystemFile == fileName) : null;
 
             // A null WMSystem gives a null result, and nothing is added to Systems.
             if (newWMSystem != null)
@@ -358,9 +393,22 @@ namespace Miratia.WISCE.Entities
             return newSystem;
         }
 
-        SystemEntity Map(IWMSystem wmSystem)
+        SystemEntity Map(IWMSystem wmSystem, bool remote = false)
         {
-            return null;
+            if (wmSystem == null)
+                return null;
+
+            lock (systems)
+            {
+                SystemEntity systemEntity = systems.FirstOrDefault(entity => entity.WMSystem == wmSystem);
+                if (systemEntity == null)
+                {
+                    systemEntity = remote ? (SystemEntity)new RemoteSystemEntity((WMSystem)wmSystem) : new LocalSystemEntity((WMSystem)wmSystem);
+                    systems.Add(systemEntity);
+                    HasSystems = true;
+                }
+                return systemEntity;
+            }
         }
 
 
@@ -377,9 +425,9 @@ namespace Miratia.WISCE.Entities
             {
                 // Now get / create the system.
 
-                if (loadedPlugin.Connection != null && loadedPlugin.Connection.System != null)
+                if (loadedPlugin.Connection != null && loadedPlugin.Connection.RegionSystem != null)
                 {
-                    WMSystem wmSystem = loadedPlugin.Connection.System;
+                    WMSystem wmSystem = loadedPlugin.Connection.RegionSystem;
 
                     // Systems are matched by their WMSystem reference, so several plugins on one
                     // connected system share one entity.
@@ -411,7 +459,7 @@ namespace Miratia.WISCE.Entities
         }
 
 		/// <summary>
-		/// Performs automatic detection of systems, by asking the WMCore 
+		/// Performs automatic detection of systems, by asking the core's system manager 
 		/// to detect systems via the use of system plugins.
 		/// </summary>
 		/// <param name="detectDevices">If true, the core's DetectSystems method will not only detect 
@@ -422,17 +470,17 @@ namespace Miratia.WISCE.Entities
         /// </param>
         public void DetectSystems(bool detectDevices)
         {
-            // Detection runs on a thread pool thread; this method returns at once, and the
-            // detectDevices argument is not passed to the worker.
-            ThreadPool.QueueUserWorkItem(new WaitCallback(DetectSystemsWorker));
+            // Detection runs on a thread pool thread; this method returns at once.
+            ThreadPool.QueueUserWorkItem(new WaitCallback(DetectSystemsWorker), detectDevices);
         }
 
         void DetectSystemsWorker(object obj)
         {
-            WMCore wmCore = WMCore.Default;
-
             // Blocking call
-            wmCore.DetectWMSystems(false, false);
+            systemManager.DetectSystems(false, (bool)obj);
+
+            foreach (WMSystem wmSystem in systemManager.Systems.ToList())
+                Map(wmSystem);
         }
 
         /// <summary>
@@ -494,13 +542,10 @@ namespace Miratia.WISCE.Entities
                     Settings sysSettings = new Settings(system);
 
                     // When ConnectionType is missing it defaults to 2. Each entry is handled as
-                    // Standalone or TCP/IP, and both paths end in the single shared TCP/IP entity.
+                    // Standalone or TCP/IP.
                     if (sysSettings.Get("ConnectionType", 2) == (int)WMSystemConnectionType.Standalone)
                     {
-                        // Create settings from string
-                        WISCEBridgeParameters wisceBridgeParams = new WISCEBridgeParameters(system);
-                        // Only the name is passed, and CreateStandaloneSystem does not use it.
-                        CreateStandaloneSystem(wisceBridgeParams.systemName);
+                        CreateStandaloneSystem(sysSettings.Get("Name"), sysSettings.Address);
                     }
                     else
                     {

@@ -15,7 +15,7 @@ namespace Miratia.WISCE.Entities
     /// <summary>
     /// Forward is the default value of this enum.
     /// </summary>
-    public enum SearchDirection { Forward, Reverse }
+    public enum SearchDirection { Forward, Reverse, FromStart, FromSelectedCellDown, FromSelectedCellUp }
     public enum ConnectMode { Commit, Checkonly }
 }
 namespace Miratia.WISCE.Entities

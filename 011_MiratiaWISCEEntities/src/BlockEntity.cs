@@ -276,7 +276,7 @@ namespace Miratia.WISCE.Entities
         public bool Collapsible
         {
             // Reads through to the definition, so Definition must be set before this is used.
-            get { return Definition.Collapsible; }
+            get { return Definition.DTO.Collapsible; }
         }
 
         /// <summary>
@@ -284,10 +284,10 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public bool IsCollapsed
         {
-            get { return Definition.IsCollapsed; }
+            get { return Definition.DTO.IsCollapsed; }
             // Writes straight through to the shared definition, so every entity referencing the
             // same Block instance sees the change.
-            set { Definition.IsCollapsed = value; }
+            set { Definition.DTO.IsCollapsed = value; }
         }
 
         public bool IsConnected
@@ -388,7 +388,7 @@ namespace Miratia.WISCE.Entities
             // Child block ports are not included.
             foreach (PortEntity port in Ports.Where(port => port.IsInput))
             {
-                foreach (BlockEntity block in port.Connections.Select(connection => connection.Source.Owner))
+                foreach (BlockEntity block in port.Connections.Select(connection => connection.Source.ParentBlock))
                 {
                     yield return block;
                 }
@@ -401,7 +401,7 @@ namespace Miratia.WISCE.Entities
             // with duplicates kept.
             foreach (PortEntity port in Ports.Where(port => port.IsOutput))
             {
-                foreach (BlockEntity block in port.Connections.Select(connection => connection.Sink.Owner))
+                foreach (BlockEntity block in port.Connections.Select(connection => connection.Sink.ParentBlock))
                 {
                     yield return block;
                 }

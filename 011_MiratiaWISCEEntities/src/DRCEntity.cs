@@ -3,12 +3,6 @@ using Miratia.WISCE.Common.ICore;
 using Miratia.WISCE.MVVM;
 using Miratia.WISCE.Core;
 using Miratia.WISCE.Common.Filters;
-using Miratia.WISCE.Common.Filters.Interfaces;
-using Miratia.WISCE.Common.ICore.Compression.Args;
-using Miratia.WISCE.Common.ICore.Compression.Converters;
-using Miratia.WISCE.Common.ICore.Compression.Maps;
-using Miratia.WISCE.Common.ICore.Compression;
-using Miratia.WISCE.Plugins.Driver;
 using Miratia.WISCE.Plugins;
 using Miratia.WISCE.Extensions;
 
@@ -148,7 +142,7 @@ namespace Miratia.WISCE.Entities
                     // or 3. With path 2, for example, enabling the DRC still writes false. DRCPath
                     // itself never writes to the filter, so a path change takes effect at the next
                     // toggle of this flag.
-                    _filter.SetEnabled( IsDRCEnabled && ((DRCPath == 1) || (DRCPath == 3)) );
+                    _filter.EnableDRC( EnableType.MasterEnable, DRCAudioChannel.AnyChannel, IsDRCEnabled && ((DRCPath == 1) || (DRCPath == 3)) );
 
                     // RWR-1000 : change CP filter channel - for now we just change the CP filter channel when we change the DRC path enable
                     if ( OnUpdateChart != null )
@@ -184,7 +178,7 @@ namespace Miratia.WISCE.Entities
                     NotifyPropertyChanged( () => IsDRCEnabled );
                     NotifyPropertyChanged( () => IsSignalDetectEnabled );
                     NotifyPropertyChanged( () => SignalDetectMode );
-                    _filter.SetChannelEnabled( IsLeftDRCEnabled, Miratia.WISCE.Common.Filters.DRCChanEnable.LEFT );
+                    _filter.EnableDRC( EnableType.MasterEnable, DRCAudioChannel.LeftChannel, IsLeftDRCEnabled );
 
                     // update the graph trace enables
                     if ( OnUpdateEnables != null )
@@ -212,7 +206,7 @@ namespace Miratia.WISCE.Entities
                     NotifyPropertyChanged( () => IsDRCEnabled );
                     NotifyPropertyChanged( () => IsSignalDetectEnabled );
                     NotifyPropertyChanged( () => SignalDetectMode );
-                    _filter.SetChannelEnabled( IsRightDRCEnabled, Miratia.WISCE.Common.Filters.DRCChanEnable.RIGHT );
+                    _filter.EnableDRC( EnableType.MasterEnable, DRCAudioChannel.RightChannel, IsRightDRCEnabled );
 
                     // update the graph trace enables
                     if ( OnUpdateEnables != null )
@@ -237,7 +231,7 @@ namespace Miratia.WISCE.Entities
                 CalculateValue( value, () => KneeInputLevel, ( val ) =>
                     {
                         value_KneeInputLevel = val;
-                        _filter.SetInputLevel1( (int)val );
+                        _filter.SetKneeInputLevel( (int)val );
                         if ( OnUpdateChart != null ) OnUpdateChart( this );
                     } );
             }
@@ -264,7 +258,7 @@ namespace Miratia.WISCE.Entities
                 CalculateValue( value, () => KneeOutputLevel, ( val ) =>
                     {
                         value_KneeOutputLevel = val;
-                        _filter.SetOutputLevel1( (int)val );
+                        _filter.SetKneeOutputLevel( (int)val );
                         if ( OnUpdateChart != null ) OnUpdateChart( this );
                     } );
             }
@@ -296,7 +290,7 @@ namespace Miratia.WISCE.Entities
                     // The noise gate mode is switched on the filter by a field ID, not by a
                     // dedicated method. The expansion level and range are refreshed so the UI can
                     // re-evaluate their availability.
-                    _filter.SetEnabled( DRCEntity.Fields.Mode_NoiseGate, value );
+                    _filter.EnableNoiseGate( value );
 
                     if ( OnUpdateChart != null )
                     {
@@ -324,7 +318,7 @@ namespace Miratia.WISCE.Entities
 
                     // The output level control writes the anti-clip mode field. The anti-clip flag
                     // and gain limits are refreshed so their bindings re-read this state.
-                    _filter.SetEnabled( DRCEntity.Fields.Mode_AntiClip, value );
+                    _filter.EnableAnticlip( value );
 
                     if ( OnUpdateChart != null )
                     {
@@ -347,7 +341,7 @@ namespace Miratia.WISCE.Entities
                 CalculateValue( value, () => Knee2InputLevel, ( val ) =>
                     {
                         value_Knee2InputLevel = val;
-                        _filter.SetInputLevel2( (int)val );
+                        _filter.SetKnee2InputLevel( (int)val );
                         if ( OnUpdateChart != null ) OnUpdateChart( this );
                     } );
             }
@@ -374,7 +368,7 @@ namespace Miratia.WISCE.Entities
                 CalculateValue( value, () => Knee2OutputLevel, ( val ) =>
                 {
                     value_Knee2OutputLevel = val;
-                    _filter.SetOutputLevel2( (int)val );
+                    _filter.SetKnee2OutputLevel( (int)val );
                     if ( OnUpdateChart != null ) OnUpdateChart( this );
                 } );
             }
@@ -403,7 +397,7 @@ namespace Miratia.WISCE.Entities
 
                     // The index comes from UpperCompressionTable, and it is passed to the filter
                     // as is.
-                    _filter.SetUpperCompressionThreshold( UpperCompressionValue );
+                    _filter.SetUpperCompression( UpperCompressionValue );
                     if ( OnUpdateChart != null ) OnUpdateChart( this );
 
                     // update the graph trace enables
@@ -438,7 +432,7 @@ namespace Miratia.WISCE.Entities
 
                     // The index comes from LowerCompressionTable, and it is passed to the filter
                     // as is.
-                    _filter.SetLowerCompressionThreshold( LowerCompressionValue );
+                    _filter.SetLowerCompression( LowerCompressionValue );
                     if ( OnUpdateChart != null ) OnUpdateChart( this );
 
                     // update the graph trace enables
@@ -472,7 +466,7 @@ namespace Miratia.WISCE.Entities
                     NotifyPropertyChanged( () => NoiseGateExpansionLevel );
 
                     // The value is sent unchanged to the filter's expander threshold.
-                    _filter.SetNoiseGateExpanderThreshold( NoiseGateExpansionLevel );
+                    _filter.SetNoiseGateExpansion( NoiseGateExpansionLevel );
                     if ( OnUpdateChart != null ) OnUpdateChart( this );
 
                     // update the graph trace enables
@@ -518,7 +512,7 @@ namespace Miratia.WISCE.Entities
                     // maximum to itself, which re-enters this setter.
                     if ( MaximumGainValue > value_MinimumGainLevel )
                     {
-                        _filter.SetGainMin( MinimumGainLevel );
+                        _filter.SetMinGain( MinimumGainLevel );
                     }
                     else
                     {
@@ -566,7 +560,7 @@ namespace Miratia.WISCE.Entities
                     // re-entrant set, and the filter is not written on that path.
                     if ( value_MaximumGainValue > MinimumGainLevel )
                     {
-                        _filter.SetGainMax( MaximumGainValue );
+                        _filter.SetMaxGain( MaximumGainValue );
                     }
                     else
                     {
@@ -610,7 +604,7 @@ namespace Miratia.WISCE.Entities
 
                     // Unlike the min and max gain, this value has no cross-check against another
                     // setting before it is sent.
-                    _filter.SetMinNoiseGain( MinimumNoiseGainValue );
+                    _filter.SetNgMinGain( MinimumNoiseGainValue );
                     if ( OnUpdateChart != null ) OnUpdateChart( this );
                 }
             }
@@ -643,7 +637,7 @@ namespace Miratia.WISCE.Entities
 
                     // The anti-clip property writes the quick release mode field, not an anti-clip
                     // field. The quick release controls are refreshed along with it.
-                    _filter.SetEnabled( DRCEntity.Fields.Mode_QuickRelease, value );
+                    _filter.EnableQuickRelease( value );
 
                     if ( OnUpdateChart != null )
                     {
@@ -668,7 +662,7 @@ namespace Miratia.WISCE.Entities
 
                     // The bool is translated into the filter's two-state quick release
                     // enumeration.
-                    _filter.SetQuickReleaseMode( value ? DRCQuickReleaseMode.ENABLED : DRCQuickReleaseMode.DISABLED );
+                    _filter.EnableQuickRelease( value );
                     if ( OnUpdateChart != null ) OnUpdateChart( this );
                 }
             }
@@ -746,8 +740,8 @@ namespace Miratia.WISCE.Entities
                     NotifyPropertyChanged( () => IsSignalDetectEnabled );
 
                     // RWR-263 : update the knee 1 drc graph point
-                    _filter.SetPeakDetectEnable( IsPeakSignalDetectMode );  // enable / disable peak signal detect (PD and AC signal detect need to be enabled to work together)
-                    _filter.SetRMSDetect( IsRMSSignalDetectMode );          // enable / disable rms signal detect
+                    _filter.EnableSignalDetect( IsSignalDetectEnabled );  // enable / disable peak signal detect (PD and AC signal detect need to be enabled to work together)
+                    _filter.SetSignalDetectMode( SignalDetectMode );        // peak, rms or both
 
                     if ( OnUpdateChart != null )
                     {
@@ -792,10 +786,9 @@ namespace Miratia.WISCE.Entities
                     // The detector may be absent. The mode is written only when it differs from
                     // the detector's own mode, which avoids writing back a mode the detector
                     // already holds.
-                    if ( (_filter.Detector != null) &&
-                         (SignalDetectMode != _filter.Detector.Mode) )
+                    if ( SignalDetectMode != _filter.GetSignalDetectMode() )
                     {
-                        _filter.Detector.Mode = SignalDetectMode;
+                        _filter.SetSignalDetectMode( SignalDetectMode );
                     }
 
                     if ( OnUpdateChart != null )
@@ -921,7 +914,7 @@ namespace Miratia.WISCE.Entities
 
                     // The value is a raw field value. FieldValueToRMSModeThreshold turns it into
                     // display text.
-                    _filter.SetRMSDetectThreshhold( RMSThresholdValue );
+                    _filter.SetRMSModeThreshold( RMSThresholdValue );
                     if ( OnUpdateChart != null ) OnUpdateChart( this );
                 }
             }
@@ -953,7 +946,7 @@ namespace Miratia.WISCE.Entities
 
                     // The value is a raw field value. FieldValueToPeakModeThreshold turns it into
                     // display text.
-                    _filter.SetPeakDetectThreshold( PeakThresholdValue );
+                    _filter.SetPeakModeThreshold( PeakThresholdValue );
                     if ( OnUpdateChart != null ) OnUpdateChart( this );
                 }
             }
@@ -1105,7 +1098,7 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         private void DRCChanged( object sender, ITopicMessage values )
         {
-            switch ( ((DRC_Topics)values.TopicID) )
+            switch ( ((DRC_Topics)values.Message) )
             {
                 // RWR-257 : update the ui display when the signal detect mode is changed
                 case DRC_Topics.SIGNAL_DETECT_MODE:
@@ -1127,56 +1120,56 @@ namespace Miratia.WISCE.Entities
             // setters. This means loading sends nothing back to the hardware and raises no change
             // notices or chart updates. Each range or value list is paired with its current value
             // so the UI can bind both together.
-            value_KneeInputLevel = _filter.InputLevel1;
-            range_KneeInputLevel = _filter.InputLevel1Range;
+            value_KneeInputLevel = _filter.GetKneeInputLevel();
+            range_KneeInputLevel = new ValueRange( _filter.MinKneeInputLevel, _filter.MaxKneeInputLevel, _filter.KneeStep );
 
-            value_KneeOutputLevel = _filter.OutputLevel1;
-            range_KneeOutputLevel = _filter.OutputLevel1Range;
+            value_KneeOutputLevel = _filter.GetKneeOutputLevel();
+            range_KneeOutputLevel = new ValueRange( _filter.MinKneeOutputLevel, _filter.MaxKneeOutputLevel, _filter.KneeStep );
 
-            value_Knee2InputLevel = _filter.InputLevel2;
-            range_Knee2InputLevel = _filter.InputLevel2Range;
+            value_Knee2InputLevel = _filter.GetKnee2InputLevel();
+            range_Knee2InputLevel = new ValueRange( _filter.MinKnee2InputLevel, _filter.MaxKnee2InputLevel, _filter.Knee2Step );
 
-            value_Knee2OutputLevel = _filter.OutputLevel2;
-            range_Knee2OutputLevel = _filter.OutputLevel2Range;
+            value_Knee2OutputLevel = _filter.GetKnee2OutputLevel();
+            range_Knee2OutputLevel = new ValueRange( _filter.MinKnee2OutputLevel, _filter.MaxKnee2OutputLevel, _filter.Knee2Step );
 
-            value_UpperCompressionValue = _filter.UpperThreshold;
-            values_UpperCompression = _filter.UpperThresholdValueList;
+            value_UpperCompressionValue = _filter.GetUpperCompression();
+            values_UpperCompression = _filter.GetUpperCompressionTable();
 
-            value_LowerCompressionValue = _filter.LowerThreshold;
-            values_LowerCompression = _filter.LowerThresholdValueList;
+            value_LowerCompressionValue = _filter.GetLowerCompression();
+            values_LowerCompression = _filter.GetLowerCompressionTable();
 
-            value_NoiseGateExpansionLevel = _filter.NoiseGateExpanderThreshold;
-            range_NoiseGateExpansionLevel = _filter.NoiseGateExpanderThresholdRange;
-            values_NoiseGateExpansion = _filter.NoiseGateExpanderThresholdValueList;
+            value_NoiseGateExpansionLevel = _filter.GetNoiseGateExpansion();
+            range_NoiseGateExpansionLevel = new ValueRange( _filter.MinNoiseGateExpansion, _filter.MaxNoiseGateExpansion, 1 );
+            values_NoiseGateExpansion = Table( _filter.MinNoiseGateExpansion, _filter.MaxNoiseGateExpansion );
 
-            value_MinimumGainLevel = _filter.MinGain;
-            values_MinimumGain = _filter.MinGainValueList;
+            value_MinimumGainLevel = _filter.GetMinGain();
+            values_MinimumGain = _filter.GetMinGainTable();
 
-            value_MaximumGainValue = _filter.MaxGain;
-            values_MaximumGain = _filter.MaxGainValueList;
+            value_MaximumGainValue = _filter.GetMaxGain();
+            values_MaximumGain = _filter.GetMaxGainTable();
 
-            value_MinimumNoiseGainValue = _filter.MinNoiseGain;
-            range_MinimumNoiseGain = _filter.MinNoiseGainRange;
+            value_MinimumNoiseGainValue = _filter.GetNgMinGain();
+            range_MinimumNoiseGain = new ValueRange( _filter.MinNgMinGain, _filter.MaxNgMinGain, _filter.NgMinGainStep );
 
-            value_QuickReleaseThresholdValue = _filter.QuickReleaseThreshold;
-            range_QuickReleaseThreshold = _filter.QuickReleaseThresholdRange;
+            value_QuickReleaseThresholdValue = _filter.GetQuickReleaseThreshold();
+            range_QuickReleaseThreshold = FieldValueRange( _filter.GetQuickReleaseThresholdFieldValueRange );
 
-            value_QuickReleaseDecayValue = _filter.QuickReleaseDecayRate;
-            range_QuickReleaseDecay = _filter.QuickReleaseDecayRateRange;
+            value_QuickReleaseDecayValue = _filter.GetQuickReleaseDecayRate();
+            range_QuickReleaseDecay = FieldValueRange( _filter.GetQuickReleaseDecayRateFieldValueRange );
 
             // RWR-263 : update the knee 1 drc graph point
-            value_PeakThresholdValue = _filter.PeakDetectThreshold;
-            range_PeakThreshold = _filter.PeakDetectThresholdRange;
+            value_PeakThresholdValue = _filter.GetPeakModeThreshold();
+            range_PeakThreshold = FieldValueRange( _filter.GetPeakModeThresholdFieldValueRange );
 
-            value_RMSThresholdValue = _filter.RMSDetectThreshold;
-            range_RMSThreshold = _filter.RMSDetectThresholdRange;
+            value_RMSThresholdValue = _filter.GetRMSModeThreshold();
+            range_RMSThreshold = FieldValueRange( _filter.GetRMSModeThresholdFieldValueRange );
 
             // update the gain attack and decay rate values
-            value_AttackRateValue = _filter.GainAttackRate;
-            range_AttackRate = _filter.GainAttackRateRange;
+            value_AttackRateValue = _filter.GetGainAttackRate();
+            range_AttackRate = FieldValueRange( _filter.GetGainAttackRateFieldValueRange );
 
-            value_DecayRateValue = _filter.GainDecayRate;
-            range_DecayRate = _filter.GainDecayRateRange;
+            value_DecayRateValue = _filter.GetGainDecayRate();
+            range_DecayRate = FieldValueRange( _filter.GetGainDecayRateFieldValueRange );
 
 
             // Maps a property name to the names that must also be refreshed when it changes. The
@@ -1264,7 +1257,7 @@ namespace Miratia.WISCE.Entities
             // dereferences null, so setters must not be used on a disposed entity.
             if (_filter != null)
             {
-                _filter.Deactivate();
+                _filter.Dispose();
                 Managers.CoreManager.RemoveFilter(_filter);
                 _filter = null;
             }

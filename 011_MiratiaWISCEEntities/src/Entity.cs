@@ -16,6 +16,7 @@ using Miratia.WISCE.MVVM;
 using Miratia.WISCE.Entities.Attributes;
 using System.ServiceModel;
 using System.Runtime.CompilerServices;
+using System.Linq;
 
 namespace Miratia.WISCE.Entities
 {
@@ -29,7 +30,7 @@ namespace Miratia.WISCE.Entities
     /// provider, and it throws a LicenseException when no valid license is granted.
     /// </summary>
     [LicenseProvider(typeof(Miratia.WISCE.Common.KeyedLicenceProvider))]
-    public abstract class Entity : ViewModel
+    public abstract partial class Entity : ViewModel
     {
         /// <summary>
         /// Each backing field sits behind a public property whose setter compares the new value
@@ -76,16 +77,23 @@ namespace Miratia.WISCE.Entities
         #endregion
         
         #region Constructors
+        protected Entity() { }
+
         public Entity(Entity parent)
         {
+            _parent = parent;
         }
 
         public Entity(DiagrammingBaseDTO definition, Entity parent)
         {
+            _parent = parent;
         }
 
         public Entity(String type, String name, Entity parent)
         {
+            _type = type;
+            _name = name;
+            _parent = parent;
         }
         #endregion
 
@@ -97,7 +105,7 @@ namespace Miratia.WISCE.Entities
         {
             get
             {
-                return null;
+                return _name;
             }
             set
             {
@@ -105,6 +113,8 @@ namespace Miratia.WISCE.Entities
                 // same text, or null twice, skips the body.
                 if (_name != value)
                 {
+                    _name = value;
+                    RaisePropertyChanged("Name");
                 }
             }
         }
@@ -113,12 +123,13 @@ namespace Miratia.WISCE.Entities
         {
             get
             {
-                return null;
+                return _type;
             }
             set
             {
                 if (_type != value)
                 {
+                    _type = value;
                 }
             }
         }
@@ -153,7 +164,7 @@ namespace Miratia.WISCE.Entities
         {
             get
             {
-                return null;
+                return _parent;
             }
         }
 
@@ -188,6 +199,73 @@ namespace Miratia.WISCE.Entities
         /// =&gt; Name rather than by a string.
         /// </summary>
         protected override void NotifyPropertyChanged<T>(Expression<Func<T>> propertyExpr)
+        {
+            base.NotifyPropertyChanged(propertyExpr);
+        }
+
+        protected void OnPropertyChanged<T>(Expression<Func<T>> propertyExpr)
+        {
+            base.NotifyPropertyChanged(propertyExpr);
+        }
+
+        protected void OnPropertyChanged(string propertyName)
+        {
+            RaisePropertyChanged(propertyName);
+        }
+
+        /// <summary>
+        /// Raises PropertyChanged for the calling property.
+        /// </summary>
+        protected void Changed([CallerMemberName] string propertyName = null)
+        {
+            RaisePropertyChanged(propertyName);
+        }
+
+        /// <summary>
+        /// Stores the new value through setter and raises PropertyChanged for the calling property,
+        /// unless the property already reads that value.
+        /// </summary>
+        protected void RaiseAndSetIfChanged<T>(Func<T> newValue, Action<T> setter, [CallerMemberName] string propertyName = null)
+        {
+            T value = newValue();
+            System.Reflection.PropertyInfo property = GetType().GetProperty(propertyName);
+            if (property != null && property.CanRead && Equals(property.GetValue(this, null), value))
+                return;
+            setter(value);
+            RaisePropertyChanged(propertyName);
+        }
+
+        /// <summary>
+        /// The range a property can take: the values of an enum, or the limits of its numeric type.
+        /// </summary>
+        protected MVVM.ValueRange GetValueRange<T>(Expression<Func<T>> propertyExpr)
+        {
+            Type type = typeof(T);
+            if (type.IsEnum)
+            {
+                double[] values = Enum.GetValues(type).Cast<object>().Select(v => Convert.ToDouble(v)).ToArray();
+                return new MVVM.ValueRange(values.Min(), values.Max(), 1);
+            }
+            if (type == typeof(double) || type == typeof(float))
+                return new MVVM.ValueRange(Convert.ToDouble(type.GetField("MinValue").GetValue(null)), Convert.ToDouble(type.GetField("MaxValue").GetValue(null)), 0);
+            return new MVVM.ValueRange(Convert.ToDouble(type.GetField("MinValue").GetValue(null)), Convert.ToDouble(type.GetField("MaxValue").GetValue(null)), 1);
+        }
+
+        /// <summary>
+        /// Publishes a message on the named topic through the application's notification manager.
+        /// </summary>
+        protected void DispatchMessage(string topicName, TopicMessage message)
+        {
+            message.TopicName = topicName;
+            INotificationManager notifications = AppEntity.Notifications;
+            if (notifications != null)
+                notifications.Publish(message);
+        }
+
+        /// <summary>
+        /// Hook for derived entities to drop the state they hold for their views.
+        /// </summary>
+        protected virtual void ClearUIProperties()
         {
         }
         #endregion

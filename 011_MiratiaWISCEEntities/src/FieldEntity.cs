@@ -52,6 +52,8 @@ namespace Miratia.WISCE.Entities
         private MessageHandler _onMessage;
         private FieldDTO _definition;
         private FieldTypes _fieldType;
+        private readonly List<Persistentitem> _registeritems = new List<Persistentitem>();
+        private readonly List<Persistentitem> _regions = new List<Persistentitem>();
 
         static FieldEntity()
         {
@@ -99,6 +101,22 @@ namespace Miratia.WISCE.Entities
         }
         #endregion
         #region Properties
+        /// <summary>
+        /// The items of this field that register views keep
+        /// </summary>
+        public List<Persistentitem> Registeritems
+        {
+            get { return _registeritems; }
+        }
+
+        /// <summary>
+        /// The items of this field that panel widgets show
+        /// </summary>
+        public List<Persistentitem> Regions
+        {
+            get { return _regions; }
+        }
+
         public FieldDTO Definition
         {
             get

@@ -27,14 +27,22 @@ namespace Miratia.WISCE.Entities
             LicenseManager.Validate(typeof(HistoryEntity));
         }
 
+        public HistoryEntity(CommandHistory history)
+            : base(null)
+        {
+            _history = history;
+        }
+
         #region Events
         public event EventHandler HistoryEnabledChanged
         {
             add
             {
+                _historyEnabledChanged += value;
             }
             remove
             {
+                _historyEnabledChanged -= value;
             }
         }
 
@@ -42,9 +50,11 @@ namespace Miratia.WISCE.Entities
         {
             add
             {
+                _historyCleared += value;
             }
             remove
             {
+                _historyCleared -= value;
             }
         }
         #endregion
@@ -53,10 +63,20 @@ namespace Miratia.WISCE.Entities
         {
             get
             {
-                return true;
+                return _history.IsEnabled();
             }
             set
             {
+                if (value != HistoryEnabled)
+                {
+                    if (value)
+                        _history.Enable();
+                    else
+                        _history.Disable();
+
+                    if (_historyEnabledChanged != null)
+                        _historyEnabledChanged(this, EventArgs.Empty);
+                }
             }
         }
 
@@ -69,6 +89,10 @@ namespace Miratia.WISCE.Entities
 
         public void Clear()
         {
+            _history.Clear();
+
+            if (_historyCleared != null)
+                _historyCleared(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -77,7 +101,7 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public WM_RESULT SaveHistoryFile(String filePath)
         {
-            return default(WM_RESULT);
+            return _history.SaveHistoryFile(filePath);
         }
 
         /// <summary>
@@ -86,6 +110,7 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public void Dispose()
         {
+            _history.Dispose();
         }
     }
 }

@@ -42,6 +42,20 @@ namespace Miratia.WISCE.Entities
             set { }
         }
 
+        /// <summary>
+        /// Signals flow from left to right: ports on a block's left edge take signals in, ports
+        /// on its right edge send them out.
+        /// </summary>
+        public bool IsInput
+        {
+            get { return Side == Side.LeftTop || Side == Side.LeftCenter || Side == Side.LeftBottom; }
+        }
+
+        public bool IsOutput
+        {
+            get { return Side == Side.RightTop || Side == Side.RightCenter || Side == Side.RightBottom; }
+        }
+
         public BlockEntity ParentBlock
         {
             get { return null; }

@@ -11,5 +11,15 @@ namespace Miratia.WISCE.Entities
         public BlockEntity Preview { get; private set; }
         public int AvailableBlockCount { get; set; }
         public int BlockCount { get; set; }
+        public string Block { get; set; }
+        public string Description { get; set; }
+        public string Flag { get; set; }
+        public BlockEntity Instance { get; set; }
+        public int Count { get; set; }
+
+        public bool IsEmpty
+        {
+            get { return Count == 0; }
+        }
     }
 }

@@ -3,6 +3,8 @@
  * pane and an OnShowPlugin event. The license is checked once per type before first use.
  */
 using System;
+using System.Collections.Generic;
+using Miratia.WISCE.Core;
 using System.Drawing;
 using Miratia.WISCE.Plugins;
 using Miratia.WISCE.Common;
@@ -19,9 +21,30 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         private EventHandler _onShowPlugin;
 
+        private static readonly List<SystemPluginEntity> _default = new List<SystemPluginEntity>();
+
         static SystemPluginEntity()
         {
             LicenseManager.Validate(typeof(SystemPluginEntity));
+        }
+
+        public SystemPluginEntity(SystemEntity system, LoadedPlugin loadedPlugin)
+            : base(system)
+        {
+            _plugin = loadedPlugin.Plugin as IWISCESystemPluginUI;
+            Name = loadedPlugin.Name;
+            lock (_default)
+            {
+                _default.Add(this);
+            }
+        }
+
+        /// <summary>
+        /// The system plugins created so far
+        /// </summary>
+        public static IEnumerable<SystemPluginEntity> Default
+        {
+            get { lock (_default) { return _default.ToArray(); } }
         }
 
         #region Events
@@ -40,7 +63,7 @@ namespace Miratia.WISCE.Entities
         {
             get
             {
-                return null;
+                return _plugin;
             }
         }
 

@@ -23,6 +23,12 @@ namespace Miratia.WISCE.Entities
 
 		#endregion
 
+		public UserPreferencesEntity(Core.UserPreferences preferences)
+			: base(null)
+		{
+			this._preferences = preferences;
+		}
+
 		#region Properties
 
 		#region Preferences

@@ -11,6 +11,7 @@ using System.Drawing;
 using Miratia.WISCE.DTOs.Panels;
 using DTOs = Miratia.WISCE.DTOs;
 using Miratia.WISCE.DTOs.Diagramming;
+using Location = Miratia.WISCE.DTOs.Panels.Location;
 #if !MONO
 using System.Windows.Forms;
 #endif
@@ -28,7 +29,7 @@ namespace Miratia.WISCE.Entities
 		private const int WIDGET_MIN_WIDTH = 30;
 
 		private Location _location = null;
-		private Dimensions _dimensions = null;
+		private Dimensions _dimensions;
 		private bool _isbridged = false;
 
 		#endregion
@@ -40,6 +41,8 @@ namespace Miratia.WISCE.Entities
 		public DTOs.Panels.ControlsControl Definition { get; set; }
 
 		#endregion
+
+		public string Title { get; set; }
 
 		#region Field
 
@@ -107,7 +110,7 @@ namespace Miratia.WISCE.Entities
 
 		#region Initialize
 
-		public void Initialize(Core.IDataRegion region)
+		public void Initialize(Regionitem region)
 		{
 			if (region.DisplaysValue)
 			{

@@ -10,6 +10,8 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Miratia.WISCE.MVVM;
 using Miratia.WISCE.MVVM.Bindings;
+using Miratia.WISCE.Core;
+using Miratia.WISCE.Entities;
 
 namespace Miratia.WISCE.UI
 {
@@ -104,6 +106,42 @@ namespace Miratia.WISCE.UI
             get { return bindings; }
         }
 
+        /// <summary>
+        /// The window or object the command acts for, set by whoever links the command.
+        /// </summary>
+        public object Owner { get; set; }
+
+        /// <summary>
+        /// The system set on the command, else the application's current system.
+        /// </summary>
+        public SystemEntity CurrentSystem
+        {
+            get { return currentSystem ?? (AppEntity.Default != null ? AppEntity.Default.CurrentSystem : null); }
+            set { currentSystem = value; }
+        }
+
+        /// <summary>
+        /// The connection to the devices of the current system.
+        /// </summary>
+        protected WMSystem Hardware
+        {
+            get { return CurrentSystem != null ? CurrentSystem.WMSystem : null; }
+        }
+
+        protected bool Connected
+        {
+            get { return Hardware != null && Hardware.IsConnected; }
+        }
+
+        /// <summary>
+        /// Tells the listeners of the current system that the named part of it changed.
+        /// </summary>
+        protected void Notify(string change)
+        {
+            if (CurrentSystem != null)
+                CurrentSystem.RaisePropertyChanged(change);
+        }
+
         public bool Cancelled
         {
             get
@@ -183,13 +221,18 @@ namespace Miratia.WISCE.UI
         private bool canExecute;
         private List<Control> textControls;
         private List<ToolStripItem> commandControls;
-        private BindingCollection bindings = null;
+        private BindingCollection bindings = new BindingCollection();
+        private SystemEntity currentSystem;
         private string name;
         private string text;
         private Keys acclerator;
 
+        /// <summary>
+        /// Updates CanExecute; a command that can always run is enabled.
+        /// </summary>
         public virtual void Refresh()
         {
+            CanExecute = true;
         }
 
         void UICommandBase_Disposed(object sender, EventArgs e)
@@ -203,7 +246,8 @@ namespace Miratia.WISCE.UI
         #region IDisposable Members
         protected virtual void OnRunCompleted(UICommandCompletedEventArgs e)
         {
-
+            if (this.RunCompleted != null)
+                this.RunCompleted(this, e);
         }
         /// <summary>
         /// A new EventHandler for the same target and method compares equal to the one added, so -=

@@ -20,6 +20,7 @@ namespace Miratia.WISCE.UI
 
 		public UICommands()
 		{
+			mRegistered = new List<UICommandBase>();
 		}
 
 		static UICommands()
@@ -30,51 +31,73 @@ namespace Miratia.WISCE.UI
 
 		static public UICommands Default
 		{
-			get { return null; }
+			get { return _default; }
 		}
 
 		public void Register(UICommandBase command)
 		{
+			if (!mRegistered.Contains(command))
+				mRegistered.Add(command);
 		}
 
+		/// <summary>
+		/// Registers one instance of each concrete command of the assembly that has a parameterless constructor.
+		/// </summary>
 		public void Register(Assembly assembly)
 		{
+			foreach (Type type in assembly.GetTypes())
+			{
+				if (type.IsSubclassOf(typeof(UICommandBase)) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null && Get(type) == null)
+					Register((UICommandBase)Activator.CreateInstance(type));
+			}
 		}
 
 		public void Unregister(UICommandBase command)
 		{
+			mRegistered.Remove(command);
 		}
 
 		public T Get<T>() where T : UICommandBase
 		{
-			return default(T);
+			return (T)Get(typeof(T));
 		}
 
 		public UICommandBase Get(string name)
 		{
-			return null;
+			return mRegistered.Find(command => command.Name == name || command.GetType().Name == name);
 		}
 
 		public UICommandBase Get(Type type)
 		{
-			return null;
+			return mRegistered.Find(command => command.GetType() == type);
 		}
 
+		/// <summary>
+		/// Invokes the executable command whose accelerator is the key; false when none has it.
+		/// </summary>
 		public bool ProcessKeys(Keys keys)
 		{
+			UICommandBase command = mRegistered.Find(c => c.Accelerator == keys && c.Accelerator != Keys.None);
+			if (command == null)
+				return false;
+			command.Refresh();
+			if (!command.CanExecute)
+				return false;
+			command.Invoke();
 			return true;
 		}
 
 		public void Refresh()
 		{
-
+			mRegistered.ForEach(command => command.Refresh());
 		}
 
 		#region IDisposable Members
 
 		public void Dispose()
 		{
-
+			mRegistered.ForEach(command => command.Dispose());
+			mRegistered.Clear();
 		}
 
 		#endregion

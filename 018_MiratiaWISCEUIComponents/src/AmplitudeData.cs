@@ -132,7 +132,7 @@ namespace Miratia.WISCE.UIComponents
 		{
 		  get
 		  {
-			return (null);
+			return (m_OutputLevels);
 		  }
 		  
 		}
@@ -146,10 +146,12 @@ namespace Miratia.WISCE.UIComponents
 		{
 			get
 			{
-				return (0);
+				return (m_MaxGain);
 			}
 			set
 			{
+				m_MaxGain = value;
+				OnUpdate();
 			}
 		}
 		/// <summary>
@@ -162,10 +164,12 @@ namespace Miratia.WISCE.UIComponents
 		{
 			get
 			{
-				return (0);
+				return (m_MinGain);
 			}
 			set
 			{
+				m_MinGain = value;
+				OnUpdate();
 			}
 		}
 		/// <summary>
@@ -178,10 +182,12 @@ namespace Miratia.WISCE.UIComponents
 		{
 			get
 			{
-				return (0);
+				return (m_NgMinGain);
 			}
 			set
 			{
+				m_NgMinGain = value;
+				OnUpdate();
 			}
 		}
 		/// <summary>
@@ -191,10 +197,12 @@ namespace Miratia.WISCE.UIComponents
 		{
 			get
 			{
-				return (false);
+				return (m_NoiseGateEnabled);
 			}
 			set
 			{
+				m_NoiseGateEnabled = value;
+				OnUpdate();
 			}
 		}
 		/// <summary>
@@ -204,10 +212,12 @@ namespace Miratia.WISCE.UIComponents
 		{
 			get
 			{
-				return (false);
+				return (m_Knee2OutputEnabled);
 			}
 			set
 			{
+				m_Knee2OutputEnabled = value;
+				OnUpdate();
 			}
 		}
 		/// <summary>
@@ -220,10 +230,12 @@ namespace Miratia.WISCE.UIComponents
 		{
 			get
 			{
-				return (0);
+				return (m_KneeInputLevel);
 			}
 			set
 			{
+				m_KneeInputLevel = value;
+				OnUpdate();
 			}
 		}
 		/// <summary>
@@ -236,10 +248,12 @@ namespace Miratia.WISCE.UIComponents
 		{
 			get
 			{
-				return (0);
+				return (m_KneeOutputLevel);
 			}
 			set
 			{
+				m_KneeOutputLevel = value;
+				OnUpdate();
 			}
 		}
 		/// <summary>
@@ -252,10 +266,12 @@ namespace Miratia.WISCE.UIComponents
 		{
 			get
 			{
-				return (0);
+				return (m_Knee2InputLevel);
 			}
 			set
 			{
+				m_Knee2InputLevel = value;
+				OnUpdate();
 			}
 		}
 		/// <summary>
@@ -268,10 +284,12 @@ namespace Miratia.WISCE.UIComponents
 		{
 			get
 			{
-				return (0);
+				return (m_Knee2OutputLevel);
 			}
 			set
 			{
+				m_Knee2OutputLevel = value;
+				OnUpdate();
 			}
 		}
 		/// <summary>
@@ -284,10 +302,12 @@ namespace Miratia.WISCE.UIComponents
 		{
 			get
 			{
-				return (0);
+				return (m_Knee2TopLevel);
 			}
 			set
 			{
+				m_Knee2TopLevel = value;
+				OnUpdate();
 			}
 		}
 		#endregion

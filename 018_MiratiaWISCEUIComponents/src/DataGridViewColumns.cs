@@ -99,7 +99,7 @@ namespace Miratia.WISCE.UIComponents
         static DisplayFormat DefaultDisplayFormat;
         static void initDefaultDisplayFormat()
         {
-            DefaultDisplayFormat = DisplayFormat.Decimal;
+            DefaultDisplayFormat = DisplayFormat.DisplayDecimal;
         }
 
         public UInt64ToStringConverter()

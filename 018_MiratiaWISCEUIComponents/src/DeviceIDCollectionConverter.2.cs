@@ -13,7 +13,7 @@ namespace Miratia.WISCE.UIComponents
 	/// Array converter for device ID collections. Elements are exposed through the nested read-only
 	/// descriptor.
 	/// </summary>
-	public class DeviceIDCollectionConverter : ArrayConverter
+	public partial class DeviceIDCollectionConverter : ArrayConverter
 	{
 		/// <summary>
 		/// Descriptor for one collection element. Its converter and types are null, and its value
@@ -21,6 +21,8 @@ namespace Miratia.WISCE.UIComponents
 		/// </summary>
 		private class DeviceIDPropertyDescriptor : PropertyDescriptor
 		{
+			public DeviceIDPropertyDescriptor(string name) : base(name, null) { }
+
 			public override TypeConverter Converter
 			{
 				[MethodImpl(MethodImplOptions.NoInlining)]

@@ -5,7 +5,7 @@ using Miratia.WISCE.Plugins;
 
 namespace Miratia.WISCE.UIComponents
 {
-	public class DeviceIDCollectionConverter : System.ComponentModel.ArrayConverter
+	public partial class DeviceIDCollectionConverter : System.ComponentModel.ArrayConverter
 	{
 		public override	bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
 		{
@@ -16,7 +16,7 @@ namespace Miratia.WISCE.UIComponents
 		{
 			// Shows only a count, e.g. 3 entries give "3 device ID(s)"; a null or wrongly typed
 			// value throws.
-			return String.Format("{0} device ID(s)",((ConfigurationFields[])value).Length) ;
+			return String.Format("{0} device ID(s)",((uint[])value).Length) ;
 		}
 		/// <summary>
 		/// An empty descriptor collection leaves no child rows to expand in the grid.

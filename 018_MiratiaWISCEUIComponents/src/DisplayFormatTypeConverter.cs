@@ -17,6 +17,8 @@ namespace Miratia.WISCE.UIComponents
 	/// </summary>
 	public class DisplayFormatTypeConverter : NullableConverter
 	{
+		public DisplayFormatTypeConverter(Type type) : base(type) { }
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
 		{

@@ -16,7 +16,7 @@ namespace Miratia.WISCE.UIComponents
     [ToolboxBitmap(typeof(FieldButton))]
     [ToolboxItem(true)]
     [LicenseProvider()]
-    public class FieldButton : Button, Miratia.WISCE.Plugins.IPluginFieldControl<Nullable<bool>>, IPluginControl, IPoller
+    public class FieldButton : Button, IPluginFieldControl<Nullable<bool>>, IPluginControl, IPoller
     {
         WISCEPluginControl PluginControl_Field;
 
@@ -317,10 +317,10 @@ namespace Miratia.WISCE.UIComponents
                                         // branch and On keeps its last state. Example: with
                                         // ValueIsInverted true, a field value of false sets On to
                                         // true.
-                                        if (fieldSource.Value == !ValueIsInverted_Field &&
+                                        if (fieldSource.GetValue() == !ValueIsInverted_Field &&
                                             ButtonIsSwitch_Field)
                                             On_Field = true;
-                                        else if (fieldSource.Value == ValueIsInverted_Field &&
+                                        else if (fieldSource.GetValue() == ValueIsInverted_Field &&
                                             ButtonIsSwitch_Field)
                                             On_Field = false;
 
@@ -334,10 +334,10 @@ namespace Miratia.WISCE.UIComponents
                                                 // in both cases.
                                                 if (ValueDisplayFormat_Field == null)
                                                 {
-                                                    if (fieldSource.Value != null)
+                                                    if (fieldSource.GetValue() != null)
                                                         Text = fieldSource.UserValue;
                                                 }
-                                                else if (fieldSource.Value != null)
+                                                else if (fieldSource.GetValue() != null)
                                                     Text = fieldSource.GetDisplayValue((DisplayFormat)ValueDisplayFormat_Field);
                                             }
                                             else
@@ -352,10 +352,10 @@ namespace Miratia.WISCE.UIComponents
                         {
                             if (!fieldSource.Polling || fieldSource.HasUpdated)
                             {
-                                if (fieldSource.Value == !ValueIsInverted_Field &&
+                                if (fieldSource.GetValue() == !ValueIsInverted_Field &&
                                     ButtonIsSwitch_Field)
                                     On_Field = true;
-                                else if (fieldSource.Value == ValueIsInverted_Field &&
+                                else if (fieldSource.GetValue() == ValueIsInverted_Field &&
                                     ButtonIsSwitch_Field)
                                     On_Field = false;
 
@@ -366,10 +366,10 @@ namespace Miratia.WISCE.UIComponents
                                     {
                                         if (ValueDisplayFormat_Field == null)
                                         {
-                                            if (fieldSource.Value != null)
+                                            if (fieldSource.GetValue() != null)
                                                 Text = fieldSource.UserValue;
                                         }
-                                        else if (fieldSource.Value != null)
+                                        else if (fieldSource.GetValue() != null)
                                             Text = fieldSource.GetDisplayValue((DisplayFormat)ValueDisplayFormat_Field);
                                     }
                                     else

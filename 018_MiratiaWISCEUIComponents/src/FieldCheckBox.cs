@@ -15,7 +15,7 @@ namespace Miratia.WISCE.UIComponents
     [ToolboxBitmap(typeof(FieldCheckBox))]
     [ToolboxItem(true)]
     [LicenseProvider()]
-    public class FieldCheckBox : CheckBox, Miratia.WISCE.Plugins.IPluginFieldControl<Nullable<bool>>, IPluginControl, IPoller
+    public class FieldCheckBox : CheckBox, IPluginFieldControl<Nullable<bool>>, IPluginControl, IPoller
     {
         WISCEPluginControl PluginControl_Field;
 
@@ -191,7 +191,7 @@ namespace Miratia.WISCE.UIComponents
                             if (PluginControl != null)
                                 if (PluginControl.Form.Visible)
                                     if (!fieldSource.Polling || fieldSource.HasUpdated)
-                                        if (fieldSource.Value == !ValueIsInverted_Field)
+                                        if (fieldSource.GetValue() == !ValueIsInverted_Field)
                                             Checked = true;
                                         else
                                             Checked = false;
@@ -199,7 +199,7 @@ namespace Miratia.WISCE.UIComponents
                     else if (fieldSource.CanRead)
                         if (PluginControl.Form.Visible)
                             if (!fieldSource.Polling || fieldSource.HasUpdated)
-                                if (fieldSource.Value == !ValueIsInverted_Field)
+                                if (fieldSource.GetValue() == !ValueIsInverted_Field)
                                     Checked = true;
                                 else
                                     Checked = false;

@@ -88,12 +88,12 @@ namespace Miratia.WISCE.UIComponents
                 // longer update this control.
                 if (dataSource != null)
                 {
-                    dataSource.ValueChange -= new FieldDataSourceEventHandler(DataSource_ValueChange);
+                    dataSource.ValueChange -= new ValueChangeEventHandler<ulong>(DataSource_ValueChange);
                 }
                 dataSource = value;
                 if (dataSource != null)
                 {
-                    dataSource.ValueChange += new FieldDataSourceEventHandler(DataSource_ValueChange);
+                    dataSource.ValueChange += new ValueChangeEventHandler<ulong>(DataSource_ValueChange);
                     // Pulls the current state at once, so the control shows the field without
                     // waiting for the first change event.
                     DataSource_ValueChange(this, dataSource);
@@ -168,7 +168,7 @@ namespace Miratia.WISCE.UIComponents
                     {
                         try
                         {
-                            this.SelectedItem = found[0].Name;
+                            this.SelectedItem = found[0].Label;
                         }
                         catch
                         {
@@ -181,7 +181,7 @@ namespace Miratia.WISCE.UIComponents
                     // Writes back only when ValueChangeEnabled is true, so a read-only combo box
                     // can still follow the device.
                     if (this.dataSource != null && this.ValueChangeEnabled == true)
-                        dataSource.Value = value;
+                        dataSource.SetValue(this, value);
                 }
             }
         }
@@ -228,16 +228,16 @@ namespace Miratia.WISCE.UIComponents
                 foreach (DataElementValue item in items)
                 {
                     // Skips names already present, so repeated drop-downs do not add duplicates.
-                    if (!base.Items.Contains(item.Name))
+                    if (!base.Items.Contains(item.Label))
                     {
-                        base.Items.Add(item.Name);
+                        base.Items.Add(item.Label);
                     }
 
-                    if (item.Value < lowValue)
-                        lowValue = item.Value;
+                    if ((int)item.Value < lowValue)
+                        lowValue = (int)item.Value;
 
-                    if (item.Value > highValue)
-                        highValue = item.Value;
+                    if ((int)item.Value > highValue)
+                        highValue = (int)item.Value;
                 }
                 if (lowValue != currentIndex && base.Items.Count > 0)
                 {
@@ -264,12 +264,12 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="dataSource">datasource</param>
         public void DataSource_ValueChange(object caller, IBaseDataSource dataSource)
         {
-            if (dataSource is IDataElementSource)
+            if (dataSource is IFieldDataSource<ulong>)
             {
-                IDataElementSource constantElement = (dataSource as IDataElementSource);
+                IFieldDataSource<ulong> constantElement = (dataSource as IFieldDataSource<ulong>);
                 if (constantElement != null)
                 {
-                    dataValues = constantElement.ElementValues;
+                    dataValues = constantElement.Values;
                     // The old names are dropped before the rebuild, so entries from a previous
                     // collection never linger.
                     this.Items.Clear();
@@ -278,9 +278,9 @@ namespace Miratia.WISCE.UIComponents
             }
             // One source may be both kinds. The names are loaded first so that Value can find a
             // match.
-            if (dataSource is IDataValueSource)
+            if (dataSource is IFieldDataSource<ulong>)
             {
-                Value = (dataSource as IDataValueSource).Unsigned16Value;
+                Value = (UInt16)(dataSource as IFieldDataSource<ulong>).GetValue();
             }
         }
 

@@ -58,6 +58,11 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="converter">Converter between the source values and converted values.</param>
         public FieldConverterDataSource(IFieldDataSource<S> source, IFieldConverter<T> converter)
         {
+            this.source = source;
+            this.converter = converter;
+            valueChangeEnabled = true;
+            source.ValueChange += Source_ValueChange;
+            source.SetError += sender => Source_SetError(sender as string);
         }
 
         #region Properties
@@ -69,8 +74,8 @@ namespace Miratia.WISCE.UIComponents
         {
             // PluginControl, DataRegion, Field and Converter all return null from their getters,
             // so callers reading them must handle null.
-            get { return null; }
-            set { }
+            get { return source.PluginControl; }
+            set { source.PluginControl = value; }
         }
 
         /// <summary>
@@ -78,8 +83,8 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public IDataRegion DataRegion
         {
-            get { return null; }
-            set { }
+            get { return source.DataRegion; }
+            set { source.DataRegion = value; }
         }
 
         /// <summary>
@@ -87,8 +92,8 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public string Field
         {
-            get { return null; }
-            set { }
+            get { return source.Field; }
+            set { source.Field = value; }
         }
 
         /// <summary>
@@ -96,21 +101,41 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public IFieldConverter<T> Converter
         {
-            get { return null; }
-            set { }
+            get { return converter; }
+            set { converter = value; }
         }
 
         /// <summary>
         /// Gets the minimum value, as restricted by the data region. The maximum value is not returned as this data source is for a single field and as such, no maximum can be provided.
         /// </summary>
         [Browsable(false)]
-        public T MinValue { get; }
+        public T MinValue { get { return converter.Convert(source.MinValue); } }
 
         /// <summary>
         /// Gets the maximum value. Return default(T), as the maximum is not touched in data sources for single fields, as it cannot be specified anyway. 
         /// </summary>
         [Browsable(false)]
-        public T MaxValue { get; }
+        public T MaxValue { get { return converter.Convert(source.MaxValue); } }
+
+        [Browsable(false)]
+        public bool CanRead { get { return source.CanRead; } }
+
+        [Browsable(false)]
+        public bool CanWrite { get { return source.CanWrite; } }
+
+        [Browsable(false)]
+        public bool HasUpdated { get { return source.HasUpdated; } }
+
+        [Browsable(false)]
+        public bool ValidField { get { return source.ValidField; } }
+
+        [Browsable(false)]
+        public string UserValue { get { return source.UserValue; } }
+
+        public string GetDisplayValue(DisplayFormat format)
+        {
+            return source.GetDisplayValue(format);
+        }
 
         /// <summary>
         /// Returns the collection of values.
@@ -118,8 +143,8 @@ namespace Miratia.WISCE.UIComponents
         [Browsable(false)]
         public DataElementValueCollection Values
         {
-            // Values returns null, so enumerate it only after a null check.
-            get { return null; }
+            // Values can be null, so enumerate it only after a null check.
+            get { return source.Values; }
         }
 
         /// <summary>
@@ -127,11 +152,11 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public bool ValueChangeEnabled
         {
-            // The getter returns true whatever value was last passed to the setter, which matches
-            // the documented enabled-by-default state.
-            get { return true; }
+            // Enabled by default, as documented.
+            get { return valueChangeEnabled; }
             set
             {                     
+                valueChangeEnabled = value;
             }
         }
 
@@ -140,9 +165,9 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public int PollingInterval
         {
-            // The interval is in milliseconds, and this getter reports 0.
-            get { return 0; }
-            set { }
+            // The interval is in milliseconds.
+            get { return source.PollingInterval; }
+            set { source.PollingInterval = value; }
         }
 
         /// <summary>
@@ -150,9 +175,8 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public bool Polling
         {
-            // Polling and PollNotifyUnchanged both report true whatever was last set.
-            get { return true; }
-            set { }
+            get { return source.Polling; }
+            set { source.Polling = value; }
         }
 
         /// <summary>
@@ -160,8 +184,8 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public bool PollNotifyUnchanged
         {
-            get { return true; }
-            set { }
+            get { return source.PollNotifyUnchanged; }
+            set { source.PollNotifyUnchanged = value; }
         }
 
         /// <summary>
@@ -169,9 +193,7 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public PollingState PollingStatus
         {
-            // A get-only auto property can only be assigned inside a constructor. Any later
-            // polling state change has to be exposed through another member.
-            get;
+            get { return source.PollingStatus; }
         }
 
         /// <summary>
@@ -196,9 +218,7 @@ namespace Miratia.WISCE.UIComponents
         /// <returns>Converted data set containing the converted values.</returns>
         public T GetValue()
         {
-            // default(T) is zero or false for value types and null for reference types, so callers
-            // cannot tell this result apart from a genuine zero value.
-            return default(T);
+            return converter.Convert(source.GetValue());
         }
 
         /// <summary>
@@ -206,8 +226,7 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public T ReadValue()
         {
-            // Like GetValue, this yields default(T) for whichever T the class is closed over.
-            return default(T);
+            return converter.Convert(source.ReadValue());
         }
 
         /// <summary>
@@ -217,12 +236,16 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="value">The new value of the field.</param>
         public void SetValue(object caller, object value)
         {            
+            ValidateFieldEventHandler<T> validate = ValidateField;
+            if (validate == null || validate(caller, this, (T)value))
+                source.SetValue(caller, converter.ConvertBack(value));
         }
         /// <summary>
         /// Writes the data sets containing the converted values for this data source to memory block, ready to be written to the plugin. If validation is enabled, the values will be validated against the minimum and maximum field values in this data source.
         /// </summary>
         public void WriteValue()
         {
+            source.WriteValue();
         }
 
         /// <summary>
@@ -231,6 +254,9 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         private void Source_ValueChange(Object sender, IBaseDataSource dataSource)
         {
+            ValueChangeEventHandler<T> handler = ValueChange;
+            if (valueChangeEnabled && handler != null)
+                handler(sender, this);
         }
 
         /// <summary>
@@ -238,6 +264,7 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         private void Source_SetError(string message)
         {
+            ReportError(message);
         }
 
         /// <summary>
@@ -259,7 +286,7 @@ namespace Miratia.WISCE.UIComponents
         public String GetPropertyValue(String propertyName)
         {
             // Per the documentation, null is the result for a property name that does not exist.
-            return null;
+            return source.GetPropertyValue(propertyName);
         }
 
         /// <summary>
@@ -267,6 +294,9 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public void ReportError(String value)
         {
+            ErrorHandler handler = SetError;
+            if (handler != null)
+                handler(value);
         }
 
         /// <summary>

@@ -31,7 +31,7 @@ namespace Miratia.WISCE.UIComponents
         static FieldDataSource()
         {
             LicenseManager.Validate(typeof(FieldDataSource));
-            defaultDisplayFormat = DisplayFormat.Hex;
+            defaultDisplayFormat = DisplayFormat.DisplayHex;
         }
 
         /// <summary>
@@ -47,6 +47,7 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="pluginControl">The WISCE plugin instance to associate the data source with.</param>
         /// <param name="fieldName">The name of the field to read and write.</param>
         public FieldDataSource(WISCEPluginControl pluginControl, String fieldName)
+            : this(pluginControl, null, fieldName, null)
         {
         }
 
@@ -57,6 +58,7 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="fieldName">The name of the field to read and write.</param>
         /// <param name="DataSource_ValueChange">The event handler to handle the value change of this data source.</param>
         public FieldDataSource(WISCEPluginControl pluginControl, String fieldName, ValueChangeEventHandler<ulong> DataSource_ValueChange)
+            : this(pluginControl, null, fieldName, DataSource_ValueChange)
         {            
         }
 
@@ -67,6 +69,7 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="region">The data region of which the designated field is a member.</param>
         /// <param name="fieldName">The name of the field to read and write.</param>
         public FieldDataSource(WISCEPluginControl pluginControl, IDataRegion region, String fieldName)
+            : this(pluginControl, region, fieldName, null)
         {
         }
 
@@ -79,6 +82,11 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="DataSource_ValueChange">The event handler to handle the value change of this data source.</param>
         public FieldDataSource(WISCEPluginControl pluginControl, IDataRegion region, String fieldName, ValueChangeEventHandler<ulong> DataSource_ValueChange)
         {            
+            this.fieldName = fieldName;
+            if (DataSource_ValueChange != null)
+                ValueChange += DataSource_ValueChange;
+            DataRegion = region;
+            PluginControl = pluginControl;
         }
 
         #region Properties
@@ -89,8 +97,8 @@ namespace Miratia.WISCE.UIComponents
         [Category("WISCE™"), Browsable(true)]
         public String Field
         {
-            get { return null; }
-            set { }
+            get { return fieldName; }
+            set { fieldName = value; dataElement = null; Connect(); }
         }
 
         /// <summary>
@@ -99,8 +107,13 @@ namespace Miratia.WISCE.UIComponents
         [Browsable(false)]
         public IDataElement DataElement
         {
-            get { return null; }
-            set { }
+            get
+            {
+                if (dataElement == null && fieldName != null && DataRegion != null)
+                    dataElement = DataRegion.GetElement(fieldName);
+                return dataElement;
+            }
+            set { dataElement = value; }
         }
 
         /// <summary>
@@ -109,7 +122,7 @@ namespace Miratia.WISCE.UIComponents
         [Browsable(false)]
         public DataElementValueCollection Values
         {
-            get { return null; }
+            get { return DataElement == null ? null : DataElement.Values; }
         }
 
         /// <summary>
@@ -127,7 +140,43 @@ namespace Miratia.WISCE.UIComponents
         [Browsable(false)]
         public ulong MaxValue
         {
-            get { return default(ulong); }
+            get { return DataElement == null ? 0 : DataElement.MaxValue; }
+        }
+
+        /// <summary>
+        /// Gets whether the field has readable bits.
+        /// </summary>
+        [Browsable(false)]
+        public bool CanRead
+        {
+            get { return DataElement != null && DataElement.GetReadableMask() != 0; }
+        }
+
+        /// <summary>
+        /// Gets whether the field has writable bits.
+        /// </summary>
+        [Browsable(false)]
+        public bool CanWrite
+        {
+            get { return DataElement != null && DataElement.GetWritableMask() != 0; }
+        }
+
+        /// <summary>
+        /// Gets whether the field exists in the data region.
+        /// </summary>
+        [Browsable(false)]
+        public bool ValidField
+        {
+            get { return DataElement != null && DataElement.Exists; }
+        }
+
+        /// <summary>
+        /// Gets the value in ValueDisplayFormat, or WISCE's default format when that is unset.
+        /// </summary>
+        [Browsable(false)]
+        public string UserValue
+        {
+            get { return GetDisplayValue(ValueDisplayFormat ?? defaultDisplayFormat); }
         }
 
         /// <summary>
@@ -149,7 +198,20 @@ namespace Miratia.WISCE.UIComponents
         /// <returns>The value of the field within the data region.</returns>
         public ulong GetValue()
         {
-            return default(ulong);
+            return DataElement == null ? 0 : DataElement.UserValue;
+        }
+
+        /// <summary>
+        /// Gets the value of the field in the given display format (hex '1Ah', decimal '26' or binary '1_1010').
+        /// </summary>
+        public String GetDisplayValue(DisplayFormat format)
+        {
+            ulong value = GetValue();
+            if (format == DisplayFormat.DisplayDecimal)
+                return value.ToString();
+            if (format == DisplayFormat.DisplayBinary)
+                return System.Text.RegularExpressions.Regex.Replace(Convert.ToString((long)value, 2), "(?<=.)(?=(.{4})+$)", "_");
+            return value.ToString("X") + "h";
         }
 
         /// <summary>
@@ -157,7 +219,7 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public ulong ReadValue()
         {
-            return default(ulong);
+            return DataElement == null ? 0 : DataElement.Read();
         }
 
         /// <summary>
@@ -167,6 +229,13 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="value">The new value of the field.</param>
         public void SetValue(object caller, object value)
         {            
+            ulong newValue = Convert.ToUInt64(value);
+            ValidateFieldEventHandler<ulong> validate = ValidateField;
+            if (DataElement == null || (validate != null && !validate(caller, this, newValue)))
+                return;
+            DataElement.UserValue = newValue;
+            WriteValue();
+            UpdateValue(caller);
         }
 
         /// <summary>
@@ -174,6 +243,8 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public void WriteValue()
         {
+            if (DataElement != null)
+                DataElement.Write();
         }
 
         /// <summary>
@@ -181,6 +252,8 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         protected override void WatchElements()
         {
+            if (DataElement != null)
+                Watcher.Register(DataElement, this, PollingInterval, Polling, PollNotifyUnchanged);
         }
 
         /// <summary>
@@ -190,7 +263,9 @@ namespace Miratia.WISCE.UIComponents
         /// <returns>The parameter used to initialize the named property or null if the property does not exist.</returns>
         public String GetPropertyValue(String propertyName)
         {
-            return default(String);
+            System.Reflection.PropertyInfo property = typeof(IDataElement).GetProperty(propertyName ?? "");
+            object value = property == null || DataElement == null ? null : property.GetValue(DataElement, null);
+            return value == null ? null : value.ToString();
         }
 
         #endregion

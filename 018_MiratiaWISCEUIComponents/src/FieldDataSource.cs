@@ -3,7 +3,6 @@ using Miratia.WISCE.Common.ICore;
 using System.Windows.Forms;
 using Miratia.WISCE.Plugins;
 using System.ComponentModel;
-using Miratia.WISCE.UIComponents.Common;
 using System.Drawing;
 using Miratia.WISCE.Common;
 
@@ -68,6 +67,7 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public FieldBaseSource()
         {
+            valueChangeEnabled = true;
         }
 
         /// <summary>
@@ -115,6 +115,8 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="sender">Region that has had it's value changed</param>
         public void NotifyElementChange(object sender)
         {
+            HasUpdated = true;
+            UpdateValue(sender);
         }
 
         /// <summary>
@@ -124,12 +126,16 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="caller">The object requesting an update to the value</param>
         public void UpdateValue(object caller)
         {
+            ValueChangeEventHandler<ulong> handler = ValueChange;
+            if (valueChangeEnabled && handler != null)
+                handler(caller, this as IBaseDataSource);
         }
         /// <summary>
         /// Clears any error condition created by a previous call to <see cref="ReportError"/>
         /// </summary>
         public void ClearError()
         {
+            ReportError(null);
         }
         /// <summary>
         /// Creates an instance of the <see cref="FieldBaseSource"/> that returns typed values
@@ -144,11 +150,20 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="DataSource_ValueChange">Handler of Value Change event</param>
         /// <returns>A typed <see cref="FieldBaseSource"/></returns>
         public static FieldConverterDataSource<T, S> CreateFieldDataSource<T, S, SRC, CNV>(WISCEPluginControl pluginControl, IDataRegion region, string fieldName, ValueChangeEventHandler<T> DataSource_ValueChange)
+            where SRC : IFieldDataSource<S>, new()
+            where CNV : IFieldConverter<T>, new()
         {
             // The four type parameters separate the presented type T from the raw type S. SRC and
             // CNV choose the source and converter types. The handler is typed on T, so listeners
             // receive the converted value, not the raw field value.
-            return default(FieldConverterDataSource<T, S>);
+            SRC source = new SRC();
+            source.PluginControl = pluginControl;
+            source.DataRegion = region;
+            source.Field = fieldName;
+            FieldConverterDataSource<T, S> dataSource = new FieldConverterDataSource<T, S>(source, new CNV());
+            if (DataSource_ValueChange != null)
+                dataSource.ValueChange += DataSource_ValueChange;
+            return dataSource;
         }
         /// <summary>
         /// Creates an instance of the <see cref="FieldBaseSource"/> that returns typed values
@@ -159,7 +174,7 @@ namespace Miratia.WISCE.UIComponents
             // Every typed family below stores the raw field as ulong and differs only in the
             // presented type (bool?, string, int, ulong). The overloads add, in order: no
             // arguments, a field name, a plugin control with a handler, and then a region.
-            return default(FieldConverterDataSource<bool?, ulong>);
+            return CreateFieldDataSource<bool?, ulong, FieldDataSource, UInt64ToBoolConverter>(null, null, null, null);
         }
 
         /// <summary>
@@ -171,7 +186,7 @@ namespace Miratia.WISCE.UIComponents
         {
             // Takes a field name but no region or plugin control, so those bindings have to be
             // assigned before the source can reach a value.
-            return default(FieldConverterDataSource<bool?, ulong>);
+            return CreateFieldDataSource<bool?, ulong, FieldDataSource, UInt64ToBoolConverter>(null, null, fieldName, null);
         }
 
         /// <summary>
@@ -184,7 +199,7 @@ namespace Miratia.WISCE.UIComponents
         {
             // Takes a control and a handler but no field name, so the field has to be named
             // afterwards.
-            return default(FieldConverterDataSource<bool?, ulong>);
+            return CreateFieldDataSource<bool?, ulong, FieldDataSource, UInt64ToBoolConverter>(pluginControl, null, null, DataSource_ValueChange);
         }
 
         /// <summary>
@@ -196,7 +211,7 @@ namespace Miratia.WISCE.UIComponents
         /// <returns>A <see cref="FieldBaseSource"/> that can be used to retreive the value as a bool? type</returns>
         public static FieldConverterDataSource<bool?, ulong> FieldToBoolDataSource(WISCEPluginControl pluginControl, string fieldName, ValueChangeEventHandler<bool?> DataSource_ValueChange)
         {
-            return default(FieldConverterDataSource<bool?, ulong>);
+            return CreateFieldDataSource<bool?, ulong, FieldDataSource, UInt64ToBoolConverter>(pluginControl, null, fieldName, DataSource_ValueChange);
         }
 
         /// <summary>
@@ -211,7 +226,7 @@ namespace Miratia.WISCE.UIComponents
         {
             // This is the fullest overload: control, region, field name and handler are all
             // supplied at creation.
-            return default(FieldConverterDataSource<bool?, ulong>);
+            return CreateFieldDataSource<bool?, ulong, FieldDataSource, UInt64ToBoolConverter>(pluginControl, region, fieldName, DataSource_ValueChange);
         }
         /// <summary>
         /// Creates an instance of the <see cref="FieldBaseSource"/> that returns typed values
@@ -221,7 +236,7 @@ namespace Miratia.WISCE.UIComponents
         {
             // The string family uses the same ulong raw type as the others. Only the presentation
             // of the value differs.
-            return default(FieldConverterDataSource<string, ulong>);
+            return CreateFieldDataSource<string, ulong, FieldDataSource, UInt64ToStringConverter>(null, null, null, null);
         }
 
         /// <summary>
@@ -231,7 +246,7 @@ namespace Miratia.WISCE.UIComponents
         /// <returns>A <see cref="FieldBaseSource"/> that can be used to retreive the value as a string type</returns>
         public static FieldConverterDataSource<string, ulong> FieldToStringDataSource(string fieldName)
         {
-            return default(FieldConverterDataSource<string, ulong>);
+            return CreateFieldDataSource<string, ulong, FieldDataSource, UInt64ToStringConverter>(null, null, fieldName, null);
         }
 
         /// <summary>
@@ -242,7 +257,7 @@ namespace Miratia.WISCE.UIComponents
         /// <returns>A <see cref="FieldBaseSource"/> that can be used to retreive the value as a string type</returns>
         public static FieldConverterDataSource<string, ulong> FieldToStringDataSource(WISCEPluginControl pluginControl, ValueChangeEventHandler<string> DataSource_ValueChange)
         {
-            return default(FieldConverterDataSource<string, ulong>);
+            return CreateFieldDataSource<string, ulong, FieldDataSource, UInt64ToStringConverter>(pluginControl, null, null, DataSource_ValueChange);
         }
 
         /// <summary>
@@ -254,7 +269,7 @@ namespace Miratia.WISCE.UIComponents
         /// <returns>A <see cref="FieldBaseSource"/> that can be used to retreive the value as a string type</returns>
         public static FieldConverterDataSource<string, ulong> FieldToStringDataSource(WISCEPluginControl pluginControl, string fieldName, ValueChangeEventHandler<string> DataSource_ValueChange)
         {
-            return default(FieldConverterDataSource<string, ulong>);
+            return CreateFieldDataSource<string, ulong, FieldDataSource, UInt64ToStringConverter>(pluginControl, null, fieldName, DataSource_ValueChange);
         }
 
         /// <summary>
@@ -267,7 +282,7 @@ namespace Miratia.WISCE.UIComponents
         /// <returns>A <see cref="FieldBaseSource"/> that can be used to retreive the value as a string type</returns>
         public static FieldConverterDataSource<string, ulong> FieldToStringDataSource(WISCEPluginControl pluginControl, IDataRegion region, string fieldName, ValueChangeEventHandler<string> DataSource_ValueChange)
         {
-            return default(FieldConverterDataSource<string, ulong>);
+            return CreateFieldDataSource<string, ulong, FieldDataSource, UInt64ToStringConverter>(pluginControl, region, fieldName, DataSource_ValueChange);
         }
         /// <summary>
         /// Creates an instance of the <see cref="FieldBaseSource"/> that returns typed values
@@ -277,7 +292,7 @@ namespace Miratia.WISCE.UIComponents
         {
             // The int family narrows from the ulong raw type. Each family has the same four
             // overload shapes.
-            return default(FieldConverterDataSource<int, ulong>);
+            return CreateFieldDataSource<int, ulong, FieldDataSource, UInt64ToInt32Converter>(null, null, null, null);
         }
 
         /// <summary>
@@ -287,7 +302,7 @@ namespace Miratia.WISCE.UIComponents
         /// <returns>A <see cref="FieldBaseSource"/> that can be used to retreive the value as a int type</returns>
         public static FieldConverterDataSource<int, ulong> FieldToInt32DataSource(string fieldName)
         {
-            return default(FieldConverterDataSource<int, ulong>);
+            return CreateFieldDataSource<int, ulong, FieldDataSource, UInt64ToInt32Converter>(null, null, fieldName, null);
         }
 
         /// <summary>
@@ -298,7 +313,7 @@ namespace Miratia.WISCE.UIComponents
         /// <returns>A <see cref="FieldBaseSource"/> that can be used to retreive the value as a int type</returns>
         public static FieldConverterDataSource<int, ulong> FieldToInt32DataSource(WISCEPluginControl pluginControl, ValueChangeEventHandler<int> DataSource_ValueChange)
         {
-            return default(FieldConverterDataSource<int, ulong>);
+            return CreateFieldDataSource<int, ulong, FieldDataSource, UInt64ToInt32Converter>(pluginControl, null, null, DataSource_ValueChange);
         }
 
         /// <summary>
@@ -310,7 +325,7 @@ namespace Miratia.WISCE.UIComponents
         /// <returns>A <see cref="FieldBaseSource"/> that can be used to retreive the value as a int type</returns>
         public static FieldConverterDataSource<int, ulong> FieldToInt32DataSource(WISCEPluginControl pluginControl, string fieldName, ValueChangeEventHandler<int> DataSource_ValueChange)
         {
-            return default(FieldConverterDataSource<int, ulong>);
+            return CreateFieldDataSource<int, ulong, FieldDataSource, UInt64ToInt32Converter>(pluginControl, null, fieldName, DataSource_ValueChange);
         }
 
         /// <summary>
@@ -323,7 +338,7 @@ namespace Miratia.WISCE.UIComponents
         /// <returns>A <see cref="FieldBaseSource"/> that can be used to retreive the value as a int type</returns>
         public static FieldConverterDataSource<int, ulong> FieldToInt32DataSource(WISCEPluginControl pluginControl, IDataRegion region, string fieldName, ValueChangeEventHandler<int> DataSource_ValueChange)
         {
-            return default(FieldConverterDataSource<int, ulong>);
+            return CreateFieldDataSource<int, ulong, FieldDataSource, UInt64ToInt32Converter>(pluginControl, region, fieldName, DataSource_ValueChange);
         }
         /// <summary>
         /// Creates an instance of the <see cref="FieldBaseSource"/> that returns typed values
@@ -332,7 +347,7 @@ namespace Miratia.WISCE.UIComponents
         public static FieldConverterDataSource<ulong, ulong> FieldToUInt64DataSource()
         {
             // Here the raw type and the presented type are both ulong.
-            return default(FieldConverterDataSource<ulong, ulong>);
+            return CreateFieldDataSource<ulong, ulong, FieldDataSource, UInt64Converter>(null, null, null, null);
         }
 
         /// <summary>
@@ -342,7 +357,7 @@ namespace Miratia.WISCE.UIComponents
         /// <returns>A <see cref="FieldBaseSource"/> that can be used to retreive the value as a ulong type</returns>
         public static FieldConverterDataSource<ulong, ulong> FieldToUInt64DataSource(string fieldName)
         {
-            return default(FieldConverterDataSource<ulong, ulong>);
+            return CreateFieldDataSource<ulong, ulong, FieldDataSource, UInt64Converter>(null, null, fieldName, null);
         }
 
         /// <summary>
@@ -353,7 +368,7 @@ namespace Miratia.WISCE.UIComponents
         /// <returns>A <see cref="FieldBaseSource"/> that can be used to retreive the value as a ulong type</returns>
         public static FieldConverterDataSource<ulong, ulong> FieldToUInt64DataSource(WISCEPluginControl pluginControl, ValueChangeEventHandler<ulong> DataSource_ValueChange)
         {
-            return default(FieldConverterDataSource<ulong, ulong>);
+            return CreateFieldDataSource<ulong, ulong, FieldDataSource, UInt64Converter>(pluginControl, null, null, DataSource_ValueChange);
         }
 
         /// <summary>
@@ -365,7 +380,7 @@ namespace Miratia.WISCE.UIComponents
         /// <returns>A <see cref="FieldBaseSource"/> that can be used to retreive the value as a ulong type</returns>
         public static FieldConverterDataSource<ulong, ulong> FieldToUInt64DataSource(WISCEPluginControl pluginControl, string fieldName, ValueChangeEventHandler<ulong> DataSource_ValueChange)
         {
-            return default(FieldConverterDataSource<ulong, ulong>);
+            return CreateFieldDataSource<ulong, ulong, FieldDataSource, UInt64Converter>(pluginControl, null, fieldName, DataSource_ValueChange);
         }
 
         /// <summary>
@@ -378,7 +393,7 @@ namespace Miratia.WISCE.UIComponents
         /// <returns>A <see cref="FieldBaseSource"/> that can be used to retreive the value as a ulong type</returns>
         public static FieldConverterDataSource<ulong, ulong> FieldToUInt64DataSource(WISCEPluginControl pluginControl, IDataRegion region, string fieldName, ValueChangeEventHandler<ulong> DataSource_ValueChange)
         {
-            return default(FieldConverterDataSource<ulong, ulong>);
+            return CreateFieldDataSource<ulong, ulong, FieldDataSource, UInt64Converter>(pluginControl, region, fieldName, DataSource_ValueChange);
         }
 
         /// <summary>
@@ -387,6 +402,46 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="value">Desription of the error condition</param>
         public void ReportError(string value)
         {
+            ErrorHandler handler = SetError;
+            if (handler != null)
+                handler(value);
+        }
+
+        /// <summary>
+        /// Gets whether a change of the field has been notified since the source was created
+        /// </summary>
+        public bool HasUpdated { get; protected set; }
+
+        /// <summary>
+        /// Stops watching the field's elements
+        /// </summary>
+        public void Dispose()
+        {
+            ValueChange = null;
+            if (watcher != null)
+                watcher.Polling(this, false);
+        }
+
+        /// <summary>
+        /// Starts watching the field's elements once the plugin control and region are known
+        /// </summary>
+        protected void Connect()
+        {
+            watcher = pluginControl == null ? null : pluginControl.Watcher;
+            if (watcher != null && DataRegion != null)
+                WatchElements();
+        }
+
+        /// <summary>
+        /// The converter from the raw field value to a control's value type
+        /// </summary>
+        internal static IFieldConverter<T> DefaultConverter<T>()
+        {
+            Type t = typeof(T);
+            object converter = t == typeof(int) ? new UInt64ToInt32Converter() : t == typeof(bool?) ? new UInt64ToBoolConverter()
+                : t == typeof(string) ? new UInt64ToStringConverter() : t == typeof(double) ? new UInt64ToDoubleConverter()
+                : t == typeof(uint) ? (object)new UInt64ToUInt32Converter() : new UInt64Converter();
+            return (IFieldConverter<T>)converter;
         }
 
         /// <summary>
@@ -397,8 +452,8 @@ namespace Miratia.WISCE.UIComponents
         {
             // This property is hidden from the property grid by Browsable(false). It is expected
             // to be set from code, not from the designer.
-            get { return default(ContainerControl); }
-            set { }
+            get { return containerControl; }
+            set { containerControl = value; }
         }
 
         /// <summary>
@@ -408,8 +463,8 @@ namespace Miratia.WISCE.UIComponents
         {
             // This is the control through which WISCE data is reached. It is visible in the
             // designer, unlike ContainerControl.
-            get { return default(WISCEPluginControl); }
-            set { }
+            get { return pluginControl; }
+            set { pluginControl = value; Connect(); }
         }
         /// <summary>
         /// The element watcher
@@ -418,7 +473,7 @@ namespace Miratia.WISCE.UIComponents
         {
             // Only a getter is exposed. Subclasses can read the watcher, for example inside
             // WatchElements, but cannot replace it.
-            get { return default(IElementWatcher); }
+            get { return watcher; }
         }
 
         /// <summary>
@@ -428,8 +483,8 @@ namespace Miratia.WISCE.UIComponents
         {
             // This is the region whose named field is bound. The factory overloads that take a
             // region set it at creation.
-            get { return default(IDataRegion); }
-            set { }
+            get { return dataRegion ?? (pluginControl == null ? null : pluginControl.Region); }
+            set { dataRegion = value; Connect(); }
         }
 
         /// <summary>
@@ -437,7 +492,7 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         protected bool WISCEReady
         {
-            get { return true; }
+            get { return pluginControl != null && pluginControl.IsWISCEReady; }
         }
 
         /// <summary>
@@ -446,7 +501,7 @@ namespace Miratia.WISCE.UIComponents
         [Browsable(false)]
         public static string[] Properties
         {
-            get { return default(string[]); }
+            get { return properties; }
         }
 
         /// <summary>
@@ -456,8 +511,8 @@ namespace Miratia.WISCE.UIComponents
         {
             // When this is false, ValueChange listeners are meant to stop receiving notifications
             // while the binding itself stays in place.
-            get { return true; }
-            set { }
+            get { return valueChangeEnabled; }
+            set { valueChangeEnabled = value; }
         }
 
         /// <summary>
@@ -465,8 +520,8 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public int PollingInterval
         {
-            get { return default(int); }
-            set { }
+            get { return pollingInterval; }
+            set { pollingInterval = value; if (watcher != null) watcher.PollInterval(this, value); }
         }
 
         /// <summary>
@@ -476,8 +531,8 @@ namespace Miratia.WISCE.UIComponents
         {
             // Works together with PollingInterval, which gives the period in milliseconds between
             // polling updates.
-            get { return true; }
-            set { }
+            get { return polling; }
+            set { polling = value; if (watcher != null) watcher.Polling(this, value); }
         }
 
         /// <summary>
@@ -486,8 +541,8 @@ namespace Miratia.WISCE.UIComponents
         public bool PollNotifyUnchanged
         {
             // Decides whether a poll that returns an unchanged value still raises a notification.
-            get { return true; }
-            set { }
+            get { return pollNotifyUnchanged; }
+            set { pollNotifyUnchanged = value; if (watcher != null) watcher.PollNotifyUnchanged(this, value); }
         }
         
         /// <summary>
@@ -495,10 +550,10 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public PollingState PollingStatus
         {
-            get { return default(PollingState); }
+            get { return pollingStatus; }
             // The setter is protected, so only subclasses change the polling status. Outside code
             // can only observe it.
-            protected set { }
+            protected set { pollingStatus = value; }
         }
 
     }

@@ -96,7 +96,7 @@ namespace Miratia.WISCE.UIComponents
         protected override IFieldDataSource<bool?> NewDataSource()
         {
             // Each new LED gets a boolean field source from the base class.
-            return new FieldBooleanSource();
+            return FieldBaseSource.FieldToBoolDataSource();
         }
 
         /// <summary>
@@ -106,15 +106,15 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="dataSource">data source</param>
         public override void DataSource_ValueChange(object caller, IBaseDataSource dataSource)
         {
-            if (dataSource is IDataBoolSource)
+            if (dataSource is IFieldDataSource<bool?>)
             {
                 // Both checks run. A source that is both kinds ends with the value from
-                // IDataValueSource, because it is assigned last.
-                Value = (dataSource as IDataBoolSource).GetBooleanValue();
+                // the ulong source, because it is assigned last.
+                On = (dataSource as IFieldDataSource<bool?>).GetValue() == true;
             }
-            if (dataSource is IDataValueSource)
+            if (dataSource is IFieldDataSource<ulong>)
             {
-                Value = (dataSource as IDataValueSource).GetBooleanValue();
+                On = (dataSource as IFieldDataSource<ulong>).GetValue() != 0;
             }
         }
 

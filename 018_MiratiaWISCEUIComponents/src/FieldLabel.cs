@@ -45,7 +45,6 @@ namespace Miratia.WISCE.UIComponents
             // FieldLabel
             // 
             this.AutoSize = true;
-            this.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.Size = new System.Drawing.Size(33, 17);
             this.ResumeLayout(false);
@@ -89,12 +88,12 @@ namespace Miratia.WISCE.UIComponents
                 // label.
                 if (dataSource != null)
                 {
-                    dataSource.ValueChange -= new FieldDataSourceEventHandler(DataSource_ValueChange);
+                    dataSource.ValueChange -= new ValueChangeEventHandler<String>(DataSource_ValueChange);
                 }
                 dataSource = value;
                 if (dataSource != null)
                 {
-                    dataSource.ValueChange += new FieldDataSourceEventHandler(DataSource_ValueChange);
+                    dataSource.ValueChange += new ValueChangeEventHandler<String>(DataSource_ValueChange);
                     // Shows the current value straight away instead of waiting for the next
                     // change.
                     DataSource_ValueChange(this, dataSource);
@@ -202,10 +201,10 @@ namespace Miratia.WISCE.UIComponents
 
             // A text source under "Text" shows its own Value and returns here. Other sources fall
             // through to TextValue in the switch.
-            if (dataSource is IDataTextSource && displayType == "Text")
+            if (dataSource is IFieldDataSource<String> && displayType == "Text")
             {
-                IDataTextSource stringSource = dataSource as IDataTextSource;
-                this.Text = stringSource.Value;
+                IFieldDataSource<String> stringSource = dataSource as IFieldDataSource<String>;
+                this.Text = stringSource.GetValue();
                 return;
             }
 
@@ -213,24 +212,24 @@ namespace Miratia.WISCE.UIComponents
             // these keys, so the text set here is kept.
             if (displayType == "UserValue")
             {
-                this.Text = dataSource.FormattedValue;
+                this.Text = this.dataSource.GetPropertyValue("FormattedValue");
             }
             if (displayType == "Web")
             {
-                this.Text = dataSource.ExtraWebValue;
+                this.Text = this.dataSource.GetPropertyValue("ExtraWebValue");
             }
 
             // An integer source is tried before a float source. A source that is both shows the
             // unsigned 64-bit value.
-            if (displayType == "Value" && dataSource is IDataValueSource)
+            if (displayType == "Value" && dataSource is IFieldDataSource<ulong>)
             {
-                this.Text = (dataSource as IDataValueSource).Unsigned64Value.ToString();
+                this.Text = (dataSource as IFieldDataSource<ulong>).GetValue().ToString();
                 return;
             }
 
-            if (displayType == "Value" && dataSource is IDataFloatSource)
+            if (displayType == "Value" && dataSource is IFieldDataSource<double>)
             {
-                this.Text = (dataSource as IDataFloatSource).Value.ToString();
+                this.Text = (dataSource as IFieldDataSource<double>).GetValue().ToString();
 
                 return;
             }
@@ -239,31 +238,31 @@ namespace Miratia.WISCE.UIComponents
             switch (displayType)
             {
                 case "Name":
-                    this.Text = dataSource.Name;
+                    this.Text = this.dataSource.GetPropertyValue("Name");
                     break;
                 case "Descript":
-                    this.Text = dataSource.Description;
+                    this.Text = this.dataSource.GetPropertyValue("Description");
                     break;
                 case "Alarm":
-                    this.Text = dataSource.AlarmValue;
+                    this.Text = this.dataSource.GetPropertyValue("AlarmValue");
                     break;
                 case "Global":
-                    this.Text = dataSource.GlobalValue;
+                    this.Text = this.dataSource.GetPropertyValue("GlobalValue");
                     break;
                 case "Nominal":
-                    this.Text = dataSource.NominalValue;
+                    this.Text = this.dataSource.GetPropertyValue("NominalValue");
                     break;
                 case "Summary":
-                    this.Text = dataSource.SummaryValue;
+                    this.Text = this.dataSource.GetPropertyValue("SummaryValue");
                     break;
                 case "Extra":
-                    this.Text = dataSource.ExtraPhysicalValue;
+                    this.Text = this.dataSource.GetPropertyValue("ExtraPhysicalValue");
                     break;
                 case "Text":
-                    this.Text = dataSource.TextValue;
+                    this.Text = this.dataSource.GetPropertyValue("TextValue");
                     break;
                 case "WorstCase":
-                    this.Text = dataSource.WorstCaseValue;
+                    this.Text = this.dataSource.GetPropertyValue("WorstCaseValue");
                     break;
             }
         }
@@ -275,16 +274,6 @@ namespace Miratia.WISCE.UIComponents
         public void SetError(string value)
         {
             this.Text = value;
-        }
-
-        /// <summary>
-        /// Needs both a bound data source and a PluginControl whose Host is a Plugin.
-        /// </summary>
-        void FieldLabel_MouseClick(object sender,EventArgs s){
-            if(dataSource == null)
-                return;
-
-            dataSource.MonitorFields((Plugin)PluginControl.Host,null);
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using Miratia.WISCE.Common;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Miratia.WISCE.UIComponents.Variables;
 using System.Drawing;
 using System.Drawing.Design;
 
@@ -264,7 +263,7 @@ namespace Miratia.WISCE.UIComponents
 
             // Assumes the notifying source is an IFieldDataSource<ulong>; any other source type
             // throws InvalidCastException.
-            ulong value = ((IFieldDataSource<ulong>)dataSource).FullValue;
+            ulong value = ((IFieldDataSource<ulong>)dataSource).GetValue();
 
             // Checked only on an exact match with CheckedValue. For example, with CheckedValue 2 a
             // field value of 2 checks the button and 0, 1 or 3 uncheck it. Setting Checked raises

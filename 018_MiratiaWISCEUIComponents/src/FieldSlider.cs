@@ -2,7 +2,6 @@ using System;
 using Miratia.WISCE.Common;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Miratia.WISCE.UIComponents.Variables;
 using System.Drawing;
 
 
@@ -75,9 +74,9 @@ namespace Miratia.WISCE.UIComponents
             {
                 // A value of -1 is never shown on the slider, so a field whose real value is -1
                 // cannot be displayed.
-                if (DataSource.Value != -1)
+                if (DataSource.GetValue() != -1)
                 {
-                    UpdateControl(DataSource.Value);
+                    UpdateControl(DataSource.GetValue());
                 }
             }
         }
@@ -120,7 +119,7 @@ namespace Miratia.WISCE.UIComponents
             // Data source notifications may arrive on a polling thread; Invoke marshals the update
             // onto the UI thread and blocks until it completes.
             if (InvokeRequired)
-                Invoke((OperRef)delegate { UpdateControl(value); });
+                Invoke((MethodInvoker)delegate { UpdateControl(value); });
             else
             {
                 // Skipping an unchanged value avoids redundant TrackBar updates while polling.
@@ -692,6 +691,23 @@ namespace Miratia.WISCE.UIComponents
             this.ResumeLayout(false);
 
             this.PerformLayout();
+        }
+        #endregion
+        #region Labels
+        private string GetText(int value)
+        {
+            // "Text" (or no data source) keeps the slider's own text; other types show the field's property.
+            if (_textDisplayType == null || _textDisplayType == "Text" || DataSource == null)
+                return Text;
+            if (_textDisplayType == "UserValue")
+                return _valueDisplayFormat == null ? DataSource.UserValue : DataSource.GetDisplayValue((DisplayFormat)_valueDisplayFormat);
+            return DataSource.GetPropertyValue(_textDisplayType);
+        }
+
+        private void UpdateLabelMinMax()
+        {
+            btnMin.Text = ShowRange ? Minimum.ToString() : "";
+            btnMax.Text = ShowRange ? Maximum.ToString() : "";
         }
         #endregion
         #region Dispose

@@ -96,7 +96,7 @@ namespace Miratia.WISCE.UIComponents
 		{
 			get
 			{
-				return (0);
+				return (m_ImpulseSize);
 			}
 		}
 		/// <summary>
@@ -127,10 +127,12 @@ namespace Miratia.WISCE.UIComponents
 		{
 		  get
 		  {
-			return (null);
+			return (m_Response);
 		  }
 		  set
 		  {
+		  	m_Response = value;
+		  	OnUpdate();
 		  }
 		}
 		/// <summary>
@@ -167,10 +169,12 @@ namespace Miratia.WISCE.UIComponents
 		{
 			get
 			{
-				return (null);
+				return (m_ReferenceResponse);
 			}
 			set
 			{
+				m_ReferenceResponse = value;
+				OnUpdate();
 			}
 		}
 		/// <summary>
@@ -183,10 +187,12 @@ namespace Miratia.WISCE.UIComponents
 		{
 			get
 			{
-				return (0);
+				return (m_Max);
 			}
 		  set
 		  {
+		  	m_Max = value;
+		  	OnUpdate();
 		  }
 		}
 	}

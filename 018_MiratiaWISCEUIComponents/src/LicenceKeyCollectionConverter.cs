@@ -15,8 +15,8 @@ namespace Miratia.WISCE.UIComponents
 		public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType)
 		{
 			// Shows only a count, e.g. 2 entries give "2 licence key(s)"; the value must be a
-			// LicenceValue array.
-			return String.Format("{0} licence key(s)",((LicenceValue[])value).Length) ;
+			// string array.
+			return String.Format("{0} licence key(s)",((string[])value).Length) ;
 		}
 	}
 }

@@ -13,7 +13,7 @@ namespace Miratia.WISCE.UIComponents
     public class MultiFieldDataSource: FieldBaseSource, IFormattedMultiFieldDataSource<System.UInt64>
     {
         // Default display format for this source
-        private static DisplayFormat m_defaultDisplayFormat = DisplayFormat.ALL;
+        private static DisplayFormat m_defaultDisplayFormat = DisplayFormat.DisplayHex;
         
         // Private vars
         private List<String> m_pFields;

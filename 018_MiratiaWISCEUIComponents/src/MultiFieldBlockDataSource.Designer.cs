@@ -36,7 +36,7 @@ namespace Miratia.WISCE.UIComponents
         static MultiFieldBlockDataSource()
         {
             LicenseManager.Validate(typeof(MultiFieldBlockDataSource));
-            defaultDisplayFormat = DisplayFormat.Hex;
+            defaultDisplayFormat = DisplayFormat.DisplayHex;
         }
 
         /// <summary>

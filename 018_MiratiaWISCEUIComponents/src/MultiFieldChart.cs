@@ -141,6 +141,7 @@ namespace Miratia.WISCE.UIComponents
         public MultiFieldChart()
             : base()
         {
+            datasources = new ObservableCollection<ChartDataSourceInfo>();
             InitializeComponent();
         }
 
@@ -171,10 +172,10 @@ namespace Miratia.WISCE.UIComponents
         [Browsable(true)]
         public int PollingInterval
         {
-            get { return 0; }
+            get { return pollingInterval; }
             set
             {
-               
+                pollingInterval = value;
             }
         }
 
@@ -185,10 +186,10 @@ namespace Miratia.WISCE.UIComponents
         [Browsable(true), DefaultValue(false), Description("If the data source should poll. If the chart's PollingInterval is set to zero the Polling setting will be taken from the datasources."), Category("WISCE™")]
         public bool Polling
         {
-            get { return true; }
+            get { return polling; }
             set
             {
-               
+                polling = value;
             }
 
         }
@@ -216,7 +217,7 @@ namespace Miratia.WISCE.UIComponents
             }
             set
             {
-                
+                _PluginControl = value;
             }
         }
 
@@ -243,11 +244,11 @@ namespace Miratia.WISCE.UIComponents
         {
             get
             {
-               return null;
+               return chartTitle;
             }
             set
             {
-               
+                chartTitle = value;
             }
         }
 
@@ -273,7 +274,7 @@ namespace Miratia.WISCE.UIComponents
             }
             set
             {
-                
+                xAxisTitle = value;
             }
         }
 
@@ -282,11 +283,11 @@ namespace Miratia.WISCE.UIComponents
         {
             get
             {
-                return null;
+                return yAxisTitle;
             }
             set
             {
-                
+                yAxisTitle = value;
             }
         }
 
@@ -299,7 +300,7 @@ namespace Miratia.WISCE.UIComponents
             }
             set
             {
-                
+                backgroundColor = value;
             }
         }
 
@@ -312,7 +313,7 @@ namespace Miratia.WISCE.UIComponents
             }
             set
             {
-                
+                plotAreaColor = value;
             }
         }
 
@@ -325,7 +326,7 @@ namespace Miratia.WISCE.UIComponents
             }
             set
             {
-                
+                gridColor = value;
             }
         }
 
@@ -338,7 +339,7 @@ namespace Miratia.WISCE.UIComponents
             }
             set
             {
-                
+                dashLineColor = value;
             }
         }
 
@@ -351,7 +352,7 @@ namespace Miratia.WISCE.UIComponents
             }
             set
             {
-                
+                plotMargins = value;
             }
         }
 
@@ -538,7 +539,7 @@ namespace Miratia.WISCE.UIComponents
             }
             set
             {
-                
+                gridType = value;
             }
         }
 

@@ -15,8 +15,8 @@ namespace Miratia.WISCE.UIComponents
 		public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType)
 		{
 			// Shows only a count, e.g. 4 entries give "4 supported algorithm(s)"; the value must
-			// be a SupportedAlgorithmInfo array.
-			return String.Format("{0} supported algorithm(s)",((SupportedAlgorithmInfo[])value).Length) ;
+			// be a SupportedAlgorithm array.
+			return String.Format("{0} supported algorithm(s)",((SupportedAlgorithm[])value).Length) ;
 		}
 	}
 }

@@ -36,6 +36,7 @@ namespace Miratia.WISCE.UIComponents
         private ILog log;
         private IContainer components;
         private ErrorProvider errorProvider;
+        private PictureBox errorSymbol;
 
         #region Event Implementation
 
@@ -136,11 +137,20 @@ namespace Miratia.WISCE.UIComponents
             this.errorProvider.ContainerControl=this;
             this.errorProvider.Tag="DO_NOT_UNBLINK";
 
+            // The error symbol that field controls move next to themselves; hidden while it is here.
+            this.errorSymbol = new PictureBox();
+            this.errorSymbol.Image = SystemIcons.Error.ToBitmap();
+            this.errorSymbol.SizeMode = PictureBoxSizeMode.StretchImage;
+            this.errorSymbol.Size = new Size(16, 16);
+            this.errorSymbol.ParentChanged += (s, e) => this.errorSymbol.Visible = this.errorSymbol.Parent != this;
+            this.Controls.Add(this.errorSymbol);
+
             // Initialise defaults.
             this.isLicenced=true;
 
             // Set the version.
-            this.Version=typeof(WISCEPluginControl).Assembly.GetName().Version;
+            Version assemblyVersion=typeof(WISCEPluginControl).Assembly.GetName().Version;
+            this.Version=new WMRevision((byte)assemblyVersion.Major,(byte)assemblyVersion.Minor,(byte)assemblyVersion.Build);
         }
 
         /// <summary>
@@ -166,11 +176,12 @@ namespace Miratia.WISCE.UIComponents
         {
             get
             {
-                return null;
+                return title;
             }
 
             set
             {
+                title = value;
             }
         }
 
@@ -186,17 +197,51 @@ namespace Miratia.WISCE.UIComponents
             get
             {
                 #region Dummy Implementation
-                return null;
+                return version;
                 #endregion
             }
 
             set
             {
                 #region Dummy Implementation
+                version = value;
                 #endregion
             }
         }
         
+        /// <summary>
+        /// The form that shows the plugin, or the plugin itself while it is on no form.
+        /// </summary>
+        [Browsable(false)]
+        public Control Form
+        {
+            get { return (Control)FindForm() ?? this; }
+        }
+
+        /// <summary>
+        /// The error symbol a field control places beside itself to flag an error.
+        /// </summary>
+        [Browsable(false)]
+        public PictureBox ErrorSymbol
+        {
+            get { return errorSymbol; }
+        }
+
+        /// <summary>
+        /// Creates the data source of a field control: the field of the plugin's region (or of
+        /// <paramref name="region"/>), converted to the control's value type.
+        /// </summary>
+        public static IFieldDataSource<T> CreateDataSource<T>(string field, IPluginFieldControl<T> control, bool signed, IDataRegion region, int index, bool multiField, int pollingInterval, bool polling, bool pollNotifyUnchanged, ValueChangeEventHandler<T> handler)
+        {
+            WISCEPluginControl plugin = control.PluginControl;
+            FieldConverterDataSource<T, ulong> dataSource = new FieldConverterDataSource<T, ulong>(new FieldDataSource(plugin, region ?? (plugin == null ? null : plugin.Region), field), FieldBaseSource.DefaultConverter<T>());
+            dataSource.PollingInterval = pollingInterval;
+            dataSource.Polling = polling;
+            dataSource.PollNotifyUnchanged = pollNotifyUnchanged;
+            dataSource.ValueChange += handler;
+            return dataSource;
+        }
+
         /// <summary>
         /// Gets the configuration window control, if any.
         /// </summary>
@@ -206,7 +251,7 @@ namespace Miratia.WISCE.UIComponents
         {
             get
             {
-                return null;
+                return this;
             }
         }
 
@@ -219,7 +264,7 @@ namespace Miratia.WISCE.UIComponents
         {
             get
             {
-                return null;
+                return errorProvider;
             }
         }
 
@@ -233,13 +278,14 @@ namespace Miratia.WISCE.UIComponents
             get
             {
                 #region Dummy Implementation
-                return default(IWISCECore);
+                return core;
 #endregion
             }
 
             set
             {
                 #region Dummy Implementation
+                core = value;
 #endregion
             }
         }
@@ -258,13 +304,14 @@ namespace Miratia.WISCE.UIComponents
             get
             {
                 #region Dummy Implementation
-                return default(IDataRegion);
+                return region;
                 #endregion
             }
 
             set
             {
                 #region Dummy Implementation
+                region = value;
                 #endregion
             }
         }
@@ -282,7 +329,7 @@ namespace Miratia.WISCE.UIComponents
             get
             {
                 #region Dummy Implementation
-                return default(IElementWatcher);
+                return core == null ? null : core.Watcher;
                 #endregion
             }
         }
@@ -297,13 +344,14 @@ namespace Miratia.WISCE.UIComponents
             get
             {
                 #region Dummy Implementation
-                return null;
+                return log;
                 #endregion
             }
 
             set
             {
                 #region Dummy Implementation
+                log = value;
                 #endregion
             }
         }
@@ -323,13 +371,14 @@ namespace Miratia.WISCE.UIComponents
             get
             {
                 #region Dummy Implementation
-                return null;
+                return supportedDevices;
 #endregion
             }
 
             set
             {
                 #region Dummy Implementation
+                supportedDevices = value;
 #endregion
             }
         }
@@ -349,13 +398,14 @@ namespace Miratia.WISCE.UIComponents
             get
             {
                 #region Dummy Implementation
-                return null;
+                return signatureFields;
 #endregion
             }
 
             set
             {
                 #region Dummy Implementation
+                signatureFields = value;
 #endregion
             }
         }
@@ -375,13 +425,14 @@ namespace Miratia.WISCE.UIComponents
             get
             {
                 #region Dummy Implementation
-                return null;
+                return supportedAlgorithms;
 #endregion
             }
 
             set
             {
                 #region Dummy Implementation
+                supportedAlgorithms = value;
 #endregion
             }
         }
@@ -401,13 +452,14 @@ namespace Miratia.WISCE.UIComponents
             get
             {
                 #region Dummy Implementation
-                return default(ConfigurationFields[]);
+                return configurationFields;
 #endregion
             }
             
             set
             {
                 #region Dummy Implementation
+                configurationFields = value;
 #endregion
             }
         }
@@ -447,13 +499,14 @@ namespace Miratia.WISCE.UIComponents
             get
             {
                 #region Dummy Implementation
-                return null;
+                return licenceKeys;
 #endregion
             }
             
             set
             {
                 #region Dummy Implementation
+                licenceKeys = value;
 #endregion
             }
         }
@@ -474,13 +527,14 @@ namespace Miratia.WISCE.UIComponents
             get
             {
                 #region Dummy Implementation
-                return true;
+                return receiveOwnChanges;
                 #endregion
             }
             
             set
             {
                 #region Dummy Implementation
+                receiveOwnChanges = value;
                 #endregion
             }
         }

@@ -17,7 +17,12 @@ namespace Miratia.WISCE.Common.Filters
 	{
 		PeakMode,
 		RMSMode,
-		UnknownMode
+		UnknownMode,
+		// The detector's own names: off, peak, RMS, or peak and RMS together
+		OFF,
+		HYBRID,
+		PEAK = PeakMode,
+		RMS = RMSMode
 	}
 
     [Scope(Scope.ScopeExtent.CommonInterfaces)] public enum DRCAudioChannel

@@ -131,6 +131,18 @@ namespace Miratia.WISCE.Common.ICore
         {
         }
 
+        /// <summary>The values in the collection that equal <paramref name="value"/>.</summary>
+        public DataElementValueCollection GetElementsByValue(ulong value)
+        {
+            return new DataElementValueCollection(FindAll(v => v.Value == value).ToArray());
+        }
+
+        /// <summary>The values in the collection that <paramref name="match"/> accepts.</summary>
+        public System.Collections.Generic.List<DataElementValue> FindAll(System.Predicate<DataElementValue> match)
+        {
+            return new System.Collections.Generic.List<DataElementValue>(this).FindAll(match);
+        }
+
         /// <summary>
         /// Returns the value at the given index in the collection
         /// </summary>

@@ -461,6 +461,7 @@ namespace Miratia.WISCE.Common.ICore
         string TopicName { get; set; }
         object Message { get; set; }
         object Sender { get; set; }
+        object[] Parameters { get; }
 
         Type GetSenderType { get; }
         Type GetMessageType { get; }

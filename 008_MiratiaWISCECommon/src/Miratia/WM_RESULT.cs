@@ -15,6 +15,14 @@ namespace Miratia
         /// The requested operation executed successfully.
         /// </summary>
         WMR_SUCCESS = 0,
+        // Names used by the firmware generator and the firmware image code
+        WM_SUCCESS = WMR_SUCCESS,
+        WM_OK = WMR_SUCCESS,
+        WM_INVALIDCORE = WMR_INVALID_FOR_DEVICE,
+        WM_ERROR_FILE_NOT_FOUND = WMR_FILE_NOT_FOUND,
+        WM_ERROR_INVALID_DATA = WMR_BAD_FILE_FORMAT,
+        WM_ERROR_CAPABILITY = WMR_UNSUPPORTED,
+        WM_ERROR_WRONG_HEADER_REVISION = -69,
         /// <summary>
         /// The requested data could not be read, so the returned data was read from the cache instead.
         /// </summary>

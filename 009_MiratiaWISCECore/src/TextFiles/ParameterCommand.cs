@@ -17,7 +17,7 @@ namespace Miratia.WISCE.Core.TextFiles
         public CmdFlag m_flags;
         public string m_strArgs;
 
-        public DlgParameterParser m_parser;
+        public RegisterParsing.DlgParameterParser m_parser;
 
         /// <summary>
         /// Constructor
@@ -27,7 +27,7 @@ namespace Miratia.WISCE.Core.TextFiles
         /// \param flags Command flags
         /// \param strArgs Command target parameter
         /// \param parser Dialog prametersied with input
-        public ParameterCommand(string strFilter, REG_OP ops, CmdFlag flags, string strArgs, DlgParameterParser parser)
+        public ParameterCommand(string strFilter, REG_OP ops, CmdFlag flags, string strArgs, RegisterParsing.DlgParameterParser parser)
         {
             m_strFilter = strFilter;
             m_ops = ops;

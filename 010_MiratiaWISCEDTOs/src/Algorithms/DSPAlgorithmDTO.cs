@@ -18,8 +18,7 @@ using Miratia.WISCE.DTOs.TypeConverters;
 namespace Miratia.WISCE.DTOs.Algorithms
 {
 	/// <summary>
-	/// Algorithm definition with configuration blocks keyed by structure label. WriteXml and
-	/// ReadXml are empty, so XmlSerializer writes and reads no content for this type.
+	/// Algorithm definition with configuration blocks keyed by structure label.
 	/// </summary>
 	[Serializable]
 	[XmlRoot("DSPAlgorithmDef")]
@@ -96,6 +95,24 @@ namespace Miratia.WISCE.DTOs.Algorithms
 			get { return m_structures.Count; }
 		}
 
+		/// <summary>
+		/// The configuration blocks by label.
+		/// </summary>
+		[XmlIgnore]
+		public DSPStructureDatabase Database
+		{
+			get { return new DSPStructureDatabase(m_structures); }
+		}
+
+		/// <summary>
+		/// The revision the definition applies to.
+		/// </summary>
+		[XmlIgnore]
+		public uint? ApplicableRevision
+		{
+			get { return m_revision; }
+		}
+
 		public UInt32? VendorID
 		{
 			get { return m_vendorID; }
@@ -116,6 +133,7 @@ namespace Miratia.WISCE.DTOs.Algorithms
             // The indexer adds or overwrites, so a repeated label never throws; a null label
             // throws.
             m_structures[label] = block;
+            block.ParentDefnDTO = this;
             m_changeFlag = true;
         }
 
@@ -211,21 +229,63 @@ namespace Miratia.WISCE.DTOs.Algorithms
 		}
 
 		/// <summary>
-		/// Required for IXmlSerializable interface implementation
-		/// Esentially retained just for decoration/forward comp.
+		/// Writes the algorithm's attributes and one ConfigurationBlock element per block.
 		/// </summary>
 		/// <param name="writer">.</param>
 		public void WriteXml(XmlWriter writer)
 		{
+			this.WriteAttributeBool(writer, "name", m_name);
+			writer.WriteAttributeString("id", XmlConvert.ToString(m_ID));
+			if (m_vendorID.HasValue)
+				writer.WriteAttributeString("vendorId", XmlConvert.ToString(m_vendorID.Value));
+			writer.WriteAttributeString("revision", XmlConvert.ToString(m_revision));
+			writer.WriteAttributeString("core", m_core.ToString());
+			writer.WriteAttributeString("coreVersion", XmlConvert.ToString(m_coreVersion));
+			foreach (KeyValuePair<string, DSPStructureDef> block in m_structures)
+			{
+				writer.WriteStartElement("ConfigurationBlock");
+				writer.WriteAttributeString("label", block.Key);
+				block.Value.WriteXml(writer);
+				writer.WriteEndElement();
+			}
 		}
 
 		/// <summary>
-		/// Required for IXmlSerializable interface implementation
-		/// Esentially retained just for decoration/forward comp.
+		/// Reads what WriteXml writes; unknown child elements are skipped.
 		/// </summary>
 		/// <param name="reader">.</param>
 		public void ReadXml(XmlReader reader)
 		{
+			reader.MoveToContent();
+			m_name = reader.GetAttribute("name");
+			m_ID = XmlConvert.ToUInt32(reader.GetAttribute("id") ?? "0");
+			string vendorID = reader.GetAttribute("vendorId");
+			m_vendorID = vendorID == null ? (uint?)null : XmlConvert.ToUInt32(vendorID);
+			m_revision = XmlConvert.ToUInt32(reader.GetAttribute("revision") ?? "0");
+			m_core = DTOExtensions.Parse<DSPCoreType>(reader.GetAttribute("core") ?? "NONE");
+			m_coreVersion = XmlConvert.ToUInt32(reader.GetAttribute("coreVersion") ?? "0");
+			m_structures.Clear();
+			if (reader.IsEmptyElement)
+			{
+				reader.Read();
+				return;
+			}
+			reader.ReadStartElement();
+			while (reader.MoveToContent() == XmlNodeType.Element)
+			{
+				if (reader.LocalName == "ConfigurationBlock")
+				{
+					string label = reader.GetAttribute("label");
+					DSPStructureDef block = new DSPStructureDef();
+					block.ReadXml(reader);
+					SetConfigurationBlock(label, block);
+				}
+				else
+				{
+					reader.Skip();
+				}
+			}
+			reader.ReadEndElement();
 		}
 
 		/// <summary>

@@ -31,14 +31,19 @@ namespace Miratia.WISCE.DTOs.Algorithms
 
         public DSPFieldDef(string name)
         {
+            Name = name;
         }
 
         public DSPFieldDef(BitField field)
         {
+            Field = field;
+            Name = field.Name;
         }
 
         public DSPFieldDef(BitField field, int count)
+            : this(field)
         {
+            Count = count;
         }
 
         #endregion
@@ -47,12 +52,12 @@ namespace Miratia.WISCE.DTOs.Algorithms
 
         public bool IsArray()
         {
-            return true;
+            return m_isArray;
         }
 
         public bool IsStructure()
         {
-            return true;
+            return this is DSPStructureDef;
         }
 
         #endregion
@@ -87,6 +92,80 @@ namespace Miratia.WISCE.DTOs.Algorithms
                 m_field = value;
             }
         }
+
+        /// <summary>
+        /// Name of the data object (C field or structure) the definition describes.
+        /// </summary>
+        public string DataObjDefRef { get; set; }
+
+        public string DataObjDefDescription { get; set; }
+
+        /// <summary>
+        /// The C type name of the field.
+        /// </summary>
+        public string FieldType { get; set; }
+
+        /// <summary>
+        /// Byte offset of the field in its structure, as text.
+        /// </summary>
+        public string FieldOffsetDescription { get; set; }
+
+        /// <summary>
+        /// Position of the field in its structure, from 1; set when the field is added.
+        /// </summary>
+        public int FieldIndex { get; set; }
+
+        /// <summary>
+        /// Element count and dimension count of an array ("32n2").
+        /// </summary>
+        public string ArrayLength { get; set; }
+
+        /// <summary>
+        /// The description text of the field.
+        /// </summary>
+        public string DescriptorString
+        {
+            get { return DataObjDefDescription; }
+        }
+
+        /// <summary>
+        /// The algorithm revision the field belongs to; null for every revision.
+        /// </summary>
+        public uint? ApplicableRevision { get; set; }
+
+        /// <summary>
+        /// The field's visibility in other revisions, by revision.
+        /// </summary>
+        public System.Collections.Generic.Dictionary<uint, VisibilityType> Revisions { get; set; }
+
+        /// <summary>
+        /// The first default of the bit field; an empty default when there is none.
+        /// </summary>
+        public Default Defaults
+        {
+            get { return m_field != null && m_field.Default != null && m_field.Default.Count > 0 ? m_field.Default[0] : new Default(); }
+        }
+
+        /// <summary>
+        /// The value of the field in an algorithm definition: the definition's property of the
+        /// field's name (e.g. Name), else the field's description; null when the field belongs to
+        /// another revision.
+        /// </summary>
+        public object GetFieldValue(DSPAlgorithmDTO algorithm, uint? revision)
+        {
+            if (ApplicableRevision != null && ApplicableRevision != revision)
+            {
+                return null;
+            }
+            System.Reflection.PropertyInfo property = Name == null ? null : algorithm.GetType().GetProperty(Name);
+            return property != null ? property.GetValue(algorithm, null) : DescriptorString;
+        }
+
+        public WritableLevelType FieldMappingWriteable { get; set; }
+
+        public WritableLevelType FieldWriteable { get; set; }
+
+        public VisibilityType FieldVisibility { get; set; }
 
         public int Count
         {
@@ -143,10 +222,71 @@ namespace Miratia.WISCE.DTOs.Algorithms
 
         public void WriteXml(XmlWriter writer)
         {
+            this.WriteAttributeBool(writer, "name", Name);
+            this.WriteAttributeBool(writer, "shortName", ShortName);
+            this.WriteAttributeBool(writer, "dataObjDefRef", DataObjDefRef);
+            this.WriteAttributeBool(writer, "description", DataObjDefDescription);
+            this.WriteAttributeBool(writer, "fieldType", FieldType);
+            this.WriteAttributeBool(writer, "offset", FieldOffsetDescription);
+            this.WriteAttributeBool(writer, "arrayLength", ArrayLength);
+            writer.WriteAttributeString("type", Type.ToString());
+            writer.WriteAttributeString("count", XmlConvert.ToString(m_count));
+            writer.WriteAttributeString("index", XmlConvert.ToString(FieldIndex));
+            writer.WriteAttributeString("visibility", FieldVisibility.ToString());
+            writer.WriteAttributeString("writeable", FieldWriteable.ToString());
+            writer.WriteAttributeString("mappingWriteable", FieldMappingWriteable.ToString());
+            WriteElements(writer);
+        }
+
+        /// <summary>
+        /// Writes the child elements, after every attribute.
+        /// </summary>
+        protected virtual void WriteElements(XmlWriter writer)
+        {
+            if (m_field != null) Serialization.Serialize(writer, m_field, "BitField");
+            if (Visibility != null) Serialization.Serialize(writer, Visibility, "Visibility");
         }
 
         public void ReadXml(XmlReader reader)
         {
+            reader.MoveToContent();
+            Name = reader.GetAttribute("name");
+            ShortName = reader.GetAttribute("shortName");
+            DataObjDefRef = reader.GetAttribute("dataObjDefRef");
+            DataObjDefDescription = reader.GetAttribute("description");
+            FieldType = reader.GetAttribute("fieldType");
+            FieldOffsetDescription = reader.GetAttribute("offset");
+            ArrayLength = reader.GetAttribute("arrayLength");
+            Type = DTOExtensions.Parse<FieldTypes>(reader.GetAttribute("type") ?? "UNKNOWN");
+            Count = XmlConvert.ToInt32(reader.GetAttribute("count") ?? "0");
+            FieldIndex = XmlConvert.ToInt32(reader.GetAttribute("index") ?? "0");
+            FieldVisibility = DTOExtensions.Parse<VisibilityType>(reader.GetAttribute("visibility") ?? "User");
+            FieldWriteable = DTOExtensions.Parse<WritableLevelType>(reader.GetAttribute("writeable") ?? "Read");
+            FieldMappingWriteable = DTOExtensions.Parse<WritableLevelType>(reader.GetAttribute("mappingWriteable") ?? "Read");
+            if (reader.IsEmptyElement)
+            {
+                reader.Read();
+                return;
+            }
+            reader.ReadStartElement();
+            while (reader.MoveToContent() == XmlNodeType.Element)
+            {
+                ReadElement(reader);
+            }
+            reader.ReadEndElement();
+        }
+
+        /// <summary>
+        /// Reads the child element the reader is on, skipping unknown ones.
+        /// </summary>
+        protected virtual void ReadElement(XmlReader reader)
+        {
+            if (reader.LocalName == "BitField")
+                m_field = Serialization.Deserialize<BitField>(reader);
+            else if (reader.LocalName == "Visibility")
+                Visibility = Serialization.Deserialize<FieldVisibility>(reader);
+            else
+                reader.Skip();
         }
 
         /// <summary>
@@ -163,14 +303,27 @@ namespace Miratia.WISCE.DTOs.Algorithms
 
         public bool Equals(DSPFieldDef other)
         {
-            return true;
+            return other != null && Name == other.Name && DataObjDefRef == other.DataObjDefRef && FieldType == other.FieldType
+                && Type == other.Type && Count == other.Count && FieldIndex == other.FieldIndex;
         }
 
         public override string ToString()
         {
-            return null;
+            return Name ?? DataObjDefRef;
         }
 
         #endregion
+    }
+}
+
+namespace Miratia.WISCE.DTOs.Algorithms
+{
+    /// <summary>
+    /// How far the DSP side may write a field.
+    /// </summary>
+    public enum WritableLevelType
+    {
+        Read,
+        ReadWrite,
     }
 }

@@ -54,9 +54,52 @@ namespace Miratia.WISCE.DTOs.Diagramming
         private System.Nullable<SortingOrder> sortingOrder;
 
         private List<ActionDTO> actions = new List<ActionDTO>();
+
+        private BlockDTO attachedTo;
+
+        /// <summary>
+        /// The direct children (ports, blocks, attachments) by name.
+        /// </summary>
+        internal Dictionary<string, DiagrammingBaseDTO> m_elements = new Dictionary<string, DiagrammingBaseDTO>();
+
+        /// <summary>
+        /// Raised when the ports, blocks or attachments are replaced or added to.
+        /// </summary>
+        public event EventHandler CollectionChanged;
         
         public BlockDTO()
         {
+        }
+
+        /// <summary>
+        /// Builds a block from the objects its parts stand for: each block or port object gives its
+        /// part through its DTO property and becomes that part's tag; each connection gives a sink
+        /// and value.
+        /// </summary>
+        public BlockDTO(string name, string title, IEnumerable<object> blocks, IEnumerable<object> ports,
+                        IEnumerable<object> attachedBlocks, IEnumerable<object> connections)
+        {
+            this.Name = name;
+            this.Title = title;
+            this.Blocks = Parts<BlockDTO>(blocks);
+            this.Ports = Parts<PortDTO>(ports);
+            this.Attachments = Parts<BlockDTO>(attachedBlocks);
+            foreach (dynamic connection in connections ?? new object[0])
+            {
+                this.Connections[(string)connection.SinkElement] = (ulong)connection.Value;
+            }
+        }
+
+        private static T[] Parts<T>(IEnumerable<object> owners) where T : DiagrammingBaseDTO
+        {
+            List<T> parts = new List<T>();
+            foreach (dynamic owner in owners ?? new object[0])
+            {
+                T part = (T)owner.DTO;
+                part.Tag = owner;
+                parts.Add(part);
+            }
+            return parts.ToArray();
         }
         
         /// <summary>
@@ -101,6 +144,7 @@ namespace Miratia.WISCE.DTOs.Diagramming
             set
             {
                 this.ports = value;
+                this.UpdateElements();
             }
         }
         
@@ -113,6 +157,7 @@ namespace Miratia.WISCE.DTOs.Diagramming
             set
             {
                 this.blocks = value;
+                this.UpdateElements();
             }
         }
         
@@ -125,7 +170,133 @@ namespace Miratia.WISCE.DTOs.Diagramming
             set
             {
                 this.attachments = value;
+                this.UpdateElements();
             }
+        }
+
+        /// <summary>
+        /// The blocks attached to this one; never null.
+        /// </summary>
+        [XmlIgnore]
+        public BlockDTO[] AttachedBlocks
+        {
+            get { return this.attachments ?? new BlockDTO[0]; }
+        }
+
+        /// <summary>
+        /// The block this one is attached to, or null.
+        /// </summary>
+        [XmlIgnore]
+        public BlockDTO AttachedTo
+        {
+            get { return this.attachedTo; }
+            set { this.attachedTo = value; }
+        }
+
+        /// <summary>
+        /// Sink name to value of the block's connections.
+        /// </summary>
+        [XmlIgnore]
+        public Dictionary<string, ulong> Connections { get; private set; } = new Dictionary<string, ulong>();
+
+        /// <summary>
+        /// False only when the block is marked disabled.
+        /// </summary>
+        [XmlIgnore]
+        public bool IsEnabled
+        {
+            get { return this.enabled ?? true; }
+        }
+
+        /// <summary>
+        /// A direct child by name, or null.
+        /// </summary>
+        public DiagrammingBaseDTO GetElement(string name)
+        {
+            DiagrammingBaseDTO element;
+            return name != null && this.m_elements.TryGetValue(name, out element) ? element : null;
+        }
+
+        /// <summary>
+        /// The location of a child block by name; empty when it has none.
+        /// </summary>
+        public Location GetLocation(string name)
+        {
+            return this.GetLocation(this.GetElement(name));
+        }
+
+        /// <summary>
+        /// The location of a child block; empty when it has none.
+        /// </summary>
+        public Location GetLocation(DiagrammingBaseDTO element)
+        {
+            BlockDTO block = element as BlockDTO;
+            return block != null && block.Location.HasValue ? block.Location.Value : Diagramming.Location.Empty;
+        }
+
+        /// <summary>
+        /// A copy of the block and its children, without tags, listeners or attachment link.
+        /// </summary>
+        public object Clone()
+        {
+            return this.CloneElement();
+        }
+
+        protected override DiagrammingBaseDTO CloneElement()
+        {
+            BlockDTO copy = (BlockDTO)base.CloneElement();
+            copy.CollectionChanged = null;
+            copy.attachedTo = null;
+            copy.actions = new List<ActionDTO>(this.actions);
+            copy.Connections = new Dictionary<string, ulong>(this.Connections);
+            copy.ports = this.ports?.Select(CloneElement).ToArray();
+            copy.blocks = this.blocks?.Select(CloneElement).ToArray();
+            copy.attachments = this.attachments?.Select(CloneElement).ToArray();
+            copy.m_elements = new Dictionary<string, DiagrammingBaseDTO>();
+            copy.UpdateElements();
+            return copy;
+        }
+
+        /// <summary>
+        /// Copies the other block's ports in: a port of the same name takes the other's connections
+        /// and sources, a port this block lacks is added as a copy.
+        /// </summary>
+        public void SimpleCopyInPorts(BlockDTO other)
+        {
+            List<PortDTO> added = new List<PortDTO>();
+            foreach (PortDTO port in other.Ports ?? new PortDTO[0])
+            {
+                PortDTO local = this.GetElement(port.Name) as PortDTO;
+                if (local == null)
+                {
+                    added.Add(CloneElement(port));
+                    continue;
+                }
+                local.Connections = new List<string>(port.Connections);
+                local.Sources.Clear();
+                foreach (KeyValuePair<string, ulong> source in port.Sources)
+                {
+                    local.Sources[source.Key] = source.Value;
+                }
+            }
+            if (added.Count > 0)
+            {
+                this.Ports = (this.ports ?? new PortDTO[0]).Concat(added).ToArray();
+            }
+        }
+
+        private void UpdateElements()
+        {
+            this.m_elements.Clear();
+            foreach (DiagrammingBaseDTO element in ((IEnumerable<DiagrammingBaseDTO>)this.ports ?? new PortDTO[0])
+                         .Concat(this.blocks ?? new BlockDTO[0]).Concat(this.attachments ?? new BlockDTO[0]))
+            {
+                if (element.Name != null)
+                {
+                    this.m_elements[element.Name] = element;
+                }
+            }
+            this.CollectionChanged?.Invoke(this, EventArgs.Empty);
         }
         
         public string Picture
@@ -348,10 +519,6 @@ namespace Miratia.WISCE.DTOs.Diagramming
         }
         
         /// <summary>
-        /// Regroups the child collections by type, each in index order. It replaces the Ports,
-        /// Blocks and Attachments arrays with new ones.
-        /// </summary>
-        /// <summary>
         /// Adds an action this block offers.
         /// </summary>
         public void AddAction(ActionDTO action)
@@ -359,6 +526,10 @@ namespace Miratia.WISCE.DTOs.Diagramming
             this.actions.Add(action);
         }
 
+        /// <summary>
+        /// Regroups the child collections by type, each in index order. It replaces the Ports,
+        /// Blocks and Attachments arrays with new ones.
+        /// </summary>
         public override void Setup()
         {
             // The base setup runs first, before children are regrouped.

@@ -290,6 +290,45 @@ namespace Miratia.WISCE.DTOs.Diagramming
         public virtual void Setup()
         {
         }
+
+        /// <summary>
+        /// Raised by <see cref="SetTag"/> when the object this item stands for changes.
+        /// </summary>
+        public event EventHandler ElementChanged;
+
+        /// <summary>
+        /// The object this item stands for, e.g. a block or port of a layout; never saved.
+        /// </summary>
+        [XmlIgnore]
+        public object Tag { get; set; }
+
+        /// <summary>
+        /// Sets <see cref="Tag"/> and tells the listeners, giving the sender.
+        /// </summary>
+        public void SetTag(object tag, object sender)
+        {
+            this.Tag = tag;
+            this.ElementChanged?.Invoke(sender, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// A copy of the item without its tag and listeners.
+        /// </summary>
+        protected virtual DiagrammingBaseDTO CloneElement()
+        {
+            DiagrammingBaseDTO copy = (DiagrammingBaseDTO)this.MemberwiseClone();
+            copy.Tag = null;
+            copy.ElementChanged = null;
+            return copy;
+        }
+
+        /// <summary>
+        /// Copies an item with <see cref="CloneElement"/>; null gives null.
+        /// </summary>
+        protected static T CloneElement<T>(T element) where T : DiagrammingBaseDTO
+        {
+            return element == null ? null : (T)element.CloneElement();
+        }
         
         public override String ToString()
         {

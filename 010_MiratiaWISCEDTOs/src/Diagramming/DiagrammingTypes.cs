@@ -89,10 +89,6 @@ namespace Miratia.WISCE.DTOs.Diagramming
     {
         private List<string> m_connections = new List<string>();
         private Dictionary<string, ulong> m_sources = new Dictionary<string, ulong>();
-        [NonSerialized]
-        private object m_tag;
-
-        public event EventHandler ElementChanged;
 
         public PortDTO()
         {
@@ -125,15 +121,18 @@ namespace Miratia.WISCE.DTOs.Diagramming
             get { return m_sources; }
         }
 
-        [XmlIgnore]
-        public object Tag
+        /// <summary>
+        /// The name of the data element the port reads and writes.
+        /// </summary>
+        [XmlAttribute]
+        public string Region { get; set; }
+
+        protected override DiagrammingBaseDTO CloneElement()
         {
-            get { return m_tag; }
-            set
-            {
-                m_tag = value;
-                ElementChanged?.Invoke(this, EventArgs.Empty);
-            }
+            PortDTO copy = (PortDTO)base.CloneElement();
+            copy.m_connections = new List<string>(m_connections);
+            copy.m_sources = new Dictionary<string, ulong>(m_sources);
+            return copy;
         }
     }
 

@@ -59,6 +59,14 @@ namespace Miratia.WISCE.DTOs.Diagramming
         /// <param name="y">The y-coordinate.</param>
         public Location(int x, int y) : this(x, y, UnitType.Centimetre) { }
 
+        /// <summary>
+        /// Initializes a new instance of the <see cref="Location" />
+        /// struct.
+        /// </summary>
+        /// <param name="x">The x-coordinate.</param>
+        /// <param name="y">The y-coordinate.</param>
+        public Location(double x, double y) : this((float)x, (float)y, UnitType.Centimetre) { }
+
         #endregion
 
         #region Properties
@@ -219,9 +227,10 @@ namespace Miratia.WISCE.DTOs.Diagramming
         /// <param name="writer">The <see cref="T:System.Xml.XmlWriter"/> stream to which the object is serialized.</param>
         public void WriteXml(XmlWriter writer)
         {
-            // Writes nothing, so XmlSerializer emits an empty element for a Location and the X, Y
-            // and UnitType values are not saved through this path.
-            return;
+            // Invariant culture, so files read back the same on any locale.
+            writer.WriteAttributeString("X", XmlConvert.ToString(_x));
+            writer.WriteAttributeString("Y", XmlConvert.ToString(_y));
+            writer.WriteAttributeString("UnitType", _unitType.ToString());
         }
 
         /// <summary>
@@ -241,9 +250,15 @@ namespace Miratia.WISCE.DTOs.Diagramming
         /// <param name="reader">The <see cref="T:System.Xml.XmlReader"/> stream from which the object is deserialized.</param>
         public void ReadXml(XmlReader reader)
         {
-            // Reads nothing and does not move the reader past the element, so the caller's reader
-            // is left where it was.
-            return;
+            // A missing attribute leaves its value as it was.
+            string x = reader.GetAttribute("X");
+            string y = reader.GetAttribute("Y");
+            string unitType = reader.GetAttribute("UnitType");
+            if (x != null) _x = XmlConvert.ToSingle(x);
+            if (y != null) _y = XmlConvert.ToSingle(y);
+            if (unitType != null) _unitType = (UnitType)Enum.Parse(typeof(UnitType), unitType, true);
+            // Skip moves past the element, empty or not.
+            reader.Skip();
         }
 
         /// <summary>

@@ -165,9 +165,11 @@ namespace Miratia.WISCE.DTOs.Diagramming
         /// <param name="writer">The <see cref="T:System.Xml.XmlWriter"/> stream to which the object is serialized.</param>
         public void WriteXml(System.Xml.XmlWriter writer)
         {
-            // Writes nothing, so the Order value is not kept when a SortingOrder goes through
-            // XmlSerializer.
-            return;
+            // No attribute when empty.
+            if (_order.HasValue)
+            {
+                writer.WriteAttributeString("Order", System.Xml.XmlConvert.ToString(_order.Value));
+            }
         }
 
         /// <summary>
@@ -187,8 +189,10 @@ namespace Miratia.WISCE.DTOs.Diagramming
         /// <param name="reader">The <see cref="T:System.Xml.XmlReader"/> stream from which the object is deserialized.</param>
         public void ReadXml(System.Xml.XmlReader reader)
         {
-            // Reads nothing and leaves the reader where it was.
-            return;
+            string order = reader.GetAttribute("Order");
+            _order = order == null ? (int?)null : System.Xml.XmlConvert.ToInt32(order);
+            // Skip moves past the element, empty or not.
+            reader.Skip();
         }
 
         #endregion

@@ -153,6 +153,12 @@ namespace Miratia.WISCE.DTOs.Fields
             public Access() 
             { 
             }
+
+        public Access(ReadWriteAccess access)
+        {
+            m_readField = (access & ReadWriteAccess.Read) != 0;
+            m_writeField = (access & ReadWriteAccess.Write) != 0;
+        }
         
         /// <summary>
         /// The licence check runs before the first Access is created. If it fails, loading any

@@ -11,7 +11,7 @@ namespace Miratia.WISCE.DTOs.Fields
 {
     [Serializable]
     [LicenseProvider(typeof(DTOLicenceProvider))]
-    public class BitField : BaseDTO, IXmlSerializable
+    public class BitField : Field, IXmlSerializable
     {
         private string m_nameField;
 
@@ -80,7 +80,7 @@ namespace Miratia.WISCE.DTOs.Fields
             LicenseManager.Validate(typeof(BitField));
         }
 
-        public string Name
+        public override string Name
         {
             get { return m_nameField; }
             set { m_nameField = value; }
@@ -256,6 +256,16 @@ namespace Miratia.WISCE.DTOs.Fields
         public int End
         {
             get { return m_top + 1; }
+        }
+
+        public override int StartBit
+        {
+            get { return Math.Max(0, m_top - m_width + 1); }
+        }
+
+        public override int EndBit
+        {
+            get { return m_top; }
         }
 
         /// <summary>

@@ -65,6 +65,12 @@ namespace Miratia.WISCE.DTOs.Fields
 			set { m_value = value; }
 		}
 
+		[XmlIgnore()]
+		public object DefaultValue
+		{
+			get { return m_value; }
+		}
+
 		/// <summary>
 		/// The default text as a number (hex with 0x, or decimal).
 		/// </summary>

@@ -19,6 +19,16 @@ namespace Miratia.WISCE.DTOs.Fields
 	{
 		private TypeCompound m_compoundField;
 
+		public FieldType()
+		{
+		}
+
+		public FieldType(TypeCompound compound, FieldTypes type)
+		{
+			m_compoundField = compound;
+			m_fieldType = type;
+		}
+
 		#region Accessors/Modifiers
 		/// <summary>
 		/// Primitive or Compound Type Element

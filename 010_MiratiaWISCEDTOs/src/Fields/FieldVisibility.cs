@@ -41,6 +41,14 @@ namespace Miratia.WISCE.DTOs.Fields
 			get { return m_visibility; }
 		}
 
+		/// <summary>
+		/// The visibility value; none set reads as the default (User).
+		/// </summary>
+		public static implicit operator VisibilityType(FieldVisibility visibility)
+		{
+			return visibility == null ? default(VisibilityType) : visibility.m_visibility;
+		}
+
 		#endregion
 
 		#region IXmlSerializable

@@ -36,11 +36,12 @@ namespace Miratia.WISCE.DTOs.MPU
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-            	return null;
+            	return m_strRegionName;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set{
-			 }
+            	m_strRegionName = value;
+            }
         }
         /// <summary>
         /// Stored as an XML attribute named "type". Keep this name stable so saved files still
@@ -52,11 +53,12 @@ namespace Miratia.WISCE.DTOs.MPU
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-            	return null;
-			 }
+            	return m_strRegionType;
+            }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set{
-			 }
+            	m_strRegionType = value;
+            }
         }
         /// <summary>
         /// Each entry is written as its own repeated "Access" element with no wrapping element.
@@ -70,11 +72,12 @@ namespace Miratia.WISCE.DTOs.MPU
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-            	return null;
+            	return m_mpuAccessDTOFieldArray;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set{
-			 }
+            	m_mpuAccessDTOFieldArray = value;
+            }
         }
 
 

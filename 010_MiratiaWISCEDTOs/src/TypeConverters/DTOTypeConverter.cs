@@ -25,17 +25,17 @@ namespace Miratia.WISCE.DTOs.TypeConverters
 			return true;
 		}
 		/// <summary>
-		/// No property collection is supplied.
+		/// The properties of the value, filtered by the attributes.
 		/// </summary>
 		/// <param name="context">Not used.</param>
-		/// <param name="value">Not used.</param>
-		/// <param name="attributes">Not used.</param>
-		/// <returns>Null</returns>
+		/// <param name="value">The object whose properties are shown.</param>
+		/// <param name="attributes">Filter, as TypeDescriptor takes it.</param>
+		/// <returns>The value's properties</returns>
 		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context,
 			object value,
 			Attribute[] attributes)
 		{
-			return null;
+			return TypeDescriptor.GetProperties(value, attributes);
 		}
 	}
 }

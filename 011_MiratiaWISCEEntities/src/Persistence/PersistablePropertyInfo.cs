@@ -35,6 +35,7 @@ namespace Miratia.WISCE.Entities.Persistence
             // Store values
             this.internalInfo = info;
             this.attribute = attribute;
+            this.Order = attribute.Order;
 
             this.isList = info.PropertyType.GetInterface("ICollection`1") != null;
             this.isXMLSerializable = info.PropertyType.GetInterface("IXmlSerializable") != null;

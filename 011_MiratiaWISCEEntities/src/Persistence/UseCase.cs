@@ -97,7 +97,7 @@ namespace Miratia.WISCE.Entities.Persistence
                         writer.WriteAttributeString("type", entry.GetType().AssemblyQualifiedName);
 
                         // See if the class is serializable
-                        if (entry.GetType().GetInterface("IXmlSerializeable") != null)
+                        if (entry.GetType().GetInterface("IXmlSerializable") != null)
                             // Use the write to string to store it
                             writer.WriteValue(entry.ToString());
                         else if (entry is IXmlSerializable)
@@ -114,11 +114,17 @@ namespace Miratia.WISCE.Entities.Persistence
                     // get the values
 					value = property.PropInfo.GetValue(entity, null);
 
+					// Written as a Value element with its type, as Load reads it
+					writer.WriteStartElement("Value");
+					writer.WriteAttributeString("type", property.PropInfo.PropertyType.AssemblyQualifiedName);
+
 					if (property.IsIXmlSerializable) 
 						// Call the writexml function
 						((IXmlSerializable)value).WriteXml (writer);
 					else
 						writer.WriteValue (value);
+
+					writer.WriteEndElement();
                 }
 
                 // End the element
@@ -283,7 +289,7 @@ namespace Miratia.WISCE.Entities.Persistence
 				} 
 				else 
 				// Set the type
-				prop.PropInfo.SetValue(entity, entity.FindType(property.Type), null);
+				prop.PropInfo.SetValue(entity, property.GetValue(entity.FindType(property.Type)), null);
             }
 		}
         #endregion

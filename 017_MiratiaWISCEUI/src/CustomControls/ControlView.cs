@@ -18,36 +18,65 @@ namespace Miratia.WISCE.UI.CustomControls
 			// Designer setup runs here, so it finishes before any subclass constructor body runs
 			// and creates bindings.
 			InitializeComponent();
+			_bindings = new BindingCollection();
 		}
+
+		/// <summary>
+		/// Starts the view on the object it shows.
+		/// </summary>
+		public ControlView(object value) : this()
+		{
+			Value = value;
+		}
+
+		/// <summary>
+		/// The object the view shows.
+		/// </summary>
+		public object Value { get; set; }
+
+		/// <summary>
+		/// The command the view offers.
+		/// </summary>
+		public UICommandBase Command { get; set; }
+
+		public int MinimumZoomAmount { get; set; }
+
+		public int MaximumZoomAmount { get; set; }
 
 		protected BindingCollection Bindings
 		{
-			get { return null; }
+			get { return _bindings; }
 		}
 
-		protected Binding CreateBinding()
+		protected Miratia.WISCE.MVVM.Bindings.Binding CreateBinding()
 		{
-			return null;
+			return _bindings.CreateBinding();
 		}
 
 		protected MultiBinding CreateMultiBinding()
 		{
-			return null;
+			return _bindings.CreateMultiBinding();
 		}
 
 		protected void Bind()
 		{
-
+			_bindings.Bind();
 		}
 
 		protected void Unbind()
 		{
-
+			_bindings.Unbind();
 		}
 
 		protected override void Dispose(bool disposing)
 		{
-
+			if (disposing)
+			{
+				_bindings.Clear();
+				if (components != null)
+					components.Dispose();
+			}
+			base.Dispose(disposing);
 		}
 
 		private void InitializeComponent()

@@ -18,6 +18,7 @@ namespace Miratia.WISCE.UI.Views
 
         public NodeView()
         {
+            _bindings = new BindingCollection();
         }
 
 
@@ -31,25 +32,24 @@ namespace Miratia.WISCE.UI.Views
             get { return _bindings;}
         }
 
-        protected Binding CreateBinding()
+        protected Miratia.WISCE.MVVM.Bindings.Binding CreateBinding()
         {
-            return null;
+            return _bindings.CreateBinding();
         }
 
         protected MultiBinding CreateMultiBinding()
         {
-
-            return null;        
+            return _bindings.CreateMultiBinding();
         }
 
         protected void Bind()
         {
-           
+            _bindings.Bind();
         }
 
         protected void Unbind()
         {
-            
+            _bindings.Unbind();
         }
 
         #endregion

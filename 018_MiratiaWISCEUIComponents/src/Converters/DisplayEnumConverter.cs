@@ -11,6 +11,8 @@ namespace Miratia.WISCE.UIComponents.Converters
     /// </summary>
     class DisplayEnumConverter : EnumConverter
     {
+        public DisplayEnumConverter(Type type) : base(type) { }
+
 		#region Methods
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)

@@ -41,7 +41,7 @@ namespace Miratia.WISCE.UI.Views.Blocks
 		{
 		}
 
-		protected override void Dispose(bool disposing) { }
+		protected override void Dispose(bool disposing) { base.Dispose(disposing); }
 
 		private void InitializeComponent()
 		{

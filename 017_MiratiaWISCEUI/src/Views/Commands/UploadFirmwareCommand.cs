@@ -80,7 +80,16 @@ namespace Miratia.WISCE.UI.Views.Commands
 
         protected override void Execute()
         {
-
+            IsUploading = true;
+            try
+            {
+                _uploader = new DSPUploader(DSPCore as IDSPCore);
+                _uploader.Upload(Firmware);
+            }
+            finally
+            {
+                IsUploading = false;
+            }
         }
 
         #endregion

@@ -12,6 +12,7 @@ namespace Miratia.WISCE.UI.Views.Commands
     {
 		protected override void Execute()
         {
-		}
+            Miratia.WISCE.Entities.AppEntity.Default.CurrentDevice.DataRegion.WriteChanges();
+        }
     }
 }

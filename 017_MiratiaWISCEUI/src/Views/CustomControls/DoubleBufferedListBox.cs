@@ -22,7 +22,7 @@ namespace Miratia.WISCE.UI.Views.CustomControls
         {
             // Set the styles.
             this.SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw |
-                ControlStyles.AllPaintingInWmPaint, false);
+                ControlStyles.AllPaintingInWmPaint, true);
             
         }
 

@@ -13,6 +13,7 @@ namespace Miratia.WISCE.UI.Views.CustomControls
 
         public FormViewBase()
         {
+            this.bindings = new BindingCollection();
         }
 
         protected BindingCollection Bindings

@@ -270,6 +270,7 @@ namespace Miratia.WISCE.UI.Views.CustomControls
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

@@ -9,10 +9,8 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using Miratia.WISCE.UI.Views.Diagram.Elements;
 using Miratia.WISCE.UI.Views.Diagram.Routing;
 using Miratia.WISCE.DTOs;
-using Miratia.WISCE.UI.Desktop.Properties;
 using System.Windows.Forms;
 using Miratia.WISCE.Common;
 using Miratia.WISCE.Entities;

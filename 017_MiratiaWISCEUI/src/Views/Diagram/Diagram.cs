@@ -19,8 +19,6 @@ using MouseEventArgs = System.Windows.Forms.MouseEventArgs;
 
 using Miratia.WISCE.Common;
 using Miratia.WISCE.Entities;
-using Miratia.WISCE.Entities.Rig;
-using Miratia.WISCE.Filters;
 using Miratia.WISCE.MVVM;
 using Miratia.WISCE.Plugins;
 using Miratia.WISCE.UI.CustomControls;

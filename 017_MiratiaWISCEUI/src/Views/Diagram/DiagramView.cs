@@ -2,7 +2,6 @@ using System.Drawing;
 using Miratia.WISCE.Common;
 using Miratia.WISCE.DTOs;
 using Miratia.WISCE.Entities;
-using Miratia.WISCE.UI.Desktop.Properties;
 
 namespace Miratia.WISCE.UI.Views.Diagram
 {

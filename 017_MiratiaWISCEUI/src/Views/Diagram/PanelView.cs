@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Miratia.WISCE.Common;
 using Miratia.WISCE.DTOs;
 using Miratia.WISCE.Entities;
-using Miratia.WISCE.UI.Desktop.Properties;
 
 namespace Miratia.WISCE.UI.Views.Diagram
 {

@@ -13,7 +13,6 @@ using Miratia.WISCE.Common;
 using Miratia.WISCE.DTOs;
 using Miratia.WISCE.DTOs.Diagramming;
 using Miratia.WISCE.Entities;
-using Miratia.WISCE.UI.Desktop.Properties;
 
 namespace Miratia.WISCE.UI.Views.Diagram
 {

@@ -11,9 +11,6 @@ using Miratia.WISCE.Common;
 using Miratia.WISCE.DTOs;
 using Miratia.WISCE.Entities;
 using Miratia.WISCE.Extensions;
-using Miratia.WISCE.Extensions.WinForms;
-using Miratia.WISCE.UI.Desktop.Persistence.Methods;
-using Miratia.WISCE.UI.Desktop.Properties;
 
 namespace Miratia.WISCE.UI.Views.Diagram
 {

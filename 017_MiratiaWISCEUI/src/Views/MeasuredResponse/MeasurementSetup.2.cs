@@ -12,8 +12,6 @@ using System.Collections.Generic;
 using Miratia.Wisce.UI.Desktop;
 using Wizard.UI;
 using Miratia.WISCE.Common.Filters;
-using Miratia.WISCE.Filters;
-using Miratia.WISCE.UI.Views.Desktop;
 
 namespace Miratia.WISCE.UI.Views.MeasuredResponse
 {

@@ -1,11 +1,7 @@
 using System;
-using Miratia.WISCE.MVVM.Common;
-using Miratia.WISCE.MVVM.Utilities;
 using Wizard.UI;
 using Miratia.WISCE.UI.Common.Meas;
-using Miratia.WISCE.UI.Common;
 using Miratia.WISCE.Common;
-using Miratia.WISCE.UI.Core;
 using System.Windows.Forms;
 
 namespace Miratia.WISCE.UI.Views.MeasuredResponse

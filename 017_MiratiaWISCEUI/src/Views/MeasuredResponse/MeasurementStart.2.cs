@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using Miratia.Wisce.UI.Desktop;
 using Wizard.UI;
 using Miratia.WISCE.Common.Filters;
-using Miratia.WISCE.UI.Views.Desktop;
 using Miratia.WISCE.Filters;
 
 namespace Miratia.WISCE.UI.Views.MeasuredResponse

@@ -2,16 +2,12 @@ using System;
 using System.ComponentModel.Design;
 
 using Wizard.UI;
-using Miratia.WISCE.MVVM.Common;
-using Miratia.WISCE.MVVM.Utilities;
 
-using Miratia.WISCE.UI.Core;
 using Miratia.WISCE.UI.Common.Meas;
 using Miratia.WISCE.Common;
 using System.Windows.Forms;
 using Miratia.WISCE.Filters;
 
-using Miratia.WISCE.UI.Forms;
 
 namespace Miratia.WISCE.UI.Views.MeasuredResponse
 {

@@ -9,14 +9,10 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Wizard.UI;
-using Miratia.WISCE.Audio;
 using Miratia.WISCE.Common.Filters;
 using Miratia.WISCE.Core;
-using Miratia.WISCE.Core.Audio;
 using Miratia.WISCE.DTOs;
 using Miratia.WISCE.Extensions;
-using Miratia.WISCE.UI.Desktop.Properties;
-using Miratia.WISCE.Core.Atoms;
 
 namespace Miratia.WISCE.UI.Views.MeasuredResponse
 {

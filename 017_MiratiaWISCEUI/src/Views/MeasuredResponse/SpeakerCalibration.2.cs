@@ -14,11 +14,8 @@ using System.Drawing;
 using Miratia.Wisce.UI.Desktop;
 using Wizard.UI;
 using Miratia.WISCE.Common.Filters;
-using Miratia.WISCE.Filters;
 using SourceGrid.Cells;
 using SourceGrid.Cells.Editors;
-using Miratia.WISCE.UI.Views.Desktop;
-using Miratia.WISCE.UIComponents.Rendering.Charts;
 
 namespace Miratia.WISCE.UI.Views.MeasuredResponse
 {

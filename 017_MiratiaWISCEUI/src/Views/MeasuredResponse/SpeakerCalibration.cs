@@ -4,12 +4,9 @@ using System.ComponentModel.Design;
 
 using Wizard.UI;
 
-using Miratia.WISCE.MVVM.Common;
-using Miratia.WISCE.MVVM.Utilities;
 using Miratia.WISCE.Common;
 using Miratia.WISCE.Common.Filters;
 using Miratia.WISCE.UI.Common.Meas;
-using Miratia.WISCE.UI.Core;
 using System.Windows.Forms;
 
 namespace Miratia.WISCE.UI.Views.MeasuredResponse

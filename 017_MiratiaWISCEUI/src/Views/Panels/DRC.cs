@@ -18,7 +18,6 @@ using Miratia.WISCE.UI.CustomControls;
 using Miratia.WISCE.Filters;
 using Miratia.WISCE.UIComponents;
 using Miratia.WISCE.Common.Filters;
-using Miratia.WISCE.Interface.Captions;
 
 namespace Miratia.WISCE.UI.Views.Panels
 {

@@ -13,7 +13,6 @@ using System.Windows.Forms;
 using Miratia.WISCE.Common.ICore;
 using Miratia.WISCE.Core;
 using System.ComponentModel;
-using Miratia.WISCE.Common.BuildArch;
 
 namespace Miratia.WISCE.UI.Views.Panels
 {

@@ -16,9 +16,6 @@ using Miratia.WISCE.Common.ICore;
 using System.ComponentModel;
 
 
-using Miratia.WISCE.Wizards.LayoutControl;
-using Miratia.WISCE.Wizards.DRcCreation.Common;
-using Miratia.WISCE.Common.BuildArch;
 
 namespace Miratia.WISCE.UI.Views.Panels
 {

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using Miratia.WISCE.Core;
 using Miratia.WISCE.Common.ICore;
 using System.ComponentModel;
-using Miratia.WISCE.Common.BuildArch;
 
 namespace Miratia.WISCE.UI.Views.Panels
 {

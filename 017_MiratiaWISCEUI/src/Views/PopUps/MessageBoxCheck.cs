@@ -22,8 +22,8 @@ namespace Miratia.WISCE.UI.Views.PopUps
         private bool _maxReached;
         private string _message;
         /// <summary>
-        /// The constructor stores this list reference as given. Nothing in this form adds to or
-        /// reads from it.
+        /// The constructor stores this list reference as given. Ticking the box adds the message to
+        /// it, so the caller can tell the message is to be suppressed.
         /// </summary>
         private List<string> _suppressedContents;
 
@@ -71,11 +71,15 @@ namespace Miratia.WISCE.UI.Views.PopUps
                 // The Tag carries a bool that callers can read after the dialog closes to learn
                 // whether the box was ticked.
                 chkIgnore.Tag = true;
+                if (_suppressedContents != null && !_suppressedContents.Contains(_message))
+                    _suppressedContents.Add(_message);
                 ControlBox = false;
             }
             else
             {
                 chkIgnore.Tag = false;
+                if (_suppressedContents != null)
+                    _suppressedContents.Remove(_message);
                 ControlBox = true;
             }
         }

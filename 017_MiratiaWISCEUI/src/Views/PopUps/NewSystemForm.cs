@@ -10,7 +10,6 @@ using System.Xml.Serialization;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Miratia.WISCE.Extensions;
-using Miratia.WISCE.Core.Helpers;
 
 namespace Miratia.WISCE.UI.Views.PopUps
 {
@@ -131,7 +130,7 @@ namespace Miratia.WISCE.UI.Views.PopUps
 
             // The handler is attached through the property to the command just created.
             // OnNewSystemCompleted has an empty body, so completion changes nothing on this form.
-            LastCommand.Completed += OnNewSystemCompleted;
+            LastCommand.RunCompleted += OnNewSystemCompleted;
         }
 
         #endregion

@@ -111,7 +111,7 @@ namespace Miratia.WISCE.UI.Views.PopUps
 		/// In the standard Windows Forms pattern, disposing is true when called through Dispose()
 		/// and false when called from a finalizer.
 		/// </summary>
-		protected override void Dispose(bool disposing) { }
+		protected override void Dispose(bool disposing) { base.Dispose(disposing); }
 
 		private void InitializeComponent()
 		{

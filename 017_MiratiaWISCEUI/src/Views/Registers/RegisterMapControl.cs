@@ -7,10 +7,14 @@
  */
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 using SourceGrid;
 using SourceGrid.Cells.Controllers;
+using SourceGrid.Cells.Models;
+using SourceGrid.Cells.Values;
 using Miratia.WISCE.Common;
+using Miratia.WISCE.Common.ICore;
 using Miratia.WISCE.Entities;
 using Miratia.WISCE.MVVM.Bindings;
 
@@ -174,7 +178,59 @@ namespace Miratia.WISCE.UI.Views.Registers
             {
                 // Store the register map
                 m_RegisterMap = value;
+                FillGrid();
             }
+        }
+
+        /// <summary>
+        /// One header row, then one row per register of the map's device: address, name, Read and
+        /// Write actions, value and one cell per bit, most significant bit first.
+        /// </summary>
+        private void FillGrid()
+        {
+            DeviceEntity device = m_RegisterMap != null ? m_RegisterMap.Parent as DeviceEntity : null;
+            IDataRegion region = device != null ? device.DataRegion : null;
+            int registers = region != null && region.Registers != null ? region.Registers.Count : 0;
+            int bits = region != null ? region.BitWidth : 0;
+            string[] headers = { COL_ADDR_HEADER_TEXT, COL_DESC_HEADER_TEXT, COL_READ_HEADER_TEXT, COL_WRITE_HEADER_TEXT, COL_VALUE_HEADER_TEXT };
+            int[] widths = { COL_ADDR + COL_EXTRA_PADDING, COL_DESC_LARGE, COL_READ, COL_WRITE, COL_VALUE + COL_VALUE_EXTRA_WIDTH };
+
+            m_ColumnCount = headers.Length + bits;
+            m_Grid.Redim(registers + 1, m_ColumnCount);
+            for (int column = GRID_FIRST_INDEX; column < m_ColumnCount; column++)
+            {
+                SourceGrid.Cells.Cell header = new SourceGrid.Cells.Cell(column < headers.Length ? headers[column] : string.Format(COL_BIT_HEADER_FORMAT, m_ColumnCount - 1 - column));
+                header.View = new SourceGrid.Cells.Views.Cell { BackColor = SourceGrid.Cells.Views.Constants.COLOUR_HEADER_BACKGROUND, ForeColor = SourceGrid.Cells.Views.Constants.COLOUR_HEADER_TEXT, FontBold = true };
+                m_Grid[GRID_FIRST_INDEX, column] = header;
+                m_Grid.Columns[column].Size = column < widths.Length ? widths[column] : COL_READ;
+            }
+
+            for (int row = 1; row <= registers; row++)
+            {
+                IDataElement register = region.Registers[row - 1];
+                m_Grid.Rows[row].Size = register.Width > ROW_HEIGHT_BITWIDTH_THRESHOLD ? GRID_LARGE_ROW_HEIGHT : GRID_REGULAR_ROW_HEIGHT;
+                m_Grid[row, (int)GridColumnIndexes.Address] = CreateCell(register, row, (int)GridColumnIndexes.Address, WISCEModel.ModelType.Address, SourceGrid.Cells.Views.WISCEView.GetFixedCellView(true), -1);
+                m_Grid[row, (int)GridColumnIndexes.Description] = CreateCell(register, row, (int)GridColumnIndexes.Description, WISCEModel.ModelType.Field, SourceGrid.Cells.Views.WISCEView.GetFixedCellView(false), -1);
+                m_Grid[row, (int)GridColumnIndexes.Read] = CreateCell(register, row, (int)GridColumnIndexes.Read, WISCEModel.ModelType.Read, SourceGrid.Cells.Views.WISCEView.GetButtonCellView(SourceGrid.Cells.Views.WISCEView.TargetCellType.Read), -1);
+                m_Grid[row, (int)GridColumnIndexes.Write] = CreateCell(register, row, (int)GridColumnIndexes.Write, WISCEModel.ModelType.Write, SourceGrid.Cells.Views.WISCEView.GetButtonCellView(SourceGrid.Cells.Views.WISCEView.TargetCellType.Write), -1);
+                m_Grid[row, (int)GridColumnIndexes.Value] = CreateCell(register, row, (int)GridColumnIndexes.Value, WISCEModel.ModelType.Value, SourceGrid.Cells.Views.WISCEView.GetValueCellView(), -1);
+                m_Grid[row, (int)GridColumnIndexes.Read].AddController(s_WISCEButtonController.Value);
+                m_Grid[row, (int)GridColumnIndexes.Write].AddController(register.Flags.HasFlag(DataElementFlags.Reset) ? (IController)m_ResetButton : s_WISCEButtonController.Value);
+                for (int bit = 0; bit < register.Width && bit < bits; bit++)
+                    m_Grid[row, m_ColumnCount - 1 - bit] = CreateCell(register, row, m_ColumnCount - 1 - bit, WISCEModel.ModelType.Bit, SourceGrid.Cells.Views.WISCEView.GetBitCellView(), bit);
+            }
+            m_Grid.UpdateScroll();
+        }
+
+        private SourceGrid.Cells.Cell CreateCell(IDataElement element, int row, int column, WISCEModel.ModelType type, SourceGrid.Cells.Views.Cell view, int bit)
+        {
+            WISCEValue value = bit < 0 ? new WISCEValue(element, new Point(column, row)) : new WISCEValue(element, new Point(column, row), bit);
+            SourceGrid.Cells.Cell cell = new SourceGrid.Cells.Cell();
+            cell.Model.AddModel(new WISCEModel(value, type));
+            cell.View = view;
+            cell.Editor = new SourceGrid.Cells.Editors.WISCEEditor(type);
+            cell.AddController(m_ToolTipText);
+            return cell;
         }
 
         private int InternalColumnCount

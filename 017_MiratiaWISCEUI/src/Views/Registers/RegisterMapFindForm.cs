@@ -10,7 +10,6 @@ using System.Windows.Forms;
 
 using Miratia.WISCE.UI.Views.CustomControls;
 using Miratia.WISCE.UIComponents;
-using Miratia.WISCE.UIComponents.Shared.Helpers;
 using Miratia.WISCE.Entities;
 
 namespace Miratia.WISCE.UI.Views.Registers

@@ -2,9 +2,7 @@ namespace Miratia.WISCE.UI.WISCE.Commands
 {
     using System.Windows.Forms;
     using MVVM.Bindings;
-    using MVVM.Documents;
     using Miratia.WISCE.Entities;
-    using Miratia.WISCE.UI.Desktop;
     using Miratia.WISCE.UI.WISCE.PopUps;
     using Miratia.WISCE.UI.Views;
 

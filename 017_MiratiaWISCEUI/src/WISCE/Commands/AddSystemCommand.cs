@@ -2,9 +2,7 @@ namespace Miratia.WISCE.UI.WISCE.Commands
 {
     using System.Windows.Forms;
     using MVVM.Bindings;
-    using MVVM.Documents;
     using Miratia.WISCE.Entities;
-    using Miratia.WISCE.UI.Desktop;
     using Miratia.WISCE.UI.WISCE.PopUps;
     using Miratia.WISCE.UI.Views;
 
@@ -25,11 +23,19 @@ public AddSystemCommand()
         }
 
         /// <summary>
+        /// The template the new system starts from.
+        /// </summary>
+        public string Template { get; set; }
+
+        /// <summary>
         /// Executes the command.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
 protected override void Execute()
         {
+            CurrentSystem = AppEntity.Default.CreateStandaloneSystem(Template ?? Views.PopUps.Configuration.Default);
+            using (SystemForm form = new SystemForm(CurrentSystem))
+                form.ShowDialog();
         }
     }
 }

@@ -1,8 +1,6 @@
 namespace Miratia.WISCE.UI.WISCE.Commands
 {
     using System.Windows.Forms;
-    using MVVM.Documents;
-    using Miratia.WISCE.UI.WISCE.ViewModels.Grids;
 
 using System.Runtime.CompilerServices;
 
@@ -26,6 +24,7 @@ public ClearHistoryCommand()
         [MethodImpl(MethodImplOptions.NoInlining)]
 protected override void Execute()
         {
+            Entities.AppEntity.Default.History.Clear();
         }
     }
 }

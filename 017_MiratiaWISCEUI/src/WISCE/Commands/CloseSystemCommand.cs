@@ -1,6 +1,5 @@
 namespace Miratia.WISCE.UI.WISCE.Commands
 {
-    using MVVM.Documents;
     using Miratia.WISCE.Entities;
     using Miratia.WISCE.UI.Views;
 
@@ -26,6 +25,9 @@ public CloseSystemCommand()
         [MethodImpl(MethodImplOptions.NoInlining)]
 protected override void Execute()
         {
+            if (Connected)
+                Hardware.Close();
+            Entities.AppEntity.Default.RemoveCurrentSystem();
         }
     }
 }

@@ -11,36 +11,10 @@ namespace Miratia.WISCE.UI.WISCE.Commands
     using System;
     using System.Collections.Generic;
     using System.Windows.Forms;
-    using MVVM.Documents;
-    using Miratia.WISCE.Core.Tool.Dp3.Tp3;
-    using Miratia.WISCE.Core.Tool.Factory;
-    using Miratia.WISCE.Core.Tool.System;
     using Miratia.WISCE.Entities;
-    using Miratia.WISCE.UI.Desktop;
-    using Miratia.WISCE.UI.Docking;
-    using Miratia.WISCE.UI.WISCE.Documents;
-    using Miratia.WISCE.UI.WISCE.ViewModels.Grids;
     using Miratia.WISCE.UI.Views;
-    using Miratia.WISCE.UI.WISCE.Commands.Managers;
-    using Miratia.WISCE.UI.WISCE.Systems.Commands.OTEPlugin;
 
-    using MVVM.Data;
-using MVVM.Application;
-using MVVM.Rendering;
-using Miratia.WISCE.UI.WISCE.Systems.Documents;
-using Miratia.WISCE.UI.Views.Document_Services;
-using Miratia.WISCE.UI.WISCE.Systems.Managers;
-using Miratia.WISCE.UI.WISCE.ViewModels.Systems;
-using Miratia.WISCE.UI.WISCE.Services;
-using Miratia.WISCE.OtIf.TP3;
-using Miratia.WISCE.OtIf.Utilities.Filters;
-using Miratia.WISCE.Core.Utilities;
-using Miratia.WISCE.Core.Utilities.Extensions;
-using Miratia.WISCE.Core.Tool.Systems;
-using Miratia.WISCE.Core.Tool.Factorys;
-    using Miratia.WISCE.UI.WISCE.DocumentHandlers;
     using Miratia.WISCE.UI.WISCE.PopUps;
-    using Miratia.WISCE.PropertyEditor;
 
 using System.Runtime.CompilerServices;
 

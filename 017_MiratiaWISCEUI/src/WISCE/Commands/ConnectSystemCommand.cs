@@ -4,7 +4,7 @@
  * with OK, so cancelling leaves the hardware unconnected.
  */
 using System.Windows.Forms;
-using Miratia.WISCE.UI.WISCE.Dialogs;
+using Miratia.WISCE.UI.Views.PopUps;
 
 namespace Miratia.WISCE.UI.WISCE.Commands
 {
@@ -26,7 +26,7 @@ namespace Miratia.WISCE.UI.WISCE.Commands
             }
             else
             {
-                ConnectionDialog connection = new ConnectionDialog();
+                WISCEBridgeConnectionForm connection = new WISCEBridgeConnectionForm();
                 connection.Hardware = this.Hardware;
                 if (connection.ShowDialog() == DialogResult.OK)
                 {

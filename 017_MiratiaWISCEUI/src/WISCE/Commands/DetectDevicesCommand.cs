@@ -8,7 +8,6 @@ using System;
 using Miratia.WISCE.Entities;
 using Miratia.WISCE.UI.Views.Commands;
 using Miratia.WISCE.UI.Views;
-using Miratia.WISCE.UI.WISCE.Dialogs;
 
 namespace Miratia.WISCE.UI.WISCE.Commands
 {

@@ -5,7 +5,7 @@
  */
 using Miratia.WISCE.UI.Views;
 using Miratia.WISCE.UI.Views.Commands;
-using Miratia.WISCE.UI.WISCE.Dialogs;
+using Miratia.WISCE.UI.WISCE.PopUps;
 
 namespace Miratia.WISCE.UI.WISCE.Commands
 {
@@ -21,7 +21,8 @@ namespace Miratia.WISCE.UI.WISCE.Commands
         /// </summary>
         protected override void Execute()
         {
-            ConfigureDeviceDialog.ShowDialog((Entities.DeviceEntity)this.CurrentSystem.SelectedDevice, this.Hardware, true);
+            Entities.DeviceEntity device = (Entities.DeviceEntity)this.CurrentSystem.SelectedDevice;
+            new DeviceForm(this.CurrentSystem, device.DeviceInfo, device.ControlInterface, device.DeviceAddress, true).ShowDialog();
         }
         #endregion Functions
     }

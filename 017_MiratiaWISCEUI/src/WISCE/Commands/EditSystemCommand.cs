@@ -5,7 +5,7 @@
  */
 using Miratia.WISCE.UI.Views;
 using Miratia.WISCE.UI.Views.Commands;
-using Miratia.WISCE.UI.WISCE.Dialogs;
+using Miratia.WISCE.UI.WISCE.PopUps;
 
 namespace Miratia.WISCE.UI.WISCE.Commands
 {
@@ -20,7 +20,7 @@ namespace Miratia.WISCE.UI.WISCE.Commands
         /// </summary>
         protected override void Execute()
         {
-            if (ConfigureDeviceDialog.ShowDialog(this.CurrentSystem, this.Hardware, true) == System.Windows.Forms.DialogResult.OK)
+            if (new SystemForm(this.CurrentSystem).ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 this.Notify("SystemUpdated");
             }

@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using Miratia.WISCE.Filters;
 using Miratia.WISCE.UI.Views;
 using Miratia.WISCE.UI.Views.Commands;
-using Miratia.WISCE.UI.WISCE.Dialogs;
 using Miratia.Wisce.UI.Desktop;
 
 namespace Miratia.WISCE.UI.WISCE.Commands

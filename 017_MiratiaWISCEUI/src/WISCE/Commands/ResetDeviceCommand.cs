@@ -28,10 +28,12 @@ namespace Miratia.WISCE.UI.WISCE.Commands
 		
         protected override void Execute()
 		{
+			Entities.AppEntity.Default.CurrentDevice.Reset();
 		}
 		
 		public override void Refresh()
 		{
+			CanExecute = Entities.AppEntity.Default != null && Entities.AppEntity.Default.CurrentDevice != null;
 		}
 
         #endregion

@@ -4,8 +4,6 @@
  */
 using System.Windows.Forms;
 using Miratia.WISCE.UI.Views;
-using Miratia.WISCE.UI.Views.Common;
-using Miratia.WISCE.UI.Views.Forms;
 
 namespace Miratia.WISCE.UI.WISCE.Commands
 {
@@ -19,6 +17,12 @@ namespace Miratia.WISCE.UI.WISCE.Commands
 		
 		protected override void Execute()
 		{
+			using (SaveFileDialog dialog = new SaveFileDialog())
+			{
+				dialog.Filter = "Register Files (*.txt)|*.txt|All Files|*.*";
+				if (dialog.ShowDialog() == DialogResult.OK)
+				    Miratia.WISCE.Core.TextFiles.RegisterFile.RegSaveAllChanges(dialog.FileName, Entities.AppEntity.Default.CurrentDevice.DataRegion as Miratia.WISCE.Core.DataRegion);
+			}
 		}
 	}
 }

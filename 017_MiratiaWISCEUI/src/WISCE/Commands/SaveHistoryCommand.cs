@@ -4,7 +4,6 @@
  */
 using System.Windows.Forms;
 using Miratia.WISCE.UI.Views;
-using Miratia.WISCE.UI.Views.Common;
 
 namespace Miratia.WISCE.UI.WISCE.Commands
 {
@@ -21,6 +20,12 @@ namespace Miratia.WISCE.UI.WISCE.Commands
 		
 		protected override void Execute()
 		{
+			using (SaveFileDialog dialog = new SaveFileDialog())
+			{
+				dialog.Filter = "Text Files (*.txt)|*.txt|All Files|*.*";
+				if (dialog.ShowDialog() == DialogResult.OK)
+				    Entities.AppEntity.Default.History.SaveHistoryFile(dialog.FileName);
+			}
 		}
 	}
 }

@@ -7,9 +7,7 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using Miratia.WISCE.Common;
 using Miratia.WISCE.Core;
-using Miratia.WISCE.UI.Desktop.WeifenLuoDockPanels;
 using Miratia.WISCE.UI.Views;
-using Miratia.WISCE.UI.Views.Common;
 
 namespace Miratia.WISCE.UI.WISCE.Commands
 {

@@ -3,9 +3,7 @@
  * constructor chains to the base and whose Execute override is empty.
  */
 using System.Windows.Forms;
-using Miratia.WISCE.UI.WISCE.Dialogs;
 using Miratia.WISCE.UI.Views;
-using Miratia.WISCE.UI.Views.Common;
 
 namespace Miratia.WISCE.UI.WISCE.Commands
 {

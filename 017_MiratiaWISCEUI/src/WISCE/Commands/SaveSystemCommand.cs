@@ -5,7 +5,6 @@
 using Miratia.WISCE.Common;
 using Miratia.WISCE.UI.Views;
 using Miratia.WISCE.Entities;
-using Miratia.WISCE.UI.Views.Common;
 
 namespace Miratia.WISCE.UI.WISCE.Commands
 {

@@ -4,8 +4,6 @@
  */
 using System.Windows.Forms;
 using Miratia.WISCE.UI.Views;
-using Miratia.WISCE.UI.Views.Common;
-using Miratia.WISCE.UI.Views.Forms;
 
 namespace Miratia.WISCE.UI.WISCE.Commands
 {

@@ -1,9 +1,9 @@
 /*
- * Defines the show-diagram-view command as a UI command whose Execute override has an empty body.
+ * Defines the show-diagram-view command: it shows the diagram in a pane of the owning window.
  */
-using Miratia.WISCE.UI.Desktop.Views;
+using System.Windows.Forms;
 using Miratia.WISCE.UI.Views;
-using Miratia.WISCE.UI.Views.Common;
+using Miratia.WISCE.UI.Views.CustomControls;
 
 namespace Miratia.WISCE.UI.WISCE.Commands
 {
@@ -17,6 +17,12 @@ namespace Miratia.WISCE.UI.WISCE.Commands
 		
 		protected override void Execute()
 		{
+			WISCEView view = Owner as WISCEView;
+			if (view == null) return;
+			PaneView pane = new PaneView();
+			pane.Text = "Diagram";
+			pane.Controls.Add(new Views.Diagram.Diagram { Dock = DockStyle.Fill });
+			view.ShowDockedForm(pane);
 		}
 	}
 }

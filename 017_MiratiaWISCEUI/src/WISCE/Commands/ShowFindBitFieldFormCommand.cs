@@ -3,7 +3,7 @@
  * has an empty body.
  */
 using Miratia.WISCE.UI.Views;
-using Miratia.WISCE.UI.Views.Common;
+using Miratia.WISCE.UI.Views.Registers;
 
 namespace Miratia.WISCE.UI.WISCE.Commands
 {
@@ -20,6 +20,9 @@ namespace Miratia.WISCE.UI.WISCE.Commands
 		
 		protected override void Execute()
 		{
+			WISCEView view = Owner as WISCEView;
+			if (view == null) return;
+			view.ShowDockedForm(new RegisterMapFindForm(Entities.AppEntity.Default));
 		}
 	}
 }

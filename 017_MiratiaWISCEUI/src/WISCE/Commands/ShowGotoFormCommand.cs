@@ -5,6 +5,8 @@
 using Miratia.WISCE.UI.Views.Commands;
 using Miratia.WISCE.UI.Views;
 using System.Windows.Forms;
+using Miratia.WISCE.UI.Views.Registers;
+using Miratia.WISCE.Entities;
 
 namespace Miratia.WISCE.UI.WISCE.Commands
 {
@@ -15,9 +17,9 @@ namespace Miratia.WISCE.UI.WISCE.Commands
             WISCEView wiscev = Owner as WISCEView;
             if (wiscev == null) return;
 
-            GotoForm gotof = new GotoForm();
+            RegisterMapGotoForm gotof = new RegisterMapGotoForm(AppEntity.Default);
 
-            wiscev.ShowDockedForm<GotoForm>(gotof);
+            wiscev.ShowDockedForm<RegisterMapGotoForm>(gotof);
         }
     }
 }

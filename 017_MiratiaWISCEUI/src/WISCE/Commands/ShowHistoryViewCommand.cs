@@ -13,6 +13,7 @@ namespace Miratia.WISCE.UI.WISCE.Commands
     {
         protected override void Execute()
         {
+            Entities.AppEntity.Default.ShowPane(Entities.AppEntity.Default.History);
         }
     }
 }

@@ -13,16 +13,22 @@ namespace Miratia.WISCE.UI.WISCE.Commands
     {
         private Miratia.WISCE.Entities.Entity _entity;
         /// <summary>
-        /// Invoke only stores the entity and calls nothing else; a second call replaces the earlier
+        /// Stores the entity and runs the command for it; a second call replaces the earlier
         /// entity.
         /// </summary>
         public void Invoke(Entity entity)
         {
             _entity = entity;
+            Invoke();
         }
 
+        /// <summary>
+        /// Brings the entity's view forward when it is already open.
+        /// </summary>
         protected override void Execute()
         {
+            if (_entity != null && AppEntity.Default != null)
+                AppEntity.Default.ShowIfOpen(_entity);
         }
     }
 }

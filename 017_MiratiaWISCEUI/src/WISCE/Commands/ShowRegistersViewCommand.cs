@@ -11,6 +11,9 @@ namespace Miratia.WISCE.UI.WISCE.Commands
     {
         protected override void Execute()
         {
+            Entities.DeviceEntity device = Entities.AppEntity.Default.CurrentDevice;
+            if (device != null)
+                Entities.AppEntity.Default.ShowPane(device.ActiveMap);
         }
     }
 }

@@ -6,7 +6,6 @@ namespace Miratia.WISCE.UI.WISCE.PopUps
     using System.Linq;
     using System.Windows.Forms;
     using Miratia.WISCE.Entities;
-    using Miratia.WISCE.UI.Desktop;
     using MVVM.Bindings;
 
 using System.Runtime.CompilerServices;

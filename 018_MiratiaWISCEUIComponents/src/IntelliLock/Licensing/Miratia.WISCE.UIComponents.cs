@@ -1,7 +1,6 @@
 using System;
 using Miratia.WISCE.Common.ICore;
 using Miratia.WISCE.Common;
-using Miratia.WISCE.Common.ILogging;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using System.ServiceModel;
@@ -82,6 +81,12 @@ public interface IFieldDataSource<T> : IBaseDataSourceHandler<T>, IBaseDataSourc
 	T MinValue { get; }
 	T MaxValue { get; }
 	DataElementValueCollection Values { get; }
+	bool CanRead { get; }
+	bool CanWrite { get; }
+	bool HasUpdated { get; }
+	bool ValidField { get; }
+	string UserValue { get; }
+	string GetDisplayValue(DisplayFormat format);
 	T GetValue();
 	T ReadValue();
 	void SetValue( object caller, object value);

@@ -204,14 +204,14 @@ namespace Miratia.WISCE.AlgorithmPackager
 			Contract.Requires(flags != null && Contract.ForAll(flags, s => s != null));
 			// The properties only go from false to true; a flag absent from the list never clears
 			// one already set.
-			Contract.Ensures(Contract.Old(IsReadable) || Contract.Implies(containsFlag(flags, readFlag), IsReadable));
-			Contract.Ensures(Contract.Implies(Contract.Old(IsReadable), IsReadable));
+			Contract.Ensures(Contract.OldValue(IsReadable) || (!containsFlag(flags, readFlag) || IsReadable));
+			Contract.Ensures((!Contract.OldValue(IsReadable) || IsReadable));
 
-			Contract.Ensures(Contract.Old(IsWritable) || Contract.Implies(containsFlag(flags, writeFlag), IsWritable));
-			Contract.Ensures(Contract.Implies(Contract.Old(IsWritable), IsWritable));
+			Contract.Ensures(Contract.OldValue(IsWritable) || (!containsFlag(flags, writeFlag) || IsWritable));
+			Contract.Ensures((!Contract.OldValue(IsWritable) || IsWritable));
 
-			Contract.Ensures(Contract.Old(IsVolatile) || Contract.Implies(containsFlag(flags, volatileFlag), IsVolatile));
-			Contract.Ensures(Contract.Implies(Contract.Old(IsVolatile), IsVolatile));
+			Contract.Ensures(Contract.OldValue(IsVolatile) || (!containsFlag(flags, volatileFlag) || IsVolatile));
+			Contract.Ensures((!Contract.OldValue(IsVolatile) || IsVolatile));
 
 			// Compound OR keeps any earlier true value, matching the postconditions above.
 			IsReadable |= flags.Contains(readFlag);

@@ -121,8 +121,20 @@ typedef int S8;
             // registration can write into the map.
             this.MessageReporter = messageReporter;
             this.FieldTypeInfo = new Dictionary<string, FieldSpec>();
+            this.BitFieldsWithSetRead = new List<System.Tuple<string, int>>();
+            this.BitFieldsWithSetWrite = new List<System.Tuple<string, int>>();
             this.RegisterRecognisedTypes();
         }
+
+        /// <summary>
+        /// Packed bit fields (name, field number) that can be read.
+        /// </summary>
+        public List<System.Tuple<string, int>> BitFieldsWithSetRead { get; private set; }
+
+        /// <summary>
+        /// Packed bit fields (name, field number) that can be written.
+        /// </summary>
+        public List<System.Tuple<string, int>> BitFieldsWithSetWrite { get; private set; }
         
         /// <summary>
         /// Gets the recognised annotation keys. At present this only includes any/all aliases, but could be extended to include user defined annotations.
@@ -196,6 +208,26 @@ typedef int S8;
         /// </summary>
         private void RegisterRecognisedTypes()
         {
+            RegisterTypes(FieldTypes.Decimal, 8, false, "char", "signed char", "unsigned char", "U8", "S8");
+            RegisterTypes(FieldTypes.Decimal, 16, false, "short", "unsigned short", "int16", "uint16", "U16", "S16");
+            RegisterTypes(FieldTypes.Decimal, 24, false, "int24_t");
+            RegisterTypes(FieldTypes.Decimal, 32, false, "int", "signed", "unsigned", "signed int", "unsigned int", "long", "unsigned long",
+                "int32", "uint32", "long_t", "ulong_t", "int_t", "uint_t", "intl_t", "sInt32", "U32", "S32", "WM_REGVAL", "UINTPTR", "wm_bool", "BOOL");
+            RegisterTypes(FieldTypes.Decimal, 64, false, "sInt64", "U64", "S64");
+            RegisterTypes(FieldTypes.Fixed, 24, false, "fix_t", "fix24_t", "ae_p24s", "ae_p24f");
+            RegisterTypes(FieldTypes.Fixed, 16, false, "ae_p16s");
+            RegisterTypes(FieldTypes.Fixed, 32, false, "ae_q32s");
+            RegisterTypes(FieldTypes.Fixed, 48, false, "fix48_t");
+            RegisterTypes(FieldTypes.Fixed, 56, false, "acc_t", "acc56_t", "ae_q56s");
+            RegisterTypes(FieldTypes.Fixed, 48, true, "cfix24_t", "dfix24_t", "ae_p24x2s", "ae_p24x2f");
+            RegisterTypes(FieldTypes.Fixed, 32, true, "ae_p16x2s");
+            RegisterTypes(FieldTypes.Fixed, 112, true, "cacc56_t");
+        }
+
+        private void RegisterTypes(FieldTypes fieldType, int bits, bool isMultiElement, params string[] typeNames)
+        {
+            foreach (string typeName in typeNames)
+                this.FieldTypeInfo[typeName] = new FieldSpec(fieldType, bits, bits, isMultiElement);
         }
 
         /// <summary>
@@ -283,9 +315,8 @@ typedef int S8;
         {
             var parsedFieldType = parsedFieldInfo.FieldType;
 
-            // This check runs before anything else reads the type.
-            // GetRecognisedMicrocodeType(parsedFieldType) below is dereferenced without a null
-            // test, so an unregistered type would fail there.
+            // This check runs before anything else reads the type: an unregistered type is
+            // reported and throws here.
             EnsureGuardAgainstUnrecognisedMicrocodeTypes(parsedFieldInfo);
 
             // Get the units from the annotations in the field
@@ -343,6 +374,12 @@ typedef int S8;
         /// </param>
         private void EnsureGuardAgainstUnrecognisedMicrocodeTypes(FieldInfo fieldInfo)
         {
+            if (GetRecognisedMicrocodeType(fieldInfo.FieldType) != null)
+                return;
+            string message = "Field '" + fieldInfo.Name + "' has unrecognised type '" + fieldInfo.FieldType + "'";
+            this.MessageReporter.Report(HeaderParserTypes.MessageClass.emcPackagerError, message,
+                fieldInfo.DeclLine, fieldInfo.DeclColumn, fieldInfo.DeclaringFilename);
+            throw new System.ArgumentException(message);
         }
 
         /// <summary>
@@ -365,7 +402,21 @@ typedef int S8;
             string units,
             Default defaultValue)
         {
-            return null;
+            var bitField = new BitField();
+            bitField.Name = fieldName;
+            bitField.ShortName = shortName;
+            bitField.Type = fieldType;
+            bitField.Top = startBit + numBits - 1;
+            bitField.Width = numBits;
+            bitField.Access = access;
+            access.Write &= !isReadOnly;
+            bitField.Visibility = visibility;
+            bitField.ControlType = controlType;
+            if (units != null)
+                bitField.Units = new BitFieldUnits { Value = units };
+            if (defaultValue.ValueString != null)
+                bitField.Default = new List<Default> { new Default { ValueString = defaultValue.ValueString, Value = defaultValue.Value } };
+            return bitField;
         }
 
         /// <summary>

@@ -90,10 +90,9 @@ namespace Miratia.WISCE.AlgorithmPackager
         /// </returns>
         public FieldControlType CreateFieldControlType()
         {
-            // Result of the lookup. Callers of CreateFieldControlType receive null.
             var controlTypeEnum = GetControlType();
 
-            return null;
+            return controlTypeEnum == default(ControlTypeEnum) ? null : new FieldControlType(controlTypeEnum);
         }
 
         /// <summary>
@@ -103,7 +102,21 @@ namespace Miratia.WISCE.AlgorithmPackager
         /// </summary>
         private ControlTypeEnum GetControlType()
         {
-            // Yields the enum member whose value is zero.
+            string value = this.ParsedFieldInfo.Annotations[ControlTypeAnnotationKey];
+            if (string.IsNullOrEmpty(value))
+                return default(ControlTypeEnum);
+
+            string problem = "Unrecognised control type '" + value + "'";
+            if (value.Contains(","))
+                problem = "Invalid control type combination '" + value + "'";
+            else
+                foreach (ControlTypeEnum controlType in ControlTypeMap.Keys)
+                    if (string.Equals(controlType.ToString(), value.Trim(), StringComparison.OrdinalIgnoreCase))
+                        return controlType;
+
+            this.MessageReporter.Report(HeaderParserTypes.MessageClass.emcPackagerWarning,
+                problem + " for field '" + this.ParsedFieldInfo.Name + "'; ignored.",
+                this.ParsedFieldInfo.DeclLine, this.ParsedFieldInfo.DeclColumn, this.ParsedFieldInfo.DeclaringFilename);
             return default(ControlTypeEnum);
         }
 	}

@@ -72,8 +72,8 @@ namespace Miratia.WISCE.AlgorithmPackager
 		public int ParseCount(string count, DefineDictionary definedValues)
 		{
 			// The same string goes to every handler, and their results are summed; a handler
-			// contributes only when its own operator splits the text, or when the whole string is
-			// a config or global key.
+			// contributes only when its own operator splits the text, the add handler also takes a
+			// single term, and the config and global handlers take a whole-string key.
 			string localCount = count; 
 			
 			// Example: "4*N" with N defined as 8 gives 32 from the multiply handler and 0 from the
@@ -240,7 +240,10 @@ namespace Miratia.WISCE.AlgorithmPackager
 				return(0);
 			}
 
-			if(adds.Length > 1)
+			// A single term (a literal or one define) is taken here too, unless it is a config or
+			// global key, which the config and global handlers give.
+			if(adds.Length > 1 || (localCount.IndexOfAny(WhiteSpace) < 0
+				&& !definedValues.hash_config.ContainsKey(localCount) && !definedValues.hash_global_config.ContainsKey(localCount)))
 				totalCount = count;
 
 			return totalCount;
@@ -256,6 +259,10 @@ namespace Miratia.WISCE.AlgorithmPackager
 		{
 			int totalCount = 0;
 			char[] trim = {' ',(char)10,(char)13,(char)9,',', '-', '+', '*', '/'};
+			// Without a minus the sum is the Add handler's alone.
+			if (!localCount.Contains("-"))
+				return 0;
+
 			// Each minus becomes a plus followed by a minus, so negative terms can be added; "8-3"
 			// becomes "8+-3".
 			localCount = localCount.Replace("-", "+-");
@@ -264,8 +271,8 @@ namespace Miratia.WISCE.AlgorithmPackager
 			int count = 0;
 			foreach(string s in subs)
 			{
-				// This trim also strips the minus that the replace just added, so the terms are
-				// summed as written.
+				// The trim strips the minus that the replace just added, so its sign is kept apart.
+				int sign = s.TrimStart(' ', (char)10, (char)13, (char)9).StartsWith("-") ? -1 : 1;
 				string st = s.TrimStart(trim);
 				st = st.TrimEnd(trim);
 				int intSub = 0;
@@ -274,18 +281,18 @@ namespace Miratia.WISCE.AlgorithmPackager
 				// "0" adds nothing instead of discarding the sum.
 				if((intSub = this.CountCommonTestParse(st)) > -1)
 				{
-					count += intSub;
+					count += sign * intSub;
 					continue;
 				}
 
 				if(definedValues.HashedValues.ContainsKey(st))
 				{
-					count += (int)definedValues.HashedValues[st];
+					count += sign * (int)definedValues.HashedValues[st];
 					continue;
 				}
 				else if(definedValues.hash_rogue_Values.ContainsKey(st))
 				{
-					count += (int)definedValues.hash_rogue_Values[st];
+					count += sign * (int)definedValues.hash_rogue_Values[st];
 					continue;
 				}
 						

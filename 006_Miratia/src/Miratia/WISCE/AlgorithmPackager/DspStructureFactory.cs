@@ -100,7 +100,7 @@ namespace Miratia.WISCE.AlgorithmPackager
         {
             this.structShortNames = new Dictionary<string, List<Tuple<string, StructInfo>>>();
             this.DefinedStructures = new HeaderParserTypes.StructDictionary();
-            this.BitFieldFactory = new BitFieldFactory();
+            this.BitFieldFactory = new BitFieldFactory(this.MessageReporter);
 
             // Make DSP structures from parsed structures
             foreach (StructInfo parsedStructInfo in parsedStructInfos)
@@ -127,6 +127,8 @@ namespace Miratia.WISCE.AlgorithmPackager
             // Must run after every struct is registered, because a collision is only known once
             // all shortnames are in the dictionary.
             this.MakeShortNamesUnique(structShortNames);
+            foreach (Tuple<string, StructInfo> entry in structShortNames.Values.SelectMany(bucket => bucket))
+                this.SetShortNameAndDescription(entry.Item2, DefinedStructures[entry.Item2.Name], entry.Item1, entry.Item2.Description);
 
             #region BitField structure generation
 

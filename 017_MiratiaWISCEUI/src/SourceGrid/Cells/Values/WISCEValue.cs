@@ -1,10 +1,10 @@
 /*
  * Wraps one device data element (a chip, register or field) as a grid cell value. It exposes the
  * element's access, status, values and texts to the cell views and tooltips, and passes edits and
- * reads on to the element's controller. Almost every member first checks for a missing element and
+ * reads on to the element. Almost every member first checks for a missing element and
  * returns a neutral default (false, zero or empty text), so a cell can exist without data. Edits
- * arrive as text through SetValue, are checked by the controller's Validate and are then cached on
- * the element. Read asks the controller to refresh the element from the device.
+ * arrive as text through SetValue, are checked against the element's maximum and are then cached on
+ * the element. Read refreshes the element from the device.
  */
 using System;
 using System.Drawing;
@@ -15,9 +15,7 @@ using SourceGrid.Cells.Models;
 using SourceGrid.Cells.Controllers;
 using SourceGrid.Cells.Views;
 using Miratia.WISCE.Common;
-using Miratia.WISCE.Common.Contracts;
 using Miratia.WISCE.Common.ICore;
-using Miratia.WISCE.Common.Extensions;
 
 namespace SourceGrid.Cells.Values
 {
@@ -36,8 +34,8 @@ namespace SourceGrid.Cells.Values
 
         #region Private Instance variables ...
         /// <summary>
-        /// Bit position inside the parent register. It stays 0 unless the three-argument
-        /// constructor gives another value; BitText treats -1 as "no bit".
+        /// Bit position inside the parent register. It is -1 ("no bit") unless the three-argument
+        /// constructor gives a bit.
         /// </summary>
         private int m_bitIndex;
         private IDataElement m_dataElement;
@@ -59,6 +57,7 @@ namespace SourceGrid.Cells.Values
         /// </summary>
         public WISCEValue(IDataElement dataElement, Point cellLocation)
         {
+            m_bitIndex = -1;
             DataElement = dataElement;
             CellLocation = cellLocation;
 
@@ -171,7 +170,7 @@ namespace SourceGrid.Cells.Values
         {
             get
             {
-                return DataElement != null && DataElement.IsResetAction;
+                return DataElement != null && (DataElement.Flags & DataElementFlags.Reset) != 0;
             }
         }
 
@@ -211,7 +210,7 @@ namespace SourceGrid.Cells.Values
 				{
 					return false;
 				}
-                return DataElement.Access == DataAccessType.Read || DataElement.Access == DataAccessType.ReadWrite;
+                return (DataElement.Flags & DataElementFlags.Readable) != 0;
             }
         }
 
@@ -225,7 +224,7 @@ namespace SourceGrid.Cells.Values
             {
 				if (DataElement == null)
 				{
-					return Miratia.WM_RESULT.NULL_REFERENCE;
+					return Miratia.WM_RESULT.WMR_NO_DATA;
 				}
 
 				return DataElement.Status;
@@ -241,7 +240,7 @@ namespace SourceGrid.Cells.Values
 					return false;
 				}
 
-				return DataElement.Access == DataAccessType.Write || DataElement.Access == DataAccessType.ReadWrite;
+				return (DataElement.Flags & DataElementFlags.Writable) != 0;
             }
         }
 
@@ -254,12 +253,12 @@ namespace SourceGrid.Cells.Values
             get
             {
 				//Device registers and fields are internal if marked as such
-                if (DataElement != null && (DataElement.IsDevice == true))
+                if (DataElement != null && DataElement.Region != null)
 				{
-                    return DataElement.IsInternal == true;
+                    return (DataElement.Flags & DataElementFlags.Internal) != 0;
 				}
 
-				if(DataElement != null && DataElement.IsDevice == false)
+				if(DataElement != null && DataElement.Region == null)
 				{
 					return false;
 				}
@@ -278,7 +277,7 @@ namespace SourceGrid.Cells.Values
         {
             get
             {
-				return (Status == Miratia.WM_RESULT.E104_REG_READ_PROTECTED || Status == Miratia.WM_RESULT.E106_REG_WRITE_PROTECTED);
+				return (Status == Miratia.WM_RESULT.WMR_ACCESS_DENIED || Status == Miratia.WM_RESULT.WMR_READ_ONLY);
             }
         }
 
@@ -306,13 +305,13 @@ namespace SourceGrid.Cells.Values
 				{
 					return UInt64.MinValue;
 				}
-				return DataElement.Value;
+				return DataElement.UserValue;
             }
             set
             {
 				if (DataElement != null)
 				{
-					DataElement.Value = value;
+					DataElement.UserValue = value;
 				}
             }
         }
@@ -362,7 +361,7 @@ namespace SourceGrid.Cells.Values
             {
 				if (DataElement != null)
 				{
-					return DataElement.StringValue;
+					return DataElement.FormattedValue;
 				}
 				return string.Empty;
             }
@@ -378,15 +377,15 @@ namespace SourceGrid.Cells.Values
             {
 				if (DataElement != null)
 				{
-                    return DataElement.DeviceDisplayText;
+                    return DataElement.GetDisplayText(DataElement.DeviceValue);
 				}
 				return string.Empty;
             }
         }
 
         /// <summary>
-        /// Returns empty text without an element and the element's DisplayText otherwise, whatever
-        /// the bit index.
+        /// Returns empty text without an element, the bit's value (0 or 1) for a bit cell and the
+        /// element's DisplayText otherwise.
         /// </summary>
         public string BitText
         {
@@ -402,14 +401,7 @@ namespace SourceGrid.Cells.Values
 					return DataElement.DisplayText;
 				}
 
-				Miratia.WISCE.Common.WLibRegister register = DataElement.Parent as Miratia.WISCE.Common.WLibRegister;
-				
-				if(register != null)
-				{
-					register.BitValue(BitIndex);
-				}
-				
-				return DataElement.DisplayText;
+				return ((Value >> BitIndex) & 1).ToString();
             }
         }
 
@@ -426,16 +418,16 @@ namespace SourceGrid.Cells.Values
         }
 
         /// <summary>
-        /// For a field, the tooltip is the description of the field's parent, cast to WLibRegister.
+        /// For a field, the tooltip is the description of the field's parent register.
         /// For any other element it is the element's own description.
         /// </summary>
         public string RegisterTooltipText
         {
             get
             {
-                if (DataElement is WLibField)
+                if (DataElement.Parent != null)
                 {
-                    return (DataElement.Parent as WLibRegister).Description;
+                    return DataElement.Parent.Description;
                 }
 
                 return DataElement.Description;
@@ -443,15 +435,15 @@ namespace SourceGrid.Cells.Values
         }
 
         /// <summary>
-        /// Only fields get a field tooltip. Registers, chips and a missing element all give null.
+        /// Only fields (elements with a parent register) get a field tooltip; otherwise null.
         /// </summary>
         public string FieldTooltipText
         {
             get
             {
-                if (DataElement is WLibField)
+                if (DataElement != null && DataElement.Parent != null)
                 {
-                    return (DataElement as WLibField).Description;
+                    return DataElement.Description;
                 }
 
                 return null;
@@ -459,10 +451,7 @@ namespace SourceGrid.Cells.Values
         }
 
         /// <summary>
-        /// The largest value that fits in the element's bits. A register with HighestBitPosition 15
-        /// gives 2^16 - 1 = 65535, and a field with SizeInBits 3 gives 2^3 - 1 = 7. The power is
-        /// computed as a double and cast to UInt64 before the subtraction. Without an element, or
-        /// for other element types, the result is 0.
+        /// The largest value that fits in the element's bits; 0 without an element.
         /// </summary>
         public UInt64 FieldMaxValue
         {
@@ -473,19 +462,7 @@ namespace SourceGrid.Cells.Values
 					return uint.MinValue;
 				}
 
-                if (DataElement is WLibRegister)
-                {
-					WLibRegister register = (WLibRegister)DataElement;
-					return (UInt64)Math.Pow(2, register.HighestBitPosition + 1) - 1;
-				}
-
-				if (DataElement is WLibField)
-				{
-					WLibField field = (WLibField)DataElement;
-					return (UInt64)Math.Pow(2, field.SizeInBits) - 1;
-				}
-
-				return UInt64.MinValue;
+				return DataElement.MaxValue;
             }
         }  
         #endregion
@@ -525,19 +502,15 @@ namespace SourceGrid.Cells.Values
                 newValueAsUInt64 = Value;
             }
 
-            // Only a number that differs from the current value is sent to the controller's
-            // Validate, keyed by the element's name. For example, with Value 10 and input "12", a
-            // SUCCESS result stores 12 on the element, while any other result reassigns the
-            // element's current value and leaves 10.
+            // Only a number that differs from the current value is checked: one within the
+            // element's maximum is stored on the element, any other leaves the current value.
             if (newValueAsUInt64 != Value)
             {
                 // New Validation Command ...
-                Miratia.WM_RESULT result = DataElement.Controller.Validate(DataElement.Name, newValueAsUInt64);
-
-                if (result != Miratia.WM_RESULT.SUCCESS)
+                if (newValueAsUInt64 > FieldMaxValue)
                 {
                     // An Invalid command ... set back to last value
-                    Value = DataElement.Value;
+                    Value = DataElement.UserValue;
                 }
                 else
                 {
@@ -550,29 +523,23 @@ namespace SourceGrid.Cells.Values
 
 		public void Read()
 		{
-            // Picks the controller's read call from the element's runtime type, checking field
-            // first, then register, then chip. Any other element is not read, and nothing is
-            // returned here.
-            if (DataElement is WLibField)
+            // Refreshes the element from the device.
+            if (DataElement != null)
             {
-                DataElement.Controller.ReadField(DataElement as WLibField);
-            }
-            else if (DataElement is WLibRegister)
-            {
-                DataElement.Controller.ReadRegister(DataElement as WLibRegister);
-            }
-            else if (DataElement is WLibChip)
-            {
-                DataElement.Controller.ReadChip(DataElement as WLibChip);	
+                DataElement.Read();
             }
 		}
 
 		public void Revert()
 		{
+			if (DataElement != null)
+				DataElement.Revert();
 		}
 
 		public void Write()
 		{
+			if (DataElement != null)
+				DataElement.Write();
 		}
         #endregion 
     }

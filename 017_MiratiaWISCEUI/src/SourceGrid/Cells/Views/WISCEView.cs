@@ -16,7 +16,6 @@ using SourceGrid.Cells.Views;
 using System.Diagnostics;
 using SourceGrid.Cells.Models;
 using Miratia.WISCE.Common.ICore;
-using Miratia.WISCE.Common.Contracts;
 using Miratia.WISCE.Common;
 
 namespace SourceGrid.Cells.Views

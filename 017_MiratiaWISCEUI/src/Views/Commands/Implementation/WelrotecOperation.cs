@@ -9,7 +9,6 @@ using Miratia.WISCE.Entities.Contracts;
 using Miratia.WISCE.Entities;
 using System.ComponentModel;
 
-using Miratia.WISCE.Entities.Platform;
 using Miratia.WISCE.Common.ICore;
 
 namespace Miratia.WISCE.UI.Views.Commands.Implementation

@@ -7,7 +7,6 @@
  */
 using System.Collections.Generic;
 using System.Drawing;
-using Miratia.WISCE.UI.Views.Diagram.ComponentModel;
 using System.Runtime.CompilerServices;
 
 namespace Miratia.WISCE.UI.Views.Diagram.Routing
@@ -112,6 +111,13 @@ namespace Miratia.WISCE.UI.Views.Diagram.Routing
             [MethodImpl(MethodImplOptions.NoInlining)]
             get;
         }
+
+        /// <summary>
+        /// The node's place in the router's node grid.
+        /// </summary>
+        public int Row { get; set; }
+
+        public int Column { get; set; }
 
         public int ClipIndex
         {

@@ -15,7 +15,6 @@ using System.Windows.Forms;
 using Miratia.WISCE.Extensions;
 using Miratia.WISCE.Common;
 using Miratia.WISCE.UI.Views;
-using Miratia.WISCE.UI.Views.Definitions;
 using Miratia.WISCE.UI.Views.Diagram;
 
 namespace Miratia.WISCE.UI.Views.Diagram.Routing

@@ -8,9 +8,7 @@
  */
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using Miratia.WISCE.UI.Views.Diagram.Geometry;
 using System.Runtime.CompilerServices; using System.Runtime.InteropServices;
-using Miratia.WISCE.UI.Views.Diagram.Shapes; 
 
 namespace Miratia.WISCE.UI.Views.Diagram.Styling
 {

@@ -10,9 +10,7 @@
 using System;
 using System.Linq;
 using System.Drawing;
-using Miratia.WISCE.UI.Views.Diagram.Geometry;
 using System.Runtime.InteropServices; using System.Runtime.CompilerServices;
-using Miratia.WISCE.UI.Views.Diagram.Shapes; 
 
 namespace Miratia.WISCE.UI.Views.Diagram.Styling
 {

@@ -15,7 +15,6 @@ namespace Miratia.WISCE.UI.Views.Diagram.Widgets
     using System.Windows.Forms.Design;
 
     using Miratia.WISCE.Entities;
-    using Miratia.WISCE.Entities.References;
 
     /// <summary>
     /// This widget provides the user with a drop-down to display the possible values

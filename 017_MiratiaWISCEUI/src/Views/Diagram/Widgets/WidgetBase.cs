@@ -14,12 +14,10 @@ namespace Miratia.WISCE.UI.Views.Diagram.Widgets
     using System.Windows.Forms;
 
     using Miratia.WISCE.Common;
-    using Miratia.WISCE.UI.Views.Enumerations;
     using Miratia.WISCE.Entities;
     using Miratia.WISCE.MVVM;
     using Miratia.WISCE.MVVM.Bindings;
 
-    using AlwaysInvisible = Miratia.WISCE.UI.Views.Attributes.AlwaysInvisibleAttribute;
 
     /// <summary>
     /// Base class of all the widgets.
@@ -93,6 +91,7 @@ namespace Miratia.WISCE.UI.Views.Diagram.Widgets
 		/// </summary>
 		protected override void Dispose(Boolean disposing)
 		{
+		    base.Dispose(disposing);
 		}
 
 		/// <summary>

@@ -141,6 +141,7 @@ namespace Miratia.WISCE.UI.Views.Diagram.Widgets.Controls
         /// <param name="disposing">true is managed resources allowed to be disposed.</param>
         protected override void Dispose(Boolean disposing)
         {
+            base.Dispose(disposing);
         }
     }
 }

@@ -1,0 +1,11 @@
+namespace Miratia.WISCE.Common.ICore
+{
+    /// <summary>
+    /// A transport reached through a native session handle (009 UserPreferences.TempTransport).
+    /// </summary>
+    public unsafe interface ILegacyTransport
+    {
+        void* GetSession { get; }
+        bool IsInternal { get; set; }
+    }
+}

@@ -1,0 +1,79 @@
+using System;
+using Miratia.WISCE.IDeviceAccess;
+using Miratia.WISCE.Plugins;
+
+namespace Miratia.WISCE.Core
+{
+    /// <summary>
+    /// Standard audio sample rates (SampleRateInfo table keys).
+    /// </summary>
+    public enum StandardSampleRate
+    {
+    }
+
+    /// <summary>
+    /// An event the host sends to plugins (PluginManager.SendWISCEEventToAllPlugins).
+    /// </summary>
+    public class WISCEEventArgs : EventArgs
+    {
+        public WISCEEventArgs(string message, object data)
+        {
+            Message = message;
+            Data = data;
+        }
+
+        public string Message { get; private set; }
+        public object Data { get; private set; }
+    }
+
+    public delegate void CreatePluginViewsHandler(object sender, LoadedPlugin[] plugins);
+
+    public delegate void PluginsChangedHandler(object sender);
+
+    /// <summary>
+    /// A plugin registered with the DeviceBroker, with the handler added to its DeviceChanged event.
+    /// </summary>
+    public class DeviceClient
+    {
+        public IWISCEDeviceClient Plugin { get; set; }
+        public DeviceChangeEventHandler ChangeHandler { get; set; }
+    }
+
+    /// <summary>
+    /// A view of part of an algorithm's region (DSPAlgorithmRegion.ViewRegions).
+    /// </summary>
+    public class DSPAlgorithmViewRegion : DataRegion
+    {
+    }
+
+    /// <summary>
+    /// A register map region change, as recorded in the command history.
+    /// </summary>
+    public struct RegionChange
+    {
+    }
+
+    /// <summary>
+    /// A firmware load event, as recorded in the command history.
+    /// </summary>
+    public class FirmwareChange
+    {
+    }
+
+    /// <summary>
+    /// The monitor an ElementWatcher holds.
+    /// </summary>
+    public class WMMonitor
+    {
+    }
+}
+
+namespace Miratia.WISCE.Core.Types
+{
+    /// <summary>
+    /// Connection state of a system (WMSystem.Status).
+    /// </summary>
+    public enum SystemStatus
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Miratia.WISCE.Core
+{
+    public class DataElementDef
+    {
+    }
+}

@@ -1,0 +1,21 @@
+namespace Miratia.WISCE.Core
+{
+    public partial class LoadedPlugin
+    {
+        /// <summary>
+        /// The plugin's title
+        /// </summary>
+        public string Name
+        {
+            get { return plugin.Title; }
+        }
+
+        /// <summary>
+        /// The device region the plugin was loaded for, through which it reaches its system
+        /// </summary>
+        public DataRegion Connection
+        {
+            get { return region; }
+        }
+    }
+}

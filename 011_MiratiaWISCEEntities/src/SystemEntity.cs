@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using Miratia.WISCE.Core;
+
+namespace Miratia.WISCE.Entities
+{
+    /// <summary>
+    /// A system (an evaluation platform and the devices on it) ready for presentation. It wraps
+    /// the core's WMSystem.
+    /// </summary>
+    public abstract class SystemEntity : Entity, IDisposable
+    {
+        internal DeviceEntity activeDevice;
+        internal List<SystemPluginEntity> availableSystemPlugins = new List<SystemPluginEntity>();
+
+        protected SystemEntity(WMSystem system)
+            : base(null)
+        {
+            WMSystem = system;
+            Name = system.Name;
+        }
+
+        /// <summary>
+        /// The core's system object this entity wraps
+        /// </summary>
+        public WMSystem WMSystem { get; private set; }
+
+        /// <summary>
+        /// The device selected on this system
+        /// </summary>
+        public DeviceEntity SelectedDevice
+        {
+            get { return activeDevice; }
+            set
+            {
+                activeDevice = value;
+                Changed();
+            }
+        }
+
+        public void Dispose()
+        {
+            WMSystem.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// A system loaded from a system file on this machine.
+    /// </summary>
+    public class LocalSystemEntity : SystemEntity
+    {
+        public LocalSystemEntity(WMSystem system) : base(system) { }
+    }
+
+    /// <summary>
+    /// A system reached through a WISCE bridge (TCP/IP) or created standalone.
+    /// </summary>
+    public class RemoteSystemEntity : SystemEntity
+    {
+        public RemoteSystemEntity(WMSystem system) : base(system) { }
+    }
+
+    /// <summary>
+    /// A system first seen through a system plugin's connection.
+    /// </summary>
+    public class BluetoothSystemEntity : SystemEntity
+    {
+        public BluetoothSystemEntity(WMSystem system) : base(system) { }
+    }
+}
