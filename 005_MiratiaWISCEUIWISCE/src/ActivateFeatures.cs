@@ -2,27 +2,18 @@
  * A Windows Forms dialog for activating licensed features. It keeps a little state: the desktop
  * folder path, resolved once for the class; a busy flag; a response code string; and one
  * WelrotecOperation shared by every instance of the dialog. Its two public properties return fixed
- * values whatever is assigned to them. Its key override reports every key press as handled. The
- * event handlers are grouped by dialog section, and none of their bodies reads its arguments or
+ * values whatever is assigned to them. The
+ * event handlers are grouped by dialog section; apart from the close button, none of their bodies reads its arguments or
  * changes state.
  */
 namespace Miratia.WISCE.UI.WISCE
 {
     using System;
     using System.Windows.Forms;
-    using Miratia.WISCE.UI.Controller;
     using Miratia.WISCE.UI.Views.Commands;
     using Miratia.WISCE.UI.Views.Commands.Implementation;
-    using Miratia.WISCE.Core.Operations.Licence;
     using Miratia.WISCE.Licence;
     using Miratia.WISCE.Licence.Welrotec;
-   using Miratia.DataServices.ComponentModel.Licence;
-    using Miratia.WISCE.UI.Helpers;
-    using Miratia.WISCE.UI.Properties;
-    using Miratia.WISCE.Licence.Wingrind;
-    using Miratia.WISCE.Log;
-    using MessageClass = Miratia.WISCE.UI.Controller.Message;
-    using MessageCode = Miratia.WISCE.UI.Controller.MessageCode;
 
     public partial class ActivateFeatures : Form
     {
@@ -81,15 +72,12 @@ namespace Miratia.WISCE.UI.WISCE
 
         public ActivateFeatures()
         {
+            InitializeComponent();
         }
 
-        /// <summary>
-        /// Returning true tells Windows Forms the key was fully handled, so each key press skips
-        /// the form's later key routing, including dialog-key handling such as Tab navigation.
-        /// </summary>
         protected override bool ProcessCmdKey(ref System.Windows.Forms.Message msg, Keys keyData)
         {
-            return true;
+            return base.ProcessCmdKey(ref msg, keyData);
         }
         #endregion
 
@@ -188,6 +176,7 @@ namespace Miratia.WISCE.UI.WISCE
 
         private void btnCloseActivFeature_Click(object sender, EventArgs e)
         {
+            Close();
         }
 
         private void txtUsername_KeyDown(object sender, KeyEventArgs e)
@@ -211,10 +200,21 @@ namespace Miratia.WISCE.UI.WISCE
         #region Design Mode
         protected override void Dispose( bool disposing )
         {
+            if (disposing && components != null)
+                components.Dispose();
+            base.Dispose(disposing);
         }
 
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
+            this.btnClose = new Button { Text = "Close", Anchor = AnchorStyles.Bottom | AnchorStyles.Right, Location = new System.Drawing.Point(397, 226) };
+            this.btnClose.Click += new EventHandler(this.btnCloseActivFeature_Click);
+            this.Controls.Add(this.btnClose);
+            this.CancelButton = this.btnClose;
+            this.ClientSize = new System.Drawing.Size(484, 261);
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.Text = "Activate Features";
         }
         #endregion
     }

@@ -14,14 +14,9 @@ namespace Miratia.WISCE.UI.WISCE
     using System.Windows.Forms;
     using Miratia.WISCE.Licence;
     using Miratia.WISCE.Licence.Welrotec;
-    using Miratia.WISCE.UI.Controller;
-    using Miratia.WISCE.UI.Properties;
     using Miratia.WISCE.UI.Views;
     using Miratia.WISCE.UI.Views.Commands;
-    using MessageClass = Miratia.WISCE.UI.Controller.Message;
-    using MessageCode = Miratia.WISCE.UI.Controller.MessageCode;
     using Miratia.WISCE.UI.Views.Commands.Implementation;
-    using Miratia.DataServices.ComponentModel.Licence;
     
     public partial class AvailableProducts : Form
     {
@@ -53,6 +48,7 @@ namespace Miratia.WISCE.UI.WISCE
 
         public AvailableProducts()
         {
+            InitializeComponent();
         }
 
         /// <summary>
@@ -68,6 +64,7 @@ namespace Miratia.WISCE.UI.WISCE
         #region EVENT HANDELERS
         private void btnCancel_Click(object sender, EventArgs e)
         {
+            Close();
         }
 
         private void btnActivate_Click(object sender, EventArgs e)
@@ -130,10 +127,27 @@ namespace Miratia.WISCE.UI.WISCE
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing && components != null)
+                components.Dispose();
+            base.Dispose(disposing);
         }
 
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
+            this.ProductList = new ListView { View = View.Details, Dock = DockStyle.Fill, FullRowSelect = true };
+            this.ColProduct = this.ProductList.Columns.Add("Product", 200);
+            this.ColUnusedCapacity = this.ProductList.Columns.Add("Unused", 70);
+            this.ColTotalCapacity = this.ProductList.Columns.Add("Total", 70);
+            this.ColValidUntil = this.ProductList.Columns.Add("Valid until", 120);
+            this.btnCancel = new Button { Text = "Close", Dock = DockStyle.Bottom };
+            this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
+            this.Controls.Add(this.ProductList);
+            this.Controls.Add(this.btnCancel);
+            this.CancelButton = this.btnCancel;
+            this.ClientSize = new System.Drawing.Size(484, 261);
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.Text = "Available Products";
         }
 
         /// <summary>

@@ -31,11 +31,13 @@ namespace Miratia.WISCE.UI.WISCE
         [MethodImpl(MethodImplOptions.NoInlining)]
         void sendButton_Click(object sender, EventArgs e)
         {
+            mslastReportStatus = ReportStatus.Send;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         void FeedbackReport_Load(object sender, EventArgs e)
         {
+            mslastReportStatus = ReportStatus.Cancelled;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -50,7 +52,7 @@ namespace Miratia.WISCE.UI.WISCE
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            return true;
+            return base.ProcessCmdKey(ref msg, keyData);
         }
 
         public ReportStatus Status
@@ -58,7 +60,7 @@ namespace Miratia.WISCE.UI.WISCE
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(ReportStatus);
+                return mslastReportStatus;
             }
         }
 
@@ -67,7 +69,7 @@ namespace Miratia.WISCE.UI.WISCE
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return commentTextBox.Text;
             }
         }
 
@@ -76,18 +78,39 @@ namespace Miratia.WISCE.UI.WISCE
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return screenshotCheckBox.Checked;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
+            if (disposing && components != null)
+                components.Dispose();
+            base.Dispose(disposing);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
+            components = new System.ComponentModel.Container();
+            titleLabel = new Label { Dock = DockStyle.Top, Height = 30, Font = new System.Drawing.Font(Font, System.Drawing.FontStyle.Bold), Text = "WISCE" };
+            feedbackLabel = new Label { Dock = DockStyle.Top, Height = 40, Text = "Tell us what you think of WISCE." };
+            commentTextBox = new TextBox { Dock = DockStyle.Fill, Multiline = true };
+            screenshotCheckBox = new CheckBox { Text = "Attach a screenshot", AutoSize = true, Location = new System.Drawing.Point(8, 10) };
+            sendButton = new Button { Text = "Send", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(230, 6) };
+            cancelButton = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(312, 6) };
+            panel = new Panel { Dock = DockStyle.Bottom, Height = 36 };
+            panel.Controls.AddRange(new Control[] { screenshotCheckBox, sendButton, cancelButton });
+            Controls.AddRange(new Control[] { commentTextBox, panel, feedbackLabel, titleLabel });
+            sendButton.Click += sendButton_Click;
+            screenshotCheckBox.CheckedChanged += screenshotCheckBox_CheckedChanged;
+            Load += FeedbackReport_Load;
+            AcceptButton = sendButton;
+            CancelButton = cancelButton;
+            ClientSize = new System.Drawing.Size(400, 260);
+            StartPosition = FormStartPosition.CenterScreen;
+            Text = "WISCE feedback";
         }
 
         #region IReportForm Members
@@ -99,7 +122,7 @@ namespace Miratia.WISCE.UI.WISCE
         [MethodImpl(MethodImplOptions.NoInlining)]
         DialogResult IReportForm.ShowDialog()
         {
-            return default(DialogResult);
+            return ShowDialog();
         }
 
         #endregion

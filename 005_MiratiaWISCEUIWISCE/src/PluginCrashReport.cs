@@ -63,7 +63,7 @@ namespace Miratia.WISCE.UI.WISCE
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            return true;
+            return base.ProcessCmdKey(ref msg, keyData);
         }
 
         public ReportStatus Status

@@ -137,21 +137,33 @@ namespace Miratia.WISCE.UI.WISCE
         [MethodImpl(MethodImplOptions.NoInlining)]
         static void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
         {
+            ShowCrashReport(e.Exception);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
+            ShowCrashReport(e.ExceptionObject as Exception);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static void TaskScheduler_UnobservedTaskException(object sender, System.Threading.Tasks.UnobservedTaskExceptionEventArgs e)
         {
+            Logging.Error(e.Exception.ToString());
+            e.SetObserved();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ShowCrashReport(Exception ex)
         {
+            Logging.Error(ex == null ? "Unknown error" : ex.ToString());
+            // Without a valid licence the program says so and ends.
+            if (ex is System.ComponentModel.LicenseException)
+            {
+                MessageBox.Show(ex.Message, "WISCE licence", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Environment.Exit(1);
+            }
+            new WISCEReport().SendCrashReport(ex, false);
         }
 
         private static string _RegKeyPath = @"HKEY_LOCAL_MACHINE\SOFTWARE\Miratia Microelectronics\WISCE";
@@ -170,11 +182,29 @@ namespace Miratia.WISCE.UI.WISCE
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void LoadLibraries()
         {
+            // The libraries are Windows DLLs: elsewhere none is loaded.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                Logging.Log("       Native libraries not loaded: not running on Windows\n");
+                return;
+            }
+            _LibraryMMReceive = LoadLibrary("MMReceive.dll");
+            _LibraryMMLookup = LoadLibrary("MMLookup.dll");
+            _LibrarySMFramework = LoadLibrary("SMFramework.dll");
+            _LibraryLogging = LoadLibrary("Logging.dll");
+            _LibraryImporting = LoadLibrary("Importing.dll");
+            _LibraryRPisoM = LoadLibrary("RPisoM.dll");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void CleanUp()
         {
+            foreach (IntPtr library in new[] { _LibraryMMReceive, _LibraryMMLookup, _LibrarySMFramework, _LibraryLogging, _LibraryImporting, _LibraryRPisoM })
+            {
+                if (library != IntPtr.Zero)
+                    FreeLibrary(library);
+            }
+            AppEntity.Cleanup();
         }
     }
 }

@@ -1,10 +1,9 @@
 /*
  * Holds fixed recipient lists, a licence file name and a registry key path beside per-report
  * fields, and exposes crash-report, feedback, log-archive and operating-system information entry
- * points. Every member returns a constant or does nothing: SendCrashReport returns true, the
- * string and list members return null, and CurrentReportType returns the enum default. No shown
- * member reads or writes the private instance fields, so a value set through a property is never
- * returned by its getter. With no shared state, callers need no particular order of calls.
+ * points. SendCrashReport and SendFeedback show the report forms and log what the user sends;
+ * GetOSInfoString describes the operating system. The other members return a constant or do
+ * nothing, so a value set through a property is never returned by its getter.
  */
 namespace Miratia.WISCE.UI.WISCE
 {
@@ -197,18 +196,37 @@ namespace Miratia.WISCE.UI.WISCE
         }
 
         /// <summary>
-        /// Returns true for any exception, including null, and for either closeApp value; nothing
-        /// is sent and the application stays open.
+        /// Shows the crash report form for the exception; true when the user chose to send it.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool SendCrashReport(Exception exception, bool closeApp)
         {
-            return true;
+            reportedException = exception;
+            reportType = ReportType.Crash;
+            bool send = ShowReportForm(new CrashReport());
+            if (closeApp)
+                System.Windows.Forms.Application.Exit();
+            return send;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SendFeedback()
         {
+            reportType = ReportType.Feedback;
+            ShowReportForm(new FeedbackReport());
+        }
+
+        /// <summary>
+        /// Shows the form; when the user sends, the comment goes to the log.
+        /// </summary>
+        private bool ShowReportForm(IReportForm form)
+        {
+            using ((System.Windows.Forms.Form)form)
+                form.ShowDialog();
+            if (form.Status != ReportStatus.Send)
+                return false;
+            Logging.Log(reportType + " report comment: " + form.Comment + "\n");
+            return true;
         }
 
         /// <summary>
@@ -263,12 +281,12 @@ namespace Miratia.WISCE.UI.WISCE
         }
 
         /// <summary>
-        /// The only public static member, callable without an instance; it returns null.
+        /// The only public static member, callable without an instance.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetOSInfoString()
         {
-            return null;
+            return Environment.OSVersion.VersionString + (Environment.Is64BitOperatingSystem ? " (64-bit)" : " (32-bit)") + "\n";
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

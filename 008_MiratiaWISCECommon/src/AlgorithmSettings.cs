@@ -46,6 +46,16 @@ namespace Miratia.WISCE.Common
         /// </summary>
         public ulong BitMask { get; set; }
 
+        /// <summary>
+        /// The fields listed for this register
+        /// </summary>
+        public List<RegisterField> Fields { get; } = new List<RegisterField>();
+
+        public void AddRegisterField(bool isSigned, string name, int width, int minimum, int maximum, RegisterFieldFormatType format)
+        {
+            Fields.Add(new RegisterField { IsSigned = isSigned, Name = name, Width = width, Minimum = minimum, Maximum = maximum, Format = format });
+        }
+
         #region IEquatable<CoefficientRegister> Members
 
         /// <summary>

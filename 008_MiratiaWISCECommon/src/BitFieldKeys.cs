@@ -44,6 +44,10 @@ namespace Miratia.WISCE.Common
         /// <summary>
         /// The secure RTC bit field.
         /// </summary>
-        SecureRTC
+        SecureRTC,
+        /// <summary>
+        /// The key is not known.
+        /// </summary>
+        Undefined
     }
 }

@@ -36,6 +36,26 @@ namespace Miratia.WISCE.Common
         /// <summary>
         /// The component is protected
         /// </summary>
-        Protected = 0x20
+        Protected = 0x20,
+
+        /// <summary>
+        /// The element is a whole register (not a bit field)
+        /// </summary>
+        Register = 0x40,
+
+        /// <summary>
+        /// Dirty state is kept by an explicit flag rather than by comparing values
+        /// </summary>
+        MarkDirtyInSettable = 0x80,
+
+        /// <summary>
+        /// The value may change on the device by itself
+        /// </summary>
+        Volatile = 0x100,
+
+        /// <summary>
+        /// Status changes pass down to the fields
+        /// </summary>
+        Deep = 0x200
     }
 }

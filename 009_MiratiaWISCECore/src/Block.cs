@@ -41,7 +41,7 @@ namespace Miratia.WISCE.Core
             m_blockDTO.CollectionChanged += this.OnCollectionChanged;
             m_blockDTO.ElementChanged += this.OnElementChanged;
 
-            BlockLocation = blockDTO.Location;
+            BlockLocation = blockDTO.Location ?? Location.Empty;
             m_parent = parent;
 
             // set block region
@@ -78,6 +78,16 @@ namespace Miratia.WISCE.Core
 
         #endregion
         #region Methods
+
+        private void OnCollectionChanged(object sender, EventArgs e)
+        {
+            UpdateBlock();
+        }
+
+        private void OnElementChanged(object sender, EventArgs e)
+        {
+            UpdateBlock();
+        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         void UpdateBlock()
@@ -287,7 +297,7 @@ namespace Miratia.WISCE.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static WM_RESULT MergeBlock(Block localBlock, Block mergeBlock, bool commit)
         {
-            WM_RESULT merge = WM_RESULT.OK;
+            WM_RESULT merge = WM_RESULT.WMR_SUCCESS;
 
             // update block-block connection if necessary
             if (localBlock.AttachedTo != null && mergeBlock.AttachedTo != null && localBlock.AttachedTo.Name != mergeBlock.AttachedTo.Name)
@@ -299,7 +309,7 @@ namespace Miratia.WISCE.Core
                 }
                 else
                 {
-                    return WM_RESULT.FAIL;
+                    return WM_RESULT.WMR_FAILURE;
                 }
             }
 
@@ -359,9 +369,7 @@ namespace Miratia.WISCE.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static Block Load(string fileName)
         {
-            DataRegion region = new DataRegion(fileName);
-
-            using (XmlTextReader xr = new XmlTextReader(region.Stream))
+            using (XmlTextReader xr = new XmlTextReader(fileName))
             {
                 xr.XmlResolver = null;
                 return ReadBlock(xr);
@@ -380,7 +388,7 @@ namespace Miratia.WISCE.Core
             m_blockDTO.CollectionChanged += this.OnCollectionChanged;
             m_blockDTO.ElementChanged += this.OnElementChanged;
 
-            BlockLocation = m_blockDTO.Location;
+            BlockLocation = m_blockDTO.Location ?? Location.Empty;
             m_parent = e.m_parent;
 
             // set block region
@@ -575,7 +583,7 @@ namespace Miratia.WISCE.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static Location ReadLocation(XmlReader e)
         {
-            Location retVal = null;
+            Location retVal = Location.Empty;
 
             string location = e.GetAttribute("Location");
 

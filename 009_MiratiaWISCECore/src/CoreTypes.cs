@@ -11,21 +11,6 @@ namespace Miratia.WISCE.Core
     {
     }
 
-    /// <summary>
-    /// An event the host sends to plugins (PluginManager.SendWISCEEventToAllPlugins).
-    /// </summary>
-    public class WISCEEventArgs : EventArgs
-    {
-        public WISCEEventArgs(string message, object data)
-        {
-            Message = message;
-            Data = data;
-        }
-
-        public string Message { get; private set; }
-        public object Data { get; private set; }
-    }
-
     public delegate void CreatePluginViewsHandler(object sender, LoadedPlugin[] plugins);
 
     public delegate void PluginsChangedHandler(object sender);

@@ -60,8 +60,8 @@ namespace Miratia.WISCE.Core
 				{
 					// Offsets start at 0 and regions at null until CreateRegions fills them in
 					// from the Resource Manager.
-					m_regionOffsets.Add(type, 0);
-					m_regions.Add(type, null);
+					m_regionOffsets[type] = 0;
+					m_regions[type] = null;
 				}
 			}
 
@@ -104,8 +104,8 @@ namespace Miratia.WISCE.Core
 			{
 				if (type != DSPMemoryRegionType.All)
 				{
-					m_regionOffsets.Add(type, 0);
-					m_regions.Add(type, null);
+					m_regionOffsets[type] = 0;
+					m_regions[type] = null;
 				}
 			}
 
@@ -133,8 +133,8 @@ namespace Miratia.WISCE.Core
 			{
 				if (type != DSPMemoryRegionType.All)
 				{
-					m_regionOffsets.Add(type, 0);
-					m_regions.Add(type, null);
+					m_regionOffsets[type] = 0;
+					m_regions[type] = null;
 				}
 			}
 		}

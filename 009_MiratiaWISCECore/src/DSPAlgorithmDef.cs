@@ -85,6 +85,8 @@ namespace Miratia.WISCE.Core
         /// </summary>
         private DSPAlgorithmDTO m_dtoAlgorithmDef = null;
 
+        private string m_sDescription = null;
+
         #endregion        
       
 		#region Constructors
@@ -211,9 +213,51 @@ namespace Miratia.WISCE.Core
             Initialise(id, null, revision, DSPCoreType.Original);
         }
 
+        /// <summary>
+        /// An empty definition, filled through the settable properties (firmware algorithm blocks)
+        /// </summary>
+        public DSPAlgorithmDef()
+        {
+            Initialise(UnknownAlgorithmID, null, 0, DSPCoreType.Original);
+        }
+
+        /// <summary>
+        /// A copy of the given definition
+        /// </summary>
+        public DSPAlgorithmDef(DSPAlgorithmDef other)
+        {
+            Initialise(other.m_nAlgorithmID, other.m_uiVendorID, 0, other.m_TargetCore);
+            m_Revision = other.m_Revision;
+            m_Offsets = new Dictionary<DSPMemoryRegionType, uint>(other.m_Offsets);
+            m_Sizes = new Dictionary<DSPMemoryRegionType, uint>(other.m_Sizes);
+            m_sName = other.m_sName;
+            m_sDescription = other.m_sDescription;
+            m_dtoAlgorithmDef = other.m_dtoAlgorithmDef;
+            GUID = other.GUID; Signal = other.Signal; Value = other.Value; Sample = other.Sample; Filter = other.Filter;
+            FilterType = other.FilterType; XScript = other.XScript; Extra = other.Extra; DataBlockOffset = other.DataBlockOffset;
+            Class = other.Class; CoeffBase = other.CoeffBase; CoeffMax = other.CoeffMax; CoeffSize = other.CoeffSize;
+        }
+
         #endregion
         
         #region Public Properties
+        /// <summary> Fields of a firmware algorithm information block </summary>
+        public string GUID { get; set; }
+        public string Signal { get; set; }
+        public string Value { get; set; }
+        public string Sample { get; set; }
+        public string Filter { get; set; }
+        public string FilterType { get; set; }
+        public string XScript { get; set; }
+        public string Extra { get; set; }
+        public uint DataBlockOffset { get; set; }
+
+        /// <summary> Memory class and coefficient block (base, limit, size) of the algorithm </summary>
+        public string Class { get; set; }
+        public uint CoeffBase { get; set; }
+        public uint CoeffMax { get; set; }
+        public uint CoeffSize { get; set; }
+
         
         /// <summary>
         /// The Algorithm ID
@@ -310,13 +354,17 @@ namespace Miratia.WISCE.Core
             [MethodImplAttribute(MethodImplOptions.NoInlining)]
             get
             {
-                // The text comes from the database rather than from m_sName. The lookup finds the
+                // The text comes from the database rather than from m_sName (a set text when there
+                // is no DTO). The lookup finds the
                 // structure named "Algorithm" in the DTO's database, takes the field named by that
                 // structure's DescriptionFieldName, and returns that field's descriptor string.
+                if (m_dtoAlgorithmDef == null)
+                    return m_sDescription;
                 DSPStructureDef dspAlgStruct = m_dtoAlgorithmDef.Database.StructureDefn("Algorithm");
                 DSPFieldDef dspDescField = dspAlgStruct.FieldDefn(dspAlgStruct.DescriptionFieldName);
                 return dspDescField.DescriptorString;
             }
+            set { m_sDescription = value; }
         }
 
         /// <summary>
@@ -336,11 +384,8 @@ namespace Miratia.WISCE.Core
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public SupportedAlgorithm GetSupportedAlgorithm()
         {
-            // Filters the factory's registered algorithms on core type and on both the revision
-            // and variant parts of m_Revision. Single throws InvalidOperationException when no
-            // match or more than one match is found, so the registry must hold exactly one entry
-            // per core, revision and variant.
-            return (from sa in PatchTools.AlgorithmFactory.GetRegisteredAlgorithms() where sa.Type == m_TargetCore where sa.WMRevision.Revision == m_Revision.Revision where sa.WMRevision.Variant == m_Revision.Variant select sa).Single<SupportedAlgorithm>();
+            // The algorithm's core type with its revision.
+            return new SupportedAlgorithm { Type = m_TargetCore, WMRevision = WMRevision };
         }
 
         /// <summary>
@@ -351,9 +396,8 @@ namespace Miratia.WISCE.Core
             [MethodImplAttribute(MethodImplOptions.NoInlining)]
             get
             {
-                // A new WMRevision is built on every call, carrying only the Revision and Variant
-                // parts of the stored WMVersion.
-                return new WMRevision(m_Revision.Revision, m_Revision.Variant);
+                // A new WMRevision is built on every call from the stored WMVersion.
+                return new WMRevision(m_Revision.Major, m_Revision.Minor, m_Revision.PatchLevel);
             }
         }
         #endregion
@@ -370,12 +414,11 @@ namespace Miratia.WISCE.Core
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void Initialise(uint id, uint? vendorID, uint revision, DSPCoreType targetCore)
         {
-            // The raw revision number is wrapped in a WMVersion. GetSupportedAlgorithm matches on
-            // that object's Revision and Variant parts, and the WMRevision property copies them.
+            // The raw revision number is wrapped in a WMVersion; the WMRevision property copies it.
             m_nAlgorithmID = id;
             m_uiVendorID = vendorID;
             m_TargetCore = targetCore;
-            m_Revision = new WMVersion(revision);
+            m_Revision = new WMVersion((int)revision);
             
             // Each call builds a fresh table, so constructors always start from the same defaults
             // before overwriting their own regions.

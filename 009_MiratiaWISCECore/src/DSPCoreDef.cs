@@ -46,6 +46,8 @@ namespace Miratia.WISCE.Core
 
         private DataRegion _parentRegion;
 
+        private string _name;
+
         private uint _startIndex;
 
         private uint _endIndex;
@@ -234,6 +236,7 @@ namespace Miratia.WISCE.Core
         {
             // The revision is always built from the same fixed string and never from the DTO.
             _revision = new WMVersion("DSP_REVISION");
+            _parentRegion = parent;
             _prefix = dspCoreDTO.Prefix;
 
             _coreType = dspCoreDTO.CoreType;
@@ -248,6 +251,46 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public DSPCoreDef()
         {
+        }
+
+        /// <summary>
+        /// Name of the DSP core.
+        /// </summary>
+        public string Name
+        {
+            get { return _name; }
+            set { _name = value; }
+        }
+
+        /// <summary>
+        /// Size of each memory region of the core, by region type.
+        /// </summary>
+        public Dictionary<DSPMemoryRegionType, uint> MemSizes
+        {
+            get
+            {
+                Dictionary<DSPMemoryRegionType, uint> sizes = new Dictionary<DSPMemoryRegionType, uint>();
+                if (_memoryRegions != null)
+                    foreach (DSPMemoryRegionDef region in _memoryRegions)
+                        sizes[region.Type] = region.Size;
+                return sizes;
+            }
+        }
+
+        /// <summary>
+        /// Bit width of the control registers (those of the parent region).
+        /// </summary>
+        public uint ControlBitWidth
+        {
+            get { return _parentRegion == null ? 32u : (uint)_parentRegion.BitWidth; }
+        }
+
+        /// <summary>
+        /// Type for the DSP core.
+        /// </summary>
+        public DSPCoreType DSPType
+        {
+            get { return _coreType; }
         }
 
         /// <summary>
@@ -349,8 +392,35 @@ namespace Miratia.WISCE.Core
         /// <returns>A DSPMemoryRegionDef object or null.</returns>
         public DSPMemoryRegionDef GetMemoryRegion(DSPMemoryRegionType type)
         {
-            // Always returns null, for every type.
-            return null;
+            return _memoryRegions == null ? null : _memoryRegions.Find(r => r.Type == type);
+        }
+
+        /// <summary>
+        /// Takes the core's name from the DTO.
+        /// </summary>
+        private void ParsePrototypeDTO(DSPCoreDTO dspCoreDTO)
+        {
+            _name = dspCoreDTO.Name;
+        }
+
+        /// <summary>
+        /// The prefix with the element type concatenated.
+        /// </summary>
+        private string GetxPathFromPrefix()
+        {
+            return _prefix + _coreType.ToString();
+        }
+
+        /// <summary>
+        /// One memory region definition, in the parent region, for each region type of the core.
+        /// </summary>
+        private void BuildMemoryRegions(DSPCoreDTO dspCoreDTO)
+        {
+            _memoryRegions = new List<DSPMemoryRegionDef>();
+            DSPCoreInfo info = CoreInfo;
+            if (info != null)
+                foreach (DSPMemoryRegionType type in info.memoryRegions)
+                    _memoryRegions.Add(new DSPMemoryRegionDef(_parentRegion, this, type));
         }
 
         #region Common DSP core nodes
@@ -362,9 +432,15 @@ namespace Miratia.WISCE.Core
         /// <returns>The relative xPath of the DSP core field.</returns>
         public String GetFieldName(String suffix)
         {
-            // Always null, like every field-name getter in this region; callers must handle a null
-            // name.
-            return null;
+            return _prefix + "_" + suffix;
+        }
+
+        /// <summary>
+        /// The enable suffix of the core's field names: EN or ENA.
+        /// </summary>
+        private String EnableSuffix
+        {
+            get { return _enableFormat == EnableFormat.EnFormat ? "EN" : "ENA"; }
         }
 
         /// <summary>
@@ -373,7 +449,7 @@ namespace Miratia.WISCE.Core
         /// <returns>he xPath to the DSP core ENA field name</returns>
         public String GetDSPnEnableFieldName()
         {
-            return null;
+            return GetFieldName(EnableSuffix);
         }
 
         /// <summary>
@@ -389,7 +465,7 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public String GetDSPnMemEnableFieldName()
         {
-            return null;
+            return GetFieldName("MEM_" + EnableSuffix);
         }
 
 
@@ -446,7 +522,7 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public String GetDSPnDebugClockEnableFieldName()
         {
-            return null;
+            return GetFieldName("DBG_CLK_" + EnableSuffix);
         }
 
         /// <summary>
@@ -462,7 +538,7 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public String GetDSPnWDMAEnableFieldName()
         {
-            return null;
+            return GetFieldName("WDMA_ENA");
         }
 
         /// <summary>
@@ -470,7 +546,7 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public String GetDSPnRDMAEnableFieldName()
         {
-            return null;
+            return GetFieldName("RDMA_ENA");
         }
 
         /// <summary>
@@ -478,7 +554,7 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public String GetDSPnCoreSoftResetFieldName()
         {
-            return null;
+            return GetFieldName("CORE_SOFT_RST");
         }
 
         /// <summary>

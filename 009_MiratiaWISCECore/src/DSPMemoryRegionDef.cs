@@ -48,8 +48,26 @@ namespace Miratia.WISCE.Core
 		{
 		}
 
+		/// <summary>
+		/// Finds the region's memory: the registers of the register region named
+		/// prefix_memory_..., from the first (StartIndex) to the last (EndIndex).
+		/// </summary>
 		private void UpdateValidPaged()
 		{
+			if ((m_region == null) || (m_core == null))
+				return;
+			m_valid = false;
+			string prefix = Prefix + "_";
+			foreach (DataElement register in m_region.Registers)
+			{
+				if ((register.Name == null) || !register.Name.StartsWith(prefix))
+					continue;
+				if (!m_valid || (register.Address < m_startIndex))
+					m_startIndex = register.Address;
+				if (!m_valid || (register.Address > m_endIndex))
+					m_endIndex = register.Address;
+				m_valid = true;
+			}
 		}
 
 		/// <summary>
@@ -117,7 +135,7 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return 0;
+                return RegisterCount * BitWidth / 8;
             }
         }
 
@@ -139,7 +157,7 @@ namespace Miratia.WISCE.Core
 		{
 			get
 			{
-				return 0;
+				return m_valid && (m_region != null) ? m_endIndex - m_startIndex + 1 : 0;
 			}
 		}
 
@@ -150,7 +168,7 @@ namespace Miratia.WISCE.Core
 		{
 			get 
 			{
-				return null;
+				return m_core == null ? null : JoinFieldName(m_core.Prefix, GetRegionName());
 			}
 		}
 
@@ -221,7 +239,7 @@ namespace Miratia.WISCE.Core
 		{
 			get
 			{
-				return 0;
+				return m_region == null ? 0 : (uint)m_region.BitWidth;
 			}
 		}
 
@@ -306,7 +324,7 @@ namespace Miratia.WISCE.Core
 		/// <returns>The device address</returns>
 		public uint GetRegionRegister(uint offset)
 		{
-			return 0;
+			return m_startIndex + offset / Math.Max(1, BitWidth / 8);
 		}
 
 		/// <summary>
@@ -543,6 +561,18 @@ namespace Miratia.WISCE.Core
 		{
 			switch(type)
 			{
+				case DSPMemoryRegionType.SYS_CONFIG: return "SYS_CONFIG";
+				case DSPMemoryRegionType.PROGRAM: return "PROGRAM";
+				case DSPMemoryRegionType.DATA: return "DATA";
+				case DSPMemoryRegionType.UMEM: return "UMEM";
+				case DSPMemoryRegionType.PMDATA: return "PMDATA";
+				case DSPMemoryRegionType.BM: return "BM";
+				case DSPMemoryRegionType.EM: return "EM";
+				case DSPMemoryRegionType.PM: return "PM";
+				case DSPMemoryRegionType.DM: return "DM";
+				case DSPMemoryRegionType.ZM: return "ZM";
+				case DSPMemoryRegionType.XM: return "XM";
+				case DSPMemoryRegionType.YM: return "YM";
 				default:
 					return "UNKNOWN COEFFICIENT TYPE!!";
 			}

@@ -178,9 +178,12 @@ namespace Miratia.WISCE.Core
 			get { return m_firmware; }
 		}
 
-		// Load a data block from a file
+		// Load a data block from a firmware image, as WriteBlockBinary wrote it
 		protected void ReadFromFile(BinaryReader reader)
 		{
+			BaseOffset = reader.ReadUInt32();
+			DataType = (DataType)reader.ReadByte();
+			Buffer = reader.ReadBytes((int)reader.ReadUInt32());
 		}
 
 		protected void AppendByte(byte data)

@@ -2,7 +2,7 @@
  * Models one register or bit field. It keeps a user value that callers edit and a device value
  * that mirrors the hardware, and it routes reads and writes through the owning DataRegion and its
  * device. Every value change is wrapped in StartChange, AddChange and EndChange, sent to the root
- * region or, when the element has no region, to the static DataRegion entry points. Fields hang
+ * region or, when the element has no region, to DataRegion.Global. Fields hang
  * off a register through Parent and AtomicParent, and locking, block transfers and view updates
  * are routed through Base(). Write saves the latest value as the previous one so that IsDirty and
  * Revert can compare against it, and FirstRegister uses the region's page base to find which
@@ -165,8 +165,8 @@ namespace Miratia.WISCE.Core
         /// <summary>
         /// All the shorter constructors end here. The lists are created before Prepare runs and
         /// m_initialised is set last, so Initialised reads false for the whole of Prepare. A null
-        /// region makes the element standalone, which sends its change notifications to the static
-        /// DataRegion methods.
+        /// region makes the element standalone, which sends its change notifications to
+        /// DataRegion.Global.
         /// </summary>
         public DataElement(uint index, DataRegion region, DataElementDef definition, DataElement parent)
         {
@@ -181,6 +181,7 @@ namespace Miratia.WISCE.Core
             m_defaultDefinition = DataElementDef.DefaultDefinition;
 
             Prepare(index, definition, parent);
+            GetValues(true);
 
             m_initialised = true;
         }
@@ -338,8 +339,9 @@ namespace Miratia.WISCE.Core
 
         /// <summary>
         /// Always replaces the user value, and only a Read operation also moves the device value.
-        /// The start, add and end calls then report one change with operation OpNone, to the root
-        /// region or to the static DataRegion when the element is standalone.
+        /// A bit field's value is also set in its register, a register's in its fields. The start,
+        /// add and end calls then report one change with operation ValueChange, to the root
+        /// region or to DataRegion.Global when the element is standalone.
         /// </summary>
         internal virtual void SetValueInternal(object sender, ulong value, SetOperation operation)
         {
@@ -347,6 +349,7 @@ namespace Miratia.WISCE.Core
 
             if (operation == SetOperation.Read)
                 SetDeviceValue(sender, value);
+            PropagateValue(value, operation);
 
             StartChange(sender);
             AddChange(sender);
@@ -389,7 +392,7 @@ namespace Miratia.WISCE.Core
                 {
                     m_deviceValue = (ulong)DataElementDef.AtomicRegisterKey | m_definition.Address;
 
-                    m_status = WM_RESULT.WM_RES_OP_NOT_COMPLETE;
+                    m_status = WM_RESULT.WMR_PENDING;
                 }
             }
 
@@ -409,11 +412,11 @@ namespace Miratia.WISCE.Core
 
         protected void StartChange(object sender)
         {
-            // A standalone element reports to the static DataRegion entry points; any other
+            // A standalone element reports to DataRegion.Global; any other
             // element reports to the root of its region tree, so all elements under one root share
             // a single change bracket.
             if (IsStandalone)
-                DataRegion.StartChange(sender);
+                DataRegion.Global.StartChange(sender);
             else
                 RootRegion.StartChange(sender);
 
@@ -422,12 +425,12 @@ namespace Miratia.WISCE.Core
 
         /// <summary>
         /// nElements is passed through as given. The shorter overloads pass 0, and the shortest
-        /// also passes OpNone.
+        /// also passes ValueChange.
         /// </summary>
         protected void AddChange(object sender, RegionChangeOp operation, uint nElements)
         {
             if (IsStandalone)
-                DataRegion.AddChange(sender, operation, this, nElements);
+                DataRegion.Global.AddChange(sender, operation, this, nElements);
             else
                 RootRegion.AddChange(sender, operation, this, nElements);
 
@@ -441,13 +444,13 @@ namespace Miratia.WISCE.Core
 
         protected void AddChange(object sender)
         {
-            AddChange(sender, RegionChangeOp.OpNone, 0);
+            AddChange(sender, RegionChangeOp.ValueChange, 0);
         }
 
         protected void EndChange(object sender)
         {
             if (IsStandalone)
-                DataRegion.EndChange(sender);
+                DataRegion.Global.EndChange(sender);
             else
                 RootRegion.EndChange(sender);
             return;
@@ -478,7 +481,7 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return FieldTypes.SimpleField;
+                return FieldTypes.BitField;
             }
         }
 
@@ -486,7 +489,7 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return BitFieldKeys.NoKey;
+                return BitFieldKeys.None;
             }
         }
 
@@ -519,7 +522,7 @@ namespace Miratia.WISCE.Core
                 // Always Default in this class, so the tests on Flags (MarkDirtyInSettable,
                 // Volatile, Deep) change behaviour only in a class that overrides Flags. Tests on
                 // Definition.Flags are separate and do not go through this property.
-                return DataElementFlags.Default;
+                return DataElementFlags.None;
             }
         }
 
@@ -566,7 +569,7 @@ namespace Miratia.WISCE.Core
 
                 // Elements flagged MarkDirtyInSettable use the explicit flag, which SetStatus sets
                 // and a write clears.
-                if ((Flags & DataElementFlags.MarkDirtyInSettable) != DataElementFlags.Default)
+                if ((Flags & DataElementFlags.MarkDirtyInSettable) != DataElementFlags.None)
                     return m_markedDirty;
 
                 // Otherwise only settable elements can be dirty. The user value is compared with
@@ -581,7 +584,7 @@ namespace Miratia.WISCE.Core
             {
                 // Volatile elements ask their value collection; all others compare the current
                 // value with the default for their index.
-                if (!((Flags & DataElementFlags.Volatile) == DataElementFlags.Default))
+                if (!((Flags & DataElementFlags.Volatile) == DataElementFlags.None))
                     return Values.IsDefault;
                 else
                     return GetValue() == DefaultValue;
@@ -600,7 +603,7 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return GetData().Address;
+                return Definition.Address;
             }
         }
         
@@ -1049,7 +1052,7 @@ namespace Miratia.WISCE.Core
 
             // A definition without the Register flag clears the device value to 0; a register
             // definition rebuilds it from MaskValue of the current device value.
-            m_deviceValue = (Definition.Flags & DataElementFlags.Register) == DataElementFlags.Default ? 0 : (m_deviceValue & ~MaskValue(m_deviceValue)) | MaskValue(m_deviceValue);
+            m_deviceValue = (Definition.Flags & DataElementFlags.Register) == DataElementFlags.None ? 0 : (m_deviceValue & ~MaskValue(m_deviceValue)) | MaskValue(m_deviceValue);
 
             // The user value becomes the default without any device read.
             SetValue(sender, value, SetOperation.DefinitionChange);
@@ -1064,7 +1067,7 @@ namespace Miratia.WISCE.Core
             // *******************************************
             // Only need to add change of register itself.
             // *******************************************
-            AddChange(sender, RegionChangeOp.DefinitionChange);
+            AddChange(sender, RegionChangeOp.Reset);
 
             EndChange(sender);
         }
@@ -1088,14 +1091,14 @@ namespace Miratia.WISCE.Core
         {
             // Any status, success or failure, marks a MarkDirtyInSettable element dirty until its
             // next write.
-            if ((Flags & DataElementFlags.MarkDirtyInSettable) != DataElementFlags.Default)
+            if ((Flags & DataElementFlags.MarkDirtyInSettable) != DataElementFlags.None)
                 m_markedDirty = true;
 
             m_status = status;
 
             // Deep elements pass the same status down to every field, and each field does the same
             // for its own fields.
-            if ((Flags & DataElementFlags.Deep) != DataElementFlags.Default)
+            if ((Flags & DataElementFlags.Deep) != DataElementFlags.None)
             {
                 foreach (DataElement field in Fields)
                 {
@@ -1121,7 +1124,7 @@ namespace Miratia.WISCE.Core
                 // Only the base element adjusts the outgoing value. Without MarkDirtyInSettable, a
                 // settable element sends its device value instead of the caller value; with it,
                 // the caller value becomes the device value.
-                if ((Flags & DataElementFlags.MarkDirtyInSettable) == DataElementFlags.Default)
+                if ((Flags & DataElementFlags.MarkDirtyInSettable) == DataElementFlags.None)
                 {
                     if (Settable)
                         val = m_deviceValue;
@@ -1137,11 +1140,11 @@ namespace Miratia.WISCE.Core
                     Definition = GetDefinition(val);
             }
 
-            // The whole element is handed to the device, and only the result's Status is kept.
-            m_status = Region.Device.Write(sender, this).Status;
+            // The element's register is written to the device, and the result is kept.
+            m_status = Region.WriteElement(sender, this);
 
             // After a write, this register is no longer dirty.
-            if ((Flags & DataElementFlags.MarkDirtyInSettable) != DataElementFlags.Default)
+            if ((Flags & DataElementFlags.MarkDirtyInSettable) != DataElementFlags.None)
                 m_markedDirty = false;
 
             if (Base() == this)
@@ -1195,9 +1198,9 @@ namespace Miratia.WISCE.Core
             // unchanged.
             maxValue = 0;
 
-            if (this.Definition.Flags != DataElementFlags.Default)
+            if (this.Definition.Flags != DataElementFlags.None)
             {
-                m_status = WM_RESULT.WM_RES_FIELD_RANGE_INVALID;
+                m_status = WM_RESULT.WMR_OUT_OF_RANGE;
                 return m_status;
             }
 
@@ -1318,7 +1321,7 @@ namespace Miratia.WISCE.Core
             get
             {
                 // Null for a standalone element, which StartChange and the related methods handle
-                // by using the static DataRegion instead.
+                // by using DataRegion.Global instead.
                 return m_region == null ? null : m_region.RootRegion;
             }
         }
@@ -1411,7 +1414,7 @@ namespace Miratia.WISCE.Core
         public static int CompareByAddress(DataElement elementA, DataElement elementB)
         {
             /* At the moment, we compare only the first 32bit address */
-            return (int)elementA.GetData()[0] - (int)elementB.GetData()[0];
+            return (int)elementA.Address - (int)elementB.Address;
         }
         #endregion
 
@@ -1660,7 +1663,7 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return m_fieldCollection;
+                return m_fieldCollection = new DataElementCollection(m_fieldList.ConvertAll(f => (Miratia.WISCE.Common.ICore.IDataElement)f).ToArray());
             }
         }
 

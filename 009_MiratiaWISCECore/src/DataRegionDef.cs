@@ -190,8 +190,8 @@ namespace Miratia.WISCE.Core
         }
 
         /// <summary>
-        /// Disposes every element in both tables. The dictionaries themselves keep their entries,
-        /// which now hold disposed elements.
+        /// Disposes every element in both tables, then loads the device definition file and
+        /// builds the tables afresh from its registers.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void LoadDevice(string filename)
@@ -202,6 +202,7 @@ namespace Miratia.WISCE.Core
             if (structuredElements != null)
                 foreach (KeyValuePair<uint, DataElementDef> thisElem in structuredElements)
                     thisElem.Value.Dispose();
+            Init(WMDevice.CreateDevice(filename));
         }
 
         public bool IsAC97
@@ -568,6 +569,28 @@ namespace Miratia.WISCE.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Init(WMDevice device)
         {
+            ResetDefaults();
+            this.device = device;
+            name = device.Name;
+            id = device.ID;
+            uint reported;
+            reportedId = device.DeviceInfo != null && StringUtils.ParseHex32(device.DeviceInfo.ReportedID, out reported) ? reported : id;
+            subId = InvalidAddress;
+            revision = device.DeviceInfo == null ? 0 : device.DeviceInfo.Revision;
+            addressIncrement = DefaultAddressIncrement;
+            structuredElements = new Dictionary<uint, DataElementDef>();
+            atomicElements = new Dictionary<uint, DataElementDef>();
+            overlayDefs = new Dictionary<uint, DataRegionDef>();
+            interfaces = new Dictionary<CONTROL_INTERFACE, ProtocolDef>();
+            defaultElement = new DataElementDef();
+            foreach (Registers regs in device.RegisterArray ?? new Registers[0])
+            {
+                regs.Device = device;
+                maxIndex = Math.Max(maxIndex == DefaultMaxIndex ? 0 : maxIndex, regs.MaximumIndex);
+                foreach (Register reg in regs.RegisterList)
+                    if (StructuredElement(reg.Address) == null)
+                        AddElement(new DataElementDef(this, reg));
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -583,6 +606,9 @@ namespace Miratia.WISCE.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AddElement(DataElementDef element)
         {
+            AddStructuredElement(element.Index, element);
+            allocatedElements++;
+            maximumStructuredIndex = Math.Max(maximumStructuredIndex, element.Index);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

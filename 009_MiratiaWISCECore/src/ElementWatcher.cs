@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Miratia.WISCE.Common.ICore;
-using Licensing;
+using global::Licensing;
 
 
 	/// <summary>

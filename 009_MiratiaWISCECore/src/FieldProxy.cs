@@ -18,7 +18,7 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public static IField Create(IField instance, object caller)
         {
-            return (IField)CreateProxyForInstance(instance, caller);
+            return BaseProxy<IField>.Create(instance, caller);
         }
 
 

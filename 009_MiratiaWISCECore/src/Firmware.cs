@@ -5,11 +5,12 @@ using System.IO;
 using Miratia.WISCE.Common;
 using System.Windows.Forms;
 using System.ComponentModel;
+using Miratia.WISCE.Common.ICore;
 
 namespace Miratia.WISCE.Core
 {
     [LicenseProvider(typeof(Licence.WISCE3Licence.WISCE3LicenceProvider))]
-    public partial class Firmware : IDisposable
+    public partial class Firmware : IDisposable, IDSPFirmware
     {
         #region Static Members
         /// <summary>
@@ -898,6 +899,26 @@ namespace Miratia.WISCE.Core
         {
             Dispose(true);
         }
+
+        #endregion
+
+        #region IDSPFirmware Members
+
+        /// <summary>
+        /// The DSP core this firmware was loaded onto (null until it is loaded).
+        /// </summary>
+        public DSPCore Core { get; set; }
+
+        string IDSPAlgorithm.Name { get { return Path.GetFileNameWithoutExtension(m_sFileName); } }
+        // The image header carries no algorithm or vendor ID.
+        uint IDSPAlgorithm.ID { get { return DSPAlgorithmDef.UnknownAlgorithmID; } }
+        uint IDSPAlgorithm.VendorID { get { return UNSPECIFIED_VENDOR_ID; } }
+        bool IDSPAlgorithm.VendorIDHasValue { get { return false; } }
+        // The core revision the image was built for.
+        WMVersion IDSPAlgorithm.Revision { get { return new WMVersion(m_headerBlock.TargetRevision, 16); } }
+        IDSPCore IDSPAlgorithm.Core { get { return Core; } }
+        IDataRegion IDSPAlgorithm.GetRegion(DSPMemoryRegionType type) { return Core == null ? null : Core.GetMemoryRegion(type); }
+        IDSPAlgorithmCollection IDSPFirmware.Algorithms { get { return new DSPAlgorithmCollection(new IDSPAlgorithm[0]); } }
 
         #endregion
 

@@ -64,6 +64,8 @@ namespace Miratia.WISCE.Core
 
         #region Static Properties
 
+        private static string sLayoutChangeTopic = "LayoutChange";
+
         public static string LayoutChangeTopic
         {
             [MethodImpl(MethodImplOptions.NoInlining)]

@@ -142,7 +142,7 @@ namespace Miratia.WISCE.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         public WM_RESULT LoadDevice()
         {
-            return WM_RESULT.OK;
+            return WM_RESULT.WMR_SUCCESS;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

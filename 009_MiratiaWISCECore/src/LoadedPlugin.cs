@@ -64,16 +64,13 @@ namespace Miratia.WISCE.Core
                 this.plugin = plugin;
 
                 // Get UI elements
-                if (this.plugin.HasUI == true)
+                if (this.plugin is IWISCEPluginUI)
                 {
-                    // A plugin that reports HasUI must be a UserInterfacePlugin, or this cast
-                    // throws and the constructor fails.
-                    UserInterfacePlugin UI = ((UserInterfacePlugin)(this.plugin));
                     // View, menu item and system flag are read once here. Later changes on the
                     // plugin are not seen, and they stay null or false for plugins without a UI.
-                    this.pluginView = UI.PluginView;
-                    this.pluginMenuItem = UI.PluginMenuItem;
-                    this.isSystemUIPlugin = UI.IsSystemUIPlugin;
+                    this.pluginView = ((IWISCEPluginUI)this.plugin).UIControl;
+                    this.pluginMenuItem = (this.plugin is IWISCESystemPlugin) ? ((IWISCESystemPlugin)this.plugin).PluginMenuItem : null;
+                    this.isSystemUIPlugin = this.plugin is IWISCESystemPluginUI;
                 }
             
                 // Have to do this since Plugin.Dispose isn't visible IWISCEPlugin
@@ -130,7 +127,7 @@ namespace Miratia.WISCE.Core
             {
                 // This is false once Dispose has cleared the plugin reference, even if the plugin
                 // itself has a UI.
-                return this.plugin != null && this.plugin.HasUI;
+                return this.plugin is IWISCEPluginUI;
             }
         }
 

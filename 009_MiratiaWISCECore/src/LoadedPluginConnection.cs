@@ -17,5 +17,13 @@ namespace Miratia.WISCE.Core
         {
             get { return region; }
         }
+
+        /// <summary>
+        /// The plugin's coefficient operations; null when the plugin writes no coefficients
+        /// </summary>
+        public Miratia.WISCE.Plugins.ICoefficientOperations Operations
+        {
+            get { return plugin as Miratia.WISCE.Plugins.ICoefficientOperations; }
+        }
     }
 }

@@ -43,7 +43,7 @@ namespace Miratia.WISCE.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static IMemoryRegion Create(IMemoryRegion instance, object caller, WISCECoreProxy parentProxy)
         {
-            return null;
+            return (IMemoryRegion)CreateProxyForInstance(instance, caller, parentProxy);
         }
 
         /// <summary>

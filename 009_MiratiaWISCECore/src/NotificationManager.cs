@@ -132,6 +132,8 @@ namespace Miratia.WISCE.Core
 
             // Make a default topic 
             m_defaultTopic = new Topic("__default", this, false);
+            // The topic the ReportProgress methods publish on
+            new Topic(Wc.ICore.TopicType.Progress, this, false);
 
             // Prepare the work queue and prepare for subscribers
             m_workItemQueue = new Queue<WorkItem>();
@@ -301,32 +303,32 @@ namespace Miratia.WISCE.Core
             // Every ReportProgress overload publishes on the Progress topic type without waiting;
             // percent is passed through unchecked. Overloads without canCancel use false, without
             // cycles use 1, and without percent use 0.
-            Publish(new Wc.TopicMessage(sender, Wc.ICore.TopicType.Progress, new Wc.ProgressParameters(message, percent, canCancel, cycles)));
+            Publish(new Wc.TopicMessage(sender, Wc.ICore.TopicType.Progress, new ProgressMessage(message, percent, canCancel, cycles)));
         }
 
         public virtual void ReportProgress(object sender, string message, int percent, int cycles)
         {
-            Publish(new Wc.TopicMessage(sender, Wc.ICore.TopicType.Progress, new Wc.ProgressParameters(message, percent, false, cycles)));
+            Publish(new Wc.TopicMessage(sender, Wc.ICore.TopicType.Progress, new ProgressMessage(message, percent, false, cycles)));
         }
 
         public virtual void ReportProgress(object sender, string message, int percent, bool canCancel)
         {
-            Publish(new Wc.TopicMessage(sender, Wc.ICore.TopicType.Progress, new Wc.ProgressParameters(message, percent, canCancel, 1)));
+            Publish(new Wc.TopicMessage(sender, Wc.ICore.TopicType.Progress, new ProgressMessage(message, percent, canCancel, 1)));
         }
 
         public virtual void ReportProgress(object sender, string message, int percent)
         {
-            Publish(new Wc.TopicMessage(sender, Wc.ICore.TopicType.Progress, new Wc.ProgressParameters(message, percent, false, 1)));
+            Publish(new Wc.TopicMessage(sender, Wc.ICore.TopicType.Progress, new ProgressMessage(message, percent, false, 1)));
         }
 
         public virtual void ReportProgress(object sender, int percent)
         {
-            Publish(new Wc.TopicMessage(sender, Wc.ICore.TopicType.Progress, new Wc.ProgressParameters(null, percent, false, 1)));
+            Publish(new Wc.TopicMessage(sender, Wc.ICore.TopicType.Progress, new ProgressMessage(null, percent, false, 1)));
         }
 
         public virtual void ReportProgress(object sender, string message)
         {
-            Publish(new Wc.TopicMessage(sender, Wc.ICore.TopicType.Progress, new Wc.ProgressParameters(message, 0, false, 1)));
+            Publish(new Wc.TopicMessage(sender, Wc.ICore.TopicType.Progress, new ProgressMessage(message, 0, false, 1)));
         }
 
         /// <summary>
@@ -530,14 +532,7 @@ namespace Miratia.WISCE.Core
 
         private bool HasSubscriber(Wc.ICore.ISubscriber subscriber, Topic topic)
         {
-            if (topic.Subscribers.SubscriberList.Count == 0)
-                return false;
-
-            foreach (var s in topic.Subscribers.SubscriberList)
-                if (s.Subscriber == subscriber)
-                    return true;
-
-            return false;
+            return topic.ContainsSubscriber(subscriber);
         }
 
         #region IDisposable Members

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Miratia.WISCE.Common.ICore;
-using Licensing;
+using global::Licensing;
 
 
 	/// <summary>

@@ -102,6 +102,11 @@ namespace Miratia.WISCE.Core
         #region Methods
 
 
+        private void OnElementChanged(object sender, EventArgs e)
+        {
+            NotifyElementChange(sender);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void NotifyElementChange(object sender)
         {
@@ -129,7 +134,7 @@ namespace Miratia.WISCE.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         public WM_RESULT CanConnectTo(Port port)
         {
-            return WM_RESULT.OK;
+            return WM_RESULT.WMR_SUCCESS;
            
         }
 
@@ -141,7 +146,7 @@ namespace Miratia.WISCE.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         public WM_RESULT Connect(Port port,bool test)
         {
-            return WM_RESULT.OK;
+            return WM_RESULT.WMR_SUCCESS;
         }
 
         /// <summary>
@@ -165,7 +170,7 @@ namespace Miratia.WISCE.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static WM_RESULT MergePorts(Port localPort, Port mergePort, bool commit)
         {
-           return WM_RESULT.OK;
+           return WM_RESULT.WMR_SUCCESS;
         }
 
 
@@ -227,6 +232,8 @@ namespace Miratia.WISCE.Core
 
         #endregion
         private PortDTO m_portDTO;
+        internal BlockDTO m_blockDTO;
+        private DataRegion m_region;
         private List<Connection> m_connections = new List<Connection>();
         private string m_name;
         private string m_title;

@@ -2,7 +2,7 @@ namespace Miratia.WISCE.Core {using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Miratia.WISCE.Common.ICore;
-using Licensing;
+using global::Licensing;
 
 
 	/// <summary>

@@ -42,6 +42,13 @@ namespace Miratia.WISCE.Core
 		/// <param Name="cycles">The current cycle in a long running task.</param>
 		public ProgressMessage(string message, int percent, bool canCancel, int cycles)
 		{
+			this.message = message;
+			this.hasMessage = message != null;
+			this.percent = percent;
+			this.hasProgress = true;
+			this.canCancel = canCancel;
+			this.cycles = cycles;
+			this.hasCycles = true;
 		}
 
         // Methods

@@ -51,7 +51,7 @@ namespace Miratia.WISCE.Core
             this.protocol = protocol;
 
             this.addresses = new List<int>();
-            if (this.protocol == WM_COMMS_PROTOCOL.I2C)
+            if (this.protocol == WM_COMMS_PROTOCOL.P_I2C_TRUE_8BIT || this.protocol == WM_COMMS_PROTOCOL.P_I2C_TRUE_16BIT)
             {
                 string[] addressArr;
                 // A comma-separated first entry takes over the whole input, so any later entries
@@ -62,15 +62,15 @@ namespace Miratia.WISCE.Core
                     addressArr = addresses.ToArray();
                 foreach (string thisAddress in addressArr)
                 {
-                    int addr = ToNumeric.FromString(thisAddress);
+                    int addr = (int)StringUtils.ParseValue(thisAddress);
                     if (!this.addresses.Contains(addr))
                         this.addresses.Add(addr);
                 }
             }
             
             // Convert.ToUInt32 throws OverflowException if the parsed value is negative.
-            this.addressCount = Convert.ToUInt32(ToNumeric.FromString(addressCount));
-            this.secureAccess = Convert.ToUInt32(ToNumeric.FromString(secureAccessLine));
+            this.addressCount = Convert.ToUInt32(StringUtils.ParseValue(addressCount));
+            this.secureAccess = Convert.ToUInt32(StringUtils.ParseValue(secureAccessLine));
 
             // A count of 0 or 1 is replaced by the number of distinct addresses. For example, two
             // addresses with count "1" gives 2, and a non-I2C protocol gives 0.

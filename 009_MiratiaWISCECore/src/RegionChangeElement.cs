@@ -59,4 +59,12 @@ namespace Miratia.WISCE.Core
         public virtual UInt64 NewValue { get { return this.m_newValue; } }
         public virtual WM_COMMS_PROTOCOL Protocol { get { return this.m_commsProtocol; } }
     }
+
+    /// <summary>
+    /// The protocol a region change is recorded with when none is given.
+    /// </summary>
+    public static class DefaultProtocol
+    {
+        public static WM_COMMS_PROTOCOL Protocol { get; set; }
+    }
 }

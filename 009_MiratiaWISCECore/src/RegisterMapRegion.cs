@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 using System.ServiceModel;
 using Miratia.WISCE.Plugins;
@@ -36,6 +37,12 @@ namespace Miratia.WISCE.Core
     public class RegisterMapRegion : DataRegion
     {
         /// <summary>
+        /// Field groups and the register tree the register map view builds for this region.
+        /// </summary>
+        protected List<DataElement> FieldGroupInfo = new List<DataElement>();
+        protected List<DataElement> RegisterTreeView = new List<DataElement>();
+
+        /// <summary>
         /// Dispose routine frees the visual data structures for this class
         /// </summary>
         /// <param name="disposeManagedResources"></param>
@@ -59,5 +66,13 @@ namespace Miratia.WISCE.Core
             // The base class is disposed last, after this class has cleared its own structures.
             base.Dispose(disposeManagedResources);
         }
+    }
+
+    /// <summary>
+    /// How the program hosts the register map: UseTree when it shows the register tree view.
+    /// </summary>
+    public static class DevelopmentHost
+    {
+        public static bool UseTree { get; set; }
     }
 }

@@ -21,17 +21,17 @@ namespace Miratia.WISCE.Core
 
         /// <summary>Constructs a class with a filter list</summary>
         /// <param name="filters">List of all topic filters of this subscriber</param>
-        public SubscriberData(List<ITopicFilter> filters) { }
+        public SubscriberData(List<ITopicFilter> filters) { m_filters = filters ?? new List<ITopicFilter>(); m_enabled = true; }
 
         /// <summary>Constructs a class with a array of filters</summary>
         /// <param name="filters">The list of subscriber filters</param>
-        public SubscriberData(params ITopicFilter[] filters) { }
+        public SubscriberData(params ITopicFilter[] filters) : this(new List<ITopicFilter>(filters ?? new ITopicFilter[0])) { }
 
         /// <summary>Checks if a subscriber should receive it's subscribed messages.
         /// <remarks>Mostly used for Plugins that have the ability to be disabled/enabled.</remarks></summary>
-        public bool Enabled { get { return true; } set { } }
+        public bool Enabled { get { return m_enabled; } set { m_enabled = value; } }
 
         /// <summary>Filters used on the messages</summary>
-        public List<ITopicFilter> Filters { get { return null; } }
+        public List<ITopicFilter> Filters { get { return m_filters; } }
     }
 }

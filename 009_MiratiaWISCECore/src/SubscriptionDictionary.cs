@@ -24,12 +24,15 @@ namespace Miratia.WISCE.Core
         /// <param name="newSubscriptions"></param>
         public void AddRange(SubscriptionDictionary newSubscriptions)
         {
+            foreach (KeyValuePair<ISubscriber, SubscriberData> subscription in newSubscriptions)
+                this[subscription.Key] = subscription.Value;
         }
 
         /// <param name="key">The Subscriber</param>
         /// <param name="value">List of filters that the Subscribered wants applied</param>
         public void Add(ISubscriber key, List<ITopicFilter> value)
         {
+            Add(key, new SubscriberData(value));
         }
 
         /// <summary>Sets the <see cref="SubscriberData.Enabled"/> property for all
@@ -39,6 +42,9 @@ namespace Miratia.WISCE.Core
         /// <param name="enable"></param>
         public void EnablePluginSubscribers(bool enable)
         {
+            foreach (KeyValuePair<ISubscriber, SubscriberData> subscription in this)
+                if (subscription.Key.Owner is Miratia.WISCE.Plugins.IWISCEPlugin)
+                    subscription.Value.Enabled = enable;
         }
     }
 }

@@ -1,13 +1,14 @@
 /*
  * Keeps the set of systems reached through a transport manager and remembers which one is current.
- * The constructor only stores the transport manager. InitialiseSystems asks it to find transports,
- * starts a fresh system list and adds a wizard system built on its own transport. It then probes
+ * The constructor stores the transport manager and runs InitialiseSystems, which asks it to find
+ * transports, starts the system list and adds a wizard system built on its own transport. It then probes
  * every loaded transport by opening and closing it while the _detecting flag is raised.
  * CurrentSystem is a plain holder that callers set and read, and the licence check in the static
  * constructor runs before any of this, the first time the type is touched.
  */
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml;
 
 using Miratia.WISCE.Common;
@@ -34,9 +35,7 @@ namespace Miratia.WISCE.Core
         /// </summary>
         private ITransportManager _transportManager;
         /// <summary>
-        /// Has no initializer and the constructor leaves it alone, so it stays null until
-        /// InitialiseSystems assigns a new empty list; each later call to InitialiseSystems throws
-        /// away the previous list.
+        /// The base list of WMStaticList, set by InitialiseSystems, which the constructor runs.
         /// </summary>
         private List<WMSystem> _systems;
         /// <summary>
@@ -58,11 +57,12 @@ namespace Miratia.WISCE.Core
         public SystemManager(ITransportManager transportManager)
         {
             this._transportManager = transportManager;
+            InitialiseSystems();
         }
 
         /// <summary>
         /// Returns the field itself, not a copy, so any change made through the returned list
-        /// changes the manager's own list; it returns null before InitialiseSystems has run.
+        /// changes the manager's own list.
         /// </summary>
         public virtual List<WMSystem> Systems
         {
@@ -94,16 +94,38 @@ namespace Miratia.WISCE.Core
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void DetectSystems(Boolean loadNotConnected, Boolean detectDevices)
         {
+            foreach (ITransport transport in this._transportManager.LoadedTransports)
+            {
+                WMSystem system = FindSystem(transport);
+                if (system == null)
+                {
+                    if (!loadNotConnected && !transport.CanConnect && !transport.IsConnected)
+                        continue;
+                    system = new WMSystem(transport);
+                    system.Name = transport.Name;
+                    system.SystemType = (transport.TransportType == WM_TRANSPORT_TYPE.WM_PORT_TCPIP) ? SystemType.WISCEBridge : SystemType.Simulated;
+                    this._systems.Add(system);
+                }
+                if (detectDevices)
+                    system.DetectDevices();
+            }
+            if (CurrentSystem == null)
+                SelectStartupSystem();
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual void DetectSystems()
         {
+            DetectSystems(false, true);
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SelectStartupSystem()
         {
+            // The first system with devices, else the first real system, else the wizard system
+            CurrentSystem = this._systems.FirstOrDefault(system => system.Devices.Count > 0) ??
+                            this._systems.FirstOrDefault(system => system.Name != Transport.WIZARD_PROTOCOL) ??
+                            this._systems.FirstOrDefault();
         }
 
 
@@ -112,7 +134,7 @@ namespace Miratia.WISCE.Core
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WMSystem FindSystem(String systemName)
         {
-            return default(WMSystem);
+            return this._systems.Find(system => system.Name == systemName);
         }
 
         /// <summary>
@@ -123,82 +145,115 @@ namespace Miratia.WISCE.Core
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         Miratia.WISCE.Common.ICore.IWMSystem IWMSystemList.FindSystem(String systemName)
         {
-            return default(IWMSystem);
+            return FindSystem(systemName);
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WMSystem FindSystem(WM_TRANSPORT_TYPE transportType, String address)
         {
-            return default(WMSystem);
+            return this._systems.Find(system => system.TransportType == transportType && system.Transport.DeviceAddress == address);
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         Miratia.WISCE.Common.ICore.IWMSystem IWMSystemList.FindSystem(WM_TRANSPORT_TYPE transportType, String address)
         {
-            return default(IWMSystem);
+            return FindSystem(transportType, address);
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WMSystem FindSystem(WM_TRANSPORT_TYPE transportType)
         {
-            return default(WMSystem);
+            return this._systems.Find(system => system.TransportType == transportType);
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         Miratia.WISCE.Common.ICore.IWMSystem IWMSystemList.FindSystem(WM_TRANSPORT_TYPE transportType)
         {
-            return default(IWMSystem);
+            return FindSystem(transportType);
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WMSystem FindSystem(ITransport transport)
         {
-            return default(WMSystem);
+            return this._systems.Find(system => system.Transport == transport);
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public List<WMSystem> FindSystems(WM_TRANSPORT_TYPE transportType)
         {
-            return default(List<WMSystem>);
+            return this._systems.FindAll(system => system.TransportType == transportType);
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public virtual IWMSystem ConnectToSystem(SystemType typeOfSystem, String name, String address)
         {
-            return default(IWMSystem);
+            WMSystem system = FindSystem(name) ??
+                ((typeOfSystem == SystemType.WISCEBridge) ? CreateTCPIPSystem(address) : CreateStandaloneSystem(name, address));
+            if (system != null)
+            {
+                system.Name = name;
+                system.Connect();
+            }
+            return system;
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WMSystem CreateStandaloneSystem(String name, String address)
         {
-            return default(WMSystem);
+            WMSystem system = new WMSystem(WM_TRANSPORT_TYPE.WM_PORT_STANDALONE, CONTROL_INTERFACE.CTRL_UNKNOWN, address);
+            system.Name = name;
+            system.SystemType = SystemType.Simulated;
+            this._systems.Add(system);
+            return system;
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WMSystem CreateTCPIPSystem(WISCEBridgeParameters wisceBridgeParams)
         {
-            return default(WMSystem);
+            WMSystem system;
+            try
+            {
+                system = new WMSystem(wisceBridgeParams);
+            }
+            catch (Exception e)
+            {
+                // No bridge at that address: no system
+                Logging.Log("Cannot connect to WISCE Bridge " + wisceBridgeParams.Host + ": " + e.Message + "\n");
+                return null;
+            }
+            system.Name = String.IsNullOrEmpty(wisceBridgeParams.systemName) ? wisceBridgeParams.Host : wisceBridgeParams.systemName;
+            system.SystemType = SystemType.WISCEBridge;
+            this._systems.Add(system);
+            return system;
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WMSystem CreateTCPIPSystem(String settingsString)
         {
-            return default(WMSystem);
+            return CreateTCPIPSystem(new WISCEBridgeParameters(settingsString));
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void RemoveSystem(WMSystem system)
         {
+            this._systems.Remove(system);
+            if (CurrentSystem == system)
+                CurrentSystem = null;
+            system.Dispose();
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void UnloadPlugin(String pluginFullName)
         {
+            this._systems.ForEach(system => system.UnloadPlugin(pluginFullName));
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void ClearAllSystems()
         {
+            this._systems.ForEach(system => system.Dispose());
+            this._systems.Clear();
+            CurrentSystem = null;
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -215,7 +270,7 @@ namespace Miratia.WISCE.Core
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Boolean IsAlreadyLoaded(string systemFile)
         {
-            return true;
+            return this._systems.Exists(system => system.SystemFile == systemFile);
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -239,7 +294,7 @@ namespace Miratia.WISCE.Core
         IWMSystem IWMSystemList.this[int index]
         {
             [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            get { return default(IWMSystem); }
+            get { return this._systems[index]; }
         }
 
         #endregion
@@ -255,6 +310,9 @@ namespace Miratia.WISCE.Core
         [System.Runtime.ExceptionServices.
          HandleProcessCorruptedStateExceptions]
         protected override void Dispose(Boolean disposing) {
+            if (disposing)
+                ClearAllSystems();
+            base.Dispose(disposing);
         }
         #endregion
 
@@ -266,18 +324,17 @@ namespace Miratia.WISCE.Core
         private void InitialiseSystems()
         {
             this._transportManager.FindTransports();
-            // Replacing the list drops any systems left from an earlier call.
-            this._systems = new List<WMSystem>();
+            this._systems = this.BaseList;
 
             // Add the wizard system
             WMSystem wizardSystem = new WMSystem(new WizardTransport());
             wizardSystem.SystemType = SystemType.WISCE; // So that the Wizard System is displayed amongst the normal systems
             // The name comes from the Transport.WIZARD_PROTOCOL constant rather than a literal, so
             // it stays in step with that constant.
-            wizardSystem.SystemName = Transport.WIZARD_PROTOCOL;
-            // The wizard system is added through the base list's AddElement before any transport
-            // is probed, so it is in place even if every probe fails.
-            this.AddElement(wizardSystem);
+            wizardSystem.Name = Transport.WIZARD_PROTOCOL;
+            // The wizard system is added to the base list before any transport is probed, so it is
+            // in place even if every probe fails.
+            this._systems.Add(wizardSystem);
 
             this._detecting = true;
             // Each loaded transport is opened and then closed at once; this loop keeps no

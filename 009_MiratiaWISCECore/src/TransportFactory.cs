@@ -23,6 +23,7 @@ namespace Miratia.WISCE.Core
         /// bool representing whether a new Transport DLL is being loaded
         /// </summary>
         static private bool NewDLL = true;
+        static private ITransportManager TransportManager;
         #endregion
 
         #region Methods
@@ -32,9 +33,14 @@ namespace Miratia.WISCE.Core
         /// <returns>Any of the is interface will return null, on a failed call.</returns>
         static public ITransportManager GetTransportManager()
 		{
-			// Returns null on a failed call, as the summary states, so callers must check for null
-			// before using the manager.
-			return null;
+			// The native transport DLL is not part of this build: the simulated transport stands in
+			// for it, over the device files in the device folder.
+			if (NewDLL || TransportManager == null)
+			{
+				TransportManager = new Miratia.WISCE.Stubs.Device.SimulatedTransportManager(() => Devices.WMDeviceLibrary.DeviceFolder);
+				NewDLL = false;
+			}
+			return TransportManager;
 		}
 
 		/// <summary>
@@ -43,6 +49,21 @@ namespace Miratia.WISCE.Core
 		/// <param Name="dllName">The name of the Transport DLL</param>
 		static public void SetDLL(string dllName)
 		{
+			TransportDLLName = dllName;
+			NewDLL = true;
+		}
+
+		/// <summary>
+		/// Creates a transport for the parameters; throws when no such transport can be made.
+		/// </summary>
+		static public ITransport ConstructTransport(CommunicationParameters parameters)
+		{
+			return GetTransportManager().CreateTransport(parameters);
+		}
+
+		static public ITransport ConstructWISCEBridgeTransport(WISCEBridgeParameters parameters)
+		{
+			return GetTransportManager().CreateTransport(parameters);
 		}
 
         static TransportFactory()

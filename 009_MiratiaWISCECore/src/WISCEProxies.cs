@@ -27,6 +27,14 @@ namespace Miratia.WISCE.Core
             return default(object);
         }
 
+        /// <summary>
+        /// Wraps an object reached through the core in a proxy that forwards its calls.
+        /// </summary>
+        protected static object CreateProxyForInstance(T instance, object caller, WISCECoreProxy parentProxy)
+        {
+            return (instance == null) ? null : (object)Create(instance, caller);
+        }
+
         #endregion
     }
 

@@ -52,11 +52,6 @@ namespace Miratia.WISCE.Core
         private ITransport mTransport;
         private string mName;
         private string mSystemFile;
-        /// <summary>
-        /// Keyed by the region instance, so two equal-looking regions get separate factories unless
-        /// DataRegion overrides equality.
-        /// </summary>
-        private Dictionary<DataRegion, PluginFactory> mDevicePluginsLibrary;
         private bool mTransportEnabled;
         private bool mDeviceDetectionInProgress;
         private Thread mDeviceDetectionThread;
@@ -95,9 +90,6 @@ namespace Miratia.WISCE.Core
             // Obtain device library information
             WMDeviceLibrary.CreateDataRegionDefsFromMappingFile();
 
-            // Create instances of all device-specific Plugins
-            mDevicePluginsLibrary = new Dictionary<DataRegion, PluginFactory>();
-
             // Default state
             mDeviceDetectionInProgress = false;
             // No detection thread exists until detection is started.
@@ -128,9 +120,6 @@ namespace Miratia.WISCE.Core
             // Obtain device library information
             WMDeviceLibrary.CreateDataRegionDefsFromMappingFile();
 
-            // Create instances of all device-specific Plugins
-            mDevicePluginsLibrary = new Dictionary<DataRegion, PluginFactory>();
-
             // Default state
             mDeviceDetectionInProgress = false;
             mDeviceDetectionThread = null;
@@ -149,7 +138,7 @@ namespace Miratia.WISCE.Core
 
             // The three arguments are wrapped unchanged, and the address stays a string at this
             // point.
-            CommunicationParameters parameters = new CommunicationParameters(transportType, controlInterface, deviceAddress);
+            CommunicationParameters parameters = CommunicationParameters.CreateParameters(transportType, controlInterface, deviceAddress, null);
 
             // As in the bridge constructor, a failure here leaves the constructor before the
             // device library is loaded.
@@ -161,9 +150,6 @@ namespace Miratia.WISCE.Core
 
             // Obtain device library information
             WMDeviceLibrary.CreateDataRegionDefsFromMappingFile();
-
-            // Create instances of all device-specific Plugins
-            mDevicePluginsLibrary = new Dictionary<DataRegion, PluginFactory>();
 
             // Default state
             mDeviceDetectionInProgress = false;
@@ -178,7 +164,7 @@ namespace Miratia.WISCE.Core
         /// <summary>
         /// Devices
         /// </summary>
-        public virtual List<DataRegion> Devices { get { return null; } }
+        public virtual List<DataRegion> Devices { get { return mDevicesList; } }
 
         /// <summary>
         /// CurrentControlInterface
@@ -205,8 +191,8 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public virtual DataRegion CurrentDevice
         {
-            set { }
-            get { return null; }
+            set { mCurrentDevice = value; }
+            get { return mCurrentDevice; }
         }
 
         /// <summary>
@@ -214,17 +200,22 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public virtual string Name
         {
-            get { return null; }
-            set { }
+            get { return mName; }
+            set { mName = value; }
         }
+
+        /// <summary>
+        /// SystemType
+        /// </summary>
+        public Common.ICore.SystemType SystemType { get; set; }
 
         /// <summary>
         /// SystemFile
         /// </summary>
         public virtual string SystemFile
         {
-            get { return null; }
-            set { }
+            get { return mSystemFile; }
+            set { mSystemFile = value; }
         }
 
         /// <summary>
@@ -232,8 +223,8 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public bool IsConnected
         {
-            // Reports connected regardless of transport state, and the setter has no effect.
-            get { return true; }
+            // The setter has no effect.
+            get { return mTransport.IsConnected; }
             set { }
         }
 
@@ -242,9 +233,8 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public bool DeviceDetectionInProgress
         {
-            // Reads true whatever mDeviceDetectionInProgress holds.
-            get { return true; }
-            set { }
+            get { return mDeviceDetectionInProgress; }
+            set { mDeviceDetectionInProgress = value; }
         }
 
         /// <summary>
@@ -271,7 +261,8 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public virtual DataRegion CheckDeviceAt(CONTROL_INTERFACE controlInterface, int deviceAddress)
         {
-            return null;
+            return mDevicesList.Find(region => region.TransportDevice != null &&
+                region.TransportDevice.ControlInterface == controlInterface && region.TransportDevice.DeviceAddress == deviceAddress);
         }
 
         /// <summary>
@@ -279,7 +270,11 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public virtual DataRegion DeviceAt(CONTROL_INTERFACE controlInterface, int deviceAddress)
         {
-            return null;
+            DataRegion region = CheckDeviceAt(controlInterface, deviceAddress);
+            ITransportDevice device = (region == null) ? mTransport.DeviceAt(controlInterface, deviceAddress) : null;
+            if (device != null)
+                region = AddDeviceAt(controlInterface, deviceAddress, (int)device.ReportedID, (int)device.SubID);
+            return region;
         }
 
         /// <summary>
@@ -295,8 +290,8 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public WM_RESULT MoveDevice(DataRegion regionToMove, CONTROL_INTERFACE updatedControlInterface, int updatedDeviceAddress)
         {
-            // Any move reports WM_SYSTEM_FAILED, and the list is left unchanged.
-            return WM_RESULT.WM_SYSTEM_FAILED;
+            // Any move reports a failure, and the list is left unchanged.
+            return WM_RESULT.WMR_FAILURE;
         }
 
         /// <summary>
@@ -304,7 +299,8 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public DataRegion AddDeviceAt(CONTROL_INTERFACE controlInterface, int deviceAddress, int deviceID, int deviceRevision)
         {
-            return null;
+            string fileName = WMDeviceLibrary.GetDeviceFile((uint)deviceID);
+            return (fileName == null) ? null : AddDeviceAt(controlInterface, deviceAddress, fileName);
         }
 
         /// <summary>
@@ -312,7 +308,7 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public DataRegion AddDeviceAt(CONTROL_INTERFACE controlInterface, int deviceAddress, string fileName)
         {
-            return null;
+            return AddDeviceAt(controlInterface, deviceAddress, new DataRegionDef(fileName));
         }
 
         /// <summary>
@@ -320,7 +316,15 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public DataRegion AddDeviceAt(CONTROL_INTERFACE controlInterface, int deviceAddress, DataRegionDef regionDef)
         {
-            return null;
+            ITransportDevice device = mTransport.DeviceAt(controlInterface, deviceAddress);
+            DataRegion region = new DataRegion(this, device, regionDef);
+            mDevicesList.Add(region);
+            mControlInterfaceAddresses[controlInterface] = deviceAddress;
+            if (mCurrentDevice == null)
+                mCurrentDevice = region;
+            if (OnDeviceListUpdate != null)
+                OnDeviceListUpdate(region, false);
+            return region;
         }
 
         /// <summary>
@@ -336,12 +340,13 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public void SetParameters(CommunicationParameters parameters)
         {
+            mTransport.Parameters = parameters;
         }
 
         /// <summary>
         /// Transport
         /// </summary>
-        public ITransport Transport { get { return null; } }
+        public ITransport Transport { get { return mTransport; } }
 
         /// <summary>
         /// The control interface of a system reached through a remote WISCE server
@@ -351,7 +356,37 @@ namespace Miratia.WISCE.Core
         /// <summary>
         /// TransportType
         /// </summary>
-        public virtual WM_TRANSPORT_TYPE TransportType { get { return WM_TRANSPORT_TYPE.UNKNOWN; } }
+        public virtual WM_TRANSPORT_TYPE TransportType { get { return mTransport.TransportType; } }
+
+        /// <summary>
+        /// Connects the transport and detects the devices on it
+        /// </summary>
+        public void Connect()
+        {
+            if (mTransport.CanConnect) mTransport.Connect();
+            DetectDevices();
+        }
+
+        /// <summary>
+        /// Closes the transport
+        /// </summary>
+        public void Close()
+        {
+            mTransport.Close();
+        }
+
+        /// <summary>
+        /// Reads every register of every device and writes it to the log
+        /// </summary>
+        public void DumpAllRegisters()
+        {
+            foreach (DataRegion region in mDevicesList)
+            {
+                Logging.Log(String.Format("Register dump of {0}\n", region.Name));
+                foreach (DataElement register in region.Registers)
+                    Logging.Log(String.Format("  0x{0:X4} {1} = {2}\n", register.Address, register.Name, register.GetFormattedValue(register.Read())));
+            }
+        }
 
         /// <summary>
         /// LoadProfile
@@ -365,8 +400,8 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public WM_RESULT LoadFile(String fileName, string dspCore)
         {
-            // Every call reports WM_ERROR, whatever the file or DSP core.
-            return WM_RESULT.WM_ERROR;
+            // Every call reports a failure, whatever the file or DSP core.
+            return WM_RESULT.WMR_FAILURE;
         }
 
         /// <summary>
@@ -374,7 +409,7 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public virtual WM_RESULT LoadFile(String fileName)
         {
-            return WM_RESULT.WM_ERROR;
+            return WM_RESULT.WMR_FAILURE;
         }
 
         /// <summary>
@@ -382,7 +417,7 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public WM_RESULT LoadUseCase(String fileName)
         {
-            return WM_RESULT.WM_ERROR;
+            return WM_RESULT.WMR_FAILURE;
         }
 
         /// <summary>
@@ -390,7 +425,7 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public WM_RESULT LoadDriverCoefficientFile(String fileName, string dspCore)
         {
-            return WM_RESULT.WM_ERROR;
+            return WM_RESULT.WMR_FAILURE;
         }
 
         /// <summary>
@@ -419,6 +454,14 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public virtual void DetectDevices()
         {
+            mDeviceDetectionInProgress = true;
+            mTransport.DetectDevices();
+            foreach (ITransportDevice device in mTransport.Devices)
+            {
+                if (CheckDeviceAt(device.ControlInterface, device.DeviceAddress) == null)
+                    AddDeviceAt(device.ControlInterface, device.DeviceAddress, (int)device.ReportedID, (int)device.SubID);
+            }
+            mDeviceDetectionInProgress = false;
         }
 
         /// <summary>
@@ -426,6 +469,7 @@ namespace Miratia.WISCE.Core
         /// </summary>
         void Common.ICore.IWMSystem.RemoveDevice(Common.ICore.IDataRegion value)
         {
+            RemoveDevice(value as DataRegion);
         }
 
         /// <summary>
@@ -433,20 +477,17 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public virtual void RemoveDevice( DataRegion region )
         {
+            mDevicesList.Remove(region);
+            if (mCurrentDevice == region)
+                mCurrentDevice = mDevicesList.FirstOrDefault();
+            if (OnDeviceListUpdate != null)
+                OnDeviceListUpdate(mCurrentDevice, false);
         }
 
         /// <summary>
         /// GetPluginsForRegion - returns all known plugins for a device region
         /// </summary>
         public List<LoadedPlugin> GetPluginsForRegion(DataRegion region)
-        {
-            return null;
-        }
-
-        /// <summary>
-        /// GetPluginFactoryForRegion - returns the Plugin Factory for a device region
-        /// </summary>
-        public PluginFactory GetPluginFactoryForRegion(DataRegion region)
         {
             return null;
         }
@@ -485,7 +526,7 @@ namespace Miratia.WISCE.Core
         /// </summary>
         Common.ICore.IDataRegionCollection Common.ICore.IWMSystem.Devices
         {
-            get { return null; }
+            get { return new Common.ICore.DataRegionCollection(mDevicesList.ToArray()); }
         }
 
         /// <summary>
@@ -494,8 +535,8 @@ namespace Miratia.WISCE.Core
         /// </summary>
         Common.ICore.IDataRegion Common.ICore.IWMSystem.CurrentDevice
         {
-            get { return null; }
-            set { }
+            get { return mCurrentDevice; }
+            set { mCurrentDevice = value as DataRegion; }
         }
 
         /// <summary>
@@ -504,12 +545,12 @@ namespace Miratia.WISCE.Core
         /// </summary>
         Common.ICore.IDataRegion Common.ICore.IWMSystem.CheckDeviceAt(CONTROL_INTERFACE controlInterface, int deviceAddress)
         {
-            return null;
+            return CheckDeviceAt(controlInterface, deviceAddress);
         }
 
         Common.ICore.IDataRegion Common.ICore.IWMSystem.DeviceAt(CONTROL_INTERFACE controlInterface, int deviceAddress)
         {
-            return null;
+            return DeviceAt(controlInterface, deviceAddress);
         }
 
         /// <summary>
@@ -517,12 +558,12 @@ namespace Miratia.WISCE.Core
         /// </summary>
         Common.ICore.IDataRegion Common.ICore.IWMSystem.AddDeviceAt(CONTROL_INTERFACE controlInterface, int deviceAddress, int deviceID, int revision)
         {
-            return null;
+            return AddDeviceAt(controlInterface, deviceAddress, deviceID, revision);
         }
 
         Common.ICore.IDataRegion Common.ICore.IWMSystem.AddDeviceAt(CONTROL_INTERFACE controlInterface, int deviceAddress, string fileName)
         {
-            return null;
+            return AddDeviceAt(controlInterface, deviceAddress, fileName);
         }
 
         #endregion IWMSystem explicit members
@@ -532,6 +573,12 @@ namespace Miratia.WISCE.Core
         /// </summary>
         protected virtual void Dispose( bool disposing )
         {
+            if (disposing)
+            {
+                mDevicesList.ForEach(region => region.Dispose());
+                mDevicesList.Clear();
+                mTransport.Close();
+            }
         }
 
         /// <summary>
@@ -539,6 +586,8 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public void Dispose()
         {
+            Dispose(true);
+            GC.SuppressFinalize(this);
         }
     }
 }

@@ -246,9 +246,8 @@ namespace Miratia.WISCE.Entities
                 double[] values = Enum.GetValues(type).Cast<object>().Select(v => Convert.ToDouble(v)).ToArray();
                 return new MVVM.ValueRange(values.Min(), values.Max(), 1);
             }
-            if (type == typeof(double) || type == typeof(float))
-                return new MVVM.ValueRange(Convert.ToDouble(type.GetField("MinValue").GetValue(null)), Convert.ToDouble(type.GetField("MaxValue").GetValue(null)), 0);
-            return new MVVM.ValueRange(Convert.ToDouble(type.GetField("MinValue").GetValue(null)), Convert.ToDouble(type.GetField("MaxValue").GetValue(null)), 1);
+            bool whole = type != typeof(double) && type != typeof(float) && type != typeof(decimal);
+            return new MVVM.ValueRange(Convert.ToDouble(type.GetField("MinValue").GetValue(null)), Convert.ToDouble(type.GetField("MaxValue").GetValue(null)), whole ? 1 : 0);
         }
 
         /// <summary>

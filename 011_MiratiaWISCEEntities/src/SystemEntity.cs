@@ -26,6 +26,20 @@ namespace Miratia.WISCE.Entities
         public WMSystem WMSystem { get; private set; }
 
         /// <summary>
+        /// The kind of system (its baud rates and low-level time-outs), the settings chosen from
+        /// them, and the file the system was last saved to
+        /// </summary>
+        public SystemTypeEntity Type { get; } = new SystemTypeEntity();
+        public double Baud { get; set; } = 115200;
+        public double LowLevelPortTimeout { get; set; } = 1000;
+        public string LastFileName { get; set; }
+
+        /// <summary>
+        /// The signal the system plays (set when a signal file is loaded)
+        /// </summary>
+        public object ActiveSignal { get; set; }
+
+        /// <summary>
         /// The device selected on this system
         /// </summary>
         public DeviceEntity SelectedDevice

@@ -23,4 +23,10 @@ namespace Miratia.WISCE.Licence
             }
         }
     }
+
+    public enum LicenseChangeOperation
+    {
+        Add,
+        Remove
+    }
 }

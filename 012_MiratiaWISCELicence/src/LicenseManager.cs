@@ -500,7 +500,7 @@ namespace Miratia.WISCE.Licence
             lc.Features = activationIDs.ToList();
             lc.Operation = LicenseChangeOperation.Add;
 
-            NotificationManager.SendMessage(LicenseChange.LicenseChangeTopic, lc);
+            NotificationManager?.SendMessage(LicenseChange.LicenseChangeTopic, lc);
             return LicenceProvider.ActivateFeatures(activationIDs,
                 ref errorMessage);
         }
@@ -520,7 +520,7 @@ namespace Miratia.WISCE.Licence
             lc.Features = organizations != null ? organizations.ToList() : null;
             lc.Operation = LicenseChangeOperation.Remove;
 
-            NotificationManager.SendMessage(LicenseChange.LicenseChangeTopic, lc);
+            NotificationManager?.SendMessage(LicenseChange.LicenseChangeTopic, lc);
 
             return result;
         }
@@ -603,7 +603,7 @@ namespace Miratia.WISCE.Licence
             LicenseChange lc = new LicenseChange();
             lc.Features = features;
             lc.Operation = e;
-            NotificationManager.SendMessage(LicenseChange.LicenseChangeTopic, lc, NotificationManagerOptions.DispatchSync | NotificationManagerOptions.OmitExceptionHandling);
+            NotificationManager?.SendMessage(LicenseChange.LicenseChangeTopic, lc, NotificationManagerOptions.DispatchSync | NotificationManagerOptions.OmitExceptionHandling);
         }
 
         /// <summary>
@@ -615,6 +615,41 @@ namespace Miratia.WISCE.Licence
         }
 
         #endregion
+
+        /// <summary>
+        /// The program's licence provider: it grants a licence only while the product licence is valid.
+        /// </summary>
+        public class Provider : System.ComponentModel.LicenseProvider
+        {
+            public override License GetLicense(LicenseContext context, Type type, object instance, bool allowExceptions)
+            {
+                TryLoadLicense(null);
+                if (IsLicenceValid())
+                    return new ProductLicense(type.FullName);
+                if (allowExceptions)
+                    throw new LicenseException(type, instance, LICENCE_VALIDATION_FAILURE);
+                return null;
+            }
+
+            private sealed class ProductLicense : License
+            {
+                private readonly string m_key;
+
+                public ProductLicense(string key)
+                {
+                    m_key = key;
+                }
+
+                public override string LicenseKey
+                {
+                    get { return m_key; }
+                }
+
+                public override void Dispose()
+                {
+                }
+            }
+        }
     }
 
     public class LicenseValidationResult

@@ -10,3 +10,14 @@ namespace Miratia.WISCE.Licence
 
     public class WISCELicensingProvider : AssemblyLicenseProvider { }
 }
+
+namespace Miratia.WISCE.Licence
+{
+    public class LicenceProvider : AssemblyLicenseProvider { }
+
+    public class WFTLIC : AssemblyLicenseProvider { }
+
+    public class WMLicenceProvider : AssemblyLicenseProvider { }
+
+    public class WMLicenseProvider : AssemblyLicenseProvider { }
+}

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 
 namespace Miratia.WISCE.UIComponents
@@ -87,7 +88,40 @@ namespace Miratia.WISCE.UIComponents
 		/// </summary>
 		public AmplitudeData()
 		{
+			CalculateOutputLevels();
+		}
 
+		/// <summary>
+		/// Recalculates the output levels before telling the chart that the data has changed.
+		/// </summary>
+		protected override void OnUpdate()
+		{
+			CalculateOutputLevels();
+			base.OnUpdate();
+		}
+
+		/// <summary>
+		/// Samples the curve: flat at KneeOutputLevel above the knee; with Knee2 on, a line from the
+		/// second knee up to the knee and, below the second knee, a unity-slope fall capped at
+		/// knee2TopLevel; the gain (output - input) is then kept between MaxGain and MinGain
+		/// (NgMinGain while the noise gate is on).
+		/// </summary>
+		private void CalculateOutputLevels()
+		{
+			double[] levels = new double[GraphPoints];
+			int minGain = m_NoiseGateEnabled ? m_NgMinGain : m_MinGain;
+			for (int i = 0; i < levels.Length; i++)
+			{
+				double input = GraphMin + (double)(GraphMax - GraphMin) * i / Math.Max(levels.Length - 1, 1);
+				double output = m_KneeOutputLevel;
+				if (m_Knee2OutputEnabled && input < m_Knee2InputLevel)
+					output = Math.Min(m_Knee2OutputLevel + input - m_Knee2InputLevel, m_Knee2TopLevel);
+				else if (m_Knee2OutputEnabled && input < m_KneeInputLevel)
+					output = m_Knee2OutputLevel + (input - m_Knee2InputLevel) * (m_KneeOutputLevel - m_Knee2OutputLevel) / (m_KneeInputLevel - m_Knee2InputLevel);
+				double gain = Math.Max(Math.Min(output - input, Math.Max(minGain, m_MaxGain)), Math.Min(minGain, m_MaxGain));
+				levels[i] = input + gain;
+			}
+			m_OutputLevels = levels;
 		}
 		
 		/// <summary>
@@ -97,7 +131,7 @@ namespace Miratia.WISCE.UIComponents
 		{
 			get
 			{
-				return (0);
+				return (-120);
 			}
 		}
 		/// <summary>
@@ -120,7 +154,7 @@ namespace Miratia.WISCE.UIComponents
 		{
 			get
 			{
-				return (0);
+				return (DefaultGraphPoints);
 			}
 		}
 

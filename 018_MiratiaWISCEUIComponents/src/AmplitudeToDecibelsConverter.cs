@@ -38,7 +38,8 @@ namespace Miratia.WISCE.UIComponents
     /// </summary>
     public double Convert(object value)
     {
-      return 0.0;
+      double amplitude = System.Convert.ToDouble(value);
+      return amplitude == NoValue ? NoValue : 20 * Math.Log10(Math.Max(Math.Abs(amplitude), MinimumAmplitude));
     }
 
     /// <summary>
@@ -46,7 +47,8 @@ namespace Miratia.WISCE.UIComponents
     /// </summary>
     public object ConvertBack(object value)
     {
-      return null;
+      double decibels = System.Convert.ToDouble(value);
+      return decibels == NoValue ? NoValue : Math.Pow(10, decibels / 20);
     }
 
     #endregion

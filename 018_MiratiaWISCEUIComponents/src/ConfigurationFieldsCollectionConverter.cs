@@ -34,9 +34,9 @@ namespace Miratia.WISCE.UIComponents
            System.Globalization.CultureInfo culture,
            object value, System.Type destinationType)
         {
-			// Returning null for every value and type means the designer gets null in place of any
-			// converted text or instance.
-			return null;
+			if (destinationType == typeof(string))
+				return String.Format("{0} configuration(s)", value == null ? 0 : ((Array)value).Length);
+			return base.ConvertTo(context, culture, value, destinationType);
         }
     }
 }

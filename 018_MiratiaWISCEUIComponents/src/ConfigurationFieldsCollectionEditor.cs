@@ -30,9 +30,13 @@ namespace Miratia.WISCE.UIComponents
         /// <returns>New value</returns>
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
-            // The property grid assigns the returned object back to the property, so returning
-            // null replaces the edited collection with null.
-            return null;
+            // The property grid assigns the returned object back to the property, so a cancelled
+            // edit returns the value it was given.
+            using (ConfigurationFieldsCollectionForm form = new ConfigurationFieldsCollectionForm())
+            {
+                form.AddConfigurations(value as Miratia.WISCE.Plugins.ConfigurationFields[] ?? new Miratia.WISCE.Plugins.ConfigurationFields[0]);
+                return form.ShowDialog() == System.Windows.Forms.DialogResult.OK ? form.GetConfigurationFields() : value;
+            }
         }
     }
 }

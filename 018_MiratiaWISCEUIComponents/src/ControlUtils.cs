@@ -34,6 +34,14 @@ namespace Miratia.WISCE.UIComponents
         /// </example>
         public static WISCEPluginControl FindWISCEPluginControl(Control parentControl)
         {
+			if (parentControl is WISCEPluginControl)
+				return ((WISCEPluginControl)parentControl);
+			foreach (Control child in parentControl.Controls)
+			{
+				WISCEPluginControl found = FindWISCEPluginControl(child);
+				if (found != null)
+					return (found);
+			}
 			return (null);
         }
     }

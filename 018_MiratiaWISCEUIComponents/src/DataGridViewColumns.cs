@@ -11,12 +11,12 @@ namespace Miratia.WISCE.UIComponents
     {
         public double Convert(Object value)
         {
-            return 0;
+            return Math.Abs(System.Convert.ToDouble(value));
         }
 
         public Object ConvertBack(Object value)
         {
-            return null;
+            return value;
         }
     }
 
@@ -25,12 +25,12 @@ namespace Miratia.WISCE.UIComponents
 
         public UInt64 Convert(Object value)
         {
-            return 0;
+            return System.Convert.ToUInt64(value);
         }
 
         public Object ConvertBack(Object value)
         {
-            return null;
+            return System.Convert.ToUInt64(value);
         }
 
     }
@@ -39,12 +39,12 @@ namespace Miratia.WISCE.UIComponents
 
         public bool? Convert(Object value)
         {
-            return null;
+            return value == null ? (bool?)null : System.Convert.ToUInt64(value) != 0;
         }
 
         public Object ConvertBack(Object value)
         {
-            return null;
+            return value == null ? null : (Object)(System.Convert.ToBoolean(value) ? 1UL : 0UL);
         }
     }
 
@@ -53,12 +53,12 @@ namespace Miratia.WISCE.UIComponents
 
         public double Convert(Object value)
         {
-            return 0;
+            return System.Convert.ToDouble(value);
         }
 
         public Object ConvertBack(Object value)
         {
-            return null;
+            return System.Convert.ToUInt64(value);
         }
     }
     public class UInt64ToInt32Converter : IFieldConverter<Int32>, IValueConverter
@@ -66,12 +66,12 @@ namespace Miratia.WISCE.UIComponents
 
         public Int32 Convert(Object value)
         {
-            return 0;
+            return unchecked((Int32)System.Convert.ToUInt64(value));
         }
 
         public Object ConvertBack(Object value)
         {
-            return null;
+            return (UInt64)unchecked((UInt32)System.Convert.ToInt32(value));
         }
     }
     /// <summary>
@@ -111,17 +111,38 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public UInt64ToStringConverter(DisplayFormat? valueDisplayFormat)
         {
+            mValueDisplayFormat = valueDisplayFormat;
+        }
+
+        /// <summary>
+        /// Formats a value as hex ('1Ah'), decimal ('26') or binary ('1_1010').
+        /// </summary>
+        internal static string Format(UInt64 value, DisplayFormat format)
+        {
+            if (format == DisplayFormat.DisplayDecimal)
+                return value.ToString();
+            if (format == DisplayFormat.DisplayBinary)
+                return System.Text.RegularExpressions.Regex.Replace(System.Convert.ToString((long)value, 2), "(?<=.)(?=(.{4})+$)", "_");
+            return value.ToString("X") + "h";
         }
 
         #region IValueConverter
         public string Convert(Object value)
         {
-            return null;
+            return value == null ? null : Format(System.Convert.ToUInt64(value), mValueDisplayFormat ?? DefaultDisplayFormat);
         }
 
         public Object ConvertBack(Object value)
         {
-            return null;
+            string text = System.Convert.ToString(value).Trim().Replace("_", "");
+            DisplayFormat format = mValueDisplayFormat ?? DefaultDisplayFormat;
+            if (text.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
+                text = text.Substring(2) + "h";
+            if (text.EndsWith("h", StringComparison.OrdinalIgnoreCase))
+                return UInt64.Parse(text.Substring(0, text.Length - 1), System.Globalization.NumberStyles.HexNumber);
+            if (format == DisplayFormat.DisplayBinary)
+                return System.Convert.ToUInt64(text, 2);
+            return format == DisplayFormat.DisplayHex ? UInt64.Parse(text, System.Globalization.NumberStyles.HexNumber) : UInt64.Parse(text);
         }
         #endregion
 
@@ -143,10 +164,15 @@ namespace Miratia.WISCE.UIComponents
         {
             get
             {
-                return null;
+                return mValueDisplayFormat;
             }
             set
             {
+                mValueDisplayFormat = value;
+                if (DisplayFormatUpdated != null)
+                    DisplayFormatUpdated(this, EventArgs.Empty);
+                if (ConverterUpdated != null)
+                    ConverterUpdated(this, EventArgs.Empty);
             }
         }
 
@@ -163,12 +189,12 @@ namespace Miratia.WISCE.UIComponents
 
         public UInt32 Convert(Object value)
         {
-            return 0;
+            return unchecked((UInt32)System.Convert.ToUInt64(value));
         }
 
         public Object ConvertBack(Object value)
         {
-            return null;
+            return (UInt64)System.Convert.ToUInt32(value);
         }
     }
 

@@ -28,7 +28,7 @@ namespace Miratia.WISCE.UIComponents
     /// </param>
     public static decimal StandardRound(this decimal valueToRound, int numberOfDecimalPlaces)
     {
-      return 0m;
+      return System.Math.Round(valueToRound, numberOfDecimalPlaces, System.MidpointRounding.AwayFromZero);
     }
 
     /// <summary>
@@ -36,7 +36,7 @@ namespace Miratia.WISCE.UIComponents
     /// </summary>
     public static int StandardRound(decimal valueToRound)
     {
-      return 0;
+      return (int)StandardRound(valueToRound, 0);
     }
 
     /// <summary>
@@ -46,7 +46,7 @@ namespace Miratia.WISCE.UIComponents
     /// <param name="resolution">50.0</param>
     public static decimal RoundToNearest(this decimal value, decimal resolution)
     {
-      return 0m;
+      return StandardRound(value / resolution, 0) * resolution;
     }
 
     /// <summary>
@@ -57,7 +57,7 @@ namespace Miratia.WISCE.UIComponents
     /// <param name="max">40.0</param>
     public static decimal ClipToLimits(this decimal value, decimal min, decimal max)
     {
-      return 0m;
+      return System.Math.Min(System.Math.Max(value, min), max);
     }
 
     #endregion

@@ -23,7 +23,7 @@ namespace Miratia.WISCE.UIComponents
     /// </summary>
     public Int32 Convert(object value)
     {
-      return 0;
+      return System.Convert.ToInt32(value);
     }
 
     /// <summary>
@@ -31,7 +31,7 @@ namespace Miratia.WISCE.UIComponents
     /// </summary>
     public object ConvertBack(object value)
     {
-      return null;
+      return System.Convert.ToDouble(value);
     }
 
     #endregion

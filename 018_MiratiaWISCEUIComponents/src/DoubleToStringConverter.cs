@@ -23,7 +23,7 @@ namespace Miratia.WISCE.UIComponents
     /// </summary>
     public String Convert(Object value)
     {
-      return null;
+      return value == null ? null : System.Convert.ToDouble(value).ToString();
     }
 
     /// <summary>
@@ -31,7 +31,7 @@ namespace Miratia.WISCE.UIComponents
     /// </summary>
     public Object ConvertBack(Object value)
     {
-      return null;
+      return Double.Parse(value.ToString());
     }
   }
 

@@ -32,9 +32,12 @@ namespace Miratia.WISCE.UIComponents
             return true;
         }
 
+        /// <summary>
+        /// The display types a FieldLabel shows.
+        /// </summary>
         public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
         {
-            return null;
+            return new StandardValuesCollection(new string[] { "UserValue", "Web", "Value", "Name", "Descript", "Alarm", "Global", "Nominal", "Summary", "Extra", "Text", "WorstCase" });
         }
     }
 }

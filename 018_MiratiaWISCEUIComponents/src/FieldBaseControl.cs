@@ -54,6 +54,7 @@ namespace Miratia.WISCE.UIComponents
             // before the control builds itself. GC.KeepAlive keeps the read from being dropped as
             // unused.
             GC.KeepAlive(Miratia_DependencyLicense.License);
+            _enableValueChange = true;
             InitializeComponent();
         }
 
@@ -67,10 +68,12 @@ namespace Miratia.WISCE.UIComponents
         {
             get
             {
-                return null;
+                return _pluginControl;
             }
             set
             {
+                _pluginControl = value;
+                Connect();
             }
         }
 
@@ -84,10 +87,18 @@ namespace Miratia.WISCE.UIComponents
         {
             get
             {
-                return null;
+                return m_dataSource;
             }
             set
             {
+                if (m_dataSource != null)
+                    m_dataSource.ValueChange -= DataSource_ValueChange;
+                m_dataSource = value;
+                if (m_dataSource != null)
+                {
+                    m_dataSource.ValueChange += DataSource_ValueChange;
+                    DataSource_ValueChange(this, m_dataSource);
+                }
             }
         }
 
@@ -99,10 +110,12 @@ namespace Miratia.WISCE.UIComponents
         {
             get 
             {
-                return null;
+                return m_fieldName;
             }
             set
             {
+                m_fieldName = value;
+                Connect();
             }
         }
 
@@ -118,10 +131,13 @@ namespace Miratia.WISCE.UIComponents
             // through it.
             get
             {
-                return true;
+                return _enableValueChange;
             }
             set
             {
+                _enableValueChange = value;
+                if (m_dataSource != null)
+                    m_dataSource.ValueChangeEnabled = value;
             }
         }
 
@@ -135,10 +151,13 @@ namespace Miratia.WISCE.UIComponents
             // gives about two polls a second.
             get
             {
-                return 0;
+                return _pollingPeriod;
             }
             set
             {
+                _pollingPeriod = value;
+                if (m_dataSource != null)
+                    m_dataSource.PollingInterval = value;
             }
         }
 
@@ -152,10 +171,13 @@ namespace Miratia.WISCE.UIComponents
             // when polling is turned on.
             get
             {
-                return true;
+                return _polling;
             }
             set
             {
+                _polling = value;
+                if (m_dataSource != null)
+                    m_dataSource.Polling = value;
             }
         }
 
@@ -169,10 +191,13 @@ namespace Miratia.WISCE.UIComponents
             // false, only changed values are reported.
             get
             {
-                return true;
+                return _notifyUnchanged;
             }
             set
             {
+                _notifyUnchanged = value;
+                if (m_dataSource != null)
+                    m_dataSource.PollNotifyUnchanged = value;
             }
         }
 
@@ -181,11 +206,30 @@ namespace Miratia.WISCE.UIComponents
         protected abstract IFieldDataSource<T> NewDataSource();
 
         /// <summary>
+        /// Creates the data source of the field once both the plugin control and the field are known.
+        /// </summary>
+        private void Connect()
+        {
+            if (_pluginControl == null || m_fieldName == null)
+                return;
+            IFieldDataSource<T> dataSource = NewDataSource();
+            dataSource.PluginControl = _pluginControl;
+            dataSource.Field = m_fieldName;
+            dataSource.PollingInterval = _pollingPeriod;
+            dataSource.Polling = _polling;
+            dataSource.PollNotifyUnchanged = _notifyUnchanged;
+            dataSource.ValueChangeEnabled = _enableValueChange;
+            DataSource = dataSource;
+        }
+
+        /// <summary>
         /// Set the error in the control.
         /// </summary>
         /// <param name="value">The string to display.</param>
         public void SetError(string value)
         {
+            if (_pluginControl != null)
+                _pluginControl.PluginErrorProvider.SetError(this, value ?? "");
         }
 
         /// <summary>
@@ -212,6 +256,7 @@ namespace Miratia.WISCE.UIComponents
 
         private void InitializeComponent()
         {
+            components = new Container();
         }
     }
 }

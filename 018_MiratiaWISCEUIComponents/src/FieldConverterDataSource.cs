@@ -63,6 +63,10 @@ namespace Miratia.WISCE.UIComponents
             valueChangeEnabled = true;
             source.ValueChange += Source_ValueChange;
             source.SetError += sender => Source_SetError(sender as string);
+            if (source is IValueDisplayProvider)
+                ((IValueDisplayProvider)source).DisplayFormatUpdated += Source_DisplayFormatUpdated;
+            if (converter is IDynamicValueConverter)
+                ((IDynamicValueConverter)converter).ConverterUpdated += Converter_Changed;
         }
 
         #region Properties
@@ -72,8 +76,6 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public WISCEPluginControl PluginControl
         {
-            // PluginControl, DataRegion, Field and Converter all return null from their getters,
-            // so callers reading them must handle null.
             get { return source.PluginControl; }
             set { source.PluginControl = value; }
         }
@@ -204,8 +206,14 @@ namespace Miratia.WISCE.UIComponents
         {
             // Null here means no per-source format is set, and the tool-wide display format
             // applies, as the attribute description states.
-            get;
-            set;
+            get { return source is IValueDisplayProvider ? ((IValueDisplayProvider)source).ValueDisplayFormat : null; }
+            set
+            {
+                if (converter is IValueDisplayProvider)
+                    ((IValueDisplayProvider)converter).ValueDisplayFormat = value;
+                if (source is IValueDisplayProvider)
+                    ((IValueDisplayProvider)source).ValueDisplayFormat = value;
+            }
         }
 
         #endregion
@@ -272,10 +280,14 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         private void Source_DisplayFormatUpdated(Object sender, EventArgs e)
         {
+            EventHandler handler = DisplayFormatUpdated;
+            if (handler != null)
+                handler(this, e);
         }
 
         private void Converter_Changed(Object sender, EventArgs e)
         {
+            Source_ValueChange(sender, this);
         }
 
         /// <summary>

@@ -206,12 +206,7 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public String GetDisplayValue(DisplayFormat format)
         {
-            ulong value = GetValue();
-            if (format == DisplayFormat.DisplayDecimal)
-                return value.ToString();
-            if (format == DisplayFormat.DisplayBinary)
-                return System.Text.RegularExpressions.Regex.Replace(Convert.ToString((long)value, 2), "(?<=.)(?=(.{4})+$)", "_");
-            return value.ToString("X") + "h";
+            return UInt64ToStringConverter.Format(GetValue(), format);
         }
 
         /// <summary>
@@ -263,9 +258,7 @@ namespace Miratia.WISCE.UIComponents
         /// <returns>The parameter used to initialize the named property or null if the property does not exist.</returns>
         public String GetPropertyValue(String propertyName)
         {
-            System.Reflection.PropertyInfo property = typeof(IDataElement).GetProperty(propertyName ?? "");
-            object value = property == null || DataElement == null ? null : property.GetValue(DataElement, null);
-            return value == null ? null : value.ToString();
+            return DataElement == null ? null : GetElementProperty(DataElement, propertyName);
         }
 
         #endregion

@@ -433,6 +433,16 @@ namespace Miratia.WISCE.UIComponents
         }
 
         /// <summary>
+        /// Gets the named property of a data element as text, or null if the property does not exist
+        /// </summary>
+        protected static string GetElementProperty(IDataElement element, string propertyName)
+        {
+            System.Reflection.PropertyInfo property = typeof(IDataElement).GetProperty(propertyName ?? "");
+            object value = property == null ? null : property.GetValue(element, null);
+            return value == null ? null : value.ToString();
+        }
+
+        /// <summary>
         /// The converter from the raw field value to a control's value type
         /// </summary>
         internal static IFieldConverter<T> DefaultConverter<T>()

@@ -49,6 +49,7 @@ namespace Miratia.WISCE.UIComponents
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public FixedPointToDoubleConverter(Boolean isSigned, int numberOfIntegerBits, int numberOfFractionalBits)
     {   
+      SetFixedPointType(isSigned, numberOfIntegerBits, numberOfFractionalBits);
     }
 
     #endregion
@@ -61,8 +62,8 @@ namespace Miratia.WISCE.UIComponents
     /// </summary>
     public Boolean IsSigned
     {
-      get { return true; }
-      set { }
+      get { return isSigned; }
+      set { SetFixedPointType(value, numberOfIntegerBits, numberOfFractionalBits); }
     }
 
     /// <summary>
@@ -73,10 +74,10 @@ namespace Miratia.WISCE.UIComponents
     {
       get
       {
-        return 0;
+        return numberOfIntegerBits;
       }
 
-      set { }
+      set { SetFixedPointType(isSigned, value, numberOfFractionalBits); }
     }
 
     /// <summary>
@@ -92,10 +93,18 @@ namespace Miratia.WISCE.UIComponents
     {
       get
       {
-        return 0;
+        return numberOfFractionalBits;
       }
 
-      set { }
+      set { SetFixedPointType(isSigned, numberOfIntegerBits, value); }
+    }
+
+    /// <summary>
+    /// The number of bits of a raw value: the sign bit (when signed), integer and fractional bits.
+    /// </summary>
+    private int TotalBits
+    {
+      get { return (isSigned ? 1 : 0) + numberOfIntegerBits + numberOfFractionalBits; }
     }
 
     #endregion
@@ -105,7 +114,10 @@ namespace Miratia.WISCE.UIComponents
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void SetFixedPointType(bool signed, int integerBits, int fractionalBits)
     {
-
+      isSigned = signed;
+      numberOfIntegerBits = integerBits;
+      numberOfFractionalBits = fractionalBits;
+      fixedPointType = new FixedPointType(signed, integerBits, fractionalBits);
     }
 
     #endregion
@@ -117,7 +129,14 @@ namespace Miratia.WISCE.UIComponents
     /// </summary>
     public Double Convert(Object value)
     {
-      return 0.0;
+      long fixedPoint = value is UInt64 ? unchecked((long)(UInt64)value) : System.Convert.ToInt64(value);
+      if (TotalBits < 64)
+      {
+        fixedPoint &= (1L << TotalBits) - 1;
+        if (isSigned && (fixedPoint >> (TotalBits - 1)) != 0)
+          fixedPoint -= 1L << TotalBits;
+      }
+      return (Double)fixedPointType.FixedPointToDecimal(fixedPoint);
     }
 
     /// <summary>
@@ -125,7 +144,9 @@ namespace Miratia.WISCE.UIComponents
     /// </summary>
     public Object ConvertBack(Object value)
     {
-      return null;
+      long fixedPoint = fixedPointType.DecimalToFixedPointClipped(System.Convert.ToDecimal(value));
+      UInt64 raw = unchecked((UInt64)fixedPoint);
+      return TotalBits < 64 ? raw & ((1UL << TotalBits) - 1) : raw;
     }
 
     #endregion

@@ -51,6 +51,10 @@ namespace Miratia.WISCE.UIComponents
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public FixedPointType(bool isSigned, int numberOfIntegerBits, int numberOfFractionalBits)
     {
+      IsSigned = isSigned;
+      NumberOfIntegerBits = numberOfIntegerBits;
+      NumberOfFractionalBits = numberOfFractionalBits;
+      CalculateLimits();
     }
 
     #endregion
@@ -126,7 +130,7 @@ namespace Miratia.WISCE.UIComponents
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static bool operator ==(FixedPointType left, FixedPointType right)
     {
-      return true;
+      return ReferenceEquals(left, null) ? ReferenceEquals(right, null) : left.Equals(right);
     }
 
     /// <summary>
@@ -136,7 +140,7 @@ namespace Miratia.WISCE.UIComponents
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static bool operator !=(FixedPointType left, FixedPointType right)
     {
-      return true;
+      return !(left == right);
     }
 
     #endregion
@@ -148,7 +152,7 @@ namespace Miratia.WISCE.UIComponents
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public long DecimalToFixedPoint(decimal valueToConvertToFixedPointInteger)
     {
-      return 0L;
+      return (long)(valueToConvertToFixedPointInteger * Modulus).StandardRound(0);
     }
 
     /// <summary>
@@ -158,7 +162,7 @@ namespace Miratia.WISCE.UIComponents
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public long DecimalToFixedPointClipped(decimal valueToConvertToFixedPointInteger)
     {
-      return 0L;
+      return DecimalToFixedPoint(valueToConvertToFixedPointInteger.ClipToLimits(MinimumDecimal, MaximumDecimal));
     }
 
     /// <summary>
@@ -171,7 +175,7 @@ namespace Miratia.WISCE.UIComponents
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public decimal FixedPointToDecimal(long fixedPointValueToConvert)
     {
-      return 0m;
+      return fixedPointValueToConvert / Modulus;
     }
 
     #region Overriden Methods
@@ -182,7 +186,8 @@ namespace Miratia.WISCE.UIComponents
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public bool Equals(FixedPointType other)
     {
-      return true;
+      return !ReferenceEquals(other, null) && IsSigned == other.IsSigned
+        && NumberOfIntegerBits == other.NumberOfIntegerBits && NumberOfFractionalBits == other.NumberOfFractionalBits;
     }
 
     /// <summary>
@@ -191,7 +196,7 @@ namespace Miratia.WISCE.UIComponents
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override bool Equals(object obj)
     {
-      return true;
+      return Equals(obj as FixedPointType);
     }
 
     /// <summary>
@@ -200,7 +205,7 @@ namespace Miratia.WISCE.UIComponents
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override int GetHashCode()
     {
-      return 0;
+      return (IsSigned ? 1 : 0) ^ (NumberOfIntegerBits << 1) ^ (NumberOfFractionalBits << 8);
     }
 
     /// <summary>
@@ -209,7 +214,7 @@ namespace Miratia.WISCE.UIComponents
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override string ToString()
     {
-      return null;
+      return String.Format("{0}{1}.{2}", IsSigned ? "S" : "U", NumberOfIntegerBits, NumberOfFractionalBits);
     }
     #endregion
 
@@ -218,12 +223,23 @@ namespace Miratia.WISCE.UIComponents
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private static decimal GetScaleFactor(int numberOfBits)
     {
-      return 0m;
+      decimal factor = 1m;
+      for (int bit = 0; bit < numberOfBits; bit++)
+        factor *= 2;
+      return factor;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void CalculateLimits()
     {
+      int valueBits = NumberOfIntegerBits + NumberOfFractionalBits;
+      Modulus = GetScaleFactor(NumberOfFractionalBits);
+      Resolution = 1m / Modulus;
+      MaximumFixedPoint = (long)(GetScaleFactor(valueBits) - 1);
+      MinimumFixedPoint = IsSigned ? -(long)GetScaleFactor(valueBits) : 0;
+      MaximumDecimal = MaximumFixedPoint / Modulus;
+      MinimumDecimal = MinimumFixedPoint / Modulus;
+      HexFormatString = "X" + (valueBits + (IsSigned ? 4 : 3)) / 4;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -27,16 +27,15 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public event InvalidValue<double> Invalid
         {
-            // Handlers passed to add are not combined into _invalid, so they are never called from
-            // this class.
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
+                _invalid += value;
             }
-            // Remove does nothing, so removing a handler that was never added is harmless.
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
+                _invalid -= value;
             }
         }
         #endregion
@@ -63,7 +62,8 @@ namespace Miratia.WISCE.UIComponents
         [MethodImpl(MethodImplOptions.NoInlining)]
         public MinMaxDoubleValidator(double? min, double? max)
         {
-            //do nothing
+            _min = min;
+            _max = max;
         }
         #endregion
 
@@ -77,16 +77,13 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public double? Min
         {
-            // The getter does not read _min.
             get
             {
-                // Null means no lower limit, so the bound is reported as open whatever was set or
-                // passed to the constructor.
-                return null;
+                return _min;
             }
-            // The assigned value is not stored in _min.
             set
             {
+                _min = value;
             }
         }
 
@@ -95,14 +92,13 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public double? Max
         {
-            // The getter does not read _max.
             get
             {
-                // Null means no upper limit.
-                return null;
+                return _max;
             }
             set
             {
+                _max = value;
             }
         }
         #endregion
@@ -121,9 +117,10 @@ namespace Miratia.WISCE.UIComponents
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Validate(object caller, IBaseDataSource dataSource, double value)
         {
-            // Every double passes, including NaN and the infinities, because neither Min nor Max
-            // is consulted here and the Invalid event is not raised.
-            return true;
+            bool valid = (!_min.HasValue || value >= _min.Value) && (!_max.HasValue || value <= _max.Value);
+            if (!valid && _invalid != null)
+                _invalid(caller, dataSource, value);
+            return valid;
         }
         #endregion
 

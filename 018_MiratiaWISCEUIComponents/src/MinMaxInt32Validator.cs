@@ -27,15 +27,15 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public event InvalidValue<int> Invalid
         {
-            // Handlers passed to add are not stored in _invalid.
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
+                _invalid += value;
             }
-            // Remove does nothing, so it is harmless for handlers that were never added.
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
+                _invalid -= value;
             }
         }
         #endregion
@@ -62,7 +62,8 @@ namespace Miratia.WISCE.UIComponents
         [MethodImpl(MethodImplOptions.NoInlining)]
         public MinMaxInt32Validator(int? min, int? max)
         {
-            //do nothing
+            _min = min;
+            _max = max;
         }
         #endregion
 
@@ -76,16 +77,13 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public int? Min
         {
-            // The getter does not read _min.
             get
             {
-                // Null means no lower limit, even after a value is set or given to the
-                // constructor.
-                return null;
+                return _min;
             }
-            // The assigned value is discarded.
             set
             {
+                _min = value;
             }
         }
 
@@ -94,15 +92,13 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public int? Max
         {
-            // The getter does not read _max.
             get
             {
-                // Null means no upper limit.
-                return null;
+                return _max;
             }
-            // The assigned value is discarded.
             set
             {
+                _max = value;
             }
         }
         #endregion
@@ -121,9 +117,10 @@ namespace Miratia.WISCE.UIComponents
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Validate(object caller, IBaseDataSource dataSource, int value)
         {
-            // Every int passes, including int.MinValue and int.MaxValue, because the limits are
-            // not checked and the Invalid event is not raised.
-            return true;
+            bool valid = (!_min.HasValue || value >= _min.Value) && (!_max.HasValue || value <= _max.Value);
+            if (!valid && _invalid != null)
+                _invalid(caller, dataSource, value);
+            return valid;
         }
         #endregion
 

@@ -27,10 +27,6 @@ namespace Miratia.WISCE.UIComponents
         /// applies in that case.
         /// </summary>
         private DisplayFormat? m_DisplayFormatOverride = null;
-        /// <summary>
-        /// This is separate from the FieldCount property, whose getter always returns 0 and whose
-        /// setter discards the value.
-        /// </summary>
         private int _fieldCount = 0;
 
         // Events
@@ -48,6 +44,8 @@ namespace Miratia.WISCE.UIComponents
         public MultiFieldDataSource()
             : base()
         {
+            m_pFields = new List<String>();
+            m_elements = new List<IDataElement>();
         }
 
         /// <summary>
@@ -55,9 +53,7 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public String[] Fields
         {
-            // This always returns null, even when fields exist, so callers must handle null rather
-            // than an empty array.
-            get { return null; }
+            get { return m_pFields.ToArray(); }
         }
 
         /// <summary>
@@ -65,18 +61,15 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public Int32 FieldCount
         {
-            // This always reports 0 fields. Loops that use it as a bound never run.
-            get { return 0; }
-            // Assigned counts are discarded, so reading FieldCount after a set still gives 0.
-            set { }
+            get { return _fieldCount; }
+            set { _fieldCount = value; }
         }
 		/// <summary>
 		/// Gets the actual data region elements for these fields
 		/// </summary>
 		public List<IDataElement> DataElements
 		{
-			// This always returns null, so enumerating the result without a null check throws.
-			get { return null; }
+			get { return m_elements; }
 		}
 
         /// <summary>
@@ -102,6 +95,12 @@ namespace Miratia.WISCE.UIComponents
 		/// <param name="index">The index</param>
 		public void AddWatch(string name, ref Int32 index)
 		{
+			m_pFields.Add(name);
+			m_elements.Add(DataRegion == null ? null : DataRegion.GetElement(name));
+			index = m_pFields.Count - 1;
+			_fieldCount = m_pFields.Count;
+			if (Watcher != null && m_elements[index] != null)
+				Watcher.Register(m_elements[index], this, PollingInterval, Polling, PollNotifyUnchanged);
 		}
 
 		/// <summary>
@@ -109,6 +108,10 @@ namespace Miratia.WISCE.UIComponents
 		/// </summary>
 		protected override void WatchElements()
 		{
+			m_elements = m_pFields.ConvertAll(name => DataRegion.GetElement(name));
+			foreach (IDataElement element in m_elements)
+				if (element != null)
+					Watcher.Register(element, this, PollingInterval, Polling, PollNotifyUnchanged);
 		} // ProcessWatchElement
 
         #region IMultiFieldDataSource implementation
@@ -118,8 +121,7 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public ulong[] GetValues()
         {
-            // This returns null rather than an empty array, so callers must check before indexing.
-            return null;
+            return m_elements.ConvertAll(element => element == null ? 0 : element.UserValue).ToArray();
         } // Values
 
         /// <summary>
@@ -127,8 +129,7 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public ulong[] ReadValues()
         {
-            // This matches GetValues in also returning null.
-            return null;
+            return m_elements.ConvertAll(element => element == null ? 0 : element.Read()).ToArray();
         } // Values
 
         /// <summary>
@@ -137,6 +138,15 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="values">Values to set</param>
 		public void SetValues(Object[] values)
 		{
+			ulong[] newValues = Array.ConvertAll(values, value => Convert.ToUInt64(value));
+			ValidateMultiFieldEventHandler<ulong> validate = ValidateMultiField;
+			if (validate != null && !validate(this, this, newValues))
+				return;
+			for (int index = 0; index < newValues.Length && index < m_elements.Count; index++)
+				if (m_elements[index] != null)
+					m_elements[index].UserValue = newValues[index];
+			WriteValues();
+			UpdateValue(this);
 		} // Set Values
 
         /// <summary>
@@ -144,6 +154,9 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public void WriteValues()
         {
+            foreach (IDataElement element in m_elements)
+                if (element != null)
+                    element.Write();
         }
 
 		#endregion
@@ -155,8 +168,7 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="index">The index.</param>
         public string GetPropertyValue(string propertyName, int index)
         {
-            // This returns null for every property name and index, including unknown ones.
-            return null;
+            return index < 0 || index >= m_elements.Count || m_elements[index] == null ? null : GetElementProperty(m_elements[index], propertyName);
         }
     } // MultiField
 
@@ -205,21 +217,27 @@ namespace Miratia.WISCE.UIComponents
 		/// </summary>
 		private void ProcessValueChange(object e, IBaseDataSource s)
 		{
+			if (ValueChange != null)
+				ValueChange(e, this);
 		} // ValueChanged
 
 		// Do error handler
 		private void OnDoError(string e)
 		{
+			ReportError(e);
 		} // OnDoError
 
         // Display Format Updated
         void m_pDataStore_DisplayFormatUpdated(object sender, EventArgs e)
         {
+            if (DisplayFormatUpdated != null)
+                DisplayFormatUpdated(this, e);
         } // Display Format Updated
 
         // Source changed
         void OnSourceChanged(object sender, EventArgs e)
         {
+            ProcessValueChange(sender, source);
         } // Source changed
 
         /// <summary>
@@ -229,14 +247,12 @@ namespace Miratia.WISCE.UIComponents
         Category("WISCE™"), Description("The format to use when getting the 'UserValue' property. If left unset, uses WISCE™'s setting.")]
         public DisplayFormat? ValueDisplayFormat
         {
-            // The getter always yields null, meaning no override. An assigned format is not kept,
-            // so a read after a set still returns null.
-            get { return null; }
+            get { return source is IValueDisplayProvider ? ((IValueDisplayProvider)source).ValueDisplayFormat : null; }
             set
             {
-                // The value is discarded, but subscribers are still notified on every assignment.
-                // Handlers that re-read the format will get null.
-                if (DisplayFormatUpdated != null)
+                if (source is IValueDisplayProvider)
+                    ((IValueDisplayProvider)source).ValueDisplayFormat = value;
+                else if (DisplayFormatUpdated != null)
                     DisplayFormatUpdated(this, new EventArgs());
 
             }
@@ -251,6 +267,14 @@ namespace Miratia.WISCE.UIComponents
         public MultiFieldConverterDataSource(IMultiFieldDataSource<S> source, IValueConverter converter)
 			: base()
 		{
+			this.source = source;
+			pConverter = converter;
+			source.ValueChange += ProcessValueChange;
+			source.SetError += sender => OnDoError(sender as string);
+			if (source is IValueDisplayProvider)
+				((IValueDisplayProvider)source).DisplayFormatUpdated += m_pDataStore_DisplayFormatUpdated;
+			if (converter is IDynamicValueConverter)
+				((IDynamicValueConverter)converter).ConverterUpdated += OnSourceChanged;
 		}
 		#endregion
 
@@ -258,24 +282,24 @@ namespace Miratia.WISCE.UIComponents
 		/// <summary>
 		/// The WISCE™ plugin this uses
 		/// </summary>
-		public WISCEPluginControl PluginControl { get { return null; } set { } }
+		public WISCEPluginControl PluginControl { get { return source.PluginControl; } set { source.PluginControl = value; } }
 		/// <summary>
 		/// The region to watch
 		/// </summary>
-		public Miratia.WISCE.Common.ICore.IDataRegion DataRegion { get { return null; } set { } }
+		public Miratia.WISCE.Common.ICore.IDataRegion DataRegion { get { return source.DataRegion; } set { source.DataRegion = value; } }
 		/// <summary>
 		/// Returns the names of the fields
 		/// </summary>
-		public String[] Fields { get { return null; } }
+		public String[] Fields { get { return source.Fields; } }
         /// <summary>
         /// Returns the number of fields available
         /// </summary>
-		public Int32 FieldCount { get { return 0; } set { ;} }
+		public Int32 FieldCount { get { return source.FieldCount; } set { source.FieldCount = value; } }
 
 		/// <summary>
 		/// The converter to use
 		/// </summary>
-		public IValueConverter Converter { get { return null; } set { } }
+		public IValueConverter Converter { get { return pConverter; } set { pConverter = value; } }
 
 		#endregion
 
@@ -285,33 +309,50 @@ namespace Miratia.WISCE.UIComponents
 		/// </summary>
 		/// <param name="name">Name of the field</param>
 		/// <param name="fieldIndexORCount">The field index or count</param>
-		public void AddWatch(string name, ref int fieldIndexORCount) { }
+		public void AddWatch(string name, ref int fieldIndexORCount) { source.AddWatch(name, ref fieldIndexORCount); _watchesPresent = true; }
 		/// <summary>
 		/// Gets the value as 'not converted'
 		/// </summary>
 		/// <returns>The current datasource values</returns>
-		public T[] GetValues() { return default(T[]); }
+		public T[] GetValues() { return Convert(source.GetValues()); }
 		/// <summary>
 		/// Reads the values as 'not converted'
 		/// </summary>
 		/// <returns>Values</returns>
-		public T[] ReadValues() { return default(T[]); }
+		public T[] ReadValues() { return Convert(source.ReadValues()); }
 		/// <summary>
 		/// Sets the source type's values
 		/// </summary>
 		/// <param name="values">Values to set</param>
-		public void SetValues(Object[] values){}
+		public void SetValues(Object[] values)
+		{
+			if (ValidateMultiField != null && !ValidateMultiField(this, this, Array.ConvertAll(values, value => (T)value)))
+				return;
+			IMultiFieldConverter<T> multiConverter = pConverter as IMultiFieldConverter<T>;
+			source.SetValues(multiConverter != null ? multiConverter.ConvertBack(values) : Array.ConvertAll(values, ((IFieldConverter<T>)pConverter).ConvertBack));
+		}
+
+		/// <summary>
+		/// Converts the source's values, one by one or as a whole as the converter takes them
+		/// </summary>
+		private T[] Convert(S[] values)
+		{
+			IMultiFieldConverter<T> multiConverter = pConverter as IMultiFieldConverter<T>;
+			if (values == null || multiConverter != null)
+				return values == null ? null : multiConverter.Convert(Array.ConvertAll(values, value => (object)value));
+			return Array.ConvertAll(values, value => ((IFieldConverter<T>)pConverter).Convert(value));
+		}
 		/// <summary>
 		/// Writes the values back to the data base
 		/// </summary>
-		public void WriteValues() { }
+		public void WriteValues() { source.WriteValues(); }
 		#endregion
 
 		#region Event handling ---------------------------------
 		/// <summary>
 		/// Handle value change event
 		/// </summary>
-		public bool ValueChangeEnabled { get { return true; } set { } }
+		public bool ValueChangeEnabled { get { return source.ValueChangeEnabled; } set { source.ValueChangeEnabled = value; } }
 		#endregion
 
 		#region Error reporting --------------------------------
@@ -321,6 +362,8 @@ namespace Miratia.WISCE.UIComponents
 		/// <param name="value">Error message</param>
 		public void ReportError(string value)
 		{
+			if (SetError != null)
+				SetError(value);
 		} // ReportError
 		#endregion
 
@@ -331,11 +374,8 @@ namespace Miratia.WISCE.UIComponents
 		/// </summary>
 		public bool Polling
 		{
-			// Polling always reads as true, whatever was assigned.
-			get { return true; }
-			// The assigned value is ignored, so polling cannot be switched off through this
-			// property.
-			set { }
+			get { return source.Polling; }
+			set { source.Polling = value; }
 		} // Polling
 
 		/// <summary>
@@ -343,10 +383,8 @@ namespace Miratia.WISCE.UIComponents
 		/// </summary>
 		public bool PollNotifyUnchanged
 		{
-			// This always reports that unchanged values are notified.
-			get { return true; }
-			// Assignments have no effect on the reported value.
-			set { }
+			get { return source.PollNotifyUnchanged; }
+			set { source.PollNotifyUnchanged = value; }
 		} // PollNotifyUnchanged
 
 		/// <summary>
@@ -354,8 +392,7 @@ namespace Miratia.WISCE.UIComponents
 		/// </summary>
 		public PollingState PollingStatus
 		{
-			// This is the default PollingState value, the same on every read.
-			get { return default(PollingState); }
+			get { return source.PollingStatus; }
 		} // PollingStatus
 
 		#endregion
@@ -364,7 +401,7 @@ namespace Miratia.WISCE.UIComponents
 		/// <summary>
 		/// The polling interval to use
 		/// </summary>
-		public int PollingInterval { get { return 0; } set { } }
+		public int PollingInterval { get { return source.PollingInterval; } set { source.PollingInterval = value; } }
 		#endregion
 
         /// <summary>
@@ -374,8 +411,7 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="index">The index.</param>
         public string GetPropertyValue(string propertyName, int index)
         {
-            // This returns null for any property name and index.
-            return null;
+            return source.GetPropertyValue(propertyName, index);
         }
     }
 }

@@ -53,6 +53,7 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="startFieldName">The name of the first field in the field block to read and write.</param>
         /// <param name="fieldCount">The number of fields in the field block to read and write.</param>
         public MultiFieldBlockDataSource(WISCEPluginControl pluginControl, String startFieldName, Int32 fieldCount)
+            : this(pluginControl, null, startFieldName, fieldCount, null)
         {
         }
 
@@ -64,6 +65,7 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="fieldCount">The number of fields in the field block to read and write.</param>
         /// <param name="DataSource_ValueChange">The event handler to handle the value change of this data source.</param>
         public MultiFieldBlockDataSource(WISCEPluginControl pluginControl, String startFieldName, Int32 fieldCount, ValueChangeEventHandler<ulong> DataSource_ValueChange)
+            : this(pluginControl, null, startFieldName, fieldCount, DataSource_ValueChange)
         {            
         }
 
@@ -75,6 +77,7 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="startFieldName">The name of the first field in the field block to read and write.</param>
         /// <param name="fieldCount">The number of fields in the field block to read and write.</param>
         public MultiFieldBlockDataSource(WISCEPluginControl pluginControl, IDataRegion region, String startFieldName, Int32 fieldCount)
+            : this(pluginControl, region, startFieldName, fieldCount, null)
         {
         }
 
@@ -88,6 +91,12 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="DataSource_ValueChange">The event handler to handle the value change of this data source.</param>
         public MultiFieldBlockDataSource(WISCEPluginControl pluginControl, IDataRegion region, String startFieldName, Int32 fieldCount, ValueChangeEventHandler<ulong> DataSource_ValueChange)
         {            
+            this.startFieldName = startFieldName;
+            this.fieldCount = fieldCount;
+            if (DataSource_ValueChange != null)
+                ValueChange += DataSource_ValueChange;
+            DataRegion = region;
+            PluginControl = pluginControl;
         }
 
         #region Properties
@@ -98,7 +107,7 @@ namespace Miratia.WISCE.UIComponents
         [Category("WISCE™"), Browsable(true)]
         public String[] Fields
         {
-            get;
+            get { return DataElements == null ? null : DataElements.ConvertAll(element => element.Name).ToArray(); }
         }
 
         /// <summary>
@@ -107,8 +116,8 @@ namespace Miratia.WISCE.UIComponents
         [Category("WISCE™"), Browsable(true)]
         public Int32 FieldCount
         {
-            get { return 0; }
-            set { }
+            get { return fieldCount; }
+            set { AddWatch(startFieldName, ref value); }
         }
 
         /// <summary>
@@ -117,7 +126,17 @@ namespace Miratia.WISCE.UIComponents
         [Browsable(false)]
         public List<IDataElement> DataElements
         {
-            get;
+            get
+            {
+                IDataElementCollection elements = dataElements != null || startFieldName == null || DataRegion == null ? null : DataRegion.GetElements(startFieldName, fieldCount);
+                if (elements != null)
+                {
+                    dataElements = new List<IDataElement>();
+                    foreach (IDataElement element in elements)
+                        dataElements.Add(element);
+                }
+                return dataElements;
+            }
         }
 
         /// <summary>
@@ -141,6 +160,12 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="fieldCount">The number of fields that must be watched.</param>
         public void AddWatch(String name, ref Int32 fieldCount)
         {
+            startFieldName = name;
+            this.fieldCount = fieldCount;
+            dataElements = null;
+            Connect();
+            if (DataElements != null)
+                fieldCount = this.fieldCount = dataElements.Count;
         }
 
         /// <summary>
@@ -149,7 +174,7 @@ namespace Miratia.WISCE.UIComponents
         /// <returns>The value of the fields within the data region.</returns>
         public ulong[] GetValues()
         {
-            return default(ulong[]);
+            return DataElements == null ? new ulong[0] : dataElements.ConvertAll(element => element.UserValue).ToArray();
         }
 
         /// <summary>
@@ -157,7 +182,7 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public ulong[] ReadValues()
         {
-            return default(ulong[]);
+            return DataElements == null ? new ulong[0] : dataElements.ConvertAll(element => element.Read()).ToArray();
         }
 
         /// <summary>
@@ -166,6 +191,14 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public void SetValues(object[] values)
         {            
+            ulong[] newValues = Array.ConvertAll(values, value => Convert.ToUInt64(value));
+            ValidateMultiFieldEventHandler<ulong> validate = ValidateMultiField;
+            if (DataElements == null || (validate != null && !validate(this, this, newValues)))
+                return;
+            for (int index = 0; index < newValues.Length && index < dataElements.Count; index++)
+                dataElements[index].UserValue = newValues[index];
+            WriteValues();
+            UpdateValue(this);
         }
 
         /// <summary>
@@ -173,6 +206,8 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         public void WriteValues()
         {
+            if (DataElements != null)
+                dataElements.ForEach(element => element.Write());
         }
 
         /// <summary>
@@ -180,6 +215,8 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         protected override void WatchElements()
         {
+            if (DataElements != null && dataElements.Count > 0)
+                Watcher.RegisterBlock(dataElements[0], dataElements.Count, this, PollingInterval, Polling, PollNotifyUnchanged);
         }
 
         /// <summary>
@@ -189,7 +226,7 @@ namespace Miratia.WISCE.UIComponents
         /// <returns>The parameter used to initialize the named property or null if the property does not exist.</returns>
         public String GetPropertyValue(String propertyName, Int32 index)
         {
-            return default(String);
+            return DataElements == null || index < 0 || index >= dataElements.Count ? null : GetElementProperty(dataElements[index], propertyName);
         }
 
         #endregion

@@ -1,6 +1,7 @@
 #region Using Directives
 
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Text;
@@ -98,6 +99,13 @@ namespace Miratia.WISCE.UIComponents
         private bool hasSelectedY;
         private bool errorSet;
         private StringBuilder errorMessages;
+        private bool pollNotifyUnchanged;
+        private bool xAxisLogarithmic;
+        private bool yAxisLogarithmic;
+        /// <summary>
+        /// The data source of each entry of DataSources, in the same order.
+        /// </summary>
+        private List<IMultiFieldDataSource<double>> chartSources = new List<IMultiFieldDataSource<double>>();
         #endregion
 
         #region Controls
@@ -142,6 +150,8 @@ namespace Miratia.WISCE.UIComponents
             : base()
         {
             datasources = new ObservableCollection<ChartDataSourceInfo>();
+            datasources.CollectionChanged += OnDataSourcesCollectionChanged;
+            errorMessages = new StringBuilder();
             InitializeComponent();
         }
 
@@ -149,14 +159,76 @@ namespace Miratia.WISCE.UIComponents
         private void OnDataSourcesCollectionChanged(object sender,
             NotifyCollectionChangedEventArgs e)
         {
+            dataConfigured = false;
+            ConfigureData();
         }
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                foreach (IMultiFieldDataSource<double> source in chartSources)
+                    source.ValueChange -= DataSource_ValueChange;
+                if (components != null)
+                    components.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
         private void InitializeComponent()
         {
+            components = new Container();
+            m_mainLayout = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 1, RowCount = 3 };
+            m_chartViewer = new WinChartViewer { Dock = DockStyle.Fill, Name = "m_chartViewer" };
+            m_errorLabel = new Label { AutoSize = true, ForeColor = Color.Red, Visible = false };
+            m_controlPanelLayout = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 5, RowCount = 1, Height = 60 };
+            m_buttonFlowPanel = new FlowLayoutPanel { Dock = DockStyle.Fill };
+            m_xyRadioButton = new RadioButton { Text = "XY", AutoSize = true, Checked = true };
+            m_xRadioButton = new RadioButton { Text = "X", AutoSize = true };
+            m_yRadioButton = new RadioButton { Text = "Y", AutoSize = true };
+            m_ZoomInBtn = new Button { Text = "+", Width = 30 };
+            m_ZoomOutBtn = new Button { Text = "-", Width = 30 };
+            m_updateBtn = new Button { Text = "Update" };
+            m_resetBtn = new Button { Text = "Reset" };
+            m_modPanelButton = new Button { Text = "Panel" };
+            m_buttonFlowPanel.Controls.AddRange(new Control[] { m_xyRadioButton, m_xRadioButton, m_yRadioButton, m_ZoomInBtn, m_ZoomOutBtn, m_updateBtn, m_resetBtn, m_modPanelButton });
+            m_xRangePanel = new FlowLayoutPanel { Dock = DockStyle.Fill };
+            m_xRangeLabel = new Label { Text = "X", AutoSize = true };
+            m_xToLabel = new Label { Text = "to", AutoSize = true };
+            m_xMinUpDown = new NumericUpDown { Minimum = -1000000000, Maximum = 1000000000, DecimalPlaces = 2, Width = 70 };
+            m_xMaxUpDown = new NumericUpDown { Minimum = -1000000000, Maximum = 1000000000, DecimalPlaces = 2, Width = 70 };
+            m_xRangePanel.Controls.AddRange(new Control[] { m_xRangeLabel, m_xMinUpDown, m_xToLabel, m_xMaxUpDown });
+            m_yRangePanel = new FlowLayoutPanel { Dock = DockStyle.Fill };
+            m_yRangeLabel = new Label { Text = "Y", AutoSize = true };
+            m_yToLabel = new Label { Text = "to", AutoSize = true };
+            m_yMinUpDown = new NumericUpDown { Minimum = -1000000000, Maximum = 1000000000, DecimalPlaces = 2, Width = 70 };
+            m_yMaxUpDown = new NumericUpDown { Minimum = -1000000000, Maximum = 1000000000, DecimalPlaces = 2, Width = 70 };
+            m_yRangePanel.Controls.AddRange(new Control[] { m_yRangeLabel, m_yMinUpDown, m_yToLabel, m_yMaxUpDown });
+            m_zoomLabel = new Label { Text = "Zoom", AutoSize = true };
+            m_zoomTrackBar = new TrackBar { Minimum = 1, Maximum = 10, Value = 1 };
+            m_thumbnail = new EHIAALNGFHFGCKPCKHLAPJEIOCAHPCACHJLP.FACOFCNNNINCLCELMCLJNBAKCJICFJPGJHHP { Dock = DockStyle.Fill };
+            m_cloneViewer = new WinChartViewer { Dock = DockStyle.Fill };
+            m_thumbnail.Controls.Add(m_cloneViewer);
+            m_controlPanelLayout.Controls.AddRange(new Control[] { m_buttonFlowPanel, m_xRangePanel, m_yRangePanel, m_zoomTrackBar, m_thumbnail });
+            m_mainLayout.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
+            m_mainLayout.RowStyles.Add(new RowStyle(SizeType.AutoSize));
+            m_mainLayout.RowStyles.Add(new RowStyle(SizeType.Absolute, 60));
+            m_mainLayout.Controls.Add(m_chartViewer, 0, 0);
+            m_mainLayout.Controls.Add(m_errorLabel, 0, 1);
+            m_mainLayout.Controls.Add(m_controlPanelLayout, 0, 2);
+            m_ZoomInBtn.Click += m_ZoomInBtn_Click;
+            m_ZoomOutBtn.Click += m_ZoomOutBtn_Click;
+            m_updateBtn.Click += m_updateBtn_Click;
+            m_resetBtn.Click += m_updateBtn_Click;
+            m_modPanelButton.Click += m_modPanelButton_Click;
+            m_xMinUpDown.ValueChanged += numericUpDown_ValueChanged;
+            m_xMaxUpDown.ValueChanged += numericUpDown_ValueChanged;
+            m_yMinUpDown.ValueChanged += numericUpDown_ValueChanged;
+            m_yMaxUpDown.ValueChanged += numericUpDown_ValueChanged;
+            Controls.Add(m_mainLayout);
+            Name = "MultiFieldChart";
+            Size = new Size(500, 350);
+            Resize += MultiFieldChart_Resize;
         }
         #endregion
 
@@ -197,10 +269,10 @@ namespace Miratia.WISCE.UIComponents
         [Category("WISCE™"), DefaultValue(false), Description("If the data sources notify even if the data is unchanged. If the chart's PollingInterval is set to zero the PollNotifyUnchanged setting will be taken from the datasources."), Browsable(true)]
         public bool PollNotifyUnchanged
         {
-            get { return true; }
+            get { return pollNotifyUnchanged; }
             set
             {
-                
+                pollNotifyUnchanged = value;
             }
         }
 
@@ -218,6 +290,8 @@ namespace Miratia.WISCE.UIComponents
             set
             {
                 _PluginControl = value;
+                dataConfigured = false;
+                ConfigureData();
             }
         }
 
@@ -257,11 +331,11 @@ namespace Miratia.WISCE.UIComponents
         {
             get
             {
-                return true;
+                return m_controlPanelLayout.Visible;
             }
             set
             {
-               
+                m_controlPanelLayout.Visible = value;
             }
         }
 
@@ -367,7 +441,7 @@ namespace Miratia.WISCE.UIComponents
             }
             set
             {
-                
+                xAxisLowerLimit = (int)value; m_xMinUpDown.Value = (decimal)value;
             }
         }
 
@@ -381,7 +455,7 @@ namespace Miratia.WISCE.UIComponents
             }
             set
             {
-                
+                xAxisUpperLimit = (int)value; m_xMaxUpDown.Value = (decimal)value;
             }
         }
 
@@ -390,11 +464,11 @@ namespace Miratia.WISCE.UIComponents
         {
             get
             {
-                return 0;
+                return (double)m_yMinUpDown.Value;
             }
             set
             {
-                
+                m_yMinUpDown.Value = (decimal)value;
             }
         }
 
@@ -403,11 +477,11 @@ namespace Miratia.WISCE.UIComponents
         {
             get
             {
-                return 0;
+                return (double)m_yMaxUpDown.Value;
             }
             set
             {
-                
+                m_yMaxUpDown.Value = (decimal)value;
             }
         }
 
@@ -422,7 +496,7 @@ namespace Miratia.WISCE.UIComponents
             }
             set
             {
-                
+                xAxisLabelAngle = value;
             }
         }
 
@@ -431,11 +505,11 @@ namespace Miratia.WISCE.UIComponents
         {
             get
             {
-                return true;
+                return xAxisLogarithmic;
             }
             set
             {
-               
+                xAxisLogarithmic = value; RefreshViewer(m_chartViewer);
             }
         }
 
@@ -444,11 +518,11 @@ namespace Miratia.WISCE.UIComponents
         {
             get
             {
-                return true;
+                return yAxisLogarithmic;
             }
             set
             {
-                
+                yAxisLogarithmic = value; RefreshViewer(m_chartViewer);
             }
         }
 
@@ -457,11 +531,11 @@ namespace Miratia.WISCE.UIComponents
         {
             get
             {
-                return true;
+                return m_buttonFlowPanel.Visible;
             }
             set
             {
-                
+                m_buttonFlowPanel.Visible = value;
             }
         }
 
@@ -470,11 +544,11 @@ namespace Miratia.WISCE.UIComponents
         {
             get
             {
-                return true;
+                return m_xRangePanel.Visible;
             }
             set
             {
-                
+                m_xRangePanel.Visible = value;
             }
         }
 
@@ -483,11 +557,11 @@ namespace Miratia.WISCE.UIComponents
         {
             get
             {
-                return true;
+                return m_yRangePanel.Visible;
             }
             set
             {
-                
+                m_yRangePanel.Visible = value;
             }
         }
 
@@ -496,11 +570,11 @@ namespace Miratia.WISCE.UIComponents
         {
             get
             {
-                return true;
+                return m_thumbnail.Visible;
             }
             set
             {
-                
+                m_thumbnail.Visible = value;
             }
         }
 
@@ -509,11 +583,11 @@ namespace Miratia.WISCE.UIComponents
         {
             get
             {
-                return true;
+                return m_zoomTrackBar.Visible;
             }
             set
             {
-                
+                m_zoomTrackBar.Visible = m_zoomLabel.Visible = value;
             }
         }
 
@@ -522,11 +596,11 @@ namespace Miratia.WISCE.UIComponents
         {
             get
             {
-                return 0;
+                return (int)m_mainLayout.RowStyles[2].Height;
             }
             set
             {
-               
+                m_mainLayout.RowStyles[2].Height = value;
             }
         }
 
@@ -547,19 +621,39 @@ namespace Miratia.WISCE.UIComponents
         
         private void m_updateBtn_Click(object sender, EventArgs e)
         {
-
+            foreach (IMultiFieldDataSource<double> source in chartSources)
+                source.ReadValues();
+            RefreshViewer(m_chartViewer);
         }
 
         #region Control Panel Button Event Handlers
 
         private void m_ZoomInBtn_Click(object sender, EventArgs e)
         {
-
+            Zoom(defaultZoomRatio);
         }
 
         private void m_ZoomOutBtn_Click(object sender, EventArgs e)
         {
+            Zoom(1 / defaultZoomRatio);
+        }
 
+        /// <summary>
+        /// Scales the ranges of the axes chosen by the radio buttons about their centres.
+        /// </summary>
+        private void Zoom(double ratio)
+        {
+            if (!m_yRadioButton.Checked)
+                ZoomRange(m_xMinUpDown, m_xMaxUpDown, ratio);
+            if (!m_xRadioButton.Checked)
+                ZoomRange(m_yMinUpDown, m_yMaxUpDown, ratio);
+        }
+
+        private static void ZoomRange(NumericUpDown min, NumericUpDown max, double ratio)
+        {
+            decimal centre = (min.Value + max.Value) / 2, half = (max.Value - min.Value) / 2 * (decimal)ratio;
+            min.Value = centre - half;
+            max.Value = centre + half;
         }
 
         private void m_XzoomInBtn_Click(object sender, EventArgs e)
@@ -597,7 +691,9 @@ namespace Miratia.WISCE.UIComponents
 
         private void numericUpDown_ValueChanged(object sender, EventArgs e)
         {
-
+            xAxisLowerLimit = (int)m_xMinUpDown.Value;
+            xAxisUpperLimit = (int)m_xMaxUpDown.Value;
+            RefreshViewer(m_chartViewer);
         }
        
         #endregion
@@ -606,12 +702,21 @@ namespace Miratia.WISCE.UIComponents
 
         public void DataSource_ValueChange(object caller, IBaseDataSource dataSource)
         {
-         
+            if (InvokeRequired)
+                BeginInvoke((MethodInvoker)delegate { RefreshViewer(m_chartViewer); });
+            else
+                RefreshViewer(m_chartViewer);
         }
 
         public void SetError(string value)
         {
-
+            errorSet = value != null;
+            if (errorSet)
+                errorMessages.AppendLine(value);
+            else
+                errorMessages.Length = 0;
+            m_errorLabel.Text = errorMessages.ToString();
+            m_errorLabel.Visible = errorSet;
         }
 
         #endregion
@@ -628,7 +733,7 @@ namespace Miratia.WISCE.UIComponents
         }
         private void MultiFieldChart_Resize(object sender, EventArgs e)
         {
-
+            RefreshViewer(m_chartViewer);
         }
         #endregion
 
@@ -660,7 +765,24 @@ namespace Miratia.WISCE.UIComponents
 
         private void ConfigureData()
         {
-
+            foreach (IMultiFieldDataSource<double> source in chartSources)
+                source.ValueChange -= DataSource_ValueChange;
+            chartSources.Clear();
+            foreach (ChartDataSourceInfo info in datasources)
+            {
+                IMultiFieldDataSource<double> source = info.DataSource ?? new MultiFieldConverterDataSource<double, ulong>(
+                    new MultiFieldBlockDataSource(_PluginControl, info.FieldName, info.FieldCount),
+                    info.DataSourceType == ConverterType.FixedPoint ? new FixedPointToDoubleConverter(info.IsSigned, info.NumberOfIntegerBits, info.NumberOfFractionalBits) : (IValueConverter)new UInt64ToDoubleConverter());
+                // A chart polling interval of zero leaves the polling settings to the data sources.
+                source.PollingInterval = pollingInterval != 0 ? pollingInterval : info.PollingInterval;
+                source.Polling = pollingInterval != 0 ? polling : info.Polling;
+                source.PollNotifyUnchanged = pollingInterval != 0 ? pollNotifyUnchanged : info.PollNotifyUnchanged;
+                source.ValueChange += DataSource_ValueChange;
+                source.SetError += value => SetError(value as string);
+                chartSources.Add(source);
+            }
+            dataConfigured = true;
+            RefreshViewer(m_chartViewer);
         }
 
         private void FormatAxisScale(ChartDirector.WinChartViewer viewer,
@@ -672,7 +794,22 @@ namespace Miratia.WISCE.UIComponents
         private void DisplayChart(ChartDirector.XYChart chart,
             ChartDirector.WinChartViewer viewer)
         {
-
+            chart.setPlotArea(plotMargins.Left, plotMargins.Top, Math.Max(viewer.Width - plotMargins.Horizontal, 1), Math.Max(viewer.Height - plotMargins.Vertical, 1), plotAreaColor.ToArgb() & 0xFFFFFF);
+            if (xAxisLogarithmic)
+                chart.xAxis().setLogScale(XAxisLowerLimit, XAxisUpperLimit);
+            else
+                chart.xAxis().setLinearScale(XAxisLowerLimit, XAxisUpperLimit);
+            if (yAxisLogarithmic)
+                chart.yAxis().setLogScale(YAxisLowerLimit, YAxisUpperLimit);
+            else
+                chart.yAxis().setLinearScale(YAxisLowerLimit, YAxisUpperLimit);
+            for (int i = 0; i < chartSources.Count && i < datasources.Count; i++)
+            {
+                double[] values = chartSources[i].GetValues();
+                if (values != null)
+                    chart.addLineLayer(values, datasources[i].DataSetColor.ToArgb() & 0xFFFFFF, datasources[i].DataSetName).setLineWidth(LineWidthTwo);
+            }
+            viewer.Chart = chart;
         }
 
         private void DisplayCloneChart(ChartDirector.XYChart chart,
@@ -690,7 +827,11 @@ namespace Miratia.WISCE.UIComponents
 
         private void RefreshViewer(ChartDirector.WinChartViewer viewer)
         {
-
+            if (viewer == null || !dataConfigured)
+                return;
+            m_fieldChart = new XYChart(Math.Max(viewer.Width, 1), Math.Max(viewer.Height, 1));
+            m_fieldChart.setColor(backgroundColor.ToArgb() & 0xFFFFFF, backgroundColor.ToArgb() & 0xFFFFFF);
+            DisplayChart(m_fieldChart, viewer);
         }
 
         private void UpdateControlPanelLayout()
@@ -700,7 +841,7 @@ namespace Miratia.WISCE.UIComponents
 
         private double ScaleValue(double value)
         {
-            return 0;
+            return value;
         }
         
         #endregion
@@ -763,7 +904,7 @@ namespace Miratia.WISCE.UIComponents
         #region Control Panel Event Handlers
         private void m_modPanelButton_Click(object sender, EventArgs e)
         {
-
+            m_controlPanelLayout.Visible = !m_controlPanelLayout.Visible;
         }
         #endregion
         #region ListSelect Event Handlers

@@ -12,11 +12,15 @@ namespace Miratia.WISCE.UIComponents
 			return System.Drawing.Design.UITypeEditorEditStyle.Modal ;
 		}
 		/// <summary>
-		/// Returns the value unchanged, so the modal editor never alters the algorithm list.
+		/// Edits the algorithm list in a SupportedAlgorithmCollectionForm; a cancelled edit keeps the value.
 		/// </summary>
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
-            return value ;
+            using (SupportedAlgorithmCollectionForm form = new SupportedAlgorithmCollectionForm())
+            {
+                form.AddAlgorithms(value as SupportedAlgorithm[]);
+                return form.ShowDialog() == DialogResult.OK ? form.GetSupportedAlgorithms() : value ;
+            }
 		}
 	}
 }

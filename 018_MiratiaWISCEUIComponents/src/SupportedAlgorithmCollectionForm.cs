@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 using NVector = System.Collections.Generic.List<uint>;
 using Miratia.WISCE.Plugins;
@@ -39,6 +40,7 @@ namespace Miratia.WISCE.UIComponents
         /// This is nullable, so "no algorithm ID" stays distinct from an ID of 0.
         /// </summary>
         private uint? _algorithmId;
+        private List<SupportedAlgorithm> _algorithms = new List<SupportedAlgorithm>();
 
         private IContainer components = null;
         private GroupBox _supportedAlgorithmsGroup;
@@ -85,7 +87,9 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="algorithms">The algorithms to add.</param>
         public void AddAlgorithms(SupportedAlgorithm[] algorithms)
         {
-
+            if (algorithms != null)
+                _algorithms.AddRange(algorithms);
+            UpdateSupportedAlgorithmList();
         }
 
         /// <summary>
@@ -94,7 +98,7 @@ namespace Miratia.WISCE.UIComponents
         /// <returns>The supported alrogithms.</returns>
         public SupportedAlgorithm[] GetSupportedAlgorithms()
         {
-            return null;
+            return _algorithms.ToArray();
 
         }
 
@@ -102,17 +106,25 @@ namespace Miratia.WISCE.UIComponents
 
         private void UpdateSupportedAlgorithmList()
         {
-
+            _supportedAlgorithms.Items.Clear();
+            foreach (SupportedAlgorithm algorithm in _algorithms)
+                _supportedAlgorithms.Items.Add(algorithm.Type + " " + ConvertToText(_wmrcTypeConverter, algorithm.WMRevision));
+            UpdateSupportedAlgorithmPanel(true);
         }
 
         private void UpdateSupportedAlgorithmPanel(bool clear = false)
         {
-
+            int index = _supportedAlgorithms.SelectedIndex;
+            SupportedAlgorithm algorithm = clear || index < 0 ? null : _algorithms[index];
+            _algorithmIdSelect.SelectedItem = algorithm == null ? null : (object)algorithm.Type;
+            _imageMetaVersion.Text = algorithm == null ? "" : ConvertToText(_wmrcTypeConverter, algorithm.WMRevision);
+            _deleteSupportedAlgorithm.Enabled = algorithm != null;
+            ValidateSupportedAlgorithm();
         }
 
         private void ValidateSupportedAlgorithm()
         {
-
+            _saveSupportedAlgorithm.Enabled = _algorithmIdSelect.SelectedItem != null && _metaRevision != null;
         }
 
         /// <summary>
@@ -121,12 +133,19 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         private object ConvertValue(TypeConverter converter, object value)
         {
-            return null;
+            try
+            {
+                return converter.ConvertFrom(value);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
         }
 
         private string ConvertToText(TypeConverter converter, object value)
         {
-            return null;
+            return value == null ? "" : converter.ConvertToString(value);
         }
 
         #endregion
@@ -135,37 +154,47 @@ namespace Miratia.WISCE.UIComponents
 
         private void _supportedAlgorithms_SelectedIndexChanged(object sender, EventArgs e)
         {
-
+            UpdateSupportedAlgorithmPanel();
         }
 
         private void AddSupportedAlgorithm_Click(object sender, EventArgs e)
         {
-
+            _supportedAlgorithms.ClearSelected();
+            UpdateSupportedAlgorithmPanel(true);
         }
 
         private void _deleteSupportedAlgorithm_Click(object sender, EventArgs e)
         {
-
+            if (_supportedAlgorithms.SelectedIndex >= 0)
+                _algorithms.RemoveAt(_supportedAlgorithms.SelectedIndex);
+            UpdateSupportedAlgorithmList();
         }
 
         private void _okButton_Click(object sender, EventArgs e)
         {
-
+            DialogResult = DialogResult.OK;
+            Close();
         }
 
         private void _saveSupportedAlgorithm_Click(object sender, EventArgs e)
         {
-
+            SupportedAlgorithm algorithm = new SupportedAlgorithm { Type = (Miratia.WISCE.Common.DSPCoreType)_algorithmIdSelect.SelectedItem, WMRevision = _metaRevision };
+            if (_supportedAlgorithms.SelectedIndex >= 0)
+                _algorithms[_supportedAlgorithms.SelectedIndex] = algorithm;
+            else
+                _algorithms.Add(algorithm);
+            UpdateSupportedAlgorithmList();
         }
 
         private void _cancelSupportedAlgorithm_Click(object sender, EventArgs e)
         {
-
+            UpdateSupportedAlgorithmPanel();
         }
 
         private void _imageMetaVersion_TextChanged(object sender, EventArgs e)
         {
-
+            _metaRevision = ConvertValue(_wmrcTypeConverter, _imageMetaVersion.Text) as WMRevision;
+            ValidateSupportedAlgorithm();
         }
 
         private void _acquisitionTypeClass_TextChanged(object sender, EventArgs e)
@@ -203,6 +232,38 @@ namespace Miratia.WISCE.UIComponents
 
         private void InitializeComponent()
         {
+            _supportedAlgorithmsGroup = new GroupBox { Text = "Supported algorithms", Dock = DockStyle.Fill };
+            _listPanel = new Panel { Dock = DockStyle.Fill };
+            _supportedAlgorithms = new ListBox { Dock = DockStyle.Fill };
+            _listButtonPanel = new Panel { Dock = DockStyle.Bottom, Height = 30 };
+            _addSupportedAlgorithm = new Button { Text = "Add", Left = 0 };
+            _deleteSupportedAlgorithm = new Button { Text = "Delete", Left = 80, Enabled = false };
+            _listButtonPanel.Controls.AddRange(new Control[] { _addSupportedAlgorithm, _deleteSupportedAlgorithm });
+            _listPanel.Controls.AddRange(new Control[] { _supportedAlgorithms, _listButtonPanel });
+            _supportedAlgorithmPanel = new Panel { Dock = DockStyle.Right, Width = 220 };
+            _algorithmIdLabel = new Label { Text = "Core type", Top = 5, AutoSize = true };
+            _algorithmIdSelect = new ComboBox { Top = 20, Width = 200, DropDownStyle = ComboBoxStyle.DropDownList };
+            _algorithmIdSelect.Items.AddRange(Enum.GetValues(typeof(Miratia.WISCE.Common.DSPCoreType)).Cast<object>().ToArray());
+            _imageMetaVersionLabel = new Label { Text = "Revision (major.minor.patch)", Top = 50, AutoSize = true };
+            _imageMetaVersion = new TextBox { Top = 65, Width = 200 };
+            _supportedAlgorithmButtonPanel = new Panel { Top = 95, Height = 30, Width = 200 };
+            _saveSupportedAlgorithm = new Button { Text = "Save", Enabled = false };
+            _cancelSupportedAlgorithm = new Button { Text = "Cancel", Left = 80 };
+            _supportedAlgorithmButtonPanel.Controls.AddRange(new Control[] { _saveSupportedAlgorithm, _cancelSupportedAlgorithm });
+            _supportedAlgorithmPanel.Controls.AddRange(new Control[] { _algorithmIdLabel, _algorithmIdSelect, _imageMetaVersionLabel, _imageMetaVersion, _supportedAlgorithmButtonPanel });
+            _supportedAlgorithmsGroup.Controls.AddRange(new Control[] { _listPanel, _supportedAlgorithmPanel });
+            _okButton = new Button { Text = "OK", Dock = DockStyle.Bottom };
+            _supportedAlgorithms.SelectedIndexChanged += _supportedAlgorithms_SelectedIndexChanged;
+            _addSupportedAlgorithm.Click += AddSupportedAlgorithm_Click;
+            _deleteSupportedAlgorithm.Click += _deleteSupportedAlgorithm_Click;
+            _saveSupportedAlgorithm.Click += _saveSupportedAlgorithm_Click;
+            _cancelSupportedAlgorithm.Click += _cancelSupportedAlgorithm_Click;
+            _imageMetaVersion.TextChanged += _imageMetaVersion_TextChanged;
+            _algorithmIdSelect.SelectedIndexChanged += (sender, e) => ValidateSupportedAlgorithm();
+            _okButton.Click += _okButton_Click;
+            Controls.AddRange(new Control[] { _supportedAlgorithmsGroup, _okButton });
+            Text = "Supported Algorithms";
+            ClientSize = new System.Drawing.Size(480, 300);
         }
     }
 }

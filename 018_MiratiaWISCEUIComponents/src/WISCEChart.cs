@@ -90,10 +90,40 @@ namespace Miratia.WISCE.UIComponents
             }
             set
             {
+                if (m_DataSource != null)
+                    m_DataSource.Update -= UpdateChart;
                 m_DataSource = value;
+                if (m_DataSource != null)
+                    m_DataSource.Update += UpdateChart;
                 UpdateChart();
             }
         }
+
+        /// <summary>
+        /// The data plotted, the same as <see cref="DataSource"/>.
+        /// </summary>
+        public BaseData Data
+        {
+            get { return DataSource; }
+            set { DataSource = value; }
+        }
+
+        /// <summary>
+        /// Colours of the decay and gain curves and of the watched channel.
+        /// </summary>
+        public Color DecayColor { get; set; }
+        public Color GainColor { get; set; }
+        public Color WatchedColor { get; set; }
+
+        /// <summary>
+        /// The channel whose curve is drawn in <see cref="WatchedColor"/>.
+        /// </summary>
+        public int WatchedChannel
+        {
+            get { return m_WatchedChannel; }
+            set { m_WatchedChannel = value; UpdateChart(); }
+        }
+        int m_WatchedChannel;
 
         /// <summary>
         /// Internal plot coordinate
@@ -401,98 +431,98 @@ namespace Miratia.WISCE.UIComponents
 			{
 				get
 				{
-					return (0);
+					return (0xC0C0C0);
 				}
 			}
 			public static int AxisColour
 			{
 				get
 				{
-					return (0);
+					return (0x000000);
 				}
 			}
 			public static int BaseGraphColour
 			{
 				get
 				{
-					return (0);
+					return (0x0000FF);
 				}
 			}
 			public static int ReferenceGraphColour
 			{
 				get
 				{
-					return (0);
+					return (0xFF0000);
 				}
 			}
 			public static int MarkColour
 			{
 				get
 				{
-					return (0);
+					return (0x808080);
 				}
 			}
 			public static int BackColour
 			{
 				get
 				{
-					return (0);
+					return (0xFFFFFF);
 				}
 			}
 			public static int LabelColour
 			{
 				get
 				{
-					return (0);
+					return (0x000000);
 				}
 			}
 			public static int MaxGainColour
 			{
 				get
 				{
-					return (0);
+					return (0xFF8000);
 				}
 			}
 			public static int MinGainColour
 			{
 				get
 				{
-					return (0);
+					return (0x008000);
 				}
 			}
 			public static int AxisWidth
 			{
 				get
 				{
-					return (0);
+					return (1);
 				}
 			}
 			public static int DataWidth
 			{
 				get
 				{
-					return (0);
+					return (2);
 				}
 			}
 			public static int MarkWidth
 			{
 				get
 				{
-					return (0);
+					return (1);
 				}
 			}
 			public static string FontName
 			{
 				get
 				{
-					return (null);
+					return ("Arial");
 				}
 			}
 			public static double FontSize
 			{
 				get
 				{
-					return (0);
+					return (8);
 				}
 			}
 		}

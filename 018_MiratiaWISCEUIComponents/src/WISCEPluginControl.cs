@@ -512,6 +512,12 @@ namespace Miratia.WISCE.UIComponents
         }
 
         /// <summary>
+        /// Gets or sets the licence capability (feature) the plugin needs, if any.
+        /// </summary>
+        [Browsable(false)]
+        public virtual string Capability { get; set; }
+
+        /// <summary>
         /// Gets or sets a value indicating whether the plugin is to receive its own data changes.
         /// </summary>
         /// <value>Boolean. <c>True</c> if notification of own changes is desired, <c>false</c> otherwise.</value>

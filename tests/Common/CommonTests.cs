@@ -7,6 +7,9 @@ using Miratia.WISCE.Common;
 using Miratia.WISCE.Plugins;
 using Xunit;
 
+// the program keeps one log and one core per process: tests that touch them run one at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Miratia.WISCE.Tests.Common
 {
     public class VersionTests
@@ -75,6 +78,7 @@ namespace Miratia.WISCE.Tests.Common
         public void LogIsWrittenIntoItsFolderAndOldSessionsAreCleanedOldestFirst()
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            CloseLog("test start");
             sm_appData = dir;
             sm_logFile = null;
             string logDir = Path.Combine(dir, WISCE_LOG_DIR);

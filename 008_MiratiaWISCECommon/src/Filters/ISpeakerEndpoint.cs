@@ -18,5 +18,15 @@ namespace Miratia.WISCE.Common.Filters
         /// Sets the volume of the speaker
         /// </summary>
         void UpdateSpeakerVolume(int newVolume);
+        /// <summary>
+        /// Level of the test signal, and how many cycles and averages a level measurement takes
+        /// </summary>
+        int SourceLevel { get; set; }
+        int LevelCycles { get; set; }
+        int LevelAverages { get; set; }
+        /// <summary>
+        /// Stops the running output
+        /// </summary>
+        void CancelOut();
     }
 }

@@ -131,6 +131,18 @@ namespace Miratia.WISCE.Common.ICore
         {
         }
 
+        /// <summary>Index of the first value kept for an element.</summary>
+        public const uint MinIndex = 0;
+
+        /// <summary>The element's latest value, set or read.</summary>
+        public ulong Latest { get; set; }
+
+        /// <summary>The value the element held at its last write or read.</summary>
+        public ulong PreviousValue { get; set; }
+
+        /// <summary>Whether the latest value is the element's default.</summary>
+        public bool IsDefault { get; set; }
+
         /// <summary>The values in the collection that equal <paramref name="value"/>.</summary>
         public DataElementValueCollection GetElementsByValue(ulong value)
         {

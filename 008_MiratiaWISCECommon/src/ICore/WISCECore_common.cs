@@ -28,7 +28,8 @@ namespace Miratia.WISCE.Common.ICore
 	public enum SystemType
 	{
 		WISCEBridge,
-		Simulated
+		Simulated,
+		WISCE
 	};
 
 	public interface IWISCECore

@@ -8,6 +8,9 @@ namespace Miratia.WISCE.Common.Transports
 
 		ITransport CreateTransport(WM_TRANSPORT_TYPE transportType, CONTROL_INTERFACE controlInterface, string deviceAddress);
 		ITransport CreateTransport(CommunicationParameters parameters);
+
+		ITransport[] LoadedTransports { get; }
+		void FindTransports();
 	}
 
 	public interface ITransportDevice
@@ -67,5 +70,10 @@ namespace Miratia.WISCE.Common.Transports
 		ITransportDevice DeviceAt(CONTROL_INTERFACE controlInterface, int deviceAddress);
 		ITransportDevice CheckDeviceAt(CONTROL_INTERFACE controlInterface, int deviceAddress);
 		ITransportDevice MoveDevice(ITransportDevice oldDevice, CONTROL_INTERFACE newInterface, int newAddress);
+
+		bool CanConnect { get; }
+		void Connect();
+		void Open();
+		void Close();
 	}
 }

@@ -1,3 +1,8 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Miratia.WISCE.DTOs;
+
 namespace Miratia.WISCE.Core.Devices
 {
     /// <summary>
@@ -5,8 +10,44 @@ namespace Miratia.WISCE.Core.Devices
     /// </summary>
     public static class WMDeviceLibrary
     {
+        /// <summary>
+        /// The folder of device definition files: the setting WISCE_DEVICE_FOLDER (environment), else
+        /// the Devices folder under the user's Miratia Evaluation Software folder.
+        /// </summary>
+        public static string DeviceFolder = Environment.GetEnvironmentVariable("WISCE_DEVICE_FOLDER") ??
+            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Miratia Evaluation Software", "Devices");
+
+        private static Dictionary<uint, string> s_deviceFiles;
+
         public static void CreateDataRegionDefsFromMappingFile()
         {
+            s_deviceFiles = new Dictionary<uint, string>();
+            if (!Directory.Exists(DeviceFolder))
+                return;
+            foreach (string file in Directory.GetFiles(DeviceFolder, "*.xml", SearchOption.AllDirectories))
+            {
+                try
+                {
+                    WMDevice device = WMDevice.CreateDevice(file);
+                    if (!s_deviceFiles.ContainsKey(device.ID))
+                        s_deviceFiles.Add(device.ID, file);
+                }
+                catch (InvalidOperationException)
+                {
+                    // Not a device definition
+                }
+            }
+        }
+
+        /// <summary>
+        /// The device file for a reported device ID, or null when the folder holds none.
+        /// </summary>
+        public static string GetDeviceFile(uint deviceID)
+        {
+            if (s_deviceFiles == null)
+                CreateDataRegionDefsFromMappingFile();
+            string file;
+            return s_deviceFiles.TryGetValue(deviceID, out file) ? file : null;
         }
     }
 }

@@ -219,8 +219,18 @@ namespace Miratia.WISCE.Core.TextFiles
 
         #region Construction/Destruction
 
+        private RegisterCmd[] m_entries = new RegisterCmd[0];
+        private bool m_enabled;
+
+        public CommandHistory()
+        {
+            Initialise();
+        }
+
         private void Initialise()
         {
+            Resize(1000);
+            m_enabled = true;
         }
 
         /// <summary>
@@ -250,7 +260,16 @@ namespace Miratia.WISCE.Core.TextFiles
 
         public Miratia.WM_RESULT Resize(int numentries)
         {
-            return default(Miratia.WM_RESULT);
+            // The newest entries are kept when the buffer shrinks.
+            RegisterCmd[] entries = new RegisterCmd[numentries];
+            int keep = Math.Min(Count, numentries);
+            for (int i = 0; i < keep; i++)
+                entries[i] = GetEntry(Count - keep + i);
+            m_entries = entries;
+            Size = numentries;
+            Start = 0;
+            Count = keep;
+            return Miratia.WM_RESULT.WMR_SUCCESS;
         }
 
         /// <summary>
@@ -259,17 +278,28 @@ namespace Miratia.WISCE.Core.TextFiles
         /// </summary>
         public Miratia.WM_RESULT Add(RegisterCmd command, bool logCommand, bool force)
         {
-            return default(Miratia.WM_RESULT);
+            // A disabled history records only forced commands; a full one drops its oldest.
+            if (!m_enabled && !force)
+                return Miratia.WM_RESULT.WMR_SKIP;
+            if (Size == 0)
+                return Miratia.WM_RESULT.WMR_INSUFFICIENT_BUFFER;
+            m_entries[(Start + Count) % Size] = command;
+            if (Count < Size)
+                Count++;
+            else
+                Start = (Start + 1) % Size;
+            return Miratia.WM_RESULT.WMR_SUCCESS;
         }
 
         public Miratia.WM_RESULT Add(RegisterCmd command)
         {
-            return default(Miratia.WM_RESULT);
+            return Add(command, true, false);
         }
 
         public RegisterCmd GetEntry(int index)
         {
-            return default(RegisterCmd);
+            // index 0 is the oldest entry.
+            return (index < 0 || index >= Count) ? null : m_entries[(Start + index) % Size];
         }
 
         /// <summary>
@@ -287,24 +317,32 @@ namespace Miratia.WISCE.Core.TextFiles
 
         public void Clear()
         {
+            Array.Clear(m_entries, 0, m_entries.Length);
+            Start = 0;
+            Count = 0;
         }
 
         public bool IsEnabled()
         {
-            return default(bool);
+            return m_enabled;
         }
 
         public void Enable()
         {
+            m_enabled = true;
         }
 
         public void Disable()
         {
+            m_enabled = false;
         }
 
         public Miratia.WM_RESULT SaveHistoryFile(string filePath)
         {
-            return default(Miratia.WM_RESULT);
+            RegisterCmd[] entries = new RegisterCmd[Count];
+            for (int i = 0; i < Count; i++)
+                entries[i] = GetEntry(i);
+            return RegisterFile.RegWriteCommands(filePath, entries);
         }
 
         private void HandleRegChanges(object e, ITopicMessage t)
@@ -350,10 +388,16 @@ namespace Miratia.WISCE.Core.TextFiles
 
         private void ChangesToRegisterCmd(RegisterCmd e, RegionChangeElement t)
         {
+            e.Operation = REG_OP.OP_WRITE;
+            e.AddressValue = t.Element.Address;
+            e.Value = t.NewValue;
+            e.Identifier = t.Element.Name;
         }
 
         protected virtual void Dispose(bool disposing)
         {
+            if (disposing)
+                Clear();
         }
 
 
@@ -362,6 +406,7 @@ namespace Miratia.WISCE.Core.TextFiles
         /// </summary>
         public sealed override void Dispose()
         {
+            Dispose(true);
         }
         #endregion
 

@@ -162,6 +162,10 @@ namespace Miratia.WISCE.Core.TextFiles
         /// CompletionEvent is signalled; reading it earlier gives the default value.
         /// </summary>
         private Miratia.WM_RESULT result;
+        /// <summary>
+        /// The device region the file's register operations are applied to.
+        /// </summary>
+        private DataRegion region;
 
         static RegisterFile()
         {
@@ -194,6 +198,11 @@ namespace Miratia.WISCE.Core.TextFiles
         public RegisterFile()
         {
         }
+
+        public RegisterFile(DataRegion region)
+        {
+            this.region = region;
+        }
         
         /// <summary>
         /// Start processing a register initialisation file, with filter registers specified
@@ -203,9 +212,15 @@ namespace Miratia.WISCE.Core.TextFiles
         /// <returns>result status to indicate whether processing could be started</returns>
         public Miratia.WM_RESULT StartFileProcessing(string fileName, List<ulong> registers)
         {
-            // As written this always reports SUCCESS, so the return value says nothing about
-            // whether the file exists or parses.
-            return Miratia.WM_RESULT.SUCCESS;
+            // The return value only says whether processing could begin; LoadResult holds the
+            // outcome once CompletionEvent is signalled.
+            if (!File.Exists(fileName))
+                return Miratia.WM_RESULT.WMR_FILE_NOT_FOUND;
+            completionEvent = new ManualResetEvent(false);
+            bgThread = new WMBackgroundWorker();
+            bgThread.DoWork += BgThread_DoWork;
+            bgThread.RunWorkerAsync(new PkgBody_RegisterFile(fileName, registers, TextFileTopic));
+            return Miratia.WM_RESULT.WMR_SUCCESS;
         }
         
         
@@ -216,9 +231,7 @@ namespace Miratia.WISCE.Core.TextFiles
         /// <returns>result status to indicate whether processing could be started</returns>
         public Miratia.WM_RESULT StartFileProcessing(string fileName)
         {
-            // Same rule as the filtered overload: the return value only says whether processing
-            // could begin, and here it is always SUCCESS.
-            return Miratia.WM_RESULT.SUCCESS;
+            return StartFileProcessing(fileName, null);
         }
 
         /// <summary>
@@ -228,9 +241,9 @@ namespace Miratia.WISCE.Core.TextFiles
         /// <returns>result status of the process</returns>
         public Miratia.WM_RESULT ProcessFileString(string fileLines)
         {
-            // Takes the file contents already read, so no file name is involved; the returned
-            // status is always SUCCESS here.
-            return Miratia.WM_RESULT.SUCCESS;
+            // Takes the file contents already read, so no file name is involved.
+            using (StringReader reader = new StringReader(fileLines))
+                return LoadFile(null, null, reader);
         }
         
         /// <summary>
@@ -241,9 +254,13 @@ namespace Miratia.WISCE.Core.TextFiles
         /// <returns>status of the process</returns>
         public static Miratia.WM_RESULT RegWriteCommands(string filename, RegisterCmd[] commands)
         {
-            // Static, so it needs no instance or worker thread and writes synchronously on the
-            // caller's thread.
-            return Miratia.WM_RESULT.SUCCESS;
+            using (StreamWriter file = new StreamWriter(filename))
+            {
+                WriteFileHeader(file);
+                foreach (RegisterCmd command in commands)
+                    WriteToFile(file, command);
+            }
+            return Miratia.WM_RESULT.WMR_SUCCESS;
         }
 
         /// <summary>
@@ -254,9 +271,7 @@ namespace Miratia.WISCE.Core.TextFiles
         /// <returns>status of the process</returns>
         public static Miratia.WM_RESULT RegDumpAllRegisters(String fileName, DataRegion region)
  	    {
- 	        // Static and synchronous; the whole region is written in one call on the caller's
- 	        // thread.
- 	        return Miratia.WM_RESULT.SUCCESS;
+ 	        return RegWriteCommands(fileName, region.Registers.ConvertAll(e => WriteCommand(region, e)).ToArray());
  	    }
 
         /// <summary>
@@ -267,9 +282,15 @@ namespace Miratia.WISCE.Core.TextFiles
         /// <returns>status of the process</returns>
         public static Miratia.WM_RESULT RegSaveAllChanges(String fileName, DataRegion region)
         {
-            // Static and synchronous like RegDumpAllRegisters, but meant for changed registers
-            // rather than the full set.
-            return Miratia.WM_RESULT.SUCCESS;
+            // The changed registers are those that no longer hold their default.
+            return RegWriteCommands(fileName, region.Registers.FindAll(e => !e.IsDefault).ConvertAll(e => WriteCommand(region, e)).ToArray());
+        }
+
+        private static RegisterCmd WriteCommand(DataRegion region, DataElement register)
+        {
+            return new RegisterCmd { Operation = REG_OP.OP_WRITE, AddressValue = register.Address, Value = register.UserValue, Identifier = register.Name,
+                AccessType = region.TransportDevice == null ? "Default" : region.TransportDevice.Protocol.ToString(),
+                DeviceAddress = region.TransportDevice == null ? 0 : region.TransportDevice.DeviceAddress };
         }
 
         /// <summary>
@@ -281,9 +302,10 @@ namespace Miratia.WISCE.Core.TextFiles
         {
             // The headers above are String.Format templates: {0} utility name, {1} version, {2}
             // time, {3} device list. {3} sits at the start of a line with no leading '*', so the
-            // inserted text must supply its own '*' prefixes and trailing newline, e.g. "* Device
-            // A\r\n", or the line after it will not be read as a comment.
-            return Miratia.WM_RESULT.SUCCESS;
+            // inserted text supplies its own '*' prefixes and trailing newline.
+            System.Reflection.AssemblyName name = typeof(RegisterFile).Assembly.GetName();
+            file.WriteLine(string.Format(regFileHeader, name.Name, name.Version, DateTime.Now, ""));
+            return Miratia.WM_RESULT.WMR_SUCCESS;
         }
 
         /// <summary>
@@ -294,9 +316,11 @@ namespace Miratia.WISCE.Core.TextFiles
         /// <returns>success or error</returns>
         public static Miratia.WM_RESULT WriteToFile(StreamWriter file, RegisterCmd command)
         {
-            // Writes one command line into an already open writer; the caller owns the writer and
-            // must flush and close it.
-            return Miratia.WM_RESULT.SUCCESS;
+            // Writes one command line into an already open writer; the caller owns the writer.
+            string action = command.Operation == REG_OP.OP_READ ? "Read" : command.Operation == REG_OP.OP_MASK ? "RModW" : "Write";
+            file.WriteLine(string.Format("0x{0:X4} 0x{1:X4} {2} {3} 0x{4:X2}{5}  {6}", command.AddressValue, command.Value, command.AccessType ?? "Default", action,
+                command.DeviceAddress, command.Operation == REG_OP.OP_MASK ? string.Format(" 0x{0:X}", command.Mask) : "", command.Identifier));
+            return Miratia.WM_RESULT.WMR_SUCCESS;
         }
 
 #region Loading file
@@ -324,12 +348,11 @@ namespace Miratia.WISCE.Core.TextFiles
                 LicenseManager.Validate(typeof(PkgBody_RegisterFile));
             }
 
-            /// <summary>
-            /// The shown body stores none of its arguments, so every field keeps its default (null)
-            /// after construction.
-            /// </summary>
             public PkgBody_RegisterFile(string fileName, List<ulong> registers, string textFileSetType)
             {
+                this.fileName = fileName;
+                this.registers = registers;
+                this.textFileSetType = textFileSetType;
             }
 
             public Miratia.WM_RESULT Result
@@ -364,7 +387,50 @@ namespace Miratia.WISCE.Core.TextFiles
         /// </summary>
         private Miratia.WM_RESULT LoadFile(string fileName, List<ulong> registers, TextReader reader)
         {
-            return Miratia.WM_RESULT.SUCCESS;
+            // Applies each register operation of the file to the region (only those on the listed
+            // registers when a list is given). The result is the last failure, else success.
+            Miratia.WM_RESULT status = Miratia.WM_RESULT.WMR_SUCCESS;
+            string line;
+            RegisterCmd command;
+            while (!cancelled && (line = reader.ReadLine()) != null)
+            {
+                Miratia.WM_RESULT parsed = RegisterParsing.ParseLine(line, out command, reader);
+                if (parsed == Miratia.WM_RESULT.WMR_COMMENT || parsed == Miratia.WM_RESULT.WMR_EMPTY_LINE)
+                    continue;
+                if (parsed != Miratia.WM_RESULT.WMR_SUCCESS)
+                {
+                    status = parsed;
+                    continue;
+                }
+                if (command.Operation == REG_OP.OP_QUIT)
+                    break;
+                if (command.Operation == REG_OP.OP_WAIT)
+                {
+                    Thread.Sleep((int)((command.Flags & CmdFlag.CMD_SECONDS) != 0 ? command.Value * 1000 : command.Value));
+                    continue;
+                }
+                if (command.Operation != REG_OP.OP_WRITE && command.Operation != REG_OP.OP_READ && command.Operation != REG_OP.OP_MASK)
+                    continue;
+                DataElement element = command.AddressValue == UInt64.MaxValue ? region.GetElement(command.Identifier) : region.GetElement((uint)command.AddressValue);
+                if (element == null)
+                {
+                    status = Miratia.WM_RESULT.WMR_REG_NOT_PRESENT;
+                    continue;
+                }
+                if (registers != null && !registers.Contains(element.Address))
+                    continue;
+                if (command.Operation == REG_OP.OP_READ)
+                    element.Read(this);
+                else
+                {
+                    ulong value = command.Operation == REG_OP.OP_MASK ? (element.Read(this) & ~command.Mask) | command.Value : command.Value;
+                    element.SetValue(this, value);
+                    element.Write(this);
+                }
+                if (element.Status != Miratia.WM_RESULT.WMR_SUCCESS)
+                    status = element.Status;
+            }
+            return status;
         }
 
         /// <summary>
@@ -372,7 +438,7 @@ namespace Miratia.WISCE.Core.TextFiles
         /// </summary>
         private Miratia.WM_RESULT LoadFile(string fileName, TextReader reader)
         {
-            return Miratia.WM_RESULT.SUCCESS;
+            return LoadFile(fileName, null, reader);
         }
 
         /// <summary>
@@ -393,7 +459,19 @@ namespace Miratia.WISCE.Core.TextFiles
         /// back to the UI thread.
         /// </summary>
         private void BgThread_DoWork(object sender, DoWorkEventArgs e)
-        {}
+        {
+            PkgBody_RegisterFile package = (PkgBody_RegisterFile)e.Argument;
+            try
+            {
+                using (StreamReader reader = new StreamReader(package.FileName))
+                    result = LoadFile(package.FileName, package.Registers, reader);
+            }
+            catch (IOException)
+            {
+                result = Miratia.WM_RESULT.WMR_OPEN_FAILED;
+            }
+            completionEvent.Set();
+        }
 #endregion
 #endregion
        #region Disposable pattern

@@ -17,7 +17,7 @@ namespace Miratia.WISCE.Core.TextFiles
     [LicenseProviderAttribute(typeof(WMLicenseProvider))]
     public class RegisterParsing : IDisposable
     {
-        private static RegisterCommands.CommandEntry[] commandTable;
+        private static ParameterCommand[] commandTable;
 
         public RegisterParsing()
         {
@@ -32,41 +32,41 @@ namespace Miratia.WISCE.Core.TextFiles
             LicenseManager.Validate(typeof(RegisterParsing));
             // A licence failure here throws while the type is first used, so every later use of
             // RegisterParsing fails too and no partial command table is left.
-            commandTable = new RegisterCommands.CommandEntry[17];
+            commandTable = new ParameterCommand[17];
             // Each entry's first argument holds every accepted spelling of one command, separated
             // by '|'. The first spelling is the one the help text shows.
-            commandTable[0] = new RegisterCommands.CommandEntry("AC97_COLD_RESET_LINE_LOW", REG_OP.OP_UNSUPPORTED, CmdFlag.CMD_UNSUPPORTED, "AC97_COLD_RESET_LINE_LOW not supported");
-            commandTable[1] = new RegisterCommands.CommandEntry("AC97_WARM_RESET_LINE_HIGH", REG_OP.OP_UNSUPPORTED, CmdFlag.CMD_UNSUPPORTED, "AC97_WARM_RESET_LINE_HIGH not supported");
+            commandTable[0] = new ParameterCommand("AC97_COLD_RESET_LINE_LOW", REG_OP.OP_UNSUPPORTED, CmdFlag.CMD_UNSUPPORTED, "AC97_COLD_RESET_LINE_LOW not supported");
+            commandTable[1] = new ParameterCommand("AC97_WARM_RESET_LINE_HIGH", REG_OP.OP_UNSUPPORTED, CmdFlag.CMD_UNSUPPORTED, "AC97_WARM_RESET_LINE_HIGH not supported");
             // Only entries that take extra arguments or following data lines carry a
             // DlgParameterParser. Entries without one rely on the general command parsing.
-            commandTable[2] = new RegisterCommands.CommandEntry("BLOCK_WRITE|BLOCKWRITE", REG_OP.OP_BLOCK_WRITE, CmdFlag.CMD_NONE, "    block_write <start_addr> <protocol> <device_addr> - write bulk data\n                               to the device at device address <device_addr>.\n                               Data will be written starting at address\n                               <start_addr>. The following lines contain\n                               the bulk data, as one or more lines of\n                               hexadecimal bytes.\n", new DlgParameterParser(ParseBlockCommand));
-            commandTable[3] = new RegisterCommands.CommandEntry("BLOCK_READ|BLOCKREAD", REG_OP.OP_BLOCK_READ, CmdFlag.CMD_NONE, "    block_read <start_addr> <count> <protocol> <device_addr> - read bulk data\n                               from  the device at device address <device_addr>.\n                               Data will be read starting at address\n                               <start_addr> for <count> registers.\n", new DlgParameterParser(ParseBlockReadCommand));
-            commandTable[4] = new RegisterCommands.CommandEntry("LOAD|LOAD_FILE", REG_OP.OP_LOAD_FILE, CmdFlag.CMD_NONE, "    load <filename>          - read input from <filename>");
-            commandTable[5] = new RegisterCommands.CommandEntry("PROFILE|LOAD_PROFILE", REG_OP.OP_LOAD_PROFILE, CmdFlag.CMD_NONE, "    profile <profile name>  - load the profile with the given name\n");
+            commandTable[2] = new ParameterCommand("BLOCK_WRITE|BLOCKWRITE", REG_OP.OP_BLOCK_WRITE, CmdFlag.CMD_NONE, "    block_write <start_addr> <protocol> <device_addr> - write bulk data\n                               to the device at device address <device_addr>.\n                               Data will be written starting at address\n                               <start_addr>. The following lines contain\n                               the bulk data, as one or more lines of\n                               hexadecimal bytes.\n", new DlgParameterParser(ParseBlockCommand));
+            commandTable[3] = new ParameterCommand("BLOCK_READ|BLOCKREAD", REG_OP.OP_BLOCK_READ, CmdFlag.CMD_NONE, "    block_read <start_addr> <count> <protocol> <device_addr> - read bulk data\n                               from  the device at device address <device_addr>.\n                               Data will be read starting at address\n                               <start_addr> for <count> registers.\n", new DlgParameterParser(ParseBlockReadCommand));
+            commandTable[4] = new ParameterCommand("LOAD|LOAD_FILE", REG_OP.OP_LOAD_FILE, CmdFlag.CMD_NONE, "    load <filename>          - read input from <filename>");
+            commandTable[5] = new ParameterCommand("PROFILE|LOAD_PROFILE", REG_OP.OP_LOAD_PROFILE, CmdFlag.CMD_NONE, "    profile <profile name>  - load the profile with the given name\n");
             // Firmware and binary loads share ParseFirmwareCommand. Only the REG_OP value tells
             // them apart afterwards.
-            commandTable[6] = new RegisterCommands.CommandEntry("LOADFirmware|LOAD_FIRMWARE", REG_OP.OP_LOAD_FIRMWARE, CmdFlag.CMD_NONE, "    loadFirmware <filename>          - load firmware from <filename>", new DlgParameterParser(ParseFirmwareCommand));
-            commandTable[7] = new RegisterCommands.CommandEntry("LOADBinary|LOAD_BINARY", REG_OP.OP_LOAD_BINARY, CmdFlag.CMD_NONE, "    loadBinary <filename>          - load binary file from <filename>", new DlgParameterParser(ParseFirmwareCommand));
+            commandTable[6] = new ParameterCommand("LOADFirmware|LOAD_FIRMWARE", REG_OP.OP_LOAD_FIRMWARE, CmdFlag.CMD_NONE, "    loadFirmware <filename>          - load firmware from <filename>", new DlgParameterParser(ParseFirmwareCommand));
+            commandTable[7] = new ParameterCommand("LOADBinary|LOAD_BINARY", REG_OP.OP_LOAD_BINARY, CmdFlag.CMD_NONE, "    loadBinary <filename>          - load binary file from <filename>", new DlgParameterParser(ParseFirmwareCommand));
             // The cold-reset spelling that names the line going high maps to the supported reset.
             // The matching line-low spelling at entry 0 stays unsupported.
-            commandTable[8] = new RegisterCommands.CommandEntry("RESET|AC97_COLD_RESET|AC97_COLD_RESET_LINE_HIGH", REG_OP.OP_RESET, CmdFlag.CMD_NONE, "    reset                    - reset the device (cold reset)");
+            commandTable[8] = new ParameterCommand("RESET|AC97_COLD_RESET|AC97_COLD_RESET_LINE_HIGH", REG_OP.OP_RESET, CmdFlag.CMD_NONE, "    reset                    - reset the device (cold reset)");
             // Warm reset is the reverse pairing: the line-low spelling maps to wake, while the
             // line-high spelling at entry 1 stays unsupported.
-            commandTable[9] = new RegisterCommands.CommandEntry("WAKE|AC97_WARM_RESET|AC97_WARM_RESET_LINE_LOW", REG_OP.OP_WAKE, CmdFlag.CMD_NONE, "    wake                     - bring the device back to an operational\n                               state (warm reset)");
-            commandTable[10] = new RegisterCommands.CommandEntry("MESSAGE", REG_OP.OP_MESSAGE, CmdFlag.CMD_NONE, "    message <msg>             - display the given message to the user");
-            commandTable[11] = new RegisterCommands.CommandEntry("SHOW", REG_OP.OP_SHOW, CmdFlag.CMD_NONE, "    show [<reg> [<reg> ...]] - show the current contents of listed registers\n                               if no register, shows all registers");
+            commandTable[9] = new ParameterCommand("WAKE|AC97_WARM_RESET|AC97_WARM_RESET_LINE_LOW", REG_OP.OP_WAKE, CmdFlag.CMD_NONE, "    wake                     - bring the device back to an operational\n                               state (warm reset)");
+            commandTable[10] = new ParameterCommand("MESSAGE", REG_OP.OP_MESSAGE, CmdFlag.CMD_NONE, "    message <msg>             - display the given message to the user");
+            commandTable[11] = new ParameterCommand("SHOW", REG_OP.OP_SHOW, CmdFlag.CMD_NONE, "    show [<reg> [<reg> ...]] - show the current contents of listed registers\n                               if no register, shows all registers");
             // This entry and the next both produce OP_WAIT. CMD_MILLISECONDS or CMD_SECONDS sets
             // the unit of the required value, so "wait 2" and "insert_delay 2" differ by a factor
             // of 1000.
-            commandTable[12] = new RegisterCommands.CommandEntry("WAIT|INSERT_DELAY_MS|CMD_MILLISECONDS|SLEEP", REG_OP.OP_WAIT, CmdFlag.CMD_MILLISECONDS | CmdFlag.CMD_NEEDS_VALUE, "    wait|insert_delay_ms <ms>- sleep for <ms> milliseconds");
-            commandTable[13] = new RegisterCommands.CommandEntry("INSERT_DELAY|CMD_SECONDS", REG_OP.OP_WAIT, CmdFlag.CMD_SECONDS | CmdFlag.CMD_NEEDS_VALUE, "    insert_delay <s>         - sleep for <s> seconds");
+            commandTable[12] = new ParameterCommand("WAIT|INSERT_DELAY_MS|CMD_MILLISECONDS|SLEEP", REG_OP.OP_WAIT, CmdFlag.CMD_MILLISECONDS | CmdFlag.CMD_NEEDS_VALUE, "    wait|insert_delay_ms <ms>- sleep for <ms> milliseconds");
+            commandTable[13] = new ParameterCommand("INSERT_DELAY|CMD_SECONDS", REG_OP.OP_WAIT, CmdFlag.CMD_SECONDS | CmdFlag.CMD_NEEDS_VALUE, "    insert_delay <s>         - sleep for <s> seconds");
             // Both prompt commands share OP_PROMPT. The flags decide whether the user may only
             // continue or may also quit.
-            commandTable[14] = new RegisterCommands.CommandEntry("PROMPT_TO_CONTINUE", REG_OP.OP_PROMPT, CmdFlag.CMD_PROMPT_CONTINUE, "    prompt_to_continue [<msg>]- prompt before continuing with <msg> (optional)");
+            commandTable[14] = new ParameterCommand("PROMPT_TO_CONTINUE", REG_OP.OP_PROMPT, CmdFlag.CMD_PROMPT_CONTINUE, "    prompt_to_continue [<msg>]- prompt before continuing with <msg> (optional)");
             // CMD_PROMPT_QUIT is combined with CMD_PROMPT_CONTINUE rather than replacing it, so
             // continue stays available when quit is offered.
-            commandTable[15] = new RegisterCommands.CommandEntry("PROMPT_CONTINUE_OR_QUIT", REG_OP.OP_PROMPT, CmdFlag.CMD_PROMPT_CONTINUE | CmdFlag.CMD_PROMPT_QUIT, "    prompt_continue_or_quit   - prompt before continuing or cancelling");
-            commandTable[16] = new RegisterCommands.CommandEntry("EXIT|QUIT", REG_OP.OP_QUIT, CmdFlag.CMD_NONE, "    exit|quit                - stop processing commands");
+            commandTable[15] = new ParameterCommand("PROMPT_CONTINUE_OR_QUIT", REG_OP.OP_PROMPT, CmdFlag.CMD_PROMPT_CONTINUE | CmdFlag.CMD_PROMPT_QUIT, "    prompt_continue_or_quit   - prompt before continuing or cancelling");
+            commandTable[16] = new ParameterCommand("EXIT|QUIT", REG_OP.OP_QUIT, CmdFlag.CMD_NONE, "    exit|quit                - stop processing commands");
         }
 
         #region Main Functions
@@ -87,7 +87,9 @@ namespace Miratia.WISCE.Core.TextFiles
         /// </summary>
         public static unsafe UInt64 ParseRegister(string data)
         {
-            return 0;
+            if (data.Length > 1 && (data[0] == 'R' || data[0] == 'r') && Char.IsDigit(data[1]))
+                return UInt64.Parse(data.Substring(1));
+            return Common.StringUtils.ParseValue(data);
         }
 
         /// <summary>
@@ -106,8 +108,19 @@ namespace Miratia.WISCE.Core.TextFiles
         /// </summary>
         public static unsafe WM_RESULT ParseLine(string line, out RegisterCmd command, TextReader reader)
         {
-            command = default(RegisterCmd);
-            return default(WM_RESULT);
+            command = new RegisterCmd { CommandText = line, Operation = REG_OP.OP_NONE };
+            string text = line.Trim();
+            if (text.Length == 0)
+                return WM_RESULT.WMR_EMPTY_LINE;
+            if (IsComment(text))
+            {
+                command.Operation = REG_OP.OP_COMMENT;
+                return WM_RESULT.WMR_COMMENT;
+            }
+            WM_RESULT result = ParseCommand(text, out command, reader);
+            if (result != WM_RESULT.WMR_NOT_FOUND)
+                return result;
+            return ParseEvalFileRegOp(text, out command);
         }
 
         /// <summary>
@@ -115,7 +128,16 @@ namespace Miratia.WISCE.Core.TextFiles
         /// </summary>
       	public static unsafe List<RegisterCmd> ParseLines(string text)
         {
-            return null;
+            List<RegisterCmd> commands = new List<RegisterCmd>();
+            using (StringReader reader = new StringReader(text))
+            {
+                string line;
+                RegisterCmd command;
+                while ((line = reader.ReadLine()) != null)
+                    if (ParseLine(line, out command, reader) == WM_RESULT.WMR_SUCCESS)
+                        commands.Add(command);
+            }
+            return commands;
         }
 
         /// <summary>
@@ -137,12 +159,34 @@ namespace Miratia.WISCE.Core.TextFiles
         }
 
         /// <summary>
-        /// Parse a line of the form <reg_name/addr> <value_spec>
+        /// Parse a line of the form <reg_name/addr> <value_spec>, optionally followed by the
+        /// register file's <access_type> <action> [<dev_addr>] [<mask>] (action Write, Read or
+        /// RModW; Write when none is given). The register is an index (R12, 0xC) or a name.
         /// </summary>
         public static unsafe WM_RESULT ParseEvalFileRegOp(string line, out RegisterCmd command)
         {
-            command = default(RegisterCmd);
-            return default(WM_RESULT);
+            command = new RegisterCmd { CommandText = line, Operation = REG_OP.OP_UNKNOWN };
+            string[] tokens = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            if (tokens.Length < 2)
+                return WM_RESULT.WMR_INVALID_COMMAND;
+            try
+            {
+                command.Identifier = tokens[0];
+                command.AddressValue = (Char.IsDigit(tokens[0][0]) || (tokens[0].Length > 1 && (tokens[0][0] == 'R' || tokens[0][0] == 'r') && Char.IsDigit(tokens[0][1]))) ? ParseRegister(tokens[0]) : UInt64.MaxValue;
+                command.Value = Common.StringUtils.ParseValue(tokens[1]);
+                command.AccessType = tokens.Length > 2 ? tokens[2] : null;
+                string action = tokens.Length > 3 ? tokens[3].ToUpperInvariant() : "WRITE";
+                command.Operation = action == "WRITE" ? REG_OP.OP_WRITE : action == "READ" ? REG_OP.OP_READ : action == "RMODW" ? REG_OP.OP_MASK : REG_OP.OP_UNKNOWN;
+                if (tokens.Length > 4)
+                    command.DeviceAddress = (int)Common.StringUtils.ParseValue(tokens[4]);
+                // Only RModW takes a mask; what follows is a comment.
+                command.Mask = command.Operation == REG_OP.OP_MASK && tokens.Length > 5 ? Common.StringUtils.ParseValue(tokens[5]) : UInt64.MaxValue;
+            }
+            catch (Exception)
+            {
+                return WM_RESULT.WMR_BAD_FILE_FORMAT;
+            }
+            return command.Operation == REG_OP.OP_UNKNOWN ? WM_RESULT.WMR_INVALID_COMMAND : WM_RESULT.WMR_SUCCESS;
         }
 
         /// <summary>
@@ -150,8 +194,29 @@ namespace Miratia.WISCE.Core.TextFiles
         /// </summary>
         public static unsafe WM_RESULT ParseCommand(string line, out RegisterCmd command, TextReader reader)
         {
-            command = default(RegisterCmd);
-            return default(WM_RESULT);
+            // WMR_NOT_FOUND when the line starts with no command of the command table.
+            command = new RegisterCmd { CommandText = line, Operation = REG_OP.OP_NONE };
+            int end = line.IndexOfAny(new char[] { ' ', '\t' });
+            string name = end < 0 ? line : line.Substring(0, end);
+            string args = end < 0 ? "" : line.Substring(end).Trim();
+            foreach (ParameterCommand entry in commandTable)
+            {
+                if (!StringMatches(name, entry.m_strFilter, true, false))
+                    continue;
+                command.Operation = entry.m_ops;
+                command.Flags = entry.m_flags;
+                command.Identifier = args;
+                if ((entry.m_flags & CmdFlag.CMD_UNSUPPORTED) != 0)
+                    return WM_RESULT.WMR_UNSUPPORTED;
+                if ((entry.m_flags & CmdFlag.CMD_NEEDS_VALUE) != 0)
+                {
+                    if (args.Length == 0)
+                        return WM_RESULT.WMR_INVALID_COMMAND;
+                    command.Value = Common.StringUtils.ParseValue(args);
+                }
+                return entry.m_parser == null ? WM_RESULT.WMR_SUCCESS : entry.m_parser(line, command, reader);
+            }
+            return WM_RESULT.WMR_NOT_FOUND;
         }
 
         /// <summary>
@@ -187,7 +252,7 @@ namespace Miratia.WISCE.Core.TextFiles
         /// </summary>
         public static unsafe bool IsCommentChar(char character)
         {
-            return true;
+            return character == '*' || character == '#' || character == ';' || character == '/';
         }
 
         /// <summary>
@@ -203,7 +268,8 @@ namespace Miratia.WISCE.Core.TextFiles
         /// </summary>
         public static unsafe bool IsComment(string @string)
         {
-            return true;
+            string text = @string.TrimStart();
+            return text.Length > 0 && IsCommentChar(text[0]) && (text[0] != '/' || text.StartsWith("//"));
         }
 
         public static unsafe bool IsOpenBracket(char character)
@@ -213,12 +279,12 @@ namespace Miratia.WISCE.Core.TextFiles
 
         public static unsafe bool IsSpace(char character)
         {
-            return true;
+            return character == ' ' || character == '\t';
         }
 
         public static unsafe bool IsLineEnd(char character)
         {
-            return true;
+            return character == '\r' || character == '\n';
         }
 
         public static unsafe bool EndOfLine(string data)
@@ -313,7 +379,12 @@ namespace Miratia.WISCE.Core.TextFiles
 
         public static bool StringMatches(string data, string param, bool exact, bool isParam)
         {
-            return true;
+            // data matches one of the '|'-separated spellings of param, ignoring case; without
+            // exact it need only start with one.
+            foreach (string spelling in param.Split('|'))
+                if (exact ? string.Equals(data, spelling, StringComparison.OrdinalIgnoreCase) : data.StartsWith(spelling, StringComparison.OrdinalIgnoreCase))
+                    return true;
+            return false;
         }
 
         /// <summary>

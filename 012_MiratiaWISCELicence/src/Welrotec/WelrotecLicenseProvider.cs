@@ -211,6 +211,23 @@ namespace Miratia.WISCE.Licence.Welrotec
         }
 
         /// <summary>
+        /// Constructor with the trusted storage and entitlement settings paths.
+        /// </summary>
+        public WelrotecLicenseProvider(string trustedStoragePath, string entitlementSettingsPath)
+        {
+            SetSettingsPath(entitlementSettingsPath);
+        }
+
+        /// <summary>
+        /// All products known to the licence runtime: a new list each time. The runtime stand-in
+        /// (stubs/Welrotec) knows none.
+        /// </summary>
+        public List<ProductInfo> AllProducts
+        {
+            get { return new List<ProductInfo>(); }
+        }
+
+        /// <summary>
         /// Global connection to the Welrotec server.
         /// </summary>
         private static ILicensing ElvavelSystem
@@ -677,8 +694,68 @@ namespace Miratia.WISCE.Licence.Welrotec
         /// <returns>Validation result.</returns>
         internal LicenseValidationResult ValidateLicense(string activationID)
         {
-            // The result is null, so callers must check it before reading any field.
-            return null;
+            // No licence runtime stands behind this provider (stand-in: stubs/Welrotec), so no
+            // feature is licensed.
+            return new LicenseValidationResult(ValidationResult.DoesNotExist);
+        }
+
+        /// <summary>
+        /// Fails every request that needs the licence runtime or server: neither can be had.
+        /// </summary>
+        private static bool Refuse(ref string errorMessage)
+        {
+            errorMessage = "No licence runtime is available.";
+            return false;
+        }
+
+        public bool UpdateAvailableProducts(out string hostID, out WelrotecLicenseValidationFailureCode code, ref string errorMessage)
+        {
+            hostID = null;
+            code = WelrotecLicenseValidationFailureCode.Other;
+            return Refuse(ref errorMessage);
+        }
+
+        public bool GenerateCapabilityRequest(string[] activationIDs, string fileName, out string hostID, ref string errorMessage)
+        {
+            hostID = null;
+            return Refuse(ref errorMessage);
+        }
+
+        public bool GenerateCapabilityResponse(string requestFileName, string responseFileName, ref string errorMessage)
+        {
+            return Refuse(ref errorMessage);
+        }
+
+        public bool ProcessCapabilityResponse(string fileName, ref string errorMessage)
+        {
+            return Refuse(ref errorMessage);
+        }
+
+        public bool ActivateFeatures(string[] activationIDs, ref string errorMessage)
+        {
+            return Refuse(ref errorMessage);
+        }
+
+        public bool DeactivateFeatures(string[] organizations, bool removeWISCELicense, ref string errorMessage)
+        {
+            return DeactivateFeatures(organizations, ref errorMessage);
+        }
+
+        public string GetLicensedCompanyName()
+        {
+            ProductInfo prod = AllProducts.Find(p => p.IsValid);
+            return prod == null ? null : prod.Name;
+        }
+
+        public List<string> GetOrganizationNames()
+        {
+            return AllProducts.Select(p => p.LicenceServer).Distinct().ToList();
+        }
+
+        public string FormatResponseFileName(string filePath, DateTime dateTime)
+        {
+            return Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileNameWithoutExtension(filePath)
+                + dateTime.ToString("-yyyy-MM-dd-HH-mm-ss") + Path.GetExtension(filePath));
         }
 
         /// <summary>

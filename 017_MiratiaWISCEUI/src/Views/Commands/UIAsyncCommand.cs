@@ -166,6 +166,32 @@ namespace Miratia.WISCE.UI.Views.Commands
             Report(percentage, message);
         }
 
+        protected void RaiseExecutionPosition(string message)
+        {
+            Report(0, message);
+        }
+
+        protected void RaiseExecutionPosition(int percentage, string message = null)
+        {
+            Report(percentage, message);
+        }
+
+        /// <summary>
+        /// Passes the progress of a loader or nested command on as this command's own.
+        /// </summary>
+        protected void OnForwarding(object sender, ProgressChangedEventArgs e)
+        {
+            Report(e.ProgressPercentage, e.UserState as string);
+        }
+
+        /// <summary>
+        /// The filters and signals loaded so far, shared by the commands.
+        /// </summary>
+        protected Miratia.WISCE.Filters.FilterSet State
+        {
+            get { return Miratia.WISCE.Filters.FilterSet.Default; }
+        }
+
         /// <summary>
         /// Tells each system that the predicate accepts that the named part of it changed.
         /// </summary>

@@ -21,12 +21,12 @@ namespace Miratia.WISCE.UI.Views.Diagram
 
         public object Convert(object value, Type destType)
         {
-            return default(String);
+            return value == null ? null : System.Convert.ToString(value);
         }
 
         public object ConvertBack(object value, Type destType)
         {
-            return default(FieldValueEntity);
+            return value;
         }
     }
 }

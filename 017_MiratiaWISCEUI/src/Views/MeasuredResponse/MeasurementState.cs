@@ -6,6 +6,7 @@
 using System;
 using System.Drawing;
 using Miratia.WISCE.Common.Filters;
+using Miratia.WISCE.Filters;
 
 namespace Miratia.WISCE.UI.Views.MeasuredResponse
 {
@@ -19,6 +20,29 @@ namespace Miratia.WISCE.UI.Views.MeasuredResponse
         public int Stage { get; set; }
         public Action BeginSetup { get; set; }
         public Action BeginMethod { get; set; }
+        public SignalPath Signal { get; } = new SignalPath();
+
+        /// <summary>Raised by the measurement as new data arrives, a stage starts, or it ends.</summary>
+        public event EventHandler Updated;
+        public event EventHandler Completed;
+        public event Action<int> StageReported;
+        public event Action<Filter> FilterCompleted;
+
+        public void ReportUpdate()
+        {
+            if (Updated != null) Updated(this, EventArgs.Empty);
+        }
+
+        public void ReportStage(int stage)
+        {
+            if (StageReported != null) StageReported(stage);
+        }
+
+        public void ReportCompleted(Filter filter)
+        {
+            if (Completed != null) Completed(this, EventArgs.Empty);
+            if (FilterCompleted != null) FilterCompleted(filter);
+        }
 
         /// <summary>Forgets the outlier points of every stage.</summary>
         public void ResetOutliers()
@@ -26,6 +50,12 @@ namespace Miratia.WISCE.UI.Views.MeasuredResponse
             Metric.LeftOutLiers = Metric.RightOutLiers = new PointF[0];
             FrequencyResponse.LeftResonanceOutliers = FrequencyResponse.RightResonanceOutliers = new PointF[0];
             FrequencyResponse.LeftDistortionOutliers = FrequencyResponse.RightDistortionOutliers = new PointF[0];
+        }
+
+        /// <summary>The test signal's path: the filter whose settings drive the output.</summary>
+        public class SignalPath
+        {
+            public Filter Filter { get; set; } = new Filter();
         }
 
         public class RawData

@@ -36,18 +36,18 @@ namespace Miratia.WISCE.UI.Views.PopUps
         {
             InitializeComponent();
 
-            lblBaseDevice.Text += " " + deviceSelected.SpecificHexAddress + " " + deviceSelected.Name;
+            lblBaseDevice.Text += " " + deviceSelected.DeviceAddress.ToString("X") + " " + deviceSelected.Name;
             cmbDevices.Items.Clear();
 
-            // Devices are matched on Identifier, not by reference. For example, with A, B and C
+            // Devices are matched on DeviceId, not by reference. For example, with A, B and C
             // where B is selected, the combo shows A then C, and index 1 maps to C.
             for (int i = 0; i < devices.Length; i++)
             {
-                if (devices[i].Identifier != deviceSelected.Identifier)
+                if (devices[i].DeviceId != deviceSelected.DeviceId)
                 {
                     _compareCandidates.Add(devices[i]);
                     cmbDevices.Items.Add(
-                        devices[i].SpecificHexAddress + " " + devices[i].Name);
+                        devices[i].DeviceAddress.ToString("X") + " " + devices[i].Name);
                 }
             }
             // The first candidate is preselected when there is one. With no other devices, the

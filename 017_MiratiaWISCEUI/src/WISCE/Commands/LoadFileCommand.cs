@@ -86,6 +86,7 @@ namespace Miratia.WISCE.UI.WISCE.Commands
                     // The same order, 750, is then passed into the FRFFilterState, so the filter
                     // and its state are built with matching orders.
                     frfFilter.FilterOrder = 750;
+                    frfFilter.Load(this.fileName);
                     frfFilter.ProcessingState = new FRFFilterState(configuration.SystemSampleRate, configuration.FrequencyDomainMaximum, frfFilter.FilterOrder);
                     frfFilter.ExecutionUpdated += this.OnForwarding;
                     // The nested command shares this filter and its state. Both its progress and

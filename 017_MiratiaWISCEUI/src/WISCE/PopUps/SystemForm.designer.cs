@@ -63,7 +63,7 @@ InitializeComponent();
             //assign our system to that we're editing
             this.system = system;
             //get the preferences for the user that opened this form
-            preferences = AppData.CurrentUser.Preferences;
+            preferences = Miratia.WISCE.Entities.AppEntity.Default.Preferences;
             //create the bindings between the form on our system
             bindings = new BindingCollection();
 
@@ -80,7 +80,7 @@ InitializeComponent();
             originalTimeout = system.LowLevelPortTimeout;
 
             //keep track of the maximum form caption length depending on whether the system has an asociated device file
-            maxCaptionLength = system.System.LastFileName == null ? 20u : uint.MaxValue;
+            maxCaptionLength = system.LastFileName == null ? 20u : uint.MaxValue;
         }
 
         /// <summary>

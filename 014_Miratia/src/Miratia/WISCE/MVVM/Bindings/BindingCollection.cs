@@ -82,6 +82,14 @@ namespace Miratia.WISCE.MVVM.Bindings
         }
 
         /// <summary>
+        /// Sets again the targets of the bindings whose source is the given object.
+        /// </summary>
+        public void ControlChanged(object control)
+        {
+            m_bindings.OfType<Binding>().Where(binding => binding.SourcePath.LastMember.Subject == control).ToList().ForEach(binding => binding.UpdateTarget());
+        }
+
+        /// <summary>
         /// Unbinds and drops every binding of the group.
         /// </summary>
         public void Disconnect()

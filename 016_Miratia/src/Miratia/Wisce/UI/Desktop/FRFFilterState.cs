@@ -56,6 +56,22 @@ namespace Miratia.Wisce.UI.Desktop
         {
         }
 
+        /// <summary>
+        /// A state for an FRF filter of the given order (its length), up to maxFrequency.
+        /// </summary>
+        public FRFFilterState(int sampleRate, int maxFrequency, int order)
+        {
+            this.maxFrequency = maxFrequency;
+            FilterLength = order;
+        }
+
+        public int FilterLength { get; private set; }
+
+        /// <summary>
+        /// Set once the filter has been processed with this state.
+        /// </summary>
+        public bool ProcessCompleted { get; set; }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override int[][] GetRegisterChanges()
         {

@@ -1,0 +1,19 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Miratia.WISCE.UI.Views.MeasuredResponse
+{
+    partial class MeasurementStart
+    {
+        private Label statusLabel;
+
+        private void InitializeComponent()
+        {
+            statusLabel = new Label { Bounds = new Rectangle(8, 8, 484, 40), Text = "Measuring..." };
+            Controls.Add(statusLabel);
+            finishButton.Enabled = false;
+            WizardFinish += PageCompleteRequest;
+            measurementResults.FilterCompleted += IsComplete;
+        }
+    }
+}

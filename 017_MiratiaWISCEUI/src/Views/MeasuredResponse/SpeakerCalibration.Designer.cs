@@ -1,0 +1,40 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Miratia.WISCE.UI.Views.MeasuredResponse
+{
+    partial class SpeakerCalibration
+    {
+        private ResponseChart rawChart;
+        private ChartLine leftRawLine, rightRawLine;
+        private ChartPoints leftOutliers, rightOutliers;
+        private ResultPanel Left, Right;
+        private CheckBox limiterCheckBox;
+        private Button reButton;
+
+        private void displayResult(ResultPanel panel, MeasurementState state, bool right = false)
+        {
+            panel.Display(state, right);
+        }
+
+        private void InitializeComponent()
+        {
+            rawChart = new ResponseChart { Bounds = new Rectangle(8, 8, 484, 250) };
+            leftRawLine = rawChart.AddLine(Color.IndianRed);
+            rightRawLine = rawChart.AddLine(Color.SeaGreen);
+            leftOutliers = rawChart.AddPoints(Color.Red);
+            rightOutliers = rawChart.AddPoints(Color.LimeGreen);
+            Left = new ResultPanel { Bounds = new Rectangle(8, 264, 240, 20) };
+            Right = new ResultPanel { Bounds = new Rectangle(252, 264, 240, 20) };
+            limiterCheckBox = new CheckBox { Bounds = new Rectangle(8, 290, 120, 20), Text = "Limiter", Enabled = false };
+            reButton = new Button { Bounds = new Rectangle(140, 290, 90, 23), Text = "Re-run" };
+            reButton.Click += reButton_Click;
+            Controls.AddRange(new Control[] { rawChart, Left, Right, limiterCheckBox, reButton });
+            WizardNext += (s, e) => NextPage();
+            WizardFinish += PageCompleteRequest;
+            measurementResults.Updated += SpeakerCalibration_UpdatePanels;
+            measurementResults.StageReported += UpdateResponse;
+            measurementResults.Completed += SpeakerCalibration_IsComplete;
+        }
+    }
+}

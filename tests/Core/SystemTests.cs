@@ -1,0 +1,102 @@
+using System;
+using System.IO;
+using System.Linq;
+using Miratia.WISCE.Common;
+using Miratia.WISCE.Common.ICore;
+using Miratia.WISCE.Common.Transports;
+using Miratia.WISCE.Core;
+using Miratia.WISCE.Core.Devices;
+using Miratia.WISCE.Core.TextFiles;
+using Miratia.WISCE.Stubs.Device;
+using Miratia.WISCE.Tests.DTOs;
+using Xunit;
+
+namespace Miratia.WISCE.Tests.Core
+{
+    public class SystemTests
+    {
+        internal static string DeviceFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "MX100.xml"), DeviceFileTests.DeviceXml);
+            return folder;
+        }
+
+        [Fact]
+        public void ASystemIsDetectedOnTheStandInAndItsRegistersAreReadAndWritten()
+        {
+            WMDeviceLibrary.DeviceFolder = DeviceFolder();
+            IWISCECore core = WISCECore.Data;
+            SystemManager systems = (SystemManager)core.Systems;
+            systems.DetectSystems(false, true);
+            systems.SelectStartupSystem();
+            WMSystem system = (WMSystem)core.CurrentSystem;
+            Assert.Equal(WM_TRANSPORT_TYPE.WM_PORT_STANDALONE, system.TransportType);
+            Assert.True(system.IsConnected);
+
+            DataRegion device = Assert.Single(system.Devices);
+            Assert.Equal("MX100", device.Name);
+            Assert.Equal(new uint[] { 0, 256 }, device.Registers.Select(r => r.Address).ToArray());
+            Assert.Equal(0x1234UL, device.GetElement("R0 Software Reset").Read());
+            Assert.Equal(WM_RESULT.WMR_SUCCESS, device.WriteValueToElement("R256 Clock", 0x3));
+            Assert.Equal(0x3UL, device.GetElement("R256 Clock").Read());
+            Assert.Equal(WM_RESULT.WMR_SUCCESS, device.WriteValueToElement("CLK_ENA", 1));
+            Assert.Equal(0x43UL, device.GetElement("R256 Clock").Read());
+
+            // a read-only register is refused and the chip keeps its value
+            Assert.Equal(WM_RESULT.WMR_READ_ONLY, device.WriteValueToElement("R0 Software Reset", 0x55));
+            ulong onChip = 0;
+            device.TransportDevice.ReadRegister(0, ref onChip);
+            Assert.Equal(0x1234UL, onChip);
+        }
+
+        static DataRegion Region(out ITransportDevice chip)
+        {
+            string folder = DeviceFolder();
+            SimulatedTransport transport = new SimulatedTransport(CommunicationParameters.CreateParameters(
+                WM_TRANSPORT_TYPE.WM_PORT_STANDALONE, CONTROL_INTERFACE.CTRL_UNKNOWN, "", null), () => folder);
+            transport.DetectDevices();
+            chip = transport.Devices[0];
+            DataRegion region = new DataRegion(null, chip, new DataRegionDef(Path.Combine(folder, "MX100.xml")));
+            region.RefreshAll();
+            return region;
+        }
+
+        [Fact]
+        public void ABitFieldWriteKeepsTheRestOfItsRegister()
+        {
+            ITransportDevice chip;
+            DataRegion region = Region(out chip);
+            DataElement clock = region.GetElement(256u);
+            clock.Value = 0x41;
+            clock.Write();
+            Assert.False(clock.IsDirty);
+
+            DataElement source = region.GetElement("CLK_SRC");
+            source.UserValue = 2;
+            source.Write();
+            ulong value = 0;
+            chip.ReadRegister(256, ref value);
+            Assert.Equal(0x42UL, value);
+            Assert.Equal("MCLK2", source.FormattedValue);
+        }
+
+        [Fact]
+        public void ATextRegisterFileIsAppliedAndAReadOnlyLineIsRefused()
+        {
+            ITransportDevice chip;
+            DataRegion region = Region(out chip);
+            RegisterFile file = new RegisterFile(region);
+            Assert.Equal(WM_RESULT.WMR_SUCCESS, file.ProcessFileString(
+                "* comment\n0x100 0x0043 2wire_9_bit_data Write 0x34\nCLK_SRC 1\nR256 0x40 x RModW 0x34 0x40\n"));
+            ulong value = 0;
+            chip.ReadRegister(256, ref value);
+            Assert.Equal(0x41UL, value);
+
+            Assert.Equal(WM_RESULT.WMR_READ_ONLY, file.ProcessFileString("R0 0x1 2wire Write\n"));
+            chip.ReadRegister(0, ref value);
+            Assert.Equal(0x1234UL, value);
+        }
+    }
+}
