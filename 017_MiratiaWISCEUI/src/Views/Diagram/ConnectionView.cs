@@ -132,10 +132,10 @@ namespace Miratia.WISCE.UI.Views.Diagram
         private string GetSourceName()
         {
             // Resolution order: the Source view's FullyQualifiedName when a view is attached;
-            // otherwise the name of the entity's source if TryGetSource succeeds; otherwise an
+            // otherwise the path of the entity's source port if it has one; otherwise an
             // empty string. For example, a connection whose port view is not yet assigned but
             // whose entity has a source still gets that source's fully qualified name.
-            return (Source == null) ? ((!Entity.TryGetSource(out var entity)) ? string.Empty : entity.GetFullyQualifiedName()) : Source.FullyQualifiedName;
+            return (Source == null) ? ((Entity.Source == null) ? string.Empty : Entity.Source.EntityPath) : Source.FullyQualifiedName;
         }
 
         /// <summary>

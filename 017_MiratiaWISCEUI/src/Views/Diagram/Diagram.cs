@@ -290,11 +290,8 @@ namespace Miratia.WISCE.UI.Views.Diagram
         }
         void DeselectAllBlocks()
         {
-            // Walks every descendant of the active project's root, casts each to BlockEntity, and
-            // calls Select(false) on each of its selected targets.
-            foreach (BlockEntity block in Miratia.WISCE.Entities.Singleton.ActiveProject.Root.Descendents.Cast<BlockEntity>())
-                foreach (BlockEntity item in block.SelectedTargets.EnumerateTargets())
-                    item.Select(false);
+            // Selection is held by the canvas's elements, so clearing it there deselects every block.
+            Canvas.DeselectTree();
         }
         #endregion Methods
 
