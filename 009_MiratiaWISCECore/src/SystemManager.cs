@@ -264,7 +264,62 @@ namespace Miratia.WISCE.Core
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Miratia.WM_RESULT LoadSystem(string fileName)
         {
-            return default(Miratia.WM_RESULT);
+            try
+            {
+                using (XmlReader reader = XmlReader.Create(fileName, new XmlReaderSettings { IgnoreWhitespace = true, IgnoreComments = true }))
+                {
+                    reader.MoveToContent();
+                    // The settings string: [address]?ConnectionType=[1 standalone, 2 TCP/IP]&Name=[name]
+                    string[] settings = (reader.GetAttribute("Settings") ?? String.Empty).Split(new[] { '?' }, 2);
+                    bool tcpip = settings.Length > 1 && settings[1].Split('&').Contains("ConnectionType=2");
+                    WMSystem system = tcpip ? new WMSystem(new WISCEBridgeParameters(settings[0])) :
+                        new WMSystem(WM_TRANSPORT_TYPE.WM_PORT_STANDALONE, CONTROL_INTERFACE.CTRL_UNKNOWN, settings[0]);
+                    system.Name = reader.GetAttribute("Name");
+                    system.SystemType = tcpip ? SystemType.WISCEBridge : SystemType.Simulated;
+                    ReadSystem(reader, system);
+                    system.SystemFile = fileName;
+                    this._systems.Add(system);
+                }
+                return Miratia.WM_RESULT.WMR_SUCCESS;
+            }
+            catch (Exception e)
+            {
+                Logging.Log("Cannot load system " + fileName + ": " + e.Message + "\n");
+                return Miratia.WM_RESULT.WMR_FAILURE;
+            }
+        }
+
+        /// <summary>
+        /// Saves the system (its settings string and its devices) to a system file, which becomes its SystemFile.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public Miratia.WM_RESULT SaveSystem(WMSystem system, string fileName)
+        {
+            try
+            {
+                using (XmlWriter writer = XmlWriter.Create(fileName, new XmlWriterSettings { Indent = true }))
+                {
+                    writer.WriteStartElement("System");
+                    writer.WriteAttributeString("Name", system.Name);
+                    writer.WriteAttributeString("Settings", system.ToString());
+                    foreach (DataRegion device in system.Devices.Where(region => region.TransportDevice != null && region.Device != null))
+                    {
+                        writer.WriteStartElement("Device");
+                        writer.WriteAttributeString("ControlInterface", device.TransportDevice.ControlInterface.ToString());
+                        writer.WriteAttributeString("Address", device.TransportDevice.DeviceAddress.ToString());
+                        writer.WriteAttributeString("File", device.Device.FileName);
+                        writer.WriteEndElement();
+                    }
+                    writer.WriteEndElement();
+                }
+                system.SystemFile = fileName;
+                return Miratia.WM_RESULT.WMR_SUCCESS;
+            }
+            catch (Exception e)
+            {
+                Logging.Log("Cannot save system " + fileName + ": " + e.Message + "\n");
+                return Miratia.WM_RESULT.WMR_FAILURE;
+            }
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -281,6 +336,17 @@ namespace Miratia.WISCE.Core
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ReadSystem(XmlReader reader, WMSystem system)
         {
+            if (reader.IsEmptyElement)
+                return;
+            reader.ReadStartElement("System");
+            while (reader.MoveToContent() == XmlNodeType.Element && reader.Name == "Device")
+            {
+                CONTROL_INTERFACE controlInterface = (CONTROL_INTERFACE)Enum.Parse(typeof(CONTROL_INTERFACE), reader.GetAttribute("ControlInterface"));
+                int address = Int32.Parse(reader.GetAttribute("Address"));
+                if (system.CheckDeviceAt(controlInterface, address) == null)
+                    system.AddDeviceAt(controlInterface, address, reader.GetAttribute("File"));
+                reader.Skip();
+            }
         }
 
         #endregion

@@ -64,11 +64,13 @@ namespace Miratia.WISCE.Core
 
 
         /// <summary>
-        /// The loadUserSettings argument is ignored here and the instance fields stay at their CLR
-        /// defaults, so every value comes from the fixed returns in the accessors.
+        /// With loadUserSettings, the preferences are read from and saved to the user's settings
+        /// file; without it they start at their defaults and are kept in memory only.
         /// </summary>
         public UserPreferences(bool loadUserSettings)
         {
+            this.loadUserSettings = loadUserSettings;
+            this.LoadSettings();
         }
 
         #endregion
@@ -78,18 +80,15 @@ namespace Miratia.WISCE.Core
 
         public uint ArrayDisplayThreshold { get; set; } = UserPreferencesDefines.DefaultArrayDisplayThreshold;
 
-        /// <summary>
-        /// Setters throughout this class discard their value, so a write is never seen by a later
-        /// read.
-        /// </summary>
         public DisplayFormat RegisterFormat
         {
             get
             {
-                return default(DisplayFormat);
+                return this.ReadSetting(SettingKeyRoot, "RegisterFormat", default(DisplayFormat));
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "RegisterFormat", value);
             }
         }
 
@@ -98,58 +97,50 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return default(DisplayFormat);
+                return this.ReadSetting(SettingKeyRoot, "ValueFormat", default(DisplayFormat));
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "ValueFormat", value);
             }
         }
 
 
-        /// <summary>
-        /// Always true whatever was set, so callers that branch on this take the write-immediately
-        /// path.
-        /// </summary>
         public virtual bool WriteImmediately
         {
             get
             {
-                return true;
+                return this.ReadSetting(SettingKeyRoot, "WriteImmediately", UserPreferencesDefines.DefaultWriteImmediately);
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "WriteImmediately", value);
             }
         }
 
 
-        /// <summary>
-        /// Returns 0 rather than a line count, so a caller sizing a history buffer from this gets
-        /// an empty one.
-        /// </summary>
         public int HistoryLines
         {
             get
             {
-                return 0;
+                return this.ReadSetting(SettingKeyRoot, "HistoryLines", 0);
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "HistoryLines", value);
             }
         }
 
 
-        /// <summary>
-        /// Both frequency bounds return 0, so the range is empty; the 100.0 and 20000.0 default
-        /// fields are not used here.
-        /// </summary>
         public double ChartFrequencyMin
         {
             get
             {
-                return 0;
+                return this.ReadSetting(SettingKeyRoot, "ChartFrequencyMin", defaultChartFreqMin);
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "ChartFrequencyMin", value);
             }
         }
 
@@ -158,10 +149,11 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return 0;
+                return this.ReadSetting(SettingKeyRoot, "ChartFrequencyMax", defaultChartFreqMax);
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "ChartFrequencyMax", value);
             }
         }
 
@@ -170,10 +162,11 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return true;
+                return this.ReadSetting(SettingKeyRoot, "ShowDiagramGrid", true);
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "ShowDiagramGrid", value);
             }
         }
 
@@ -182,10 +175,11 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return true;
+                return this.ReadSetting(SettingKeyRoot, "AutoRefresh", UserPreferencesDefines.DefaultAutoRefresh);
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "AutoRefresh", value);
             }
         }
 
@@ -194,10 +188,11 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return true;
+                return this.ReadSetting(SettingKeyRoot, "AutoDetectDevices", UserPreferencesDefines.DefaultAutoDetectDevices);
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "AutoDetectDevices", value);
             }
         }
 
@@ -206,10 +201,11 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return default(NameAlignment);
+                return this.ReadSetting(SettingKeyRoot, "FieldNameAlignment", default(NameAlignment));
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "FieldNameAlignment", value);
             }
         }
 
@@ -218,26 +214,27 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return default(RowHeightSize);
+                return this.ReadSetting(SettingKeyRoot, "RowHeight", default(RowHeightSize));
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "RowHeight", value);
             }
         }
 
 
         /// <summary>
-        /// Every baud accessor returns 0, so a caller that divides by a baud rate or uses it as a
-        /// clock must handle zero.
+        /// Baud rates are kept in Hz; the defaults are given in MHz.
         /// </summary>
         public virtual double FUSBSPIBaud
         {
             get
             {
-                return 0;
+                return this.ReadSetting(SettingKeyRoot, "FUSBSPIBaud", UserPreferencesDefines.DefaultFUSBSPIBaud * 1000000);
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "FUSBSPIBaud", value);
             }
         }
 
@@ -246,10 +243,11 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return 0;
+                return this.ReadSetting(SettingKeyRoot, "AardvarkSPIBaud", UserPreferencesDefines.DefaultAardvarkSPIBaud * 1000000);
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "AardvarkSPIBaud", value);
             }
         }
 
@@ -258,10 +256,11 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return 0;
+                return this.ReadSetting(SettingKeyRoot, "FUSBI2CBaud", UserPreferencesDefines.DefaultFUSBI2CBaud * 1000000);
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "FUSBI2CBaud", value);
             }
         }
 
@@ -270,10 +269,11 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return 0;
+                return this.ReadSetting(SettingKeyRoot, "AardvarkI2CBaud", UserPreferencesDefines.DefaultAardvarkI2CBaud * 1000000);
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "AardvarkI2CBaud", value);
             }
         }
 
@@ -282,10 +282,11 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return true;
+                return this.ReadSetting(SettingKeyRoot, "AardvarkTargetPower", UserPreferencesDefines.DefaultAardvarkTargetPower);
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "AardvarkTargetPower", value);
             }
         }
 
@@ -294,25 +295,24 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return true;
+                return this.ReadSetting(SettingKeyRoot, "AardvarkPullupResistors", UserPreferencesDefines.DefaultAardvarkPullupResistors);
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "AardvarkPullupResistors", value);
             }
         }
 
 
-        /// <summary>
-        /// Always 0u, meaning no close delay is supplied.
-        /// </summary>
         public virtual uint XMOSPortCloseTime
         {
             get
             {
-                return 0u;
+                return this.ReadSetting(SettingKeyRoot, "XMOSPortCloseTime", UserPreferencesDefines.DefaultXMOSPortCloseTime);
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "XMOSPortCloseTime", value);
             }
         }
 
@@ -321,10 +321,11 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return true;
+                return this.ReadSetting(SettingKeyRoot, "MergeCommands", UserPreferencesDefines.DefaultMergeCommands);
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "MergeCommands", value);
             }
         }
 
@@ -333,10 +334,11 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return true;
+                return this.ReadSetting(SettingKeyRoot, "UseUSBTransport", UserPreferencesDefines.DefaultUseUSBTransport);
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "UseUSBTransport", value);
             }
         }
 
@@ -345,10 +347,11 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return true;
+                return this.ReadSetting(SettingKeyRoot, "UseFUSBTransport", UserPreferencesDefines.DefaultUseFUSBTransport);
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "UseFUSBTransport", value);
             }
         }
 
@@ -357,10 +360,11 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return true;
+                return this.ReadSetting(SettingKeyRoot, "UseAardvarkTransport", UserPreferencesDefines.DefaultUseAardvarkTransport);
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "UseAardvarkTransport", value);
             }
         }
 
@@ -369,10 +373,11 @@ namespace Miratia.WISCE.Core
         {
             get
             {
-                return true;
+                return this.ReadSetting(SettingKeyRoot, "UseDriverTransport", UserPreferencesDefines.DefaultUseDriverTransport);
             }
             set
             {
+                this.WriteSetting(SettingKeyRoot, "UseDriverTransport", value);
             }
         }
 
@@ -490,8 +495,7 @@ namespace Miratia.WISCE.Core
         #region Transport Selection Common Functionality
 
         /// <summary>
-        /// Reports every transport type as enabled, matching the Use*Transport properties, which
-        /// all return true.
+        /// Reports every transport type as enabled.
         /// </summary>
         public virtual bool UseTransport(WM_TRANSPORT_TYPE transportType)
         {
@@ -504,36 +508,76 @@ namespace Miratia.WISCE.Core
         #region Settings Storage
 
         /// <summary>
-        /// Null path; the load, save, read and write helpers below do nothing and never touch a
-        /// file.
+        /// The user's settings file, in the user's application data folder.
         /// </summary>
         private string UserSettingsPath
         {
             get
             {
-                return null;
+                return Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Miratia Evaluation Software", "UserSettings.xml");
             }
         }
 
 
         private void LoadSettings()
         {
+            this.settings = null;
+            if (this.loadUserSettings && File.Exists(this.UserSettingsPath))
+            {
+                try
+                {
+                    this.settings = WMSettings.LoadSettings(this.UserSettingsPath);
+                }
+                catch (System.InvalidOperationException e)
+                {
+                    // XmlSerializer wraps the WMSettingException of a malformed file
+                    Logging.Log(string.Format(ErrorBadUserSetting, this.UserSettingsPath, SettingKeyRoot, e.Message));
+                }
+            }
+            if (this.settings == null)
+                this.settings = new WMSettings();
         }
 
 
         private void SaveSettings()
         {
+            if (!this.loadUserSettings)
+                return;
+            Directory.CreateDirectory(Path.GetDirectoryName(this.UserSettingsPath));
+            this.settings.SaveSettings(this.UserSettingsPath);
         }
 
 
         private string ReadSetting(string section, string key)
         {
-            return null;
+            return this.settings.ContainsProfileSetting(key, section) ? this.settings.GetProfileSetting(key, section) : null;
         }
 
 
-        private void WriteSetting(string section, string key, string value)
+        /// <summary>
+        /// The setting's value, or defaultValue when it is unset or badly formed.
+        /// </summary>
+        private T ReadSetting<T>(string section, string key, T defaultValue)
         {
+            string value = this.ReadSetting(section, key);
+            if (value == null)
+                return defaultValue;
+            try
+            {
+                return typeof(T).IsEnum ? (T)System.Enum.Parse(typeof(T), value) : (T)System.Convert.ChangeType(value, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
+            }
+            catch (System.Exception e) when (e is System.FormatException || e is System.ArgumentException || e is System.OverflowException)
+            {
+                Logging.Log(string.Format(ErrorBadUserSetting, value, key, e.Message));
+                return defaultValue;
+            }
+        }
+
+
+        private void WriteSetting(string section, string key, object value)
+        {
+            this.settings.SetProfileSetting(key, System.Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture), section);
+            this.SaveSettings();
         }
 
         #endregion

@@ -569,6 +569,16 @@ namespace Miratia.WISCE.Core
         #endregion IWMSystem explicit members
 
         /// <summary>
+        /// The system's settings string, [address]?ConnectionType=[1 standalone, 2 TCP/IP]&amp;Name=[name],
+        /// as the list of saved systems keeps it
+        /// </summary>
+        public override string ToString()
+        {
+            bool tcpip = TransportType == WM_TRANSPORT_TYPE.WM_PORT_TCPIP;
+            return String.Format("{0}?ConnectionType={1}&Name={2}", tcpip ? mTransport.Parameters.ToString() : mTransport.DeviceAddress, tcpip ? 2 : 1, mName);
+        }
+
+        /// <summary>
         /// Unmanaged resources dispose function.
         /// </summary>
         protected virtual void Dispose( bool disposing )

@@ -384,6 +384,7 @@ namespace Miratia.WISCE.Entities
             {
                 // If we were able to create a valid system, the create the wrapper object
                 newSystem = new LocalSystemEntity(newWMSystem);
+                newSystem.LastFileName = fileName;
                 
                 // Unlike CreateTCPIPSystem, no SystemsChanged event is raised and HasSystems is
                 // not set here.
@@ -391,6 +392,17 @@ namespace Miratia.WISCE.Entities
             }
 
             return newSystem;
+        }
+
+        /// <summary>
+        /// Saves the system to a system file, which becomes the file it was last saved to.
+        /// </summary>
+        public WM_RESULT SaveSystem(SystemEntity system, string fileName)
+        {
+            WM_RESULT result = systemManager.SaveSystem(system.WMSystem, fileName);
+            if (result == WM_RESULT.WMR_SUCCESS)
+                system.LastFileName = fileName;
+            return result;
         }
 
         SystemEntity Map(IWMSystem wmSystem, bool remote = false)

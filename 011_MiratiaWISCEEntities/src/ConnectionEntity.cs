@@ -29,6 +29,17 @@ namespace Miratia.WISCE.Entities
     /// </summary>
     public class CompareResultEntity : Entity
     {
+        public CompareResultEntity(string name, Miratia.WISCE.Common.ICore.ValueDifference difference)
+            : base(null)
+        {
+            Name = name;
+            Difference = difference;
+        }
+
+        /// <summary>
+        /// The register or field that differs, with its value on each device
+        /// </summary>
+        public Miratia.WISCE.Common.ICore.ValueDifference Difference { get; private set; }
     }
 
     /// <summary>

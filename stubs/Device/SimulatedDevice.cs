@@ -163,6 +163,8 @@ namespace Miratia.WISCE.Stubs.Device
         public uint SubID { get; set; }
         public uint Vendor { get; set; }
         public CommunicationParameters Parameters { get; private set; }
+        /// <summary>The serial flash behind the chip's EEPROM transport: raw streams go to it.</summary>
+        public SimulatedSerialFlash Flash { get; } = new SimulatedSerialFlash();
 
         internal void Move(CONTROL_INTERFACE controlInterface, int deviceAddress)
         {
@@ -223,12 +225,13 @@ namespace Miratia.WISCE.Stubs.Device
         public WM_RESULT RawStreamRead(CommunicationParameters parameters, WM_COMMS_PROTOCOL protocol, ulong devAddr,
             byte[] txPackedData, ref byte[] rxPackedData, ref uint rxPackedDataExpectedSize, bool calculateBytesToRead)
         {
-            return WM_RESULT.WMR_UNSUPPORTED;
+            return Flash.Transfer(txPackedData, rxPackedData, ref rxPackedDataExpectedSize);
         }
 
         public WM_RESULT RawStreamWrite(CommunicationParameters parameters, WM_COMMS_PROTOCOL protocol, ulong devAddr, byte[] txPackedData)
         {
-            return WM_RESULT.WMR_UNSUPPORTED;
+            uint none = 0;
+            return Flash.Transfer(txPackedData, new byte[0], ref none);
         }
 
         /// <summary>Power-on state: every register at its Default value from the device file, memory cleared.</summary>

@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
+using Miratia.WISCE.Common;
+using Miratia.WISCE.Core.Devices;
+using Miratia.WISCE.Tests.Core;
 using Miratia.WISCE.Core;
 using Miratia.WISCE.Entities;
 using Miratia.WISCE.Entities.Persistence;
@@ -31,6 +35,49 @@ namespace Miratia.WISCE.Tests.Entities
             new UseCase().Load(file, loaded);
             Assert.Equal(42UL, loaded.Value);
             Assert.Equal(widget.Id, loaded.Id);
+        }
+    
+        [Fact]
+        public void APreferenceChangedIsReadBackByTheNextStart()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
+            try
+            {
+                UserPreferencesEntity preferences = new UserPreferencesEntity(new UserPreferences(true));
+                preferences.HistoryLines = 250;
+                preferences.RegisterFormat = DisplayFormat.DisplayBinary;
+                preferences.FUSBSPIBaud = 5000;
+                UserPreferencesEntity next = new UserPreferencesEntity(new UserPreferences(true));
+                Assert.Equal(250, next.HistoryLines);
+                Assert.Equal(DisplayFormat.DisplayBinary, next.RegisterFormat);
+                Assert.Equal(5000u, next.FUSBSPIBaud);
+                // preferences kept in memory only are not saved
+                new UserPreferencesEntity(new UserPreferences(false)).HistoryLines = 7;
+                Assert.Equal(250, new UserPreferencesEntity(new UserPreferences(true)).HistoryLines);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
+            }
+        }
+
+        [Fact]
+        public void ASavedSystemLoadsBackWithItsDevice()
+        {
+            WMDeviceLibrary.DeviceFolder = SystemTests.DeviceFolder();
+            SystemManager systems = (SystemManager)WISCECore.Data.Systems;
+            WMSystem system = systems.CreateStandaloneSystem("Bench", null);
+            system.Connect();
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".wise");
+            Assert.Equal(WM_RESULT.WMR_SUCCESS, systems.SaveSystem(system, file));
+            Assert.Equal(WM_RESULT.WMR_SUCCESS, systems.LoadSystem(file));
+            WMSystem back = systems.Systems.Last(s => s.SystemFile == file);
+            Assert.Equal("Bench", back.Name);
+            Assert.Equal("MX100", Assert.Single(back.Devices).Name);
+
+            File.WriteAllText(file, "not a system");
+            Assert.Equal(WM_RESULT.WMR_FAILURE, systems.LoadSystem(file));
         }
     }
 }

@@ -3,9 +3,9 @@
  * it. EepromTransport holds communication parameters, an ITransportDevice handle and a memory
  * stream for outgoing ATX data. VegaFlashDevice is exposed to COM through IFlashDevice and keeps a
  * transport, send and receive buffers, and cached flags, IDs and a data region base. Its constants
- * describe an 8388608-byte part with 1048576-byte sectors. Every operation returns a default
- * WM_RESULT and leaves its ref and out values as the caller gave them, while IsConnected always
- * reports true.
+ * describe an 8388608-byte part with 1048576-byte sectors. Each flash command goes out as one raw
+ * stream over the device's transport: the opcode, a 3-byte address where it takes one, then data; the
+ * bytes the flash returns come back in the receive buffer.
  */
 using System;
 using System.Linq;
@@ -46,53 +46,59 @@ namespace DeviceLicensing
 
         /// <summary>
         /// NoInlining keeps each of these methods out of its callers' bodies, so each one always
-        /// runs as its own call frame; this constructor leaves all three fields null.
+        /// runs as its own call frame.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public EepromTransport()
         {
+        	atxDataStream = new System.IO.MemoryStream();
         }
 
         /// <summary>
-        /// The argument is not stored, so transportDevice keeps its prior value, and a null
-        /// transport gets the same default WM_RESULT as a real one.
+        /// Talks to the flash through the given device transport, with its communication parameters.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WM_RESULT SetTransport(ITransportDevice transport)
         {
-        	return default(WM_RESULT);
+        	if (transport == null)
+        		return WM_RESULT.WMR_INVALID_HANDLE;
+        	transportDevice = transport;
+        	communicationParameters = transport.Parameters;
+        	return WM_RESULT.WMR_SUCCESS;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsConnected()
         {
-        	// Reports a connection unconditionally, without consulting transportDevice, so any
-        	// caller that gates on this check always proceeds.
-        	return true;
+        	return transportDevice != null && transportDevice.Transport.IsConnected;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public CommunicationParameters GetCommunicationParameters()
         {
-        	// Yields default(CommunicationParameters), not the communicationParameters field; if
-        	// that type is a class this is null, so callers must null-check it.
-        	return default(CommunicationParameters);
+        	return communicationParameters;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WM_RESULT Disconnect()
         {
-        	return default(WM_RESULT);
+        	transportDevice = null;
+        	communicationParameters = null;
+        	return WM_RESULT.WMR_SUCCESS;
         }
 
         /// <summary>
-        /// readBuffer and readCount are passed by ref but are not written, so the caller gets back
-        /// exactly the buffer and count it passed in.
+        /// Sends the command and copies up to readCount of the returned bytes into readBuffer;
+        /// readCount comes back as the number copied.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WM_RESULT ReadEepromPage(byte opCode, uint? eepromAddress, byte[] data, ref byte[] readBuffer, ref uint readCount)
         {
-        	return default(WM_RESULT);
+        	byte[] response;
+        	WM_RESULT result = Transfer(opCode, eepromAddress, data, out response);
+        	readCount = Math.Min(readCount, (uint)response.Length);
+        	Array.Copy(response, readBuffer, readCount);
+        	return result;
         }
 
         /// <summary>
@@ -103,16 +109,37 @@ namespace DeviceLicensing
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WM_RESULT WriteEepromPage(byte opCode, uint? eepromAddress = null, byte[] data = null, uint? atxDataBytesCountToSend = null)
         {
-        	return default(WM_RESULT);
+        	byte[] response;
+        	return Transfer(opCode, eepromAddress, data, out response, atxDataBytesCountToSend);
         }
 
+        /// <summary>
+        /// Sends opcode, address (3 bytes, most significant first) and data as one ATX packet and
+        /// receives what the flash returns, up to ReceiveBufferSize bytes.
+        /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private WM_RESULT Transfer(byte opCode, uint? eepromAddress, byte[] data, out byte[] response, uint? aBufferBytesCountToSend = null)
         {
-        	// C# requires an out parameter to be assigned on every path, so response is set to
-        	// null before returning, and callers receive no response bytes.
-        	response = null;
-        	return default(WM_RESULT);
+        	response = new byte[0];
+        	if (!IsConnected())
+        		return WM_RESULT.WMR_DISCONNECTED;
+        	atxDataStream.SetLength(0);
+        	atxDataStream.WriteByte(opCode);
+        	if (eepromAddress.HasValue)
+        		atxDataStream.Write(new[] { (byte)(eepromAddress.Value >> 16), (byte)(eepromAddress.Value >> 8), (byte)eepromAddress.Value }, 0, 3);
+        	if (data != null)
+        		atxDataStream.Write(data, 0, (int)(aBufferBytesCountToSend ?? (uint)data.Length));
+        	WM_RESULT result;
+        	int attempt = 0;
+        	do
+        	{
+        		response = new byte[ReceiveBufferSize];
+        		uint received = ReceiveBufferSize;
+        		result = transportDevice.RawStreamRead(communicationParameters, communicationParameters.protocol, (ulong)communicationParameters.deviceAddress,
+        			atxDataStream.ToArray(), ref response, ref received, false);
+        		Array.Resize(ref response, result == WM_RESULT.WMR_SUCCESS ? (int)received : 0);
+        	} while (result != WM_RESULT.WMR_SUCCESS && attempt++ < InterfaceRetries);
+        	return result;
         }
     }
 }
@@ -256,6 +283,8 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public VegaFlashDevice()
         {
+        	sendBuffer = new byte[MaxReadBufferSize];
+        	receiveBuffer = new byte[MaxReadBufferSize];
         }
 
         /// <summary>
@@ -267,9 +296,10 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WM_RESULT Open(IDataRegion aDataRegion)
         {
-        	// aDataRegion is not read, so dataRegionBase stays 0 and transport stays null after
-        	// Open.
-        	return default(WM_RESULT);
+        	Miratia.WISCE.Core.DataRegion region = aDataRegion as Miratia.WISCE.Core.DataRegion;
+        	transport = new DeviceLicensing.EepromTransport();
+        	WM_RESULT result = transport.SetTransport(region == null ? null : region.TransportDevice);
+        	return result == WM_RESULT.WMR_SUCCESS ? ReadManufacturerAndDeviceId() : result;
         }
 
         /// <summary>
@@ -279,9 +309,7 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WM_RESULT Close()
         {
-        	// Returns the default result without calling EepromTransport.Disconnect, so the
-        	// transport's state is untouched by Close.
-        	return default(WM_RESULT);
+        	return transport.Disconnect();
         }
 
         /// <summary>
@@ -293,9 +321,19 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WM_RESULT Read(uint aAddress, ref byte[] aBuffer)
         {
-        	// aBuffer is passed by ref but is neither resized nor filled, so its length and
-        	// contents on return are the caller's own.
-        	return default(WM_RESULT);
+        	for (uint done = 0; done < aBuffer.Length; )
+        	{
+        		uint count = Math.Min((uint)MaxReadBufferSize, (uint)aBuffer.Length - done);
+        		WM_RESULT result = transport.ReadEepromPage((byte)MACRONIX_MX25R6435F_OP_CODE.READ, aAddress + done, null, ref receiveBuffer, ref count);
+        		if (result != WM_RESULT.WMR_SUCCESS || count == 0)
+        		{
+        			ReportIoError("Flash read failed at 0x" + (aAddress + done).ToString("X") + ": " + result);
+        			return result == WM_RESULT.WMR_SUCCESS ? WM_RESULT.WMR_READ_FAILED : result;
+        		}
+        		Array.Copy(receiveBuffer, 0, aBuffer, done, count);
+        		done += count;
+        	}
+        	return WM_RESULT.WMR_SUCCESS;
         }
 
         /// <summary>
@@ -307,9 +345,17 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WM_RESULT Write(uint aAddress, byte[] aBuffer)
         {
-        	// aBuffer is only read through its reference and not modified, and a null buffer takes
-        	// the same path and gets the same default result.
-        	return default(WM_RESULT);
+        	WM_RESULT result = WM_RESULT.WMR_SUCCESS;
+        	// a page program stays within one page of sendBuffer's size
+        	for (uint done = 0; done < aBuffer.Length && result == WM_RESULT.WMR_SUCCESS; )
+        	{
+        		uint address = aAddress + done;
+        		uint count = Math.Min((uint)sendBuffer.Length - address % (uint)sendBuffer.Length, (uint)aBuffer.Length - done);
+        		Array.Copy(aBuffer, done, sendBuffer, 0, count);
+        		result = SendWriteCommand(MACRONIX_MX25R6435F_OP_CODE.PP, address, sendBuffer, count);
+        		done += count;
+        	}
+        	return result;
         }
 
         /// <summary>
@@ -321,9 +367,10 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WM_RESULT EraseSectors(uint aAlignedSector, uint aSectorCount)
         {
-        	// The constants give 8388608 / 1048576 = 8 sectors of SectorSize; here any
-        	// aAlignedSector and aSectorCount, including zero, yield the same default WM_RESULT.
-        	return default(WM_RESULT);
+        	WM_RESULT result = WM_RESULT.WMR_SUCCESS;
+        	for (uint i = 0; i < aSectorCount && result == WM_RESULT.WMR_SUCCESS; i++)
+        		result = SendWriteCommand(MACRONIX_MX25R6435F_OP_CODE.SE, aAlignedSector + i * SectorSize);
+        	return result;
         }
 
         /// <summary>
@@ -333,9 +380,7 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WM_RESULT ChipErase()
         {
-        	// Returns at once with no transport traffic, so the call finishes without waiting on
-        	// any erase.
-        	return default(WM_RESULT);
+        	return SendWriteCommand(MACRONIX_MX25R6435F_OP_CODE.CE);
         }
 
         /// <summary>
@@ -346,9 +391,8 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WM_RESULT GetDeviceFlags(ref uint aValue)
         {
-        	// aValue is left as passed and is not loaded from deviceFlags, so initialize it before
-        	// calling.
-        	return default(WM_RESULT);
+        	aValue = deviceFlags;
+        	return WM_RESULT.WMR_SUCCESS;
         }
 
         /// <summary>
@@ -359,8 +403,8 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WM_RESULT SetDeviceFlags(uint aValue)
         {
-        	// aValue is not copied into deviceFlags, so a later GetDeviceFlags does not return it.
-        	return default(WM_RESULT);
+        	deviceFlags = aValue;
+        	return WM_RESULT.WMR_SUCCESS;
         }
 
         /// <summary>
@@ -371,9 +415,8 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WM_RESULT GetCapacity(ref uint aValue)
         {
-        	// aValue is left unchanged; for reference, TotalCapacity (8388608 bytes) is exactly
-        	// twice HalfCapacity (4194304), the bottom half of the memory.
-        	return default(WM_RESULT);
+        	aValue = TotalCapacity;
+        	return WM_RESULT.WMR_SUCCESS;
         }
 
         /// <summary>
@@ -385,9 +428,10 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WM_RESULT GetManufactureAndDeviceId(ref byte aManufacturerId, ref byte aDeviceId)
         {
-        	// Both ref bytes keep the caller's values; the cached manufacturerId and deviceId
-        	// fields are not copied into them.
-        	return default(WM_RESULT);
+        	WM_RESULT result = ReadManufacturerAndDeviceId();
+        	aManufacturerId = manufacturerId;
+        	aDeviceId = deviceId;
+        	return result;
         }
 
         //Silent Logging Mode
@@ -429,9 +473,23 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private WM_RESULT SendCommand(MACRONIX_MX25R6435F_OP_CODE opCode, uint? aAddress = null, byte[] data = null, uint? aBufferBytesCountToSend = null)
         {
-        	// The optional parameters mirror EepromTransport.WriteEepromPage: opcode alone, then
-        	// an address, data and a byte count added in that order.
-        	return default(WM_RESULT);
+        	return transport.WriteEepromPage((byte)opCode, aAddress, data, aBufferBytesCountToSend);
+        }
+
+        /// <summary>
+        /// Sends a program or erase command after a write enable and waits for its cycle to finish
+        /// </summary>
+        private WM_RESULT SendWriteCommand(MACRONIX_MX25R6435F_OP_CODE opCode, uint? aAddress = null, byte[] data = null, uint? aBufferBytesCountToSend = null)
+        {
+        	WM_RESULT result = SendCommandWithoutAddress(MACRONIX_MX25R6435F_OP_CODE.WREN);
+        	if (result == WM_RESULT.WMR_SUCCESS)
+        		result = SendCommand(opCode, aAddress, data, aBufferBytesCountToSend);
+        	byte status = (byte)MACRONIX_MX25R6435F_OP_CODE.STATUS_WIP_BIT;
+        	while (result == WM_RESULT.WMR_SUCCESS && (status & (byte)MACRONIX_MX25R6435F_OP_CODE.STATUS_WIP_BIT) != 0)
+        		result = ReadStatusRegister(ref status);
+        	if (result != WM_RESULT.WMR_SUCCESS)
+        		ReportIoError("Flash " + opCode + " failed: " + result);
+        	return result;
         }
 
         /// <summary>
@@ -442,7 +500,7 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private WM_RESULT SendCommandWithoutAddress(MACRONIX_MX25R6435F_OP_CODE opCode)
         {
-        	return default(WM_RESULT);
+        	return SendCommand(opCode);
         }
 
         /// <summary>
@@ -453,10 +511,14 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private WM_RESULT ReadStatusRegister(ref byte status)
         {
-        	// status is left as passed. By the status register note above, busy is tested with
-        	// status & 0x01: 0x03 gives 1 (busy) and 0x02 gives 0 (cycle finished). STATUS_WIP_BIT
-        	// shares the value 0x01 with WRSR, so Enum.GetName for 1 may return either name.
-        	return default(WM_RESULT);
+        	// By the status register note above, busy is tested with status & 0x01: 0x03 gives 1
+        	// (busy) and 0x02 gives 0 (cycle finished). STATUS_WIP_BIT shares the value 0x01 with
+        	// WRSR, so Enum.GetName for 1 may return either name.
+        	byte[] buffer = new byte[1];
+        	uint count = 1;
+        	WM_RESULT result = transport.ReadEepromPage((byte)MACRONIX_MX25R6435F_OP_CODE.RDSR, null, null, ref buffer, ref count);
+        	status = buffer[0];
+        	return result == WM_RESULT.WMR_SUCCESS && count == 0 ? WM_RESULT.WMR_READ_FAILED : result;
         }
 
         /// <summary>
@@ -466,8 +528,17 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private WM_RESULT ReadManufacturerAndDeviceId()
         {
-        	// Neither manufacturerId nor deviceId is updated, so both remain 0.
-        	return default(WM_RESULT);
+        	// REMS at address 0 returns the manufacturer ID, then the device ID
+        	byte[] ids = new byte[2];
+        	uint count = 2;
+        	WM_RESULT result = transport.ReadEepromPage((byte)MACRONIX_MX25R6435F_OP_CODE.REMS, 0, null, ref ids, ref count);
+        	if (result == WM_RESULT.WMR_SUCCESS && count < 2)
+        		result = WM_RESULT.WMR_READ_FAILED;
+        	if (result != WM_RESULT.WMR_SUCCESS)
+        		return result;
+        	manufacturerId = ids[0];
+        	deviceId = ids[1];
+        	return result;
         }
 
         /// <summary>
@@ -490,6 +561,7 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ReportIoError(string message)
         {
+        	Logging.Error(message);
         }
 
         /// <summary>

@@ -2,8 +2,9 @@
  * Finds the tool's binary folder once per process in the static constructor, then hooks
  * process-exit and assembly-resolve handlers on the current AppDomain. The path comes from the
  * WISCEPath app setting when that setting is present, or else from the registry, with a bin folder
- * appended. Six native handle fields and the LoadLibrary and FreeLibrary imports sit next to the
- * core accessors, which return default(IWISCECore), null for an interface.
+ * appended; where that folder is missing, assemblies are looked for in the program's own folder. Six
+ * native handle fields and the LoadLibrary and FreeLibrary imports sit next to the core accessors,
+ * which hand out the program's core (WISCECore.Data).
  */
 using System;
 using System.Configuration;
@@ -66,7 +67,7 @@ namespace Miratia.WISCE
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
-            	return default(IWISCECore);
+            	return GetWISCECore();
             }
         }
 
@@ -79,7 +80,7 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static Miratia.WISCE.Common.ICore.IWISCECore GetWISCECore()
         {
-        	return default(Miratia.WISCE.Common.ICore.IWISCECore);
+        	return Miratia.WISCE.Core.WISCECore.Data;
         }
 
         /// <summary>
@@ -105,6 +106,7 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void InitLogging()
         {
+            Logging.InitLog("WISCE Automation", true);
         }
 
         /// <summary>
@@ -113,6 +115,7 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void OnProcessExit(object sender, EventArgs e)
         {
+            CleanUp();
         }
 
         /// <summary>
@@ -121,6 +124,7 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void CleanUp()
         {
+            Logging.CloseLog("WISCE Automation");
         }
 
         /// <summary>
@@ -129,7 +133,8 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static Assembly OnAssemblyResolve(object sender, ResolveEventArgs args)
         {
-        	return default(Assembly);
+        	string file = System.IO.Path.Combine(GetInstallationPath(), new AssemblyName(args.Name).Name + ".dll");
+        	return System.IO.File.Exists(file) ? Assembly.LoadFrom(file) : null;
         }
 
         /// <summary>
@@ -139,7 +144,7 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static string GetInstallationPath()
         {
-        	return default(string);
+        	return System.IO.Directory.Exists(installPath) ? installPath : AppDomain.CurrentDomain.BaseDirectory;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

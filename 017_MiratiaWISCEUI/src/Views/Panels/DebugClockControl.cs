@@ -126,6 +126,8 @@ namespace Miratia.WISCE.UI.Views.Panels
 
                 // If the field exists then make sure the enable checkbox is enabled
                 debugClockCheckBox.Enabled = fieldInfo.Supported;
+                if (!fieldInfo.Supported)
+                    return;
             }
             else
             {
@@ -140,10 +142,13 @@ namespace Miratia.WISCE.UI.Views.Panels
             var field = DataRegion.GetField(DSPCore, DebugClockEnableFieldName);
             switch (field.Type)
             {
-                // An INT field counts as enabled for any nonzero value, so a stored 2 gives a
+                // An integer field counts as enabled for any nonzero value, so a stored 2 gives a
                 // ticked box.
                 case TransactionField.DataType.INT:
-                    debugClockCheckBox.Checked = (int)field.Value != 0;
+                case TransactionField.DataType.UINT:
+                case TransactionField.DataType.BYTE:
+                case TransactionField.DataType.UBYTE:
+                    debugClockCheckBox.Checked = Convert.ToInt64(field.Value) != 0;
                     break;
                 // Convert.ToBoolean accepts only "True" or "False", in any letter case, and throws
                 // FormatException for other text such as "1".

@@ -10,6 +10,9 @@ namespace Miratia.WISCE.UI.WISCE.Commands
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
+    using Miratia.WISCE.Common.ICore;
+    using Miratia.WISCE.UI.Views.PopUps;
     using System.Windows.Forms;
     using Miratia.WISCE.Entities;
     using Miratia.WISCE.UI.Views;
@@ -63,6 +66,29 @@ public CompareDeviceCommand()
         [MethodImpl(MethodImplOptions.NoInlining)]
 public override void Invoke()
         {
+            currentDevice = CurrentSystem != null ? CurrentSystem.SelectedDevice : null;
+            if (currentDevice == null || Hardware == null || isComparing)
+                return;
+            DeviceEntity[] devices = Hardware.Devices.Select(region => DeviceEntity.Create(CurrentSystem, region)).ToArray();
+            using (CompareDevicesSelectionForm form = new CompareDevicesSelectionForm(currentDevice, devices))
+            {
+                if (form.ShowDialog() != DialogResult.OK || form.SelectedDevice == null)
+                    return;
+                selectedDevice = form.SelectedDevice;
+                refreshFirst = form.ResfreshDevicesBeforeCompare;
+            }
+            currentDevice.DeviceClosing += OnDeviceClosing;
+            base.Invoke();
+        }
+
+        private bool refreshFirst;
+
+        /// <summary>
+        /// The results of the last run.
+        /// </summary>
+        public IList<CompareResultEntity> Results
+        {
+            get { return comparisonLog; }
         }
 
         /// <summary>
@@ -79,6 +105,7 @@ protected override void Execute()
             // Clear the comparison log
 
             comparisonLog.Clear();
+            CompareDevice(selectedDevice);
 
             // Do any remaining global behaviours
             BehaviourProvider.ExecuteAll(this);
@@ -90,6 +117,13 @@ protected override void Execute()
         [MethodImpl(MethodImplOptions.NoInlining)]
 private void CompareDevice(DeviceEntity device)
         {
+            if (refreshFirst)
+            {
+                currentDevice.DataRegion.RefreshAll();
+                device.DataRegion.RefreshAll();
+            }
+            foreach (KeyValuePair<string, ValueDifference> difference in currentDevice.DataRegion.CompareWith(device.DataRegion))
+                comparisonLog.Add(new CompareResultEntity(difference.Key, difference.Value));
         }
         /// <summary>
         /// Event handler for device closing
