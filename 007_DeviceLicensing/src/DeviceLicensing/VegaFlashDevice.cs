@@ -367,6 +367,7 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WM_RESULT EraseSectors(uint aAlignedSector, uint aSectorCount)
         {
+        	// The constants give 8388608 / 1048576 = 8 sectors of SectorSize
         	WM_RESULT result = WM_RESULT.WMR_SUCCESS;
         	for (uint i = 0; i < aSectorCount && result == WM_RESULT.WMR_SUCCESS; i++)
         		result = SendWriteCommand(MACRONIX_MX25R6435F_OP_CODE.SE, aAlignedSector + i * SectorSize);
@@ -415,6 +416,8 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public WM_RESULT GetCapacity(ref uint aValue)
         {
+        	// TotalCapacity (8388608 bytes) is exactly
+        	// twice HalfCapacity (4194304), the bottom half of the memory.
         	aValue = TotalCapacity;
         	return WM_RESULT.WMR_SUCCESS;
         }
@@ -473,6 +476,8 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private WM_RESULT SendCommand(MACRONIX_MX25R6435F_OP_CODE opCode, uint? aAddress = null, byte[] data = null, uint? aBufferBytesCountToSend = null)
         {
+        	// The optional parameters mirror EepromTransport.WriteEepromPage: opcode alone, then
+        	// an address, data and a byte count added in that order.
         	return transport.WriteEepromPage((byte)opCode, aAddress, data, aBufferBytesCountToSend);
         }
 
@@ -511,9 +516,9 @@ namespace Miratia.WISCE
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private WM_RESULT ReadStatusRegister(ref byte status)
         {
-        	// By the status register note above, busy is tested with status & 0x01: 0x03 gives 1
-        	// (busy) and 0x02 gives 0 (cycle finished). STATUS_WIP_BIT shares the value 0x01 with
-        	// WRSR, so Enum.GetName for 1 may return either name.
+        	// By the status register note above, busy is tested with
+        	// status & 0x01: 0x03 gives 1 (busy) and 0x02 gives 0 (cycle finished). STATUS_WIP_BIT
+        	// shares the value 0x01 with WRSR, so Enum.GetName for 1 may return either name.
         	byte[] buffer = new byte[1];
         	uint count = 1;
         	WM_RESULT result = transport.ReadEepromPage((byte)MACRONIX_MX25R6435F_OP_CODE.RDSR, null, null, ref buffer, ref count);

@@ -2,9 +2,9 @@
  * Finds the tool's binary folder once per process in the static constructor, then hooks
  * process-exit and assembly-resolve handlers on the current AppDomain. The path comes from the
  * WISCEPath app setting when that setting is present, or else from the registry, with a bin folder
- * appended; where that folder is missing, assemblies are looked for in the program's own folder. Six
- * native handle fields and the LoadLibrary and FreeLibrary imports sit next to the core accessors,
- * which hand out the program's core (WISCECore.Data).
+ * appended. Six native handle fields and the LoadLibrary and FreeLibrary imports sit next to the
+ * core accessors, which hand out the program's core (WISCECore.Data). Where the install folder is
+ * missing, assemblies are looked for in the program's own folder.
  */
 using System;
 using System.Configuration;

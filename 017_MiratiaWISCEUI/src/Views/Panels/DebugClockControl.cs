@@ -136,7 +136,7 @@ namespace Miratia.WISCE.UI.Views.Panels
                 return;
             }
 
-            // Only reached when all three settings are present. The field is fetched again by name
+            // Only reached when all three settings are present and the field exists. The field is fetched again by name
             // and its value is mapped to the check state. Setting Checked to a new state raises
             // CheckedChanged, so loading a value also writes it straight back to the field.
             var field = DataRegion.GetField(DSPCore, DebugClockEnableFieldName);
