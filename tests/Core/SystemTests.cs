@@ -51,7 +51,7 @@ namespace Miratia.WISCE.Tests.Core
             Assert.Equal(0x1234UL, onChip);
         }
 
-        static DataRegion Region(out ITransportDevice chip)
+        internal static DataRegion Region(out ITransportDevice chip)
         {
             string folder = DeviceFolder();
             SimulatedTransport transport = new SimulatedTransport(CommunicationParameters.CreateParameters(
