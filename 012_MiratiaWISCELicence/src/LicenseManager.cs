@@ -370,7 +370,7 @@ namespace Miratia.WISCE.Licence
 
         public static string GetLicenseExpiryDateInfoString()
         {
-            return Resources.LICENCE_EXPIRY_INFORMATION;
+            return Properties.Resources.LICENCE_EXPIRY_INFORMATION;
         }
 
         public static bool UpdateAvailableProducts(ref string errorMessage)

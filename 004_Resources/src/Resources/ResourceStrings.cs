@@ -10,7 +10,7 @@ namespace Resources {
     // with the /str option, or rebuild your VS project.
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
-    internal class ResourceStrings {
+    internal partial class ResourceStrings {
         
         private static global::System.Resources.ResourceManager cachedResourceManager;
         
