@@ -1,11 +1,13 @@
 using System;
 using System.IO;
+using System.Threading;
 using Miratia.WISCE.Common;
 using Miratia.WISCE.Common.ICore;
 using Miratia.WISCE.Common.Transports;
 using Miratia.WISCE.Core;
 using Miratia.WISCE.DTOs;
 using Miratia.WISCE.Stubs.Device;
+using Miratia.WISCE.UI.Views.Commands;
 using Xunit;
 using DSPCore = Miratia.WISCE.Core.DSPCore;
 
@@ -93,18 +95,21 @@ define dsp register RegisterAddressOffset = 0x00020000
                 WM_TRANSPORT_TYPE.WM_PORT_STANDALONE, CONTROL_INTERFACE.CTRL_UNKNOWN, "", null), () => folder);
             SimulatedDevice chip = new SimulatedDevice(transport, definition.Device, CONTROL_INTERFACE.CTRL_UNKNOWN, 0x34);
             DataRegion region = new DataRegion(null, chip, definition);
-            IDSPCore core = new DSPCore(region, new DSPCoreDef(region,
+            DSPCore core = new DSPCore(region, new DSPCoreDef(region,
                 new DSPCoreDTO { Name = "DSP1", Prefix = "DSP1", CoreType = DSPCoreType.PGTTDCT_ALU }));
-            core.StopCore();
-            Assert.NotNull(core.LoadFirmware(bin));
-            core.StartCore();
+            // the upload command's path: stop, load, start
+            Assert.Equal(WM_RESULT.WMR_SUCCESS, new DSPUploader(core).Upload(new Firmware(bin)));
             Assert.True(core.IsCoreRunning());
             byte[] xm = new byte[16];
             uint read = 0;
             chip.BlockRead(0x1000, xm, 16, ref read);
             Assert.Equal("00-11-22-33-44-55-66-77-88-99-AA-BB-CC-DD-EE-FF", BitConverter.ToString(xm));
 
-            Assert.Equal(WM_RESULT.WMR_SUCCESS, ((IDSPCore2)core).SoftReset());
+            DSPSoftResetCommand reset = new DSPSoftResetCommand(core);
+            ManualResetEvent done = new ManualResetEvent(false);
+            reset.RunCompleted += (sender, e) => done.Set();
+            reset.Invoke();
+            Assert.True(done.WaitOne(10000));
             ulong control = 0;
             chip.ReadRegister(256, ref control);
             Assert.Equal(8UL, control & 8);

@@ -147,16 +147,14 @@ namespace Miratia.WISCE.UI.Views.Panels
                     int selectedIndex = systemComboBox.SelectedIndex;
 
                     // Get the new system list
-                    string[] vSlaves = ProcessingCore.DeviceDiscovery.Columbus.GetSystems(DiscoverySettings.Current.Network.SystemFilter);
+                    string[] vSlaves = Miratia.WISCE.Entities.AppEntity.Default == null ? new string[0] : Miratia.WISCE.Entities.AppEntity.Default.Systems.Select(x => x.Name).ToArray();
 
-                    // Systems are keyed by the number of comma-separated parts in their discovery
-                    // string and shown by the last part. For example, "a,b,c" is listed as "c"
-                    // under key 3, and the list is ordered by part count. SortedList.Add throws
-                    // ArgumentException when two systems have the same part count.
-                    SortedList<int, string> vSortedSlaves = new SortedList<int, string>();
+                    // Systems are shown by the last comma-separated part of their name and listed
+                    // in order of that name. For example, "a,b,c" is listed as "c".
+                    SortedList<string, string> vSortedSlaves = new SortedList<string, string>();
 
                     foreach (var slave in vSlaves)
-                        vSortedSlaves.Add(slave.Split(',').Length, slave.Split(',').Last());
+                        vSortedSlaves[slave.Split(',').Last()] = slave.Split(',').Last();
 
                     // List of System options
                     systemComboBox.Items.Clear();

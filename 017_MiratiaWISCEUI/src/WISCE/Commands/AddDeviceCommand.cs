@@ -28,6 +28,18 @@ public AddDeviceCommand()
         [MethodImpl(MethodImplOptions.NoInlining)]
 protected override void Execute()
         {
+            if (CurrentSystem == null || Hardware == null)
+                return;
+            using (DeviceForm form = new DeviceForm(CurrentSystem))
+            {
+                int address;
+                if (form.ShowDialog() != DialogResult.OK || !int.TryParse(form.SelectedAddress, System.Globalization.NumberStyles.HexNumber, null, out address))
+                    return;
+                if (Hardware.AddDeviceAt(form.SelectedControlInterface.Interface, address, form.SelectedDeviceInfo.Name) == null)
+                    MessageBox.Show("Failed to add the device " + form.SelectedDeviceInfo.Name, "Add Device", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                else
+                    Notify("DevicesUpdate");
+            }
         }
     }
 }

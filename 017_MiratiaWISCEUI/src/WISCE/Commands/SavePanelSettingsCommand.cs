@@ -21,6 +21,10 @@ namespace Miratia.WISCE.UI.WISCE.Commands
 		
 		protected override void Execute()
 		{
+			WISCEView view = Owner as WISCEView;
+			WeifenLuo.WinFormsUI.Docking.DockPanel panel = view == null ? null : System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.OfType<WeifenLuo.WinFormsUI.Docking.DockPanel>(view.Controls));
+			if (panel != null)
+				panel.SaveAsXml(System.IO.Path.Combine(System.Windows.Forms.Application.LocalUserAppDataPath, "PanelSettings.xml"));
 		}
 	}
 }

@@ -20,6 +20,14 @@ namespace Miratia.WISCE.UI.WISCE.Commands
 		
 		protected override void Execute()
 		{
+			if (CurrentSystem == null)
+				return;
+			using (System.Windows.Forms.SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog())
+			{
+				dialog.Filter = "WISCE Systems (*.wise)|*.wise|All Files|*.*";
+				if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+					SaveSystemCommand.SaveSystem(CurrentSystem, dialog.FileName);
+			}
 		}
 	}
 }

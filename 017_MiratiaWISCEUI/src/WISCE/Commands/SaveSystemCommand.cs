@@ -21,6 +21,12 @@ namespace Miratia.WISCE.UI.WISCE.Commands
 		
 		protected override void Execute()
 		{
+			if (CurrentSystem == null)
+				return;
+			if (CurrentSystem.LastFileName == null)
+				UICommands.Default.Get<SaveSystemAsCommand>().Invoke();
+			else
+				SaveSystem(CurrentSystem, CurrentSystem.LastFileName);
 		}
 		
 		/// <summary>
@@ -29,6 +35,9 @@ namespace Miratia.WISCE.UI.WISCE.Commands
 		/// </summary>
 		public static void SaveSystem(SystemEntity deviceSystem, string file)
 		{
+			WM_RESULT result = AppEntity.Default.SaveSystem(deviceSystem, file);
+			if (result != WM_RESULT.WMR_SUCCESS)
+				System.Windows.Forms.MessageBox.Show("Failed to save the system to " + file + ": " + result, "Save System", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
 		}
 	}
 }

@@ -20,6 +20,15 @@ namespace Miratia.WISCE.UI.WISCE.Commands
 		
 		protected override void Execute()
 		{
+			Miratia.WISCE.Core.DataRegion region = Entities.AppEntity.Default.CurrentDevice == null ? null : Entities.AppEntity.Default.CurrentDevice.DataRegion as Miratia.WISCE.Core.DataRegion;
+			if (region == null)
+				return;
+			using (System.Windows.Forms.SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog())
+			{
+				dialog.Filter = "Use Case Files (*.txt)|*.txt|All Files|*.*";
+				if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+					Miratia.WISCE.Core.TextFiles.RegisterFile.RegDumpAllRegisters(dialog.FileName, region);
+			}
 		}
 	}
 }

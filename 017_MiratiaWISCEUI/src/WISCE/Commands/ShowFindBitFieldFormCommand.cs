@@ -22,7 +22,18 @@ namespace Miratia.WISCE.UI.WISCE.Commands
 		{
 			WISCEView view = Owner as WISCEView;
 			if (view == null) return;
-			view.ShowDockedForm(new RegisterMapFindForm(Entities.AppEntity.Default));
+			RegisterMapFindForm form = new RegisterMapFindForm(Entities.AppEntity.Default);
+			// Each Find hands the text and direction to the current device, which searches its maps.
+			form.SearchTextChanged += (sender, e) =>
+			{
+				Entities.DeviceEntity device = Entities.AppEntity.Default.CurrentDevice;
+				if (device == null)
+					return;
+				device.SearchText = form.SearchText;
+				device.SearchOrientation = form.SearchOrientation;
+				device.Search();
+			};
+			view.ShowDockedForm(form);
 		}
 	}
 }

@@ -9,6 +9,16 @@ namespace Miratia.WISCE.UI.WISCE.Commands
     {
         protected override void Execute()
         {
+            Views.WISCEView view = Owner as Views.WISCEView;
+            if (view == null || Entities.AppEntity.Default == null)
+                return;
+            System.Windows.Forms.TreeView tree = new System.Windows.Forms.TreeView { Dock = System.Windows.Forms.DockStyle.Fill };
+            foreach (Entities.SystemEntity system in Entities.AppEntity.Default.Systems)
+                tree.Nodes.Add(new Views.SystemNodeView(system));
+            Views.CustomControls.PaneView pane = new Views.CustomControls.PaneView();
+            pane.Text = "Systems";
+            pane.Controls.Add(tree);
+            view.ShowDockedForm(pane);
         }
     }
 }

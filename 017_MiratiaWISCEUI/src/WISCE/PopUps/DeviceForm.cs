@@ -59,6 +59,7 @@ namespace Miratia.WISCE.UI.WISCE.PopUps
 		/// </summary>
 		/// <param name="system"></param>
 		public DeviceForm(SystemEntity system)
+			: this(system, null, CONTROL_INTERFACE.CTRL_UNKNOWN, 0, true)
 		{
 		}
 
@@ -72,11 +73,25 @@ namespace Miratia.WISCE.UI.WISCE.PopUps
 		/// <param name="enableInterfaceAndAddress"></param>
 		public DeviceForm(SystemEntity system, DeviceInfo currentDevice, CONTROL_INTERFACE controlInterface, int deviceAddress, bool enableInterfaceAndAddress)
 		{
+			_system = system;
+			_currentDevice = currentDevice;
+			_controlInterface = controlInterface;
+			_deviceAddress = deviceAddress.ToString("X");
+			_enableInterfaceAndAddress = enableInterfaceAndAddress;
+			InitializeComponent();
+			InitializeInterfaceList();
+			if (currentDevice != null)
+				DeviceComboBox.Text = currentDevice.Name;
+			CommPortComboBox.Text = _deviceAddress;
+			InterfaceComboBox.Enabled = CommPortComboBox.Enabled = enableInterfaceAndAddress;
 		}
 
 		private void InitializeInterfaceList()
 		{
-
+			InterfaceComboBox.Items.Clear();
+			foreach (CONTROL_INTERFACE item in Enum.GetValues(typeof(CONTROL_INTERFACE)))
+				InterfaceComboBox.Items.Add(item);
+			InterfaceComboBox.SelectedItem = _controlInterface;
 		}
 
 		#endregion
@@ -87,19 +102,18 @@ namespace Miratia.WISCE.UI.WISCE.PopUps
 		/// </summary>
 		public DeviceInfo SelectedDeviceInfo
 		{
-			get { return null; }
+			get { return _selectedDeviceInfo; }
 			// The setter is private, so code using the dialog can read the selection but only the
 			// form itself can change it; the same holds for the other three properties.
-			private set { }
+			private set { _selectedDeviceInfo = value; }
 		}
-
 		/// <summary>
 		/// Get the selected control interface
 		/// </summary>
 		public ControlInterface SelectedControlInterface
 		{
-			get { return null; }
-			private set { }
+			get { return _selectedControlInterface; }
+			private set { _selectedControlInterface = value; }
 		}
 
 		/// <summary>
@@ -107,8 +121,8 @@ namespace Miratia.WISCE.UI.WISCE.PopUps
 		/// </summary>
 		public String SelectedAddress
 		{
-			get { return null; }
-			private set { }
+			get { return _selectedAddress; }
+			private set { _selectedAddress = value; }
 		}
 
 		/// <summary>
@@ -116,8 +130,8 @@ namespace Miratia.WISCE.UI.WISCE.PopUps
 		/// </summary>
 		public bool DeviceWasLoaded
 		{
-			get { return true; }
-			private set { }
+			get { return _deviceWasLoaded; }
+			private set { _deviceWasLoaded = value; }
 		}
 
 		#endregion
@@ -126,10 +140,22 @@ namespace Miratia.WISCE.UI.WISCE.PopUps
 
 		private void AddButton_Click(Object sender, EventArgs e)
 		{
+			// The device is named by its definition file, which the system loads when adding it.
+			SelectedDeviceInfo = new DeviceInfo { Name = DeviceComboBox.Text };
+			SelectedControlInterface = new ControlInterface { Interface = InterfaceComboBox.SelectedItem is CONTROL_INTERFACE ? (CONTROL_INTERFACE)InterfaceComboBox.SelectedItem : _controlInterface };
+			SelectedAddress = CommPortComboBox.Text;
+			DeviceWasLoaded = System.IO.File.Exists(DeviceComboBox.Text);
+			DialogResult = DialogResult.OK;
 		}
-
 		private void CancelButton_Click(Object sender, EventArgs e)
 		{
+			DialogResult = DialogResult.Cancel;
+		}
+		private void BrowseButton_Click(Object sender, EventArgs e)
+		{
+			using (OpenFileDialog dialog = new OpenFileDialog { Filter = "Device Files (*.xml)|*.xml|All Files|*.*" })
+				if (dialog.ShowDialog() == DialogResult.OK)
+					DeviceComboBox.Text = dialog.FileName;
 		}
 
 		/// <summary>
@@ -139,10 +165,12 @@ namespace Miratia.WISCE.UI.WISCE.PopUps
 		/// </summary>
 		private void DeviceComboBox_TextChanged(Object sender, EventArgs e)
 		{
+			AddButton.Enabled = DeviceComboBox.Text.Length > 0 && CommPortComboBox.Text.Length > 0;
 		}
 
 		private void CommPortComboBox_TextChanged(object sender, EventArgs e)
 		{
+			DeviceComboBox_TextChanged(sender, e);
 		}
 
 		private void AddressNumericUpDown_ValueChanged(Object sender, EventArgs e)
@@ -151,10 +179,35 @@ namespace Miratia.WISCE.UI.WISCE.PopUps
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing && components != null)
+				components.Dispose();
+			base.Dispose(disposing);
 		}
-
 		private void InitializeComponent()
 		{
+			components = new System.ComponentModel.Container();
+			DeviceLabel = new Label { Text = "Device:", Bounds = new System.Drawing.Rectangle(12, 15, 70, 20) };
+			InterfaceLabel = new Label { Text = "Interface:", Bounds = new System.Drawing.Rectangle(12, 45, 70, 20) };
+			AddressLabel = new Label { Text = "Address:", Bounds = new System.Drawing.Rectangle(12, 75, 70, 20) };
+			DeviceComboBox = new ComboBox { Bounds = new System.Drawing.Rectangle(85, 12, 230, 21) };
+			BrowseButton = new Button { Text = "...", Bounds = new System.Drawing.Rectangle(320, 11, 30, 23) };
+			InterfaceComboBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Bounds = new System.Drawing.Rectangle(85, 42, 265, 21) };
+			CommPortComboBox = new ComboBox { Bounds = new System.Drawing.Rectangle(85, 72, 265, 21) };
+			AddButton = new Button { Text = "&Add", Enabled = false, Bounds = new System.Drawing.Rectangle(194, 110, 75, 23) };
+			CancelDialogButton = new Button { Text = "Cancel", Bounds = new System.Drawing.Rectangle(275, 110, 75, 23) };
+			DeviceComboBox.TextChanged += DeviceComboBox_TextChanged;
+			CommPortComboBox.TextChanged += CommPortComboBox_TextChanged;
+			BrowseButton.Click += BrowseButton_Click;
+			AddButton.Click += AddButton_Click;
+			CancelDialogButton.Click += CancelButton_Click;
+			Controls.AddRange(new Control[] { DeviceLabel, InterfaceLabel, AddressLabel, DeviceComboBox, BrowseButton, InterfaceComboBox, CommPortComboBox, AddButton, CancelDialogButton });
+			AcceptButton = AddButton;
+			CancelButton = CancelDialogButton;
+			ClientSize = new System.Drawing.Size(362, 145);
+			FormBorderStyle = FormBorderStyle.FixedDialog;
+			MaximizeBox = MinimizeBox = false;
+			StartPosition = FormStartPosition.CenterParent;
+			Text = "Device";
 		}
 
 		#endregion
