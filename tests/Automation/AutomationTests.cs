@@ -15,7 +15,9 @@ namespace Miratia.WISCE.Tests.Automation
             WMDeviceLibrary.DeviceFolder = SystemTests.DeviceFolder();
             core = new WISCEAutomation().TheWISCECore;
             core.Systems.DetectSystems();
-            return core.Systems.FindSystem(WM_TRANSPORT_TYPE.WM_PORT_STANDALONE).Devices[0];
+            // other tests may have added standalone systems without devices to the one core
+            return core.Systems.Cast<IWMSystem>().First(s =>
+                s.TransportType == WM_TRANSPORT_TYPE.WM_PORT_STANDALONE && s.Devices.Count > 0).Devices[0];
         }
 
         [Fact]
