@@ -14,16 +14,21 @@ namespace Miratia.WISCE.Tests.Common
             public int Level { get { return level; } set { level = value; NotifyPropertyChanged(() => Level); } }
         }
 
+        static Binding TwoWay(Source source, TextBox box)
+        {
+            return new Binding()
+                .Source(source, s => s.Level)
+                .Target(box, t => t.Text)
+                .Converter<int, string>(i => i.ToString(), s => int.Parse(s))
+                .TwoWay();
+        }
+
         [Fact]
         public void TwoWayBindingMovesAValueBothWaysThroughItsConverter()
         {
             Source source = new Source { Level = 3 };
             TextBox box = new TextBox();
-            Binding binding = new Binding()
-                .Source(source, s => s.Level)
-                .Target(box, t => t.Text)
-                .Converter<int, string>(i => i.ToString(), s => int.Parse(s))
-                .TwoWay();
+            Binding binding = TwoWay(source, box);
             binding.Bind();
             Assert.Equal("3", box.Text);
             source.Level = 7;
@@ -41,11 +46,7 @@ namespace Miratia.WISCE.Tests.Common
         {
             Source source = new Source { Level = 5 };
             TextBox box = new TextBox();
-            Binding binding = new Binding()
-                .Source(source, s => s.Level)
-                .Target(box, t => t.Text)
-                .Converter<int, string>(i => i.ToString(), s => int.Parse(s))
-                .TwoWay();
+            Binding binding = TwoWay(source, box);
             System.Exception caught = null;
             binding.BindingError += (sender, e) => caught = e.Exception;
             binding.Bind();
