@@ -20,7 +20,7 @@ namespace Miratia.WISCE.Entities
     /// <summary>
     /// The register map of a device, as presented in the register view.
     /// </summary>
-    public class RegisterMapEntity : Entity
+    public partial class RegisterMapEntity : Entity
     {
     }
 

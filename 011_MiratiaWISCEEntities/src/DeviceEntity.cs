@@ -1,11 +1,10 @@
 /*
  * Models one audio device as an Entity that is also disposable and an ISubscriber, with members
  * for register maps, panels, tuning sets, a mixing diagram, register search, plugins, connection
- * state and XML output. Every member returns a fixed value: Create and the list, map, text and
- * entity getters give null, the flags and Search, Goto and VerifyDMCPanel give true, and the
- * numeric getters give zero. Setters, event accessors and void methods take no action. A value
- * written to a property is therefore never read back, and callers must check results for null
- * before they use them.
+ * state and XML output. Create, the region, register maps, active map, search and goto members
+ * work; the other members return a fixed value: the list, text and entity getters give null, the
+ * flags and VerifyDMCPanel give true, and the numeric getters give zero. Their setters, event
+ * accessors and void methods take no action, so callers must check results for null.
  */
 using System;
 
@@ -86,14 +85,9 @@ namespace Miratia.WISCE.Entities
         private bool _IsConnected;
 
         /// <summary>
-        /// The getter always returns null and the setter discards its value, so a RegisterMapIndex
-        /// assigned here is not kept between calls.
+        /// The element the next search starts after (or before, searching up); null starts at an end.
         /// </summary>
-        RegisterMapIndex SearchStartPosition
-        {
-            get { return null; }
-            set { }
-        }
+        RegisterMapIndex SearchStartPosition { get; set; }
 
         string _SearchText;
         SearchDirection _SearchOrientation;
@@ -117,6 +111,12 @@ namespace Miratia.WISCE.Entities
 
         #region Creator
 
+        DeviceEntity(SystemEntity system)
+            : base(system)
+        {
+            _System = system;
+        }
+
         /// <summary>
         /// Creates a DeviceEntity instance.
         /// </summary>
@@ -125,9 +125,9 @@ namespace Miratia.WISCE.Entities
         /// <returns>A DeviceEntity instance.</returns>
         public static DeviceEntity Create(SystemEntity system, IDataRegion dataRegion)
         {
-            // Returns null for any system and dataRegion, so a caller gets no DeviceEntity and
-            // must not dereference the result.
-            return null;
+            DeviceEntity device = new DeviceEntity(system);
+            device.Initialize(dataRegion);
+            return device;
         }
 
         #endregion
@@ -176,19 +176,16 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public List<RegisterMapEntity> RegisterMaps
         {
-            // Every read returns null, and a list passed to the setter is dropped, so assigning a
-            // list and reading it back still gives null.
-            get { return null; }
-            set { }
+            get { return _RegisterMapEntities; }
+            set { _RegisterMapEntities = value; }
         }
 
         /// <summary>
-        /// Read-only, and it returns null rather than an empty list, so enumerating it directly
-        /// throws NullReferenceException.
+        /// Gets the DSP RegisterMapEntity instances of this device.
         /// </summary>
         public List<RegisterMapEntity> DSPRegisterMapEntities
         {
-            get { return null; }
+            get { return _DSPRegisterMapEntities; }
         }
 
         /// <summary>
@@ -196,8 +193,7 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public IDataRegion DataRegion
         {
-            // Returns null even after Create or Initialize has been given a region.
-            get { return null; }
+            get { return _Region; }
         }
 
         /// <summary>
@@ -242,7 +238,7 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public SystemEntity System
         {
-            get { return null; }
+            get { return _System; }
         }
 
         /// <summary>
@@ -355,10 +351,13 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public RegisterMapEntity ActiveMap
         {
-            // The getter returns null and the setter ignores the map, so ActiveMap cannot be
-            // changed.
-            get { return null; }
-            set { }
+            get { return _ActiveRegisterMap; }
+            set
+            {
+                _ActiveRegisterMap = value;
+                _ActiveRegisterMapIndex = GetMapIndex(value);
+                RaisePropertyChanged("ActiveMap");
+            }
         }
 
         /// <summary>
@@ -366,9 +365,7 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public int ActiveMapIndex
         {
-            // Zero, which is also the value GetMapIndex returns, so both agree on index 0 even
-            // when there are no maps.
-            get { return 0; }
+            get { return _ActiveRegisterMapIndex; }
         }
         
         /// <summary>
@@ -376,9 +373,8 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public int SearchMapStartIndex
         {
-            get { return 0; }
-            // The assigned index is discarded, and reads give 0.
-            set { }
+            get { return _SearchMapStartIndex == null ? 0 : _SearchMapStartIndex.RegisterIndex; }
+            set { _SearchMapStartIndex = new RegisterMapIndex(value, RegisterMapIndex.NO_SELECTED_INDEX); }
         }
 
         /// <summary>
@@ -386,6 +382,8 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public void UpdateSearchStart()
         {
+            SearchMapStartIndex = ActiveMapIndex;
+            SearchStartPosition = ActiveMap == null ? null : ActiveMap.SelectedIndex;
         }
 
         /// <summary>
@@ -393,9 +391,8 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public string SearchText
         {
-            // Returns null, so a Search call cannot see text that was set here.
-            get { return null; }
-            set { }
+            get { return _SearchText; }
+            set { _SearchText = value; }
         }
 
         /// <summary>
@@ -403,9 +400,8 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public SearchDirection SearchOrientation
         {
-            // default(SearchDirection) is the enum's zero value, whatever member that names.
-            get { return default(SearchDirection); }
-            set { }
+            get { return _SearchOrientation; }
+            set { _SearchOrientation = value; }
         }
 
         /// <summary>
@@ -413,9 +409,47 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public bool Search()
         {
-            // Returns true on every call, whatever the search text or direction is, so a true
-            // result does not mean a register was found.
-            return true;
+            RegisterMapEntity map = GetMapByIndex(SearchMapStartIndex);
+            if (_Region == null || map == null || string.IsNullOrEmpty(_SearchText))
+                return false;
+            // Each register is followed by its bit fields, in map order.
+            List<RegisterMapIndex> positions = new List<RegisterMapIndex>();
+            List<IDataElement> elements = new List<IDataElement>();
+            for (int r = 0; r < _Region.Registers.Count; r++)
+            {
+                IDataElement register = _Region.Registers[r];
+                positions.Add(new RegisterMapIndex(r, RegisterMapIndex.PARENT_INDEX));
+                elements.Add(register);
+                for (int f = 0; register.Fields != null && f < register.Fields.Count; f++)
+                {
+                    positions.Add(new RegisterMapIndex(r, f));
+                    elements.Add(register.Fields[f]);
+                }
+            }
+            bool up = _SearchOrientation == SearchDirection.Reverse || _SearchOrientation == SearchDirection.FromSelectedCellUp;
+            int start = _SearchOrientation == SearchDirection.FromStart ? -1 : positions.IndexOf(SearchStartPosition);
+            if (up && start < 0)
+                start = positions.Count;
+            for (int i = start + (up ? -1 : 1); i >= 0 && i < positions.Count; i += up ? -1 : 1)
+            {
+                if (elements[i].Name != null && elements[i].Name.IndexOf(_SearchText, StringComparison.OrdinalIgnoreCase) >= 0)
+                {
+                    Select(map, positions[i], elements[i]);
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Makes the element at the index the selected one of the map, and the map the active one.
+        /// </summary>
+        void Select(RegisterMapEntity map, RegisterMapIndex index, IDataElement element)
+        {
+            SearchStartPosition = index;
+            map.SelectedElement = element;
+            map.SelectedIndex = index;
+            ActiveMap = map;
         }
 
         /// <summary>
@@ -423,8 +457,19 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public bool Goto(string registerAddress)
         {
-            // Returns true for any registerAddress, including null, empty or malformed strings.
-            return true;
+            uint address;
+            RegisterMapEntity map = ActiveMap;
+            if (_Region == null || map == null || !StringUtils.ParseHex32(registerAddress, out address))
+                return false;
+            for (int r = 0; r < _Region.Registers.Count; r++)
+            {
+                if (_Region.Registers[r].Address == address)
+                {
+                    Select(map, new RegisterMapIndex(r, RegisterMapIndex.PARENT_INDEX), _Region.Registers[r]);
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>
@@ -448,7 +493,11 @@ namespace Miratia.WISCE.Entities
         /// <param name="region">The DataRegion instance that holds the device/'s information.</param>
         public void Initialize(IDataRegion region)
         {
-
+            _Region = region;
+            Name = region.Name;
+            _RegisterMapEntities = new List<RegisterMapEntity> { new RegisterMapEntity(this) { Name = region.Name } };
+            _DSPRegisterMapEntities = new List<RegisterMapEntity>();
+            ActiveMap = _RegisterMapEntities[0];
         }
 
         /// <summary>
@@ -466,8 +515,7 @@ namespace Miratia.WISCE.Entities
         /// <returns>The index of the RegisterMapEntity.</returns>
         public int GetMapIndex(RegisterMapEntity entity)
         {
-            // Returns 0 for any entity, including null or a map that is not on this device.
-            return 0;
+            return _RegisterMapEntities == null ? -1 : _RegisterMapEntities.IndexOf(entity);
         }
 
         /// <summary>
@@ -477,9 +525,8 @@ namespace Miratia.WISCE.Entities
         /// <returns>The RegisterMapEntity corresponding to the index.</returns>
         public RegisterMapEntity GetMapByIndex(int index)
         {
-            // Returns null for any index, including negative or out-of-range values, so no
-            // ArgumentOutOfRangeException is thrown.
-            return null;
+            // Null for an index out of range rather than an ArgumentOutOfRangeException.
+            return _RegisterMapEntities != null && index >= 0 && index < _RegisterMapEntities.Count ? _RegisterMapEntities[index] : null;
         }
 
         /// <summary>

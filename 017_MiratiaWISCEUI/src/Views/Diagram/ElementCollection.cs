@@ -129,7 +129,7 @@ namespace Miratia.WISCE.UI.Views.Diagram
             } // end if
 
             this.list.Add(element);
-            this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, this.list.IndexOf(element), element));
+            this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, element, this.list.IndexOf(element)));
         }
 
         /// <summary>
@@ -191,7 +191,7 @@ namespace Miratia.WISCE.UI.Views.Diagram
             } // end if
 
             this.list.Insert(index, element);
-            this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, index, element));
+            this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, element, index));
         }
 
         /// <summary>
@@ -224,7 +224,7 @@ namespace Miratia.WISCE.UI.Views.Diagram
 
                 this.list.RemoveAt(index);
                 element.Parent = null;
-                this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, index, element));
+                this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, element, index));
 
                 return true;
             }
@@ -274,7 +274,7 @@ namespace Miratia.WISCE.UI.Views.Diagram
 
             this.list.RemoveAt(index);
             element.Parent = null;
-            this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, index, element));
+            this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, element, index));
         }
 
         private void CollectionElementRemoved(Element e)
@@ -408,7 +408,7 @@ namespace Miratia.WISCE.UI.Views.Diagram
                 return;
             this.list.RemoveAt(index);
             this.list.Add(element);
-            this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Move, list.Count - 1, element, index));
+            this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Move, element, list.Count - 1, index));
         }
 
         /// <summary>

@@ -5,6 +5,7 @@
  * neighbour nodes and a settable ClipIndex. PartialPath steps through these nodes during the route
  * search.
  */
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.CompilerServices;
@@ -79,13 +80,18 @@ namespace Miratia.WISCE.UI.Views.Diagram.Routing
     public class Node
     {
         /// <summary>
-        /// The value 4 matches the four orthogonal directions a route can step in on the grid.
+        /// The value 4 matches the four orthogonal directions a route can step in on the grid;
+        /// Neighbours is indexed by Direction (Left, Right, Top, Bottom), null where no step is free.
         /// </summary>
         private const int NeighbourCount = 4;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Node(int x, int y)
         {
+            X = x;
+            Y = y;
+            Point = new Point(x, y);
+            Neighbours = new Node[NeighbourCount];
         }
 
         public int X
@@ -130,7 +136,7 @@ namespace Miratia.WISCE.UI.Views.Diagram.Routing
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int DistanceTo(Node other)
         {
-            return 0;
+            return Math.Abs(other.X - X) + Math.Abs(other.Y - Y);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -84,11 +84,12 @@ namespace Miratia.WISCE.UI.Views.Diagram.Routing
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return m_length;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                m_length = value;
             }
         }
 
@@ -97,11 +98,12 @@ namespace Miratia.WISCE.UI.Views.Diagram.Routing
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return m_bends;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                m_bends = value;
             }
         }
 
@@ -110,11 +112,12 @@ namespace Miratia.WISCE.UI.Views.Diagram.Routing
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return m_remainingLength;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                m_remainingLength = value;
             }
         }
 
@@ -123,11 +126,12 @@ namespace Miratia.WISCE.UI.Views.Diagram.Routing
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return m_remainingBends;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                m_remainingBends = value;
             }
         }
 
@@ -136,11 +140,12 @@ namespace Miratia.WISCE.UI.Views.Diagram.Routing
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return m_straightPenalty;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                m_straightPenalty = value;
             }
         }
 
@@ -153,7 +158,7 @@ namespace Miratia.WISCE.UI.Views.Diagram.Routing
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return (m_length + m_remainingLength) * StepCost + (m_bends + m_remainingBends) * BendCost + m_straightPenalty;
             }
         }
 
@@ -165,7 +170,7 @@ namespace Miratia.WISCE.UI.Views.Diagram.Routing
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int CompareTo(PartialPath other)
         {
-            return 0;
+            return EstimatedCost.CompareTo(other.EstimatedCost);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

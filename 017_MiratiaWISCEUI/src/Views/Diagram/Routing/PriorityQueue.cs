@@ -17,7 +17,7 @@ namespace Miratia.WISCE.UI.Views.Diagram.Routing
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return 0;
+                return m_list.Count;
             }
         }
 
@@ -32,46 +32,56 @@ namespace Miratia.WISCE.UI.Views.Diagram.Routing
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return true;
+                return m_list.Count == 0;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Enqueue(T element)
         {
+            // after the elements that rank equal, so equal ones leave in the order they came
+            int index = m_list.FindIndex(e => e.CompareTo(element) > 0);
+            m_list.Insert(index < 0 ? m_list.Count : index, element);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public T Dequeue()
         {
-            return default(T);
+            T element = m_list[0];
+            m_list.RemoveAt(0);
+            return element;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public T Peek()
         {
-            return default(T);
+            return m_list[0];
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Remove(T element)
         {
-            return true;
+            return m_list.Remove(element);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Update(T element)
         {
+            // re-places an element whose rank changed
+            if (Remove(element))
+                Enqueue(element);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Clear()
         {
+            m_list.Clear();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PriorityQueue()
         {
+            m_list = new List<T>();
         }
     }
 }

@@ -10,6 +10,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 using Miratia.WISCE.Extensions;
@@ -44,18 +45,61 @@ namespace Miratia.WISCE.UI.Views.Diagram.Routing
         /// column X values along row 0, so both must rise with the index.
         /// </summary>
         private Node[,] m_nodes;
+        private BaseBlockView m_block;
+        private List<ConnectionView> m_connections;
         #endregion
 
         public Router(BaseBlockView block)
         {
             List<ConnectionView> connections = block.GetAllConnections();
+            m_block = block;
+            m_connections = connections;
 
             // route connections
             RouteConnections(connections);
         }
 
+        /// <summary>
+        /// Lays the node grid over the block's lanes, then gives each connection the path from its
+        /// source port to its sink port (StartSegment), or null where no path is free.
+        /// </summary>
         public void Route()
         {
+            MapCollisions(m_block);
+            m_collisions = m_block.Node.Surface.Collidables.Select(c => c.Area).ToList();
+
+            // rows are the horizontal lanes (y), columns the vertical lanes (x)
+            m_nodes = new Node[m_verticalPositions.Count, m_horizontalPositions.Count];
+            for (int i = 0; i < m_verticalPositions.Count; i++)
+            {
+                for (int j = 0; j < m_horizontalPositions.Count; j++)
+                {
+                    Node node = new Node(m_horizontalPositions[j], m_verticalPositions[i]) { Row = i, Column = j };
+                    m_nodes[i, j] = node;
+                    if (j > 0 && IsFree(m_nodes[i, j - 1].Point, node.Point))
+                    {
+                        node.Neighbours[(int)Direction.Left] = m_nodes[i, j - 1];
+                        m_nodes[i, j - 1].Neighbours[(int)Direction.Right] = node;
+                    }
+                    if (i > 0 && IsFree(m_nodes[i - 1, j].Point, node.Point))
+                    {
+                        node.Neighbours[(int)Direction.Top] = m_nodes[i - 1, j];
+                        m_nodes[i - 1, j].Neighbours[(int)Direction.Bottom] = node;
+                    }
+                }
+            }
+
+            foreach (ConnectionView connection in m_connections)
+            {
+                if (connection.Source == null || connection.Sink == null)
+                    continue;
+                Direction sourceDirection = GetPortDirection(connection.Source);
+                Direction sinkDirection = GetPortDirection(connection.Sink);
+                connection.Source.RouterNode = GetPortNode(connection.Source, sourceDirection);
+                connection.Sink.RouterNode = GetPortNode(connection.Sink, sinkDirection);
+                connection.StartSegment = connection.Source.RouterNode == null || connection.Sink.RouterNode == null ? null :
+                    CreateSegmentPath(connection.Source.RouterNode, sourceDirection, connection.Sink.RouterNode, sinkDirection);
+            }
         }
 
         #region Helper Methods
@@ -280,11 +324,112 @@ namespace Miratia.WISCE.UI.Views.Diagram.Routing
             return bends;
         }
 
+        /// <summary>
+        /// True when the straight line from a to b runs through no collision's inside.
+        /// </summary>
+        private bool IsFree(Point a, Point b)
+        {
+            foreach (Rectangle r in m_collisions)
+            {
+                if (Math.Max(a.X, b.X) > r.Left && Math.Min(a.X, b.X) < r.Right
+                    && Math.Max(a.Y, b.Y) > r.Top && Math.Min(a.Y, b.Y) < r.Bottom)
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// The side of its block the port sits on: the block edge nearest the port's centre.
+        /// </summary>
+        private Direction GetPortDirection(PortView port)
+        {
+            Rectangle block = (port.Parent ?? m_block).Area;
+            Point centre = new Point(port.Area.X + port.Area.Width / 2, port.Area.Y + port.Area.Height / 2);
+            int[] gaps = { Math.Abs(centre.X - block.Left), Math.Abs(centre.X - block.Right), Math.Abs(centre.Y - block.Top), Math.Abs(centre.Y - block.Bottom) };
+            return (Direction)Array.IndexOf(gaps, gaps.Min());
+        }
+
+        /// <summary>
+        /// The free node nearest the port on the side it faces, where its route starts or ends.
+        /// </summary>
+        private Node GetPortNode(PortView port, Direction direction)
+        {
+            Node centre = new Node(port.Area.X + port.Area.Width / 2, port.Area.Y + port.Area.Height / 2);
+            Node best = null;
+            foreach (Node node in m_nodes)
+            {
+                bool ahead = direction == Direction.Left ? node.X < centre.X : direction == Direction.Right ? node.X > centre.X
+                    : direction == Direction.Top ? node.Y < centre.Y : node.Y > centre.Y;
+                if (ahead && IsFree(node.Point, node.Point) && (best == null || node.DistanceTo(centre) < best.DistanceTo(centre)))
+                    best = node;
+            }
+            return best;
+        }
+
+        /// <summary>
+        /// Searches the node grid (A*, lowest EstimatedCost first) for the path that leaves source
+        /// going sourceDirection and enters destination against destinationDirection, and returns
+        /// its first segment, linked through Next to the others; null when no path is free.
+        /// </summary>
         private Segment CreateSegmentPath(Node source, Direction sourceDirection, Node destination, Direction destinationDirection)
         {
-            // create beginning segment
-            Segment segment = new Segment();
-            return segment;
+            PriorityQueue<PartialPath> open = new PriorityQueue<PartialPath>();
+            HashSet<Tuple<Node, Direction>> closed = new HashSet<Tuple<Node, Direction>>();
+            PartialPath start = new PartialPath { Node = source, SourceNode = source, Direction = sourceDirection, Orientation = sourceDirection.GetOrientation() };
+            start.RemainingLength = source.DistanceTo(destination);
+            start.RemainingBends = GetRemainingBends(start, destination, destinationDirection);
+            open.Enqueue(start);
+
+            PartialPath path = null;
+            while (!open.IsEmpty)
+            {
+                PartialPath current = open.Dequeue();
+                if (current.Node == destination)
+                {
+                    path = current;
+                    break;
+                }
+                if (!closed.Add(Tuple.Create(current.Node, current.Direction)) || current.Bends > MAX_BENDS_PER_ROUTE)
+                    continue;
+
+                foreach (Direction direction in new[] { Direction.Left, Direction.Right, Direction.Top, Direction.Bottom })
+                {
+                    Node next = current.Node.Neighbours[(int)direction];
+                    if (next == null || direction == current.Direction.Reverse())
+                        continue;
+                    PartialPath step = new PartialPath { Previous = current, Node = next, Direction = direction, Orientation = direction.GetOrientation() };
+                    step.SourceNode = direction == current.Direction ? current.SourceNode : current.Node;
+                    step.Length = current.Length + current.Node.DistanceTo(next);
+                    // a turn, and a last step that does not enter the port's side, each cost a bend
+                    step.Bends = current.Bends + (direction != current.Direction ? 1 : 0) + (next == destination && direction != destinationDirection.Reverse() ? 1 : 0);
+                    step.RemainingLength = next.DistanceTo(destination);
+                    step.RemainingBends = next == destination ? 0 : GetRemainingBends(step, destination, destinationDirection);
+                    open.Enqueue(step);
+                }
+            }
+            if (path == null)
+                return null;
+
+            List<PartialPath> steps = new List<PartialPath>();
+            for (PartialPath step = path; step != null; step = step.Previous)
+                steps.Insert(0, step);
+
+            // create beginning segment, and a new one at each turn
+            Segment first = null, segment = null;
+            for (int k = 1; k < steps.Count; k++)
+            {
+                if (segment == null || steps[k].Direction != segment.Direction)
+                {
+                    Segment turn = new Segment { Start = steps[k - 1].Node.Point, SourceNode = steps[k - 1].Node, Direction = steps[k].Direction, Orientation = steps[k].Orientation, Previous = segment };
+                    if (segment == null)
+                        first = turn;
+                    else
+                        segment.Next = turn;
+                    segment = turn;
+                }
+                segment.End = steps[k].Node.Point;
+            }
+            return first ?? new Segment { Start = source.Point, End = source.Point, SourceNode = source, Direction = sourceDirection, Orientation = start.Orientation };
         }
 
         /// <summary>
@@ -323,8 +468,16 @@ namespace Miratia.WISCE.UI.Views.Diagram.Routing
             overlap.Remove(line);
         }
 
+        /// <summary>
+        /// Gives each segment of each routed connection the line it is drawn with.
+        /// </summary>
         private void IterateDrawingCoordinates(List<ConnectionView> m_connections)
         {
+            foreach (ConnectionView connection in m_connections)
+            {
+                for (Segment segment = connection.StartSegment; segment != null; segment = segment.Next)
+                    segment.Lines = new List<SegmentLine> { new SegmentLine(segment) };
+            }
         }
 
         private Rectangle CreateForwardSlash(Segment segment)
@@ -334,6 +487,14 @@ namespace Miratia.WISCE.UI.Views.Diagram.Routing
 
         public void Draw(Graphics graphics)
         {
+            foreach (ConnectionView connection in m_connections)
+            {
+                for (Segment segment = connection.StartSegment; segment != null; segment = segment.Next)
+                {
+                    foreach (SegmentLine line in segment.Lines)
+                        graphics.DrawLine(Pens.Black, line.X1, line.Y1, line.X2, line.Y2);
+                }
+            }
         }
         #endregion
     }
