@@ -72,32 +72,31 @@ namespace Miratia.WISCE.DTOs.Diagramming
         }
 
         /// <summary>
-        /// Builds a block from the objects its parts stand for: each block or port object gives its
-        /// part through its DTO property and becomes that part's tag; each connection gives a sink
-        /// and value.
+        /// Builds a block from the core objects its parts stand for: each block or port gives its part
+        /// and becomes that part's tag; each connection gives a sink and value.
         /// </summary>
-        public BlockDTO(string name, string title, IEnumerable<object> blocks, IEnumerable<object> ports,
-                        IEnumerable<object> attachedBlocks, IEnumerable<object> connections)
+        public BlockDTO(string name, string title, Core.Block[] blocks, Core.Port[] ports,
+                        Core.Block[] attachedBlocks, Core.Connection[] connections)
         {
             this.Name = name;
             this.Title = title;
-            this.Blocks = Parts<BlockDTO>(blocks);
-            this.Ports = Parts<PortDTO>(ports);
-            this.Attachments = Parts<BlockDTO>(attachedBlocks);
-            foreach (dynamic connection in connections ?? new object[0])
+            this.Blocks = Parts(blocks, b => b.DTO);
+            this.Ports = Parts(ports, p => p.DTO);
+            this.Attachments = Parts(attachedBlocks, b => b.DTO);
+            foreach (Core.Connection connection in connections ?? new Core.Connection[0])
             {
-                this.Connections[(string)connection.SinkElement] = (ulong)connection.Value;
+                this.Connections[connection.SinkElement] = connection.Value;
             }
         }
 
-        private static T[] Parts<T>(IEnumerable<object> owners) where T : DiagrammingBaseDTO
+        private static T[] Parts<O, T>(O[] owners, Func<O, T> part) where T : DiagrammingBaseDTO
         {
             List<T> parts = new List<T>();
-            foreach (dynamic owner in owners ?? new object[0])
+            foreach (O owner in owners ?? new O[0])
             {
-                T part = (T)owner.DTO;
-                part.Tag = owner;
-                parts.Add(part);
+                T dto = part(owner);
+                dto.Tag = owner;
+                parts.Add(dto);
             }
             return parts.ToArray();
         }
