@@ -82,7 +82,7 @@ namespace Miratia.WISCE.Licence
 
         private static string s_hostID;
 
-        private static List<ProductInfo> s_allProducts;
+        private static List<ProductInfo> s_allProducts = new List<ProductInfo>();
 
         private static List<ProductInfo> s_productsForDisplay;
 

@@ -641,9 +641,7 @@ namespace Miratia.WISCE.Licence.Welrotec
         /// <returns>A value indicating whether the activation is successful.</returns>
         public bool ActivateEntitlement(string entitlementID, ref string errorMessage)
         {
-            // This reports success for any entitlementID, and errorMessage keeps its incoming
-            // value.
-            return true;
+            return Refuse(ref errorMessage);
         }
 
         /// <summary>

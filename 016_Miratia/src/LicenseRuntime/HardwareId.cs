@@ -32,7 +32,7 @@ namespace LicenseRuntime
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool MatchesHardwareId(string e)
 		{
-			return true;
+			return false;
 		}
 
 		internal static string CachedHardwareId = "";

@@ -8,7 +8,7 @@ namespace LicenseRuntime
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool VerifySignature(byte[] e)
 		{
-			return true;
+			return false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
