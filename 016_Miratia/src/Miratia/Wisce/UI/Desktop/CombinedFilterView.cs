@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Miratia.Wisce.Services.Desktop.Filter.Support;
-using Miratia.Wisce.Plugins.RDB;
 
 namespace Miratia.Wisce.UI.Desktop
 {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing.Design;
-using Miratia.Wisce.Plugins.RDB;
 using Miratia.Wisce.Services.Desktop.Filter.Support;
 
 using MWC = Miratia.Wisce.Services.Desktop.RDB.Support;

@@ -45,6 +45,10 @@ namespace Miratia.Wisce.UI.Desktop
         /// Mode and order come in as ints and are meant to match the LHPFMode and LHPFOrder values
         /// above.
         /// </summary>
+        protected LowHighPassFilterState()
+        {
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public LowHighPassFilterState(int filterMode, int filterOrder, bool hasSelectableMode, bool hasSelectableOrder)
         {

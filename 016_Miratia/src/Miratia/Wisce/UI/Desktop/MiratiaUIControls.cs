@@ -10,7 +10,7 @@ namespace Miratia.Wisce.UI.Desktop
     /// Enumeration defining the style of the filter tabs
     /// </summary>
     [Flags]
-    enum FilterTabState
+    enum FilterTabStyle
     {
         /// <summary>
         /// The tab is drawn in its normal state.

@@ -191,6 +191,8 @@ namespace Miratia.Wisce.UI.Desktop
         private double _whiteningAmount;
         private string _filename;
 
+        public double Cutoff { get; set; }
+
         public string ConnectedDevice
         {
             [MethodImpl(MethodImplOptions.NoInlining)]

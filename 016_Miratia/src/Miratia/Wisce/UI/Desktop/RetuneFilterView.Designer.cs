@@ -76,7 +76,7 @@ namespace Miratia.Wisce.UI.Desktop
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public override void filterSharedWidget_SampleRateChanged(object sender, System.EventArgs e)
+        public override void State_SampleRateChanged(object sender, System.EventArgs e)
         {
         }
 

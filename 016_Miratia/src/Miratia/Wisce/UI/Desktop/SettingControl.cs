@@ -241,21 +241,21 @@ namespace Miratia.Wisce.UI.Desktop
 		{
 			get
 			{
-				return m_labelTextBox.ValueType;
+				return m_labelTextBox.DataType;
 			}
 			set
 			{
-				if(value == ValidatingTextBox.ValueTypes.Double)
+				if(value == ValidatingTextBox.ValueTypes.Double2DP)
 				{
-					m_labelTextBox.ValueType = ValidatingTextBox.ValueTypes.Double;
+					m_labelTextBox.DataType = ValidatingTextBox.ValueTypes.Double2DP;
 				}
-				else if(value == ValidatingTextBox.ValueTypes.Integer)
+				else if(value == ValidatingTextBox.ValueTypes.Int)
 				{
-					m_labelTextBox.ValueType = ValidatingTextBox.ValueTypes.Integer;
+					m_labelTextBox.DataType = ValidatingTextBox.ValueTypes.Int;
 				}
 				else
 				{
-					m_labelTextBox.ValueType = ValidatingTextBox.ValueTypes.Double;
+					m_labelTextBox.DataType = ValidatingTextBox.ValueTypes.Double2DP;
 				}
 			}
 		}

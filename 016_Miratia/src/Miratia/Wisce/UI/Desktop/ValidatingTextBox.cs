@@ -150,6 +150,11 @@ namespace Miratia.Wisce.UI.Desktop
         }
 
         /// <summary>
+        /// Whether the box may show the double arrow (\u2194) that marks a band-pass frequency.
+        /// </summary>
+        public bool HasDoubleArrow { get; set; }
+
+        /// <summary>
         /// Enum to determine validation and display characteristics of the textbox
         /// </summary>
         public enum ValueTypes

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace Miratia.Wisce.UI.Desktop
 {
     [LicenseProvider(typeof(BADCPGJKAACBDIILLBLJELPPBOAGKJDOODIL.JOCMPCGFDFNBLDDGEJCMANEGLMDIJIMEHGIO))]
-    public class VssThreeDSpaceControl : UserControl
+    public class VssThreeDSpaceControl : VssCalibrationBase
     {
 
         /// <summary>
@@ -31,6 +31,26 @@ namespace Miratia.Wisce.UI.Desktop
         public VssThreeDSpaceControl()
         {
             InitializeComponent();
+        }
+
+        private VssFilterState state;
+
+        /// <summary>
+        /// Starts the page from the given state.
+        /// </summary>
+        public void Initialise(VssFilterState state)
+        {
+            this.state = state;
+            LoadState(state);
+        }
+
+        /// <summary>
+        /// The state with this page's settings applied.
+        /// </summary>
+        public VssFilterState GetState()
+        {
+            UpdateState(state);
+            return state;
         }
 
         protected override void Dispose(bool disposing)

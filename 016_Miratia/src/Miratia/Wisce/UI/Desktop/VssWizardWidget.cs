@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Threading;
 using System.Drawing;
 using System.Windows.Forms;
-using Miratia.Flash;
-using Miratia.Wisce.Enums;
 using Miratia.Wisce.Licensing;
 using Miratia.Wisce.Exceptions;
 

@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using Miratia.Wisce.Filter.Measure;
-using Miratia.Util.Grammar;
 using Miratia.Wisce.Licensing;
 using Miratia.Wisce.Exceptions;
 
@@ -58,9 +56,10 @@ namespace Miratia.Wisce.UI.Desktop.Controls
         /// </summary>
 		public double Frequency
 		{
-			get {return 0;}
+			get { return textBoxFrequency.Value; }
 			set
 			{
+				textBoxFrequency.Value = value;
 			}
 		}
 
@@ -69,12 +68,10 @@ namespace Miratia.Wisce.UI.Desktop.Controls
         /// </summary>
 		public double Bandwidth
 		{
-			get 
+			get { return textBoxBandwidth.Value; }
+			set
 			{
-                return 0;
-			}
-			set 
-			{
+				textBoxBandwidth.Value = value;
 			}
 		}
 
@@ -108,6 +105,7 @@ namespace Miratia.Wisce.UI.Desktop.Controls
 			}
 			set
 			{
+				radioButtonEnabled.Checked = value;
 			}
 		}
         /// <summary>
@@ -165,13 +163,16 @@ namespace Miratia.Wisce.UI.Desktop.Controls
 		}
 		private void textBoxBandwidth_PropertyChanged(object sender, EventArgs e)
 		{
+			if (BandwidthChanged != null) BandwidthChanged(this, e);
 		}
 
 		private void checkBoxBandPass_CheckedChanged(object sender, EventArgs e)
 		{
+			if (BandPassModeChanged != null) BandPassModeChanged(this, e);
 		}
 		private void radioButtonEnabled_CheckedChanged(object sender, EventArgs e)
 		{
+			if (BandEnableChanged != null) BandEnableChanged(this, e);
 		}
 
         /// <summary>

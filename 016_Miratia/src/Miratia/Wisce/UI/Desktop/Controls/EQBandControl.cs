@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Miratia.Wisce.Filter.Measure;
 using Miratia.Wisce.Licensing;
 using Miratia.Wisce.Exceptions;
 
@@ -62,6 +61,7 @@ namespace Miratia.Wisce.UI.Desktop.Controls
 		{
 			set
 			{
+				gainControl.MaxGain = value;
 			}
 		}
 
@@ -72,6 +72,7 @@ namespace Miratia.Wisce.UI.Desktop.Controls
 		{
 			set
 			{
+				gainControl.MinGain = value;
 			}
 		}
 
@@ -82,6 +83,7 @@ namespace Miratia.Wisce.UI.Desktop.Controls
 		{
 			set
 			{
+				gainControl.TickFrequencyOffset = value;
 			}
 		}
 
@@ -90,9 +92,10 @@ namespace Miratia.Wisce.UI.Desktop.Controls
         /// </summary>
 		public double Gain 
 		{
-			get {return 0;}
+			get { return gainControl.Gain; }
 			set
 			{
+				gainControl.Gain = value;
 			}
 		}
 
@@ -117,9 +120,10 @@ namespace Miratia.Wisce.UI.Desktop.Controls
         /// </summary>
         public double Frequency
 		{
-			get {return 0;}
+			get { return bandwidth.Frequency; }
 			set
 			{
+				bandwidth.Frequency = value;
 			}
 		}
 
@@ -128,12 +132,10 @@ namespace Miratia.Wisce.UI.Desktop.Controls
         /// </summary>
 		public double Bandwidth
 		{
-			get 
+			get { return bandwidth.Bandwidth; }
+			set
 			{
-                return 0;
-			}
-			set 
-			{
+				bandwidth.Bandwidth = value;
 			}
 		}
 
@@ -220,18 +222,23 @@ namespace Miratia.Wisce.UI.Desktop.Controls
 
 		private void bandwidth_BandwidthChanged(object sender, EventArgs e)
 		{
+			if (BandwidthChanged != null) BandwidthChanged(this, e);
 		}
 		private void bandwidth_AbsoluteBandwidthChanged(object sender, EventArgs e)
 		{
+			if (AbsoluteBandwidthChanged != null) AbsoluteBandwidthChanged(this, e);
 		}
 		private void bandwidth_BandPassModeChanged(object sender, EventArgs e)
 		{
+			if (BandPassModeChanged != null) BandPassModeChanged(this, e);
 		}
         private void bandwidth_BandEnableChanged(object sender, EventArgs e)
 		{
+			if (BandEnableChanged != null) BandEnableChanged(this, e);
 		}
         private void gainControl_GainChanged(object sender, EventArgs e)
 		{
+			if (GainChanged != null) GainChanged(this, e);
 		}
 
         /// <summary>
