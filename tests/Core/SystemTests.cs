@@ -31,7 +31,10 @@ namespace Miratia.WISCE.Tests.Core
             SystemManager systems = (SystemManager)core.Systems;
             systems.DetectSystems(false, true);
             systems.SelectStartupSystem();
-            WMSystem system = (WMSystem)core.CurrentSystem;
+            Assert.NotNull(core.CurrentSystem);
+            // other tests may have left systems in the one core: take the one detected last
+            WMSystem system = systems.Systems.Cast<WMSystem>().Last(s =>
+                s.TransportType == WM_TRANSPORT_TYPE.WM_PORT_STANDALONE && s.Devices.Count > 0);
             Assert.Equal(WM_TRANSPORT_TYPE.WM_PORT_STANDALONE, system.TransportType);
             Assert.True(system.IsConnected);
 

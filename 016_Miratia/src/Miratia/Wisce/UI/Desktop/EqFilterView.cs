@@ -36,6 +36,7 @@ namespace Miratia.Wisce.UI.Desktop
 		private ComboBox CustomFilterComboBox;
 		private Label EQTypesLabel;
 		private Label FilterType2Label;
+		private Size bandSep = new Size( 10, 0 );
 		#region instance constructors
 
 		///<summary>
@@ -230,7 +231,7 @@ namespace Miratia.Wisce.UI.Desktop
 				bool[] bws = new bool[ bands.Count ];
 
 				for ( int i = 0; i < bands.Count; i++ )
-					bws[ i ] = bands[ i ].BandEnabled;
+					bws[ i ] = bands[ i ].BandEnable;
 
 				return bws;
 			}
@@ -247,7 +248,7 @@ namespace Miratia.Wisce.UI.Desktop
 				}
 
 				for ( int i = 0; i < bws.Length; i++ )
-					this.bands[ i ].BandEnabled = bws[ i ];
+					this.bands[ i ].BandEnable = bws[ i ];
 			}
 		}
 
@@ -261,7 +262,7 @@ namespace Miratia.Wisce.UI.Desktop
 				bool[] bws = new bool[ bands.Count ];
 
 				for ( int i = 0; i < bands.Count; i++ )
-					bws[ i ] = bands[ i ].HasEnable;
+					bws[ i ] = bands[ i ].HasBandEnable;
 
 				return bws;
 			}
@@ -277,7 +278,7 @@ namespace Miratia.Wisce.UI.Desktop
 				}
 
 				for ( int i = 0; i < bws.Length; i++ )
-					this.bands[ i ].HasEnable = bws[ i ];
+					this.bands[ i ].HasBandEnable = bws[ i ];
 			}
 		}
 
@@ -291,7 +292,7 @@ namespace Miratia.Wisce.UI.Desktop
 				bool[] bws = new bool[ bands.Count ];
 
 				for ( int i = 0; i < bands.Count; i++ )
-					bws[ i ] = bands[ i ].HasBandpassToggle;
+					bws[ i ] = bands[ i ].HasBandPassMode;
 
 				return bws;
 			}
@@ -307,7 +308,7 @@ namespace Miratia.Wisce.UI.Desktop
 				}
 
 				for ( int i = 0; i < bws.Length; i++ )
-					this.bands[ i ].HasBandpassToggle = bws[ i ];
+					this.bands[ i ].HasBandPassMode = bws[ i ];
 			}
 		}
 
@@ -321,7 +322,7 @@ namespace Miratia.Wisce.UI.Desktop
 				bool[] bws = new bool[ bands.Count ];
 
 				for ( int i = 0; i < bands.Count; i++ )
-					bws[ i ] = bands[ i ].IsAdjustableBandwidth;
+					bws[ i ] = bands[ i ].HasBandwidth;
 
 				return bws;
 			}
@@ -337,12 +338,44 @@ namespace Miratia.Wisce.UI.Desktop
 				}
 
 				for ( int i = 0; i < bws.Length; i++ )
-					this.bands[ i ].IsAdjustableBandwidth = bws[ i ];
+					this.bands[ i ].HasBandwidth = bws[ i ];
 			}
+		}
+
+		///<summary>
+		///Sets and retrieves which bands are licensed; one band is built per entry.
+		///</summary>
+		public bool[] BandLicenses { get; set; }
+
+		///<summary>
+		///Sets and retrieves the selected custom filter.
+		///</summary>
+		public int FilterIndex
+		{
+			get { return CustomFilterComboBox.SelectedIndex; }
+			set { CustomFilterComboBox.SelectedIndex = value; }
+		}
+
+		///<summary>
+		///Sets and retrieves the selected filter shape.
+		///</summary>
+		public int FilterShape
+		{
+			get { return FilterTypeComboBox.SelectedIndex; }
+			set { FilterTypeComboBox.SelectedIndex = value; }
 		}
 		#endregion
 
 		#region instance methods
+
+		///<summary>
+		///Band values are reset only while no custom filter is applied.
+		///</summary>
+		private void HandleOtherFilterTypes()
+		{
+			ResetAll.Enabled = ResetGains.Enabled = ResetFrequencies.Enabled = ResetBandwidths.Enabled
+				= FilterIndex <= 0;
+		}
 
 		/// <summary>
 		/// Builds one control per entry in BandLicenses, which sets the band count. Names must have
@@ -409,6 +442,16 @@ namespace Miratia.Wisce.UI.Desktop
 		}
 
 		#region event handling methods
+
+		private void Handle_FilterTypeComboBox_SelectedIndexChanged( object sender, EventArgs e )
+		{
+			HandleOtherFilterTypes();
+		}
+
+		private void CustomFilterComboBoxSelectedIndexChanged( object sender, EventArgs e )
+		{
+			HandleOtherFilterTypes();
+		}
 
 		/// <summary>
 		/// The action is recorded only while the router has an open group. Outside a group the

@@ -68,6 +68,11 @@ namespace Miratia.Wisce.UI.Desktop
         public int FilterLength { get; private set; }
 
         /// <summary>
+        /// The custom filter file the state was loaded from.
+        /// </summary>
+        public string CustomFileName { get; set; }
+
+        /// <summary>
         /// Set once the filter has been processed with this state.
         /// </summary>
         public bool ProcessCompleted { get; set; }
@@ -216,11 +221,12 @@ namespace Miratia.Wisce.UI.Desktop
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(double[]);
+                return coefficients;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                coefficients = value;
             }
         }
         public double[] GeneratedCoefficients
@@ -228,11 +234,12 @@ namespace Miratia.Wisce.UI.Desktop
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(double[]);
+                return generatedCoefficients;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                generatedCoefficients = value;
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]

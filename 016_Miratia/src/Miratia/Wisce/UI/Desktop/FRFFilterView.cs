@@ -74,14 +74,20 @@ namespace Miratia.Wisce.UI.Desktop
 			 // Shows only the file name, without its folder.
 			 CustomFilterFileName.Text = System.IO.Path.GetFileName(state.CustomFileName);
 
-			displayCoefficients.Coefficients = state.FilterCoefficients;
-			displayMagnitude.Coefficients = state.MagnitudeCoefficients;
+			displayCoefficients.Coefficients = state.GeneratedCoefficients;
+			displayMagnitude.Coefficients = state.Coefficients;
 
 			// Runs the filter-type handler once so the dependent controls match the loaded state.
 			Handle_FilterTypeComboBox_SelectedIndexChanged( this, new EventArgs() );
 		}
 
 		#region event handling methods
+
+		private void Handle_FilterTypeComboBox_SelectedIndexChanged( object sender, EventArgs e )
+		{
+			displayCoefficients.Invalidate();
+			displayMagnitude.Invalidate();
+		}
 
 		private void Handle_CMDFFTNum_up_ValueChanged( object sender, EventArgs e )
 		{

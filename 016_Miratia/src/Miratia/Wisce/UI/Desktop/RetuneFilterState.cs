@@ -193,6 +193,27 @@ namespace Miratia.Wisce.UI.Desktop
 
         public double Cutoff { get; set; }
 
+        /// <summary>
+        /// Settings shown by the VSS properties dialog.
+        /// </summary>
+        public VssFilterType _Type { get; set; }
+        public float _Threshold { get; set; }
+        public int _Slope { get; set; }
+        public int _StopBand { get; set; }
+        public float _Roll { get; set; }
+        public int _CornerFreq { get; set; }
+        public float _Q { get; set; }
+        public bool _CutoffVSS { get; set; }
+        public bool _SpectrumVSS { get; set; }
+        public bool _ThresholdVSS { get; set; }
+        public float _MixPoint { get; set; }
+        public float _PathOnePower { get; set; }
+        public float _PathTwoPower { get; set; }
+        public float _LfV36 { get; set; }
+        public float _LfV12 { get; set; }
+        public float _LfV6 { get; set; }
+        public string _Description { get; set; }
+
         public string ConnectedDevice
         {
             [MethodImpl(MethodImplOptions.NoInlining)]

@@ -44,15 +44,16 @@ namespace Miratia.Wisce.UI.Desktop
 		#region Private Event Handlers
 		private void m_trackBar_Scroll(object sender, EventArgs e)
 		{
+			ValueChanged?.Invoke(this, e);
 		}
 		#endregion
 
 		#region Properties
 		/// <summary>
-		/// Minimum, Maximum and Value map straight onto the trackbar's integers with no scaling.
+		/// Minimum, Maximum and Value map straight onto the trackbar's integers (truncated) with no scaling.
 		/// TrackBar throws if Value is set outside its current range, so set the range first.
 		/// </summary>
-		public int Minimum
+		public double Minimum
 		{
 			get
 			{
@@ -60,11 +61,11 @@ namespace Miratia.Wisce.UI.Desktop
 			}
 			set
 			{
-				m_trackBar.Minimum = value;
+				m_trackBar.Minimum = (int)value;
 			}
 		}
 
-		public int Maximum
+		public double Maximum
 		{
 			get
 			{
@@ -72,11 +73,11 @@ namespace Miratia.Wisce.UI.Desktop
 			}
 			set
 			{
-				m_trackBar.Maximum = value;
+				m_trackBar.Maximum = (int)value;
 			}
 		}
 
-		public int Value
+		public double Value
 		{
 			get
 			{
@@ -84,8 +85,38 @@ namespace Miratia.Wisce.UI.Desktop
 			}
 			set
 			{
-				m_trackBar.Value = value;
+				m_trackBar.Value = (int)value;
 			}
+		}
+
+		public int Interval { get; set; } = 1;
+
+		public int LargeChange { get { return m_trackBar.LargeChange; } }
+
+		public int SmallChange { get { return m_trackBar.SmallChange; } }
+
+		public bool StopBits { get; set; }
+
+		/// <summary>
+		/// Pixels the trackbar gives each interval at the given width.
+		/// </summary>
+		public int getPixelsPerInterval(int width)
+		{
+			return Math.Max(1, width / Math.Max(1, 1 + (int)((Maximum - Minimum) / Interval)));
+		}
+
+		/// <summary>
+		/// Sets the trackbar to numOfIntervals steps of Interval from minimum, each pixelsPerInterval wide.
+		/// </summary>
+		public void resize(double minimum, int numOfIntervals, int pixelsPerInterval, int largeChange, int smallChange, bool stopBits)
+		{
+			m_trackBar.Minimum = (int)minimum;
+			m_trackBar.Maximum = (int)minimum + (numOfIntervals - 1) * Interval;
+			m_trackBar.TickFrequency = Interval;
+			m_trackBar.LargeChange = largeChange;
+			m_trackBar.SmallChange = smallChange;
+			StopBits = stopBits;
+			Width = numOfIntervals * pixelsPerInterval;
 		}
 		#endregion
 
@@ -116,6 +147,27 @@ namespace Miratia.Wisce.UI.Desktop
 
 		internal static void HideAllPopups()
 		{
+		}
+		#endregion
+
+		#region Windows Form Designer generated code
+		private void InitializeComponent()
+		{
+			this.m_trackBar = new System.Windows.Forms.TrackBar();
+			((System.ComponentModel.ISupportInitialize)(this.m_trackBar)).BeginInit();
+			this.SuspendLayout();
+			this.m_trackBar.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.m_trackBar.Name = "m_trackBar";
+			this.m_trackBar.Scroll += new System.EventHandler(this.m_trackBar_Scroll);
+			this.ClientSize = new System.Drawing.Size(200, 45);
+			this.Controls.Add(this.m_trackBar);
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+			this.Name = "SliderPopup";
+			this.ShowInTaskbar = false;
+			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
+			((System.ComponentModel.ISupportInitialize)(this.m_trackBar)).EndInit();
+			this.ResumeLayout(false);
+			this.PerformLayout();
 		}
 		#endregion
 

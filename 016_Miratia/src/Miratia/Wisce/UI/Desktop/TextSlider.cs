@@ -36,6 +36,8 @@ namespace Miratia.Wisce.UI.Desktop
         public TextSlider()
             : base()
         {
+            m_popup = new SliderPopup();
+            m_popup.ValueChanged += (s, e) => base.Value = m_popup.Value;
             this.ValueChanged += new EventHandler(this.OnValueChanged);
             this.LostFocus += new EventHandler(this.OnLostFocus);
         }

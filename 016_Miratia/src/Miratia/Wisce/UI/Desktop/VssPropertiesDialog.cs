@@ -111,7 +111,7 @@ namespace Miratia.Wisce.UI.Desktop
             filterTypeComboBox.Items.Add(m_vssstate._Type.ToString());
             // Each slider keeps its value only if it lies within that slider's range, which is not
             // set here.
-            cutoffSlider.Value = (double)m_vssstate._Cutoff;
+            cutoffSlider.Value = (double)m_vssstate.Cutoff;
             thresholdSlider.Value = (double)m_vssstate._Threshold;
 
             // Slope maps 12, 18 and 24 to the combo box order set in InitializeComponent; any

@@ -7,6 +7,11 @@ using Miratia.Wisce.Exceptions;
 namespace Miratia.Wisce.UI.Desktop.Controls
 {
     /// <summary>
+    /// Raised when any value of an EQ band changes.
+    /// </summary>
+    public delegate void EQBandValueChangedEventHandler(object sender, EventArgs e);
+
+    /// <summary>
     /// EQBandControl class enables user to enter band information and see the
     /// result simultaneously in a rectangular fashion, or graphically through
     /// the FilterDisplayControl.
@@ -35,6 +40,10 @@ namespace Miratia.Wisce.UI.Desktop.Controls
         /// Band enable changed event.
         /// </summary>
         public event EventHandler BandEnableChanged;
+        /// <summary>
+        /// Raised with each of the events above.
+        /// </summary>
+        public event EQBandValueChangedEventHandler ValueChanged;
         #endregion Events
 
         private System.ComponentModel.IContainer components;
@@ -53,6 +62,26 @@ namespace Miratia.Wisce.UI.Desktop.Controls
 		{
 			InitializeComponent();
 		}
+
+        /// <summary>
+        /// Constructor for a named band; a band without a licence is disabled. The starting values
+        /// become the defaults the reset buttons restore.
+        /// </summary>
+		public EQBandControl(string bandName, bool licensed) : this()
+		{
+			BandName = bandName;
+			Enabled = licensed;
+			DefaultGain = Gain.ToString();
+			DefaultCentreFrequency = Frequency.ToString();
+			DefaultBandwidth = Bandwidth.ToString();
+		}
+
+        /// <summary>
+        /// Default gain, centre frequency and bandwidth, as text.
+        /// </summary>
+		public string DefaultGain { get; set; }
+		public string DefaultCentreFrequency { get; set; }
+		public string DefaultBandwidth { get; set; }
 
         /// <summary>
         /// Maximum band gain.
@@ -223,22 +252,27 @@ namespace Miratia.Wisce.UI.Desktop.Controls
 		private void bandwidth_BandwidthChanged(object sender, EventArgs e)
 		{
 			if (BandwidthChanged != null) BandwidthChanged(this, e);
+			if (ValueChanged != null) ValueChanged(this, e);
 		}
 		private void bandwidth_AbsoluteBandwidthChanged(object sender, EventArgs e)
 		{
 			if (AbsoluteBandwidthChanged != null) AbsoluteBandwidthChanged(this, e);
+			if (ValueChanged != null) ValueChanged(this, e);
 		}
 		private void bandwidth_BandPassModeChanged(object sender, EventArgs e)
 		{
 			if (BandPassModeChanged != null) BandPassModeChanged(this, e);
+			if (ValueChanged != null) ValueChanged(this, e);
 		}
         private void bandwidth_BandEnableChanged(object sender, EventArgs e)
 		{
 			if (BandEnableChanged != null) BandEnableChanged(this, e);
+			if (ValueChanged != null) ValueChanged(this, e);
 		}
         private void gainControl_GainChanged(object sender, EventArgs e)
 		{
 			if (GainChanged != null) GainChanged(this, e);
+			if (ValueChanged != null) ValueChanged(this, e);
 		}
 
         /// <summary>
