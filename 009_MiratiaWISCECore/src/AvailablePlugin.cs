@@ -56,6 +56,11 @@ namespace Miratia.WISCE.Core
         #region Public Properties
 
         /// <summary>
+        /// The plugin's instance, once created
+        /// </summary>
+        public IWISCEPlugin Plugin { get; set; }
+
+        /// <summary>
         /// Type of plugin
         /// </summary>
         public Type PluginType

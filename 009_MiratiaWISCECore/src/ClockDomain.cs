@@ -60,6 +60,40 @@ namespace Miratia.WISCE.Core
         }
 
         /// <summary>
+        /// Construct sample rate domains assuming all of the relevent data regions
+        /// have been parsed (constructed at initialisation) forming structure:
+        /// 
+        /// domain
+        ///       - sample rate domain (GF1FS8K) contains CRD_489, CRD_617
+        ///         - sample rate mode (8K Mode) contains CRD_489, CRD_102...
+        ///          -data routing
+        ///          - sample rate mode (48K Mode) contains CRD_617, CRD_103...
+        /// </summary>
+        private void ConstructRelations()
+        {
+            // Every region parsed by the engine is offered to this domain, so the parse must
+            // finish before this runs.
+            foreach (string strName in m_parent.Engine.Regions)
+            {
+                // Regions enumerates names and is indexed by that same name to get the region
+                // itself.
+                DataRegion clocking = m_parent.Engine.Regions[strName];
+
+                // Matching is by prefix, so every region whose name begins with one of these
+                // (numbered or suffixed variants too) is skipped and never related to this domain.
+                if (clocking.Name.StartsWith("DSENSRCLK") ||
+                    clocking.Name.StartsWith("CRD_DSENSRATE") ||
+                    clocking.Name.StartsWith("FILTCLK") ||
+                    clocking.Name.StartsWith("FILTSAMPRATE") ||
+                    clocking.Name.StartsWith("ASYNCSRCLK") ||
+                    clocking.Name.StartsWith("ASRC_RATE"))
+                    continue; // do not process these registers further
+
+                AddRelation(strName, clocking);
+            }
+        }
+
+        /// <summary>
         /// Relate a data region to this domain.
         /// </summary>
         /// \param name Region name
@@ -69,6 +103,21 @@ namespace Miratia.WISCE.Core
         }
 
         
+        /// <summary>
+        /// Remove sample rate domains which contain no data registers.
+        /// </summary>
+        private void RemoveUnusedRateDomains()
+        {
+            // Only the modes inside each rate domain are pruned here. This list keeps its entries
+            // and its count.
+            for (int i = 0; i < m_rateDomains.Count; i++)            
+            {
+                SampleRateDomain sr = m_rateDomains[i];
+                sr.RemoveEmptyModes();
+            }
+        }
+
+
         /// <summary>
         /// Dispose of object.
         /// </summary>

@@ -211,7 +211,7 @@ namespace Miratia.WISCE.Core
             // values before the MPU combinations are checked.
             if (bRereadRegions)
             {
-                m_region.Read();
+                m_region.RefreshAll();
             }
             // Runs whether or not any lock was written, so the MPU default combinations are
             // applied every time.
@@ -325,17 +325,17 @@ namespace Miratia.WISCE.Core
             }
             // Logs the failure but still returns a boolean. Callers cannot tell a failed read from
             // an unlocked region.
-            if (result.Status != ValueStatus.VALID)
+            if (!WMResult.Succeeded(result))
             {
-                result.SetError(201345579);  // unable to determine lock status of register
+                result = WM_RESULT.WMR_READ_FAILED;  // unable to determine lock status of register
                 WA_RESULT logData = new WA_RESULT(Miratia.Boards.Board.BoardId, 0x0301000C);
                 logData.Add("RegionIndex",(uint)regionIndex );
                 logData.Add("GeneratedBy", "Miratia.WISCE.Core.DSPLocking.IsRegionLocked()");
                 Miratia.ApplicationLogging.LoggerFactory.GetAppLogger().Log(logData);
             }
-            // Runs even when the read was invalid, so a failed read returns whatever RegisterValue
-            // holds after SetError, and that value is compared with LockEnabledValue.
-            return (result.RegisterValue == LockEnabledValue);
+            // Runs even when the read was invalid, so a failed read compares the last value the
+            // field holds with LockEnabledValue.
+            return (LockValue(conditionalLockFieldName, regionIndex) == LockEnabledValue);
         }
         /// <summary>
         /// A read of the register is done to determine the current lock status, which is then returned
@@ -367,16 +367,16 @@ namespace Miratia.WISCE.Core
                 }
                 // This throws if no master field exists. Instances without MPU fields must not
                 // call this.
-                ulong masteraccess = m_region[m_masterLockFieldNames[0], false].LastReadValue;
+                ulong masteraccess = Element(m_masterLockFieldNames[0], false).DeviceValue;
                 DSPLockCombinations.UpdateLockCombinations(m_masterLockFieldNames[0], ref m_perFileLockFieldNames, m_prefix, m_bankRegions, masteraccess, m_region, m_mpuDefaultLockCombinations);
                 if (prevpollingState == false) EndPolling();
             }
             else
             {
-                // Without software reread, the whole region is read first so that LastReadValue is
+                // Without software reread, the whole region is read first so that DeviceValue is
                 // current.
-                Region.Read();
-                DSPLockCombinations.UpdateLockCombinations(m_masterLockFieldNames[0], ref m_perFileLockFieldNames, m_prefix, m_bankRegions, Region.Elements[m_masterLockFieldNames[0]].LastReadValue, m_region, m_mpuDefaultLockCombinations);
+                Region.RefreshAll();
+                DSPLockCombinations.UpdateLockCombinations(m_masterLockFieldNames[0], ref m_perFileLockFieldNames, m_prefix, m_bankRegions, Region.GetElement(m_masterLockFieldNames[0]).DeviceValue, m_region, m_mpuDefaultLockCombinations);
             }
         }
 
@@ -535,9 +535,9 @@ namespace Miratia.WISCE.Core
         /// <returns> returns a string value or NULL if the parameters are beyond the bounds. </returns>
         public string GetAccessFieldName(string bankRegion, int accessIndex)
         {
-            // This is not bounds checked and throws when the index runs past the ordered elements,
+            // This is not bounds checked and throws when the index runs past the MPU lock fields,
             // instead of returning null.
-            return m_region.OrderedElelemnts[GetRegionIndex(bankRegion) + accessIndex].Name;
+            return m_masterLockFieldNames[GetRegionIndex(bankRegion) - m_perFileLockFieldNames.Count + accessIndex];
         }
 
         /// <summary>
@@ -595,7 +595,7 @@ namespace Miratia.WISCE.Core
         /// <returns>returns a string. Returns null if region or regionIndex is outside the bounds acceptable to this instance</returns>
         public string GetErrorStatusFieldName(string region)
         {
-            return "";
+            return m_prefix + "_" + region + "_ERR_STS";
         }
         /// <summary>
         /// retrieve the wadm variable used by this instance for each register.
@@ -605,7 +605,7 @@ namespace Miratia.WISCE.Core
         /// <returns>returns a string. Returns null if region or regionIndex is outside the bounds acceptable to this instance</returns>
         public string GetViolationStatusFieldName(string region)
         {
-            return "";
+            return m_prefix + "_" + region + "_VIOL_STS";
         }
         /// <summary>
         /// retrieve the wadm variable used by this instance for each register
@@ -614,7 +614,7 @@ namespace Miratia.WISCE.Core
         /// <returns>returns a string. Returns null if region or regionIndex is outside the bounds acceptable to this instance</returns>
         public string GetViolationAddressFieldName(string region)
         {
-            return "";
+            return m_prefix + "_" + region + "_VIOL_ADDR";
         }
          /// <summary>
        /// retrieve the wadm variable used by this instance for each register
@@ -623,7 +623,7 @@ namespace Miratia.WISCE.Core
        /// <returns>returns a string. Returns null if region or regionIndex is outside the bounds acceptable to this instance</returns>
         public string GetViolationSourceFieldName(string region)
         {
-            return "";
+            return m_prefix + "_" + region + "_VIOL_SRC";
         }
          /// <summary>
        /// retrieve the wadm variable used by this instance for each register
@@ -632,7 +632,7 @@ namespace Miratia.WISCE.Core
        /// <returns>returns a string. Returns null if region or regionIndex is outside the bounds acceptable to this instance</returns>
         public string GetViolationWriteFieldName(string region)
         {
-            return "";
+            return m_prefix + "_" + region + "_VIOL_WR";
         }
 
         /// <summary>
@@ -707,7 +707,7 @@ namespace Miratia.WISCE.Core
             {
                 // The per-file count is added as an offset, so the result falls in the MPU index
                 // range used by LockUnLockRegion.
-                return m_perFileLockFieldNames.Count + m_perFileLockFieldNames.IndexOf(m_region.OrderedElelemnts[GetAccessFieldName(bankRegion, 0)].Name);
+                return m_perFileLockFieldNames.Count + m_masterLockFieldNames.FindIndex(n => n.Contains(bankRegion));
             }
             else
             {
@@ -742,7 +742,7 @@ namespace Miratia.WISCE.Core
             // giving 2^33 - 1 before narrowing.
             ulong maskToReturn = (((NumberOfAllAvailableBanks/2)==0)?DSPLockCombinations.dBankLockUnalteredDefault:DSPLockCombinations.GetAvailableBankBitfieldMask((DSPLockCombinations.dBankLockUnalteredDefault<<(((bankRegion == "" ? 1: Array.IndexOf(m_bankRegions, bankRegion))*this.NumberOfAllAvailableBanks / 2) + 1))-1, bankRegion, NumberOfAllAvailableBanks / 2));            
             // Shifting by accessIndex*64 moves the requested 64-bit access register down to bit 0.
-            return (m_region[GetAccessFieldName(bankRegion, accessIndex), false].ReturnedRegisterMatchMask & maskToReturn)>>accessIndex*64; 
+            return (Element(GetAccessFieldName(bankRegion, accessIndex), false).MaxValue & maskToReturn)>>accessIndex*64; 
         }
 
         /// <summary>
@@ -829,10 +829,10 @@ namespace Miratia.WISCE.Core
             DataElement elementholdingbankcombo;
             if (ViaBankAccessCombo(bankIndex, 0x1))
             {
-                elementholdingbankcombo = m_region[GetAccessFieldName(bankRegion, bankIndex / 64), readFromDevice];
+                elementholdingbankcombo = Element(GetAccessFieldName(bankRegion, bankIndex / 64), readFromDevice);
                 // Equals 1 only when the match mask is 1 and the bank's shifted bit is set. A
                 // wider mask seldom produces exactly 1.
-                return (((elementholdingbankcombo.ReturnedRegisterMatchMask & (elementholdingbankcombo.LastReadValue >> (bankIndex % 64)))) == 1);
+                return (((elementholdingbankcombo.MaxValue & (elementholdingbankcombo.DeviceValue >> (bankIndex % 64)))) == 1);
             }
             else
             {
@@ -929,10 +929,10 @@ namespace Miratia.WISCE.Core
         /// <returns>true if the accessed memory region was violated when the type was attempted with the given layout and state of the lock memory, false if otherwise</returns>
         public virtual bool ViolationOccurred(string region, string type, bool readFromDevice)
         {
-            DataElement regionElement = m_region.Elements[region];
+            DataElement regionElement = Element(region, readFromDevice);
 
             // A violation needs the region to be locked and the type field to be non-zero.
-            return((regionElement.ValueFromElement(readFromDevice).RegisterValue == LockEnabledValue) && (m_region.Elements[type].ValueFromElement(readFromDevice).RegisterValue > 0));
+            return((regionElement.UserValue == LockEnabledValue) && (Element(type, readFromDevice).UserValue > 0));
         }
 
         /// <summary>
@@ -958,7 +958,7 @@ namespace Miratia.WISCE.Core
         {           
             // The address field name comes from GetViolationAddressFieldName, which returns an
             // empty string here unless overridden.
-            return ((m_region.Elements[region].ValueFromElement(readFromDevice).RegisterValue == LockEnabledValue) && (m_region.Elements[GetViolationAddressFieldName(region)].ValueFromElement(readFromDevice).RegisterValue > 0));
+            return ((Element(region, readFromDevice).UserValue == LockEnabledValue) && (Element(GetViolationAddressFieldName(region), readFromDevice).UserValue > 0));
         }
 
         /// <summary>
@@ -1002,7 +1002,7 @@ namespace Miratia.WISCE.Core
         /// <returns>the address that resulted in the memory violation</returns>
         public virtual ulong GetViolationAddress(string region, bool readFromDevice)
         {
-            return m_region[GetViolationAddressFieldName(region), readFromDevice].RegisterValue;
+            return Element(GetViolationAddressFieldName(region), readFromDevice).UserValue;
         }
         
         /// <summary>
@@ -1025,7 +1025,7 @@ namespace Miratia.WISCE.Core
         /// <returns>the Source bits that resulted in the memory violation</returns>
         public virtual ulong GetViolationSource(string region, bool readFromDevice)
         {
-            return m_region[GetViolationSourceFieldName(region), readFromDevice].RegisterValue;
+            return Element(GetViolationSourceFieldName(region), readFromDevice).UserValue;
         }
         
         /// <summary>
@@ -1082,7 +1082,7 @@ namespace Miratia.WISCE.Core
             {
                  // Polling needs software reread. Otherwise this call does nothing except return
                  // the error.
-                 result.SetError(201355559);  // Not Applicalble for hardware rereads.
+                 result = WM_RESULT.WMR_UNSUPPORTED;  // Not Applicalble for hardware rereads.
             }
             else
             {
@@ -1101,7 +1101,7 @@ namespace Miratia.WISCE.Core
                 }
                 else
                 {
-                    result.SetError(201355565);  // attempt to begin another thread failed
+                    result = WM_RESULT.WMR_BUSY;  // attempt to begin another thread failed
                 }
             }
             return result; 
@@ -1117,7 +1117,7 @@ namespace Miratia.WISCE.Core
 
             if (SoftwareRereadAccessBits == false)
             {
-                result.SetError(201355580);  // Not Applicalble for hardware rereads.
+                result = WM_RESULT.WMR_UNSUPPORTED;  // Not Applicalble for hardware rereads.
             }
             else
             {
@@ -1134,7 +1134,7 @@ namespace Miratia.WISCE.Core
                 }
                 else
                 {
-                    result.SetError(201355590);   // attempt to terminate an non-existant thread
+                    result = WM_RESULT.WMR_NOT_FOUND;   // attempt to terminate an non-existant thread
                 }
             }
             return result; 
@@ -1261,13 +1261,13 @@ namespace Miratia.WISCE.Core
                     {
                         // Each bank lock field adds its bit width. Example: two 32-bit bank fields
                         // give 64 available banks, read as 32 per bank region elsewhere.
-                        m_nMaxAvailableBanks += (int)lockField.NumberOfBits;
+                        m_nMaxAvailableBanks += (int)lockField.Width;
                         m_masterLockFieldNames.Add(lockField.Name);
                     }
                     else
                     {
                         // otherwise this is a resource file ie - Remapping/Wrapper/etc
-                        if ((m_region.Elements.Contains(lockField.Name)) && (lockField.Name != m_masterLockFieldNames[0]))
+                        if ((m_region.GetElement(lockField.Name) != null) && (m_masterLockFieldNames.Count == 0 || lockField.Name != m_masterLockFieldNames[0]))
                         {
                             // Skips names already added from the status fields, so a field listed
                             // as both status and lock appears once.
@@ -1309,7 +1309,7 @@ namespace Miratia.WISCE.Core
                 // The map is swapped in whole, so a failed parse before this point leaves the
                 // previous map in place.
                 m_mpuDefaultLockCombinations = newMPUmap;
-                DSPLockCombinations.EnsureLockCombinationsMPU(m_masterLockFieldNames[0], m_region, newMPUmap);
+                DSPLockCombinations.EnsureLockCombinationsMPU(m_masterLockFieldNames, m_perFileLockFieldNames, m_region, newMPUmap);
             }
         }
 
@@ -1339,12 +1339,12 @@ namespace Miratia.WISCE.Core
                 // if this bitfield is a bank field then we must add it to the bank field list
                 if(lockField.Name.Contains(DSPLockCombinations.dbanklockname[0])|| lockField.Name.Contains(DSPLockCombinations.dbanklockname[1]))
                 {                
-                    m_nMaxAvailableBanks += (int)lockField.NumberOfBits;
+                    m_nMaxAvailableBanks += (int)lockField.Width;
                 }
                 else
                 {
                     // otherwise this is a resource file ie - Remapping/Wrapper/etc but no ordering notion needed.
-                    if ((m_region.Elements.Contains(lockField.Name)) && (lockField.Name != m_masterLockFieldNames[0]))
+                    if ((m_region.GetElement(lockField.Name) != null) && (lockField.Name != m_masterLockFieldNames[0]))
                     {
                         m_perFileLockFieldNames.Add(lockField.Name);
                     }
@@ -1382,7 +1382,7 @@ namespace Miratia.WISCE.Core
                 m_busyPollingMutex.WaitOne();
                 // Uses the cached value, not a fresh read, so the result is only as current as the
                 // last read of this field, whether by the polling thread or by a caller.
-                ulong regvalue =  m_region[conditionalLockFieldName, false].LastReadValue;
+                ulong regvalue =  Element(conditionalLockFieldName, false).DeviceValue;
                 // Unlocking clears only bit bitIndex of the last read value and keeps the other
                 // bits. Example: regvalue 0b1011 with bitIndex 1 gives 0b1011 - 0b0010 = 0b1001.
                 // Locking instead writes a word with at most one bit set, 1 << bitIndex when
@@ -1395,7 +1395,7 @@ namespace Miratia.WISCE.Core
             }
             else
             {
-                ulong regvalue =  m_region[conditionalLockFieldName, false].LastReadValue;
+                ulong regvalue =  Element(conditionalLockFieldName, false).DeviceValue;
                 valueToWrite = forLock == true ? ((UInt64)((defaultLock ? (ulong)1ul : (ulong) 0ul) << (int)bitIndex)): ((UInt64)(regvalue - (regvalue & (ulong)(1ul << (int)bitIndex))));
             }            
             return m_region.WriteValueToElement(conditionalLockFieldName,valueToWrite);
@@ -1413,7 +1413,7 @@ namespace Miratia.WISCE.Core
         }
 
         /// <summary>
-        ///  helper for GetRegionLockStatus(): reads the lock field and extracts a single lock bit
+        ///  helper for GetRegionLockStatus(): reads the lock field; LockValue takes the lock bit from it
         /// </summary>
         /// <param name="s">name of the lock field</param>
         /// <param name="bit">0-based index to the lock bit</param>
@@ -1432,18 +1432,12 @@ namespace Miratia.WISCE.Core
                 result = m_region.ReadElement(s, readFromDevice);
                 m_busyPollingMutex.ReleaseMutex();
             }
-            if (result.Status != ValueStatus.VALID)
+            if (!WMResult.Succeeded(result))
             {
-                result.SetError(201345699);  // unable to determine lock status of register
+                result = WM_RESULT.WMR_READ_FAILED;  // unable to determine lock status of register
                 WA_RESULT logData = new WA_RESULT(Miratia.Boards.Board.BoardId, 0x0301000A);
                 logData.Add("GeneratedBy", "Miratia.WISCE.Core.DSPLocking.getlockStatus()");
                 Miratia.ApplicationLogging.LoggerFactory.GetAppLogger().Log(logData);
-            }
-            else
-            {
-                // Reduces the whole field to 0 or 1 for the requested bit. Example: value 0b0100
-                // with bit 2 gives 1, so GetRegionLockStatus compares it with LockEnabledValue.
-                result.RegisterValue = ((result.RegisterValue & (1UL << (int)bit)) >> (int)bit);
             }
             return result;
         }
@@ -1468,9 +1462,9 @@ namespace Miratia.WISCE.Core
                 }
                 else
                 { 
-                    // This passes a DataElement where a region name is expected, and bank 0 makes
-                    // a hardware read that keeps the lock state fresh.
-                    GetLockStatus(Region.ValidForFields.FirstOrDefault(a=>ProtectsAnotherLock(a)) ,0);                    
+                    // Bank 0 of the first bank region makes a hardware read that keeps the lock
+                    // state fresh.
+                    GetLockStatus(m_bankRegions[0] ,0);                    
                 }
             }
             // This signals the exit event that EndPolling waits for.
@@ -1495,7 +1489,7 @@ namespace Miratia.WISCE.Core
             }
             else
             {
-                WM_RESULT bankvalid = new WM_RESULT(201345898);            // no bank locking for registers not featuring a lockwhen access bit is modifiable
+                WM_RESULT bankvalid = WM_RESULT.WMR_UNSUPPORTED;            // no bank locking for registers not featuring a lockwhen access bit is modifiable
                 WA_RESULT logData = new WA_RESULT(Miratia.Boards.Board.BoardId, 0x03010002);
                 logData.Add("GeneratedBy", "Miratia.WISCE.Core.DSPLocking.LockUnlockMPUBank()");
                 Miratia.ApplicationLogging.LoggerFactory.GetAppLogger().Log(logData);

@@ -168,6 +168,12 @@ namespace Miratia.WISCE.Core
             DataElement register = Base();
             if (register != this)
             {
+                // a register not yet read holds a placeholder value: read it from the device first
+                if (operation != SetOperation.Read && register.m_status == WM_RESULT.WMR_PENDING && m_region != null)
+                {
+                    register.Read(register);
+                    m_userValue = value;
+                }
                 ulong mask = GetMask();
                 register.m_userValue = (register.m_userValue & ~mask) | ((value << (int)GetShift(this)) & mask);
                 if (operation == SetOperation.Read)

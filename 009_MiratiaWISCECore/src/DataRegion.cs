@@ -299,7 +299,20 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public virtual WM_RESULT Reset() { foreach (DataElement register in m_registers) register.Reset(this); return WM_RESULT.WMR_SUCCESS; }
         public virtual WM_RESULT SoftReset() { return WM_RESULT.WMR_UNSUPPORTED; }
-        public virtual WM_RESULT HardReset() { return WM_RESULT.WMR_UNSUPPORTED; }
+
+        /// <summary>
+        /// Resets the device itself to its power-on state and reads its registers back.
+        /// </summary>
+        public virtual WM_RESULT HardReset()
+        {
+            if (m_transportDevice == null)
+                return WM_RESULT.WMR_DISCONNECTED;
+            WM_RESULT result = m_transportDevice.HWReset();
+            if (result == WM_RESULT.WMR_SUCCESS)
+                RefreshAll();
+            return result;
+        }
+
         public IDataElement LookupElement(string name) { return GetElement(name); }
         public IDataElementCollection LookupAllElements(string name) { return new DataElementCollection(AllElements().FindAll(e => e.Name == name).ToArray()); }
         public string[] LookupAllNames() { return m_registers.ConvertAll(e => e.Name).ToArray(); }

@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.ComponentModel;
 using Licensing;
 using Miratia.WISCE.Common;
+using Miratia.WISCE.Core.Devices;
 using Miratia.WISCE.DTOs;
 using Miratia.WISCE.IDeviceAccess;
 using Miratia.WISCE.Licence;
@@ -84,7 +87,7 @@ namespace Miratia.WISCE.Core
             // gets each change twice until it is unregistered twice.
             DeviceClient deviceClient = new DeviceClient();
             deviceClient.Plugin = plugin;
-            deviceClient.ChangeHandler = new DeviceChangeEventHandler(plugin.DeviceChanged);
+            deviceClient.ChangeHandler = new DeviceChangeEventHandler(plugin.OnDeviceChange);
             this.deviceClients.Add(deviceClient);
 
             // The handler is kept on the DeviceClient so that UnRegisterPlugin can remove the same
@@ -125,19 +128,17 @@ namespace Miratia.WISCE.Core
             {
                 WISCELicenceManager.CheckLicence(this);
 
-                return this.region.Port;
+                // The port is the transport of the region's system
+                return (CommsPort)this.region.RegionSystem.TransportType;
             }
             set
             {
                 WISCELicenceManager.CheckLicence(this);
 
-                // Update the region database
-                this.region.Port = value;
-                
-                // Notify listeners
-                ICore.PortChangedTopicMessage msg = new ICore.PortChangedTopicMessage(this.region, value);
+                // Notify listeners of the port asked for; the system keeps its transport
                 // Publishing is asynchronous, so listeners may run after this setter has returned.
-                this.region.LocalTopics.GetTopic(ICore.TopicNames.PortChanged).PublishAsync(this, msg);
+                this.GetTopic(ICore.TopicNames.PortChanged);
+                WISCECore.Data.Notifications.Publish(new TopicMessage(this, ICore.TopicNames.PortChanged, value));
             }
         }
 
@@ -219,7 +220,7 @@ namespace Miratia.WISCE.Core
             {
                 WISCELicenceManager.CheckLicence(this);
 
-                return this.region.DeviceSupported;
+                return this.region.HasDefinition;
             }
         }
 
@@ -235,21 +236,21 @@ namespace Miratia.WISCE.Core
             // from two regions at once.
             if (this.region != null)
             {
-                this.region.LocalTopics.GetTopic(ICore.TopicNames.FieldTransfer).Unsubscribe(this.subscriber);
+                this.GetTopic(ICore.TopicNames.FieldTransfer).Unsubscribe(this.subscriber);
                 // DeviceChanged is subscribed only while a device is set. The unsubscribe repeats
                 // that test, but the flag may have changed since the subscribe.
-                if (this.region.DeviceSet)
+                if (this.region.Device != null)
                 {
-                    this.region.LocalTopics.GetTopic(ICore.TopicNames.DeviceChanged).Unsubscribe(this.subscriber);
+                    this.GetTopic(ICore.TopicNames.DeviceChanged).Unsubscribe(this.subscriber);
                 }
             }
 
             // A null region throws on the next line, after the field has already been replaced.
             this.region = region;
-            this.region.LocalTopics.GetTopic(ICore.TopicNames.FieldTransfer).Subscribe(this.subscriber);
-            if (this.region.DeviceSet)
+            this.GetTopic(ICore.TopicNames.FieldTransfer).Subscribe(this.subscriber);
+            if (this.region.Device != null)
             {
-                this.region.LocalTopics.GetTopic(ICore.TopicNames.DeviceChanged).Subscribe(this.subscriber);
+                this.GetTopic(ICore.TopicNames.DeviceChanged).Subscribe(this.subscriber);
             }
         }
 
@@ -261,7 +262,7 @@ namespace Miratia.WISCE.Core
         {
             WISCELicenceManager.CheckLicence(this);
 
-            WMDevice device = this.region.Databases.Device.LoadDevice(deviceName);
+            WMDevice device = WMDevice.CreateDevice(Path.Combine(WMDeviceLibrary.DeviceFolder, deviceName + ".xml"));
             // LoadDevice alone does not give a fully loaded device. The full Load must finish
             // before the region sees the device.
             device.Load(); // Need to load the device completely
@@ -276,7 +277,7 @@ namespace Miratia.WISCE.Core
         {
             WISCELicenceManager.CheckLicence(this);
 
-            WMDevice device = this.region.Databases.Device.LoadDevice(deviceID);
+            WMDevice device = WMDevice.CreateDevice(WMDeviceLibrary.GetDeviceFile(deviceID));
             device.Load(); // Need to load the device completely
             this.region.Device = device;
         }
@@ -292,12 +293,12 @@ namespace Miratia.WISCE.Core
 
                 // Gives an empty array, never null, when no device is set. Names follow the field
                 // dictionary's order.
-                if (this.region.DeviceSet)
+                if (this.region.Device != null)
                 {
                     List<string> names = new List<string>();
-                    foreach (DTOs.WMField field in this.region.Device.Fields.Values)
+                    foreach (DTOs.WMField deviceField in this.region.Device.Fields.Values)
                     {
-                        names.Add(field.Name);
+                        names.Add(deviceField.Name);
                     }
                     return names.ToArray();
                 }
@@ -320,11 +321,11 @@ namespace Miratia.WISCE.Core
         {
             WISCELicenceManager.CheckLicence(this);
 
-            // This needs DeviceLoaded, not just DeviceSet. Null means no device is loaded, which
-            // differs from an empty list.
-            if (this.region.DeviceLoaded)
+            // This needs the register map loaded, not just a device set. Null means no device is
+            // loaded, which differs from an empty list.
+            if (this.region.Registers.Count > 0)
             {
-                return this.region.FieldTransferManager.GetFieldValues(sender, fieldName, numberOfFields, readFromDevice);
+                return this.region.GetFieldValues(fieldName, numberOfFields, readFromDevice).Select(value => (uint)value).ToList();
             } 
             else
             {
@@ -347,9 +348,9 @@ namespace Miratia.WISCE.Core
             WISCELicenceManager.CheckLicence(this);
 
             // With no device loaded, the write is dropped without any error.
-            if (this.region.DeviceLoaded)
+            if (this.region.Registers.Count > 0)
             {
-                this.region.FieldTransferManager.SetFieldValues(sender, fieldName, values, writeImmediately);
+                this.region.SetFieldValues(fieldName, values.ConvertAll(value => (ulong)value).ToArray(), writeImmediately);
             }
         }
 
@@ -362,7 +363,7 @@ namespace Miratia.WISCE.Core
         {
             WISCELicenceManager.CheckLicence(this);
 
-            if (this.region.DeviceLoaded)
+            if (this.region.Registers.Count > 0)
             {
                 DTOs.WMField field;
                 string fieldAddress = this.region.Device.GetFieldAddress(fieldName, out field);
@@ -391,11 +392,11 @@ namespace Miratia.WISCE.Core
             WISCELicenceManager.CheckLicence(this);
 
             // Initial core gets the target core of algorithm
-            DSPCore core = this.FindCoreForAlgorithm(algorithmID);
+            DTOs.DSPCore core = this.FindCoreForAlgorithm(algorithmID);
             // An unknown algorithm ID throws instead of returning a default core.
             if (core != null)
             {
-                return core.CoreType;
+                return (TargetCore)core.CoreType;
             } 
             else
             {
@@ -412,7 +413,7 @@ namespace Miratia.WISCE.Core
             WISCELicenceManager.CheckLicence(this);
 
             // Initial core gets the target core of algorithm
-            DSPCore core = this.FindCoreForAlgorithm(algorithmID);
+            DTOs.DSPCore core = this.FindCoreForAlgorithm(algorithmID);
             if (core != null)
             {
                 return core.CorePrefix;
@@ -433,7 +434,7 @@ namespace Miratia.WISCE.Core
         {
             WISCELicenceManager.CheckLicence(this);
 
-            if (this.region.DeviceSet)
+            if (this.region.Device != null)
             {
                 return this.region.Device.GetCustomSetting(settingClass, settingName);
             }
@@ -491,7 +492,7 @@ namespace Miratia.WISCE.Core
         /// Returns the first core that lists the ID. If an ID appears in several cores, the earlier
         /// core wins. Null if no device or no cores.
         /// </summary>
-        private DSPCore FindCoreForAlgorithm(int algorithmID)
+        private DTOs.DSPCore FindCoreForAlgorithm(int algorithmID)
         {
             if (this.region.Device != null && this.region.Device.DSPCores != null)
             {
@@ -507,6 +508,30 @@ namespace Miratia.WISCE.Core
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// The core's topic of the given name, added when the core has none yet
+        /// </summary>
+        private Topic GetTopic(string topicName)
+        {
+            NotificationManager notifications = (NotificationManager)WISCECore.Data.Notifications;
+            if (Topic.LookupTopic(topicName, notifications) == null)
+            {
+                notifications.AddTopic(topicName);
+            }
+            return Topic.LookupTopic(topicName, notifications);
+        }
+
+        /// <summary>
+        /// Publishes a host event (such as RESETALLPLUGINS) to the plugins' subscribers
+        /// </summary>
+        public void PublishEvent(string eventName, string data, bool waitForDelivery)
+        {
+            WISCELicenceManager.CheckLicence(this);
+
+            this.GetTopic(eventName);
+            ((NotificationManager)WISCECore.Data.Notifications).Publish(new TopicMessage(this, eventName, data), waitForDelivery);
         }
 
         #endregion

@@ -27,6 +27,21 @@ namespace Miratia.WISCE.Core
         private DataRegion _Region;
         private string _Prefix;
         private int _RegionIndex;
+        private string _Name;
+
+        /// <summary>
+        /// The bank of an MPU region (MPURegionID), named by its id, file and offset.
+        /// </summary>
+        public MPURegionBankDef(int id, string file, uint offset)
+        {
+            _Name = id + ":" + file + "+" + offset;
+        }
+
+        public string Name { get { return _Name; } }
+
+        public ulong RegionDefaultLockState { get; set; }
+
+        public int CompareTo(MPURegionBankDef other) { return string.CompareOrdinal(_Name, other._Name); }
 
         /// <summary>
         /// The prefix is passed in apart from the DTO, so the same MPURegionBankDTO can be paired

@@ -177,16 +177,8 @@ namespace Miratia.WISCE.Core
                 this.m_manager.AvailableProductsForOfflineActivation.
                 Count > 0)
             {
-                Publisher.PublishMessage(WISCECommand.DisplayUserMessage.ToString(), 
-                    this, GlobalProperties.TopicManager.CreateMessage(new object[]
-                {
-                    GlobalProperties.Client.Id,
-                    GlobalProperties.Authentication,
-                    WISCECommand.DisplayUserMessage,
-                    string.Join(", ", this.m_manager.
-                        AvailableProductsForOfflineActivation)
-
-                }), true);
+                WISCECore.Data.DisplayMessage(string.Join(", ", this.m_manager.
+                    AvailableProductsForOfflineActivation), Common.ICore.MessageType.Informational);
             }
             this.m_userNotified = true;
         }
@@ -198,8 +190,7 @@ namespace Miratia.WISCE.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SubscribeToMessages()
         {
-            this.m_subscriber = new Subscriber(GlobalProperties.TopicManager, 
-                this);
+            this.m_subscriber = new Subscriber(this, null) { OnMessage = this.OnTopicMessage };
         }
             
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -221,9 +212,8 @@ namespace Miratia.WISCE.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnTopicMessage(object sender, Common.ICore.ITopicMessage message)
         {
-            // Only the first part of the flattened message is passed on; an empty message gives a
-            // null event text.
-            string text = message.Flatten(false).FirstOrDefault<string>();
+            // The topic of the message is the event passed on.
+            string text = message.TopicName;
 
             this.SendWISCEEventToAllPlugins(text);
         }

@@ -12,6 +12,7 @@ using Miratia.WISCE.Plugins;
 using Miratia.WISCE.DTOs;
 using Miratia.WISCE.Common;
 using Miratia.WISCE.Licence;
+using Comparison = System.StringComparison;
 
 namespace Miratia.WISCE.Core
 {
@@ -164,7 +165,7 @@ namespace Miratia.WISCE.Core
                         // Device plugins are always admitted here; a global plugin is admitted
                         // only when IsPluginLicensed accepts its full name.
                         if ((obj.Length <= 0) || this.IsPluginLicensed(
-                            availablePlugin.PluginFullName))
+                            availablePlugin.FilePath))
                         {
                             if (availablePlugin.PluginType.IsInterface == false)
                             {
@@ -228,11 +229,10 @@ namespace Miratia.WISCE.Core
 
         private bool IsPluginLicensed(string pluginFullName)
         {
-            // When no system plugin licences are in use, every global plugin counts as licensed;
-            // otherwise its full name must be a key in the decoded licence set.
-            return Licensing.SystemPluginLicenses() == false || Licensing.
-                DecodeSystemPluginLicense().Licenses.
-                ContainsKey(pluginFullName);
+            // On the maker's own machines every global plugin counts as licensed; otherwise a
+            // valid product of the licence must hold its full name as a capability.
+            return LicenseManager.IsInternal || LicenseManager.AllProducts.Exists(
+                product => product.IsValid && product.Capabilities.Contains(pluginFullName));
         }
 
         #region IDisposable implementation

@@ -101,8 +101,8 @@ namespace Miratia.WISCE.Core
                     if (this.FindCachedPlugin(availablePlugin.PluginType) == null)
                     {
                         IWISCEPlugin plugin = this.GetPluginInstance(availablePlugin);
-                        this.m_pluginCache.Add(new LoadedPlugin(plugin, 
-                            availablePlugin.PluginFullName));
+                        this.m_pluginCache.Add(new LoadedPlugin(this.m_region, plugin, 
+                            availablePlugin.FilePath));
                     }
                 }
                 result = this.GetLoadedPlugins();
@@ -157,7 +157,7 @@ namespace Miratia.WISCE.Core
                 // views of several plugins.
                 if (plugin.Name.Contains(name))
                 {
-                    plugin.View.Show();
+                    plugin.PluginView.Show();
                 }
             }
         }
@@ -221,9 +221,8 @@ namespace Miratia.WISCE.Core
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                // The region is global when its device key equals the global id.
-                return this.m_region.DeviceId.Key.Equals(
-                    GlobalProperties.GlobalId);
+                // The region is global when it is the core's global region.
+                return this.m_region == DataRegion.Global;
             }
         }
 
@@ -253,12 +252,8 @@ namespace Miratia.WISCE.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CreateGlobalRegion()
         {
-            this.m_region = new DataRegion(new DataKey(
-                GlobalProperties.GlobalId, GlobalProperties.RegionId), GlobalProperties
-                .CoreClientId, GlobalProperties.TopicManager, false, GlobalProperties
-                .Authentication);
-            this.m_logBroker = new LogBroker(this.
-                m_region);
+            this.m_region = DataRegion.Global;
+            this.m_logBroker = new LogBroker();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

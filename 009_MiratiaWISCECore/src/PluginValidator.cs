@@ -72,13 +72,13 @@ namespace Miratia.WISCE.Core
             WISCELicenceManager.CheckLicence(this);
 
             // If in global, needs to be global
-            if (this.region == DataRegion.Global && !restrictedPlugin.IsGlobal)
+            if (this.region == DataRegion.Global && !restrictedPlugin.GetType().IsDefined(typeof(GlobalPluginAttribute), false))
             {
                 return false;
             }
 
             // Check Algorithms
-            if (!this.CheckAlgorithms(restrictedPlugin.GetSupportedAlgorithms()))
+            if (!this.CheckAlgorithms(restrictedPlugin.SupportedAlgorithms))
             {
                 return false;
             }
@@ -90,7 +90,7 @@ namespace Miratia.WISCE.Core
             }
 
             // Check Fields
-            if (!this.CheckDeviceFields(restrictedPlugin.GetSupportedDeviceFields()))
+            if (!this.CheckDeviceFields(restrictedPlugin.SignatureFields))
             {
                 // Not yet supported
                 return false;
@@ -104,7 +104,20 @@ namespace Miratia.WISCE.Core
             {
                 WISCELicenceManager.CheckLicence(this);
 
-                return (this.region is WMGlobalRegion);
+                return (this.region == DataRegion.Global);
+            }
+        }
+
+        /// <summary>
+        /// Plugins are loaded only for a region
+        /// </summary>
+        public bool IsValid
+        {
+            get
+            {
+                WISCELicenceManager.CheckLicence(this);
+
+                return this.region != null;
             }
         }
 

@@ -18,6 +18,7 @@ namespace Miratia.WISCE.Core
         public RegionClocking(DataRegion region)
             
         {
+            this.region = region;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -26,6 +27,14 @@ namespace Miratia.WISCE.Core
         }
 
         public virtual List<ClockDomain> ClockDomains { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+
+        /// <summary>
+        /// The data regions parsed for the clock domains to relate: the region and its DSP cores.
+        /// </summary>
+        internal ClockingEngine Engine
+        {
+            get { return new ClockingEngine(region); }
+        }
 
         public virtual DataRegion Region { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
 
@@ -123,6 +132,36 @@ namespace Miratia.WISCE.Core
         static RegionClocking()
         {
             LicenseManager.Validate(typeof(Miratia.Licenses.LicensedComponents.CoreComponent));
+        }
+    }
+
+    /// <summary>
+    /// The data regions a region's clocking is parsed from, by name: the region and its DSP cores.
+    /// </summary>
+    internal class ClockingEngine
+    {
+        public readonly RegionTable Regions = new RegionTable();
+
+        public ClockingEngine(DataRegion region)
+        {
+            if (region == null)
+                return;
+            Regions[region.Name] = region;
+            if (region.DSPCores != null)
+                foreach (DataRegion core in region.DSPCores)
+                    Regions[core.Name] = core;
+        }
+    }
+
+    /// <summary>
+    /// Data regions by name; enumerating it gives the names.
+    /// </summary>
+    internal class RegionTable : System.Collections.Specialized.NameObjectCollectionBase
+    {
+        public DataRegion this[string name]
+        {
+            get { return (DataRegion)BaseGet(name); }
+            set { BaseSet(name, value); }
         }
     }
 }

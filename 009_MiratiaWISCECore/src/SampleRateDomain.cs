@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Miratia.WISCE.Common;
 using Miratia.WISCE.Common.ICore;
 using System.ComponentModel;
@@ -67,6 +68,16 @@ namespace Miratia.WISCE.Core
             return default(int);
         }
 
+        /// <summary>
+        /// Removes the sample rate modes that relate no data region.
+        /// </summary>
+        internal void RemoveEmptyModes()
+        {
+            foreach (string mode in new List<string>(modes.Keys))
+                if (modes[mode].Count == 0)
+                    modes.Remove(mode);
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected virtual void Dispose(bool disposing)
         {
@@ -86,6 +97,10 @@ namespace Miratia.WISCE.Core
         /// </summary>
         private uint rateRegisterValue;
         private string notificationTopic;
+        /// <summary>
+        /// The domain's sample rate modes (e.g. 8K Mode), each with the data regions it relates.
+        /// </summary>
+        private Dictionary<string, List<DataRegion>> modes = new Dictionary<string, List<DataRegion>>();
         /// <summary>
         /// There are three groups of eight, in the order synchronous, async, and async2. With no
         /// explicit values the members number 0 to 23, so SAMPLE_RATE_1 is 0 and

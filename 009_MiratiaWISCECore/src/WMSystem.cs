@@ -52,6 +52,11 @@ namespace Miratia.WISCE.Core
         private ITransport mTransport;
         private string mName;
         private string mSystemFile;
+        /// <summary>
+        /// Keyed by the region instance, so two equal-looking regions get separate factories unless
+        /// DataRegion overrides equality.
+        /// </summary>
+        private Dictionary<DataRegion, PluginFactory> mDevicePluginsLibrary;
         private bool mTransportEnabled;
         private bool mDeviceDetectionInProgress;
         private Thread mDeviceDetectionThread;
@@ -90,6 +95,9 @@ namespace Miratia.WISCE.Core
             // Obtain device library information
             WMDeviceLibrary.CreateDataRegionDefsFromMappingFile();
 
+            // Create instances of all device-specific Plugins
+            mDevicePluginsLibrary = new Dictionary<DataRegion, PluginFactory>();
+
             // Default state
             mDeviceDetectionInProgress = false;
             // No detection thread exists until detection is started.
@@ -119,6 +127,9 @@ namespace Miratia.WISCE.Core
 
             // Obtain device library information
             WMDeviceLibrary.CreateDataRegionDefsFromMappingFile();
+
+            // Create instances of all device-specific Plugins
+            mDevicePluginsLibrary = new Dictionary<DataRegion, PluginFactory>();
 
             // Default state
             mDeviceDetectionInProgress = false;
@@ -150,6 +161,9 @@ namespace Miratia.WISCE.Core
 
             // Obtain device library information
             WMDeviceLibrary.CreateDataRegionDefsFromMappingFile();
+
+            // Create instances of all device-specific Plugins
+            mDevicePluginsLibrary = new Dictionary<DataRegion, PluginFactory>();
 
             // Default state
             mDeviceDetectionInProgress = false;
@@ -489,7 +503,18 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public List<LoadedPlugin> GetPluginsForRegion(DataRegion region)
         {
-            return null;
+            PluginFactory factory;
+            return mDevicePluginsLibrary.TryGetValue(region, out factory) ? factory.Manager.GetLoadedPlugins().ToList() : null;
+        }
+
+        /// <summary>
+        /// GetPluginFactoryForRegion - returns the Plugin Factory for a device region
+        /// </summary>
+        public PluginFactory GetPluginFactoryForRegion(DataRegion region)
+        {
+            if (!mDevicePluginsLibrary.ContainsKey(region))
+                mDevicePluginsLibrary[region] = new PluginFactory(region);
+            return mDevicePluginsLibrary[region];
         }
 
         /// <summary>
@@ -497,6 +522,8 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public void UnloadPlugin(String pluginFullName)
         {
+            foreach (PluginFactory factory in mDevicePluginsLibrary.Values)
+                factory.UnloadPlugin(pluginFullName);
         }
 
         /// <summary>

@@ -419,6 +419,8 @@ namespace Miratia.WISCE.Entities
                     systems.Add(systemEntity);
                     HasSystems = true;
                 }
+                if (systemEntity.SelectedDevice == null && ((WMSystem)wmSystem).Devices.Count > 0)
+                    systemEntity.SelectedDevice = DeviceEntity.Create(systemEntity, ((WMSystem)wmSystem).Devices[0]);
                 return systemEntity;
             }
         }
@@ -493,6 +495,8 @@ namespace Miratia.WISCE.Entities
 
             foreach (WMSystem wmSystem in systemManager.Systems.ToList())
                 Map(wmSystem);
+            if (CurrentSystem == null)
+                CurrentSystem = Map(systemManager.CurrentSystem);
         }
 
         /// <summary>

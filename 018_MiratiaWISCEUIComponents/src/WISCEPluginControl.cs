@@ -384,6 +384,14 @@ namespace Miratia.WISCE.UIComponents
         }
         
         /// <summary>
+        /// The CCR addresses the plugin supports: <c>null</c>, so all are supported.
+        /// </summary>
+        public virtual uint[] GetSupportedCCRAddresses()
+        {
+            return null;
+        }
+
+        /// <summary>
         /// Gets or sets the list of elements defining the device signature, any one of which may be present for this plugin to be utilised.
         /// </summary>
         /// <value>An array of element names. Defaults to <c>null</c>.</value>

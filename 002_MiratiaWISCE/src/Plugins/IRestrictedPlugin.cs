@@ -12,5 +12,6 @@ namespace Miratia.WISCE.Plugins
         string[] SignatureFields { get; }
         SupportedAlgorithm[] SupportedAlgorithms { get; }
         bool IsSupported { get; }
+        uint[] GetSupportedCCRAddresses();
     }
 }

@@ -178,5 +178,23 @@ namespace Miratia.WISCE.Common.Filters
         int[] GetUpperCompressionTable();
         int[] GetLowerCompressionTable();
 
+        // The limiter the DRC panel tunes: an enable, the band whose settings are shown, the
+        // settings of the positive and negative signal paths, and the analogue output headroom
+        bool Enabled { get; set; }
+        int SelectedBand { get; set; }
+        int BandCount { get; }
+        int PositivePeakLevel { get; set; }
+        int PositiveAttackTime { get; set; }
+        int PositiveReleaseTime { get; set; }
+        int PositiveHoldTime { get; set; }
+        int PositiveSlopeVar { get; set; }
+        int PositiveFlatStopLimit { get; set; }
+        int NegativePeakLevel { get; set; }
+        int NegativeAttackTime { get; set; }
+        int NegativeReleaseTime { get; set; }
+        int NegativeHoldTime { get; set; }
+        int NegativeSlopeVar { get; set; }
+        int NegativeFlatStopLimit { get; set; }
+        bool AnalogueAoutHeadroomEnabled { get; set; }
     }
 }

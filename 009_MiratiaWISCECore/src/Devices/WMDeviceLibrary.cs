@@ -18,10 +18,12 @@ namespace Miratia.WISCE.Core.Devices
             Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Miratia Evaluation Software", "Devices");
 
         private static Dictionary<uint, string> s_deviceFiles;
+        private static string s_deviceFilesFolder;
 
         public static void CreateDataRegionDefsFromMappingFile()
         {
             s_deviceFiles = new Dictionary<uint, string>();
+            s_deviceFilesFolder = DeviceFolder;
             if (!Directory.Exists(DeviceFolder))
                 return;
             foreach (string file in Directory.GetFiles(DeviceFolder, "*.xml", SearchOption.AllDirectories))
@@ -44,7 +46,7 @@ namespace Miratia.WISCE.Core.Devices
         /// </summary>
         public static string GetDeviceFile(uint deviceID)
         {
-            if (s_deviceFiles == null)
+            if (s_deviceFiles == null || s_deviceFilesFolder != DeviceFolder)
                 CreateDataRegionDefsFromMappingFile();
             string file;
             return s_deviceFiles.TryGetValue(deviceID, out file) ? file : null;

@@ -168,11 +168,18 @@ namespace Miratia.WISCE.Filters
     }
 
     /// <summary>
-    /// The filters a DRC panel tunes, as the core hands them out.
+    /// The filters a DRC panel tunes, as the core hands them out: those of the device in use.
     /// </summary>
     public static class FilterProvider
     {
-        public static IDRCFilter DRC { get; set; }
+        public static IDRCFilter DRC
+        {
+            get
+            {
+                Entities.DeviceEntity device = Entities.AppEntity.Default.CurrentDevice;
+                return device == null ? null : new DRCFilter(device.DataRegion);
+            }
+        }
     }
 
     public class Configuration

@@ -163,6 +163,9 @@ namespace Miratia.WISCE.UI.Views.Panels
             // SetupBindings binds properties of this field, so it has to be assigned before that
             // call.
             filter = FilterProvider.DRC;
+            // The band selector lists the filter's bands, its index being the band
+            for (int band = 1; band <= filter.BandCount; band++)
+                AudioProcessingBandComboBox.Items.Add(band);
 
             RenderGraph();
             SetupBindings();
@@ -172,6 +175,25 @@ namespace Miratia.WISCE.UI.Views.Panels
         {
             // Returns the field set in the constructor, so it is never null.
             get { return entity; }
+        }
+
+        /// <summary>
+        /// The entity's saved settings of the band selected now.
+        /// </summary>
+        public BandingEntity SelectedBandingEntity
+        {
+            get { return Entity.GetBand(Entity.SelectedBand); }
+        }
+
+        /// <summary>
+        /// Plots the limiter's curve for the watched channel: unity gain up to the channel's peak
+        /// level, taken in dB below full scale, and flat at that level above it.
+        /// </summary>
+        private void RenderGraph()
+        {
+            int peakLevel = AmplitudeGraph.WatchedChannel == 0 ? filter.PositivePeakLevel : filter.NegativePeakLevel;
+            amplitudeData.MinGain = amplitudeData.GraphMin;
+            amplitudeData.KneeInputLevel = amplitudeData.KneeOutputLevel = -peakLevel;
         }
 
         private void SetupBindings()
@@ -250,6 +272,7 @@ namespace Miratia.WISCE.UI.Views.Panels
             if (disposing && (components != null))
             {
                 components.Dispose();
+                bindings.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -144,7 +144,7 @@ namespace Miratia.WISCE.UI.Views.Registers
         }
 
         /// <summary>
-        /// A plain stored value; the grid does not update it here.
+        /// The row a find or goto on the map selected; clicks on the grid do not update it.
         /// </summary>
         public Miratia.WISCE.Entities.RegisterMapIndex SelectedIndex
         {
@@ -179,6 +179,15 @@ namespace Miratia.WISCE.UI.Views.Registers
                 // Store the register map
                 m_RegisterMap = value;
                 FillGrid();
+                // A find or goto on the map selects a row: keep it and scroll it into view
+                if (value != null)
+                    value.PropertyChanged += (sender, e) =>
+                    {
+                        if (e.PropertyName != "SelectedIndex" || m_RegisterMap != value || value.SelectedIndex == null)
+                            return;
+                        SelectedIndex = value.SelectedIndex;
+                        m_Grid.AutoScrollPosition = new Point(0, m_Grid.GetCellRectangle(new Position(value.SelectedIndex.RegisterIndex + 1, 0)).Y - m_Grid.AutoScrollPosition.Y);
+                    };
             }
         }
 

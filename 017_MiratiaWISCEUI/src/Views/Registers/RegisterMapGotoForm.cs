@@ -30,6 +30,8 @@ namespace Miratia.WISCE.UI.Views.Registers
             // Kept for the lifetime of the form, in the same way the find form holds its
             // AppEntity.
             _viewModel = app;
+            // Go to selects the register at the typed address in the current device's map
+            btnGoto.Click += (sender, e) => { if (_viewModel.CurrentDevice != null) _viewModel.CurrentDevice.Goto(tbAddress.Text); };
         }
 
         #region Validation methods

@@ -65,11 +65,21 @@ namespace Miratia.WISCE.MVVM.Bindings
         }
 
         /// <summary>
-        /// Sets every target again from its source.
+        /// Sets every target again from its source, following the objects now along its path.
         /// </summary>
         public void UpdateTargets()
         {
-            m_bindings.OfType<Binding>().ToList().ForEach(binding => binding.UpdateTarget());
+            m_bindings.OfType<Binding>().ToList().ForEach(binding => { binding.TargetPath.Refresh(); binding.UpdateTarget(); });
+        }
+
+        /// <summary>
+        /// Calls the action with each source of type T in the group whenever that source raises
+        /// the change event of the named property (propertyName + "Changed").
+        /// </summary>
+        public void UpdateBindingTargetOnChange<T>(string propertyName, Action<T> action)
+        {
+            foreach (T source in m_bindings.OfType<Binding>().Select(binding => binding.SourcePath.Subject).OfType<T>().Distinct())
+                typeof(T).GetEvent(propertyName + "Changed").AddEventHandler(source, new EventHandler((s, e) => action(source)));
         }
 
         /// <summary>

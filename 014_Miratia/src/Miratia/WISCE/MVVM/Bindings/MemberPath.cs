@@ -140,11 +140,19 @@ namespace Miratia.WISCE.MVVM.Bindings
         }
 
         /// <summary>
+        /// Hands each member its current subject again, so the path follows the objects along it.
+        /// </summary>
+        public void Refresh()
+        {
+            objectMember.SetSubject(objectMember.GetValue());
+        }
+
+        /// <summary>
         /// Hands each member its current subject again, then calls the callback.
         /// </summary>
         void OnChanged()
         {
-            objectMember.SetSubject(objectMember.GetValue());
+            Refresh();
             if (callback != null)
                 callback();
         }
