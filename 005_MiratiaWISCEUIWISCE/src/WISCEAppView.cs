@@ -94,12 +94,17 @@ namespace Miratia.WISCE.UI.WISCE
             Item(device, "&Upload firmware", typeof(UploadFirmwareCommand));
             Item(device, "DSP &soft reset", typeof(DSPSoftResetCommand));
             Item(device, "Configure &FRF", typeof(ConfigureFRFCommand));
+            Item(device, "&Measure response...", typeof(ShowMeasurementWizardCommand));
             Item(view, "&Systems", typeof(ShowSystemsViewCommand));
             Item(view, "&Registers", typeof(ShowRegistersViewCommand));
             Item(view, "&Diagram", typeof(ShowDiagramViewCommand));
             Item(view, "&History", typeof(ShowHistoryViewCommand));
             Item(view, "&Find bit field...", typeof(ShowFindBitFieldFormCommand), Keys.Control | Keys.F);
             Item(view, "&Go to register...", typeof(ShowGotoFormCommand), Keys.Control | Keys.G);
+            Item(view, "DR&C", typeof(ShowDRCCommand));
+            Item(view, "De&bug clock", typeof(ShowDebugClockCommand));
+            Item(view, "&Locking", typeof(ShowLockingCommand));
+            Item(view, "&Watchdog", typeof(ShowWatchdogCommand));
             Item(history, "&Save history...", typeof(SaveHistoryCommand));
             Item(history, "&Clear history", typeof(ClearHistoryCommand));
             Item(tools, "&Preferences...", typeof(ShowPreferencesCommand));

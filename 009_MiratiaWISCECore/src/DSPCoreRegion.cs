@@ -15,6 +15,7 @@ namespace Miratia.WISCE.Core
     {
         private DSPCoreDef m_coreDef;
         private Firmware m_loadedFirmware;
+        private DSPLocking m_locking;
         private List<IMemoryRegion> m_memoryRegions = new List<IMemoryRegion>();
 
         public DSPCore(DataRegion parent, DSPCoreDef coreDef)
@@ -34,7 +35,7 @@ namespace Miratia.WISCE.Core
         public IDSPFirmware LoadedFirmware { get { return m_loadedFirmware; } }
         public IMemoryRegionCollection MemoryRegions { get { return new MemoryRegionCollection(m_memoryRegions.ToArray()); } }
         public IWatchdog Watchdog { get { return null; } }
-        public IDSPLocking Locking { get { return null; } }
+        public IDSPLocking Locking { get { return m_locking ?? (m_locking = new DSPLocking(m_parentRegion, Prefix)); } }
 
         public IMemoryRegion GetMemoryRegion(DSPMemoryRegionType regionType)
         {

@@ -27,6 +27,7 @@ namespace Miratia.WISCE.Core
         private int m_changeDepth;
         private List<DataElement> m_changes = new List<DataElement>();
         private List<DataElement> m_lastChanges = new List<DataElement>();
+        private IDSPCoreCollection m_dspCores;
 
         /// <summary>
         /// The region that standalone elements (those without a region) report their changes to.
@@ -230,7 +231,18 @@ namespace Miratia.WISCE.Core
         IDataRegion IDataRegion.ParentRegion { get { return m_parentRegion; } }
         public DataRegion RootRegion { get { return m_parentRegion == null ? this : m_parentRegion.RootRegion; } }
         IDataRegion IDataRegion.RootRegion { get { return RootRegion; } }
-        public virtual IDSPCoreCollection DSPCores { get { return null; } }
+        /// <summary>
+        /// The device's DSP cores as its definition lists them, made once; a core's own region has none.
+        /// </summary>
+        public virtual IDSPCoreCollection DSPCores
+        {
+            get
+            {
+                if (m_dspCores == null && m_parentRegion == null && m_device != null && m_device.DSPCores != null)
+                    m_dspCores = new DSPCoreCollection(m_device.DSPCores.Select(c => (IDSPCore)new DSPCore(this, new DSPCoreDef(this, c))).ToArray());
+                return m_dspCores;
+            }
+        }
         public virtual uint MaxAddress { get { return m_registers.Count == 0 ? 0 : m_registers[m_registers.Count - 1].Address; } }
         public virtual uint InvalidAddressValue { get { return uint.MaxValue; } }
         public virtual bool HasDefinition { get { return m_definition != null; } }

@@ -2,7 +2,8 @@
  * Stand-in for the Wizard.UI library (Wizard.UI.InternalWizardPage), which NuGet does not serve.
  * Only what the measurement wizard pages use: a page control carrying its own Back, Next and
  * Finish buttons, the AllowNext/AllowCancel switches, and the WizardNext/WizardFinish events that
- * a handler may cancel. Finish carries its DialogResult to the form holding the page.
+ * a handler may cancel. Finish carries its DialogResult to the form holding the page; on a
+ * WizardSheet a Next or Finish that no handler cancels leaves the page.
  */
 using System;
 using System.ComponentModel;
@@ -50,6 +51,8 @@ namespace Wizard.UI
             Form form = FindForm();
             if (e.Cancel && form != null)
                 form.DialogResult = DialogResult.None;
+            else if (form is WizardSheet && ((Button)sender).DialogResult == DialogResult.None)
+                form.DialogResult = DialogResult.OK;
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Miratia.WISCE.Tests.UI
     public class DrcTests
     {
         // a chip with a DRC limiter: control (enable, headroom, band), then positive and negative settings
-        static readonly string DeviceXml = @"<?xml version=""1.0"" encoding=""utf-8""?>
+        internal static readonly string DeviceXml = @"<?xml version=""1.0"" encoding=""utf-8""?>
 <WMDevice version=""3.1"">
   <DeviceInfo><Name>MX200</Name><DeviceID>4661</DeviceID><ReportedID>4661</ReportedID>
     <ControlInterfaces type=""TwoWire"" protocol=""SMbus_16_bit_data"" addressCount=""1""><DeviceAddress>0x36</DeviceAddress></ControlInterfaces>
@@ -53,17 +53,7 @@ namespace Miratia.WISCE.Tests.UI
         [Fact]
         public void TheDrcPanelShowsTheDevicesLimiterAndWritesWhatIsChangedInItToTheDevice()
         {
-            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            Directory.CreateDirectory(folder);
-            string file = Path.Combine(folder, "MX200.xml");
-            File.WriteAllText(file, DeviceXml);
-            SimulatedTransport transport = new SimulatedTransport(CommunicationParameters.CreateParameters(
-                WM_TRANSPORT_TYPE.WM_PORT_STANDALONE, CONTROL_INTERFACE.CTRL_UNKNOWN, "", null), () => folder);
-            transport.DetectDevices();
-            ITransportDevice chip = transport.Devices[0];
-            DataRegion region = new DataRegion(null, chip, new DataRegionDef(file));
-            region.RefreshAll();
-            AppEntity.Default.CurrentEntity = DeviceEntity.Create(null, region);
+            ITransportDevice chip = PanelCommandTests.Select(DeviceXml);
 
             // the panel reads the device's DRC: its settings, the entity's saved band settings and the chart follow it
             DRCEntity entity = new DRCEntity();

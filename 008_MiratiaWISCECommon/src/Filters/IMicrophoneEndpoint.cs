@@ -18,5 +18,10 @@ namespace Miratia.WISCE.Common.Filters
         /// Sets the volume of the microphone
         /// </summary>
         void UpdateMicrophoneVolume(int newVolume);
+
+        /// <summary>
+        /// Records frames of every channel at the sample rate: 16-bit samples, channels interleaved
+        /// </summary>
+        short[] Capture(int channelCount, int frames, double sampleRate);
     }
 }

@@ -25,6 +25,10 @@ namespace Miratia.WISCE.Common.Filters
         int LevelCycles { get; set; }
         int LevelAverages { get; set; }
         /// <summary>
+        /// Plays a tone of the frequency at SourceLevel until CancelOut
+        /// </summary>
+        void PlayTone(double frequency);
+        /// <summary>
         /// Stops the running output
         /// </summary>
         void CancelOut();

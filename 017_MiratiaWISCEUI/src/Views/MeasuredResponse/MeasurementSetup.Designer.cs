@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -39,6 +40,9 @@ namespace Miratia.WISCE.UI.Views.MeasuredResponse
             WizardFinish += PageCompleteRequest;
             measurementResults.Updated += UpdateData;
             measurementResults.Completed += MeasurementSetup_IsComplete;
+            Disposed += (s, e) => { measurementResults.Updated -= UpdateData; measurementResults.Completed -= MeasurementSetup_IsComplete; };
+            // a page reached after a measurement shows its results
+            UpdateData(this, EventArgs.Empty);
         }
     }
 }

@@ -14,6 +14,7 @@ namespace Miratia.WISCE.UI.Views.MeasuredResponse
             finishButton.Enabled = false;
             WizardFinish += PageCompleteRequest;
             measurementResults.FilterCompleted += IsComplete;
+            Disposed += (s, e) => measurementResults.FilterCompleted -= IsComplete;
         }
     }
 }

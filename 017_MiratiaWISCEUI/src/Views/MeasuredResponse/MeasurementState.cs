@@ -1,10 +1,13 @@
 /*
  * What the pages of the measurement wizard share: the speaker being measured, the raw data and
  * the results of each stage with their outlier points, whether the measurement passed, the stage
- * reached, and the actions that start the setup and the measurement method.
+ * reached, and the actions that start the setup and the measurement method. Measure measures the
+ * speaker through the microphone.
  */
 using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using Miratia.WISCE.Common.Filters;
 using Miratia.WISCE.Filters;
 
@@ -13,6 +16,7 @@ namespace Miratia.WISCE.UI.Views.MeasuredResponse
     public class MeasurementState
     {
         public ISpeakerEndpoint Speaker { get; set; }
+        public IMicrophoneEndpoint Microphone { get; set; }
         public RawData Data { get; } = new RawData();
         public Metrics Metric { get; } = new Metrics();
         public Response FrequencyResponse { get; } = new Response();
@@ -50,6 +54,89 @@ namespace Miratia.WISCE.UI.Views.MeasuredResponse
             Metric.LeftOutLiers = Metric.RightOutLiers = new PointF[0];
             FrequencyResponse.LeftResonanceOutliers = FrequencyResponse.RightResonanceOutliers = new PointF[0];
             FrequencyResponse.LeftDistortionOutliers = FrequencyResponse.RightDistortionOutliers = new PointF[0];
+        }
+
+        /// <summary>
+        /// For each test frequency the speaker plays a tone at its source level and the microphone
+        /// records LevelAverages frames; the tone's level (dB full scale) and that of its second and
+        /// third harmonics are read from each channel and averaged over LevelCycles cycles, a stage
+        /// each. Levels over 3 dB from the channel's mean and harmonics above -40 dB are outliers;
+        /// the measurement passes without any. The speaker's filter keeps the left response.
+        /// </summary>
+        public void Measure()
+        {
+            double fs = Signal.Filter.Fs;
+            int frames = Math.Max(64, Speaker.LevelAverages), cycles = Math.Max(1, Speaker.LevelCycles);
+            // whole cycles of each tone and its harmonics fit the capture, so each level reads exactly
+            List<float> f = new List<float>();
+            for (int k = 2; k < frames / 6; k = Math.Max(k + 1, k * 5 / 4))
+                f.Add((float)(k * fs / frames));
+            double[,] level = new double[2, f.Count], harmonics = new double[2, f.Count];
+            Func<int, double[,], int, PointF[]> line = (c, sums, n) => f.Select((x, i) => new PointF(x, (float)(sums[c, i] / n))).ToArray();
+            for (int cycle = 1; cycle <= cycles; cycle++)
+            {
+                for (int i = 0; i < f.Count; i++)
+                {
+                    Speaker.PlayTone(f[i]);
+                    AudioBuffer buffer = new AudioBuffer(Microphone.Capture(2, frames, fs), 2);
+                    for (int c = 0; c < 2; c++)
+                    {
+                        level[c, i] += DB(Amplitude(buffer, c, f[i], fs));
+                        harmonics[c, i] += DB(Math.Sqrt(Math.Pow(Amplitude(buffer, c, 2 * f[i], fs), 2) + Math.Pow(Amplitude(buffer, c, 3 * f[i], fs), 2)));
+                    }
+                }
+                Data.LeftRawData = line(0, level, cycle);
+                Data.RightRawData = line(1, level, cycle);
+                Stage = cycle;
+                ReportStage(cycle);
+                ReportUpdate();
+            }
+            Speaker.CancelOut();
+            PointF[][] raw = { Data.LeftRawData, Data.RightRawData }, resonance = new PointF[2][], distortion = new PointF[2][];
+            for (int c = 0; c < 2; c++)
+            {
+                float mean = raw[c].Average(p => p.Y);
+                resonance[c] = raw[c].Select(p => new PointF(p.X, p.Y - mean)).ToArray();
+                distortion[c] = line(c, harmonics, cycles).Select((p, i) => new PointF(p.X, p.Y - raw[c][i].Y)).ToArray();
+            }
+            Metric.LeftOutLiers = raw[0].Where((p, i) => Math.Abs(resonance[0][i].Y) > 3).ToArray();
+            Metric.RightOutLiers = raw[1].Where((p, i) => Math.Abs(resonance[1][i].Y) > 3).ToArray();
+            FrequencyResponse.LeftResonanceOut = resonance[0];
+            FrequencyResponse.RightResonanceOut = resonance[1];
+            FrequencyResponse.LeftResonanceOutliers = resonance[0].Where(p => Math.Abs(p.Y) > 3).ToArray();
+            FrequencyResponse.RightResonanceOutliers = resonance[1].Where(p => Math.Abs(p.Y) > 3).ToArray();
+            FrequencyResponse.LeftDistortion = distortion[0];
+            FrequencyResponse.RightDistortion = distortion[1];
+            FrequencyResponse.LeftDistortionOutliers = distortion[0].Where(p => p.Y > -40).ToArray();
+            FrequencyResponse.RightDistortionOutliers = distortion[1].Where(p => p.Y > -40).ToArray();
+            Pass = Metric.LeftOutLiers.Length + Metric.RightOutLiers.Length + FrequencyResponse.LeftDistortionOutliers.Length + FrequencyResponse.RightDistortionOutliers.Length == 0;
+            Filter speaker = Speaker as Filter;
+            if (speaker != null)
+            {
+                speaker.Response.Clear();
+                speaker.Response.AddRange(raw[0].Select(p => new WMMeasurement { Frequency = p.X, Response = p.Y }));
+            }
+            ReportUpdate();
+            ReportCompleted(speaker);
+        }
+
+        /// <summary>The amplitude (full scale 1) of one frequency in one channel of a buffer.</summary>
+        public static double Amplitude(AudioBuffer buffer, int channel, double frequency, double sampleRate)
+        {
+            double re = 0, im = 0;
+            int frames = buffer.Samples.Length / buffer.ChannelCount;
+            for (int n = 0; n < frames; n++)
+            {
+                double x = buffer.Samples[n * buffer.ChannelCount + channel] / 32768.0, w = 2 * Math.PI * frequency * n / sampleRate;
+                re += x * Math.Cos(w);
+                im -= x * Math.Sin(w);
+            }
+            return 2 * Math.Sqrt(re * re + im * im) / frames;
+        }
+
+        public static double DB(double amplitude)
+        {
+            return 20 * Math.Log10(Math.Max(amplitude, 1e-7));
         }
 
         /// <summary>The test signal's path: the filter whose settings drive the output.</summary>

@@ -230,7 +230,7 @@ namespace Miratia.WISCE.UI.Views.MeasuredResponse
 
         private void reButton_Click(object sender, EventArgs e)
         {
-
+            StartCalibration();
         }
         
         /// <summary>

@@ -35,6 +35,7 @@ namespace Miratia.WISCE.UI.Views.MeasuredResponse
             measurementResults.Updated += SpeakerCalibration_UpdatePanels;
             measurementResults.StageReported += UpdateResponse;
             measurementResults.Completed += SpeakerCalibration_IsComplete;
+            Disposed += (s, e) => { measurementResults.Updated -= SpeakerCalibration_UpdatePanels; measurementResults.StageReported -= UpdateResponse; measurementResults.Completed -= SpeakerCalibration_IsComplete; };
         }
     }
 }

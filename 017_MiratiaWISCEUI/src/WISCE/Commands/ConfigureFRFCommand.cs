@@ -67,6 +67,15 @@ namespace Miratia.WISCE.UI.WISCE.Commands
         #region Functions
 
         /// <summary>
+        /// The command runs on the filter and state its caller (the file loader) hands in; with
+        /// nothing handed in, as from a menu, it can't run.
+        /// </summary>
+        public override void Refresh()
+        {
+            CanExecute = frfFilter != null && state != null;
+        }
+
+        /// <summary>
         /// Executes the command.
         /// </summary>
         protected override void Execute()
