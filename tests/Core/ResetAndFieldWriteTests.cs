@@ -34,7 +34,7 @@ namespace Miratia.WISCE.Tests.Core
             transport.DetectDevices();
             ITransportDevice chip = transport.Devices[0];
             chip.WriteRegister(256, 0x40);
-            DataRegion region = new DataRegion(null, chip, new DataRegionDef(Path.Combine(folder, "MX100.xml")));
+            DataRegion region = new DataRegion(null, chip, new DataRegionDef(Path.Combine(folder, "device.xml")));
 
             Assert.Equal(WM_RESULT.WMR_SUCCESS, region.WriteValueToElement("CLK_SRC", 1));
             ulong value = 0;

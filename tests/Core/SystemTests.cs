@@ -15,11 +15,11 @@ namespace Miratia.WISCE.Tests.Core
 {
     public class SystemTests
     {
-        internal static string DeviceFolder()
+        internal static string DeviceFolder(string xml = null)
         {
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "MX100.xml"), DeviceFileTests.DeviceXml);
+            File.WriteAllText(Path.Combine(folder, "device.xml"), xml ?? DeviceFileTests.DeviceXml);
             return folder;
         }
 
@@ -54,14 +54,15 @@ namespace Miratia.WISCE.Tests.Core
             Assert.Equal(0x1234UL, onChip);
         }
 
-        internal static DataRegion Region(out ITransportDevice chip)
+        /// <summary>A region over the stand-in chip of a device file (by default the MX100's), read from it.</summary>
+        internal static DataRegion Region(out ITransportDevice chip, string xml = null)
         {
-            string folder = DeviceFolder();
+            string folder = DeviceFolder(xml);
             SimulatedTransport transport = new SimulatedTransport(CommunicationParameters.CreateParameters(
                 WM_TRANSPORT_TYPE.WM_PORT_STANDALONE, CONTROL_INTERFACE.CTRL_UNKNOWN, "", null), () => folder);
             transport.DetectDevices();
             chip = transport.Devices[0];
-            DataRegion region = new DataRegion(null, chip, new DataRegionDef(Path.Combine(folder, "MX100.xml")));
+            DataRegion region = new DataRegion(null, chip, new DataRegionDef(Path.Combine(folder, "device.xml")));
             region.RefreshAll();
             return region;
         }

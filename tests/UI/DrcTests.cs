@@ -1,12 +1,7 @@
-using System;
-using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
-using Miratia.WISCE.Common;
 using Miratia.WISCE.Common.Transports;
-using Miratia.WISCE.Core;
 using Miratia.WISCE.Entities;
-using Miratia.WISCE.Stubs.Device;
 using Miratia.WISCE.UI.Views.Panels;
 using Miratia.WISCE.UIComponents;
 using Xunit;

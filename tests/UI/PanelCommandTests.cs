@@ -1,12 +1,11 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Miratia.WISCE.Common;
 using Miratia.WISCE.Common.Transports;
 using Miratia.WISCE.Core;
 using Miratia.WISCE.Entities;
-using Miratia.WISCE.Stubs.Device;
+using Miratia.WISCE.Tests.Core;
 using Miratia.WISCE.UI;
 using Miratia.WISCE.UI.Views;
 using Miratia.WISCE.UI.Views.Panels;
@@ -35,17 +34,9 @@ namespace Miratia.WISCE.Tests.UI
         // the stand-in chip of the device file, made the program's current device
         internal static ITransportDevice Select(string xml)
         {
-            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            Directory.CreateDirectory(folder);
-            string file = Path.Combine(folder, "device.xml");
-            File.WriteAllText(file, xml);
-            SimulatedTransport transport = new SimulatedTransport(CommunicationParameters.CreateParameters(
-                WM_TRANSPORT_TYPE.WM_PORT_STANDALONE, CONTROL_INTERFACE.CTRL_UNKNOWN, "", null), () => folder);
-            transport.DetectDevices();
-            DataRegion region = new DataRegion(null, transport.Devices[0], new DataRegionDef(file));
-            region.RefreshAll();
-            AppEntity.Default.CurrentEntity = DeviceEntity.Create(null, region);
-            return transport.Devices[0];
+            ITransportDevice chip;
+            AppEntity.Default.CurrentEntity = DeviceEntity.Create(null, SystemTests.Region(out chip, xml));
+            return chip;
         }
 
         static UICommandBase Command<T>(WISCEView view) where T : UICommandBase
