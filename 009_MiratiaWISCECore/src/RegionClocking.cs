@@ -29,12 +29,13 @@ namespace Miratia.WISCE.Core
         public virtual List<ClockDomain> ClockDomains { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
 
         /// <summary>
-        /// The data regions parsed for the clock domains to relate: the region and its DSP cores.
+        /// The data regions parsed for the clock domains to relate: the region and its DSP cores, made once.
         /// </summary>
         internal ClockingEngine Engine
         {
-            get { return new ClockingEngine(region); }
+            get { return engine ?? (engine = new ClockingEngine(region)); }
         }
+        private ClockingEngine engine;
 
         public virtual DataRegion Region { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
 
