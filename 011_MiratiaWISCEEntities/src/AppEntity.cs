@@ -80,10 +80,15 @@ namespace Miratia.WISCE.Entities
         }
 
         /// <summary>
-        /// Cleanup
+        /// Cleanup: closes the open systems of the default instance
         /// </summary>
         public static void Cleanup()
         {
+            if (_default == null)
+                return;
+            foreach (SystemEntity system in _default.systems)
+                if (system.WMSystem.IsConnected)
+                    system.WMSystem.Close();
         }
 
         #endregion

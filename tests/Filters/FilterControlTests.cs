@@ -1,3 +1,5 @@
+using System.Reflection;
+using System.Windows.Forms;
 using Miratia.Wisce.UI.Desktop;
 using Miratia.Wisce.UI.Desktop.Controls;
 using Xunit;
@@ -19,6 +21,38 @@ namespace Miratia.WISCE.Tests.Filters
             Assert.Equal(3.5, band.Gain);
             Assert.Equal(1000, band.Frequency);
             Assert.Equal(1, changes);
+        }
+
+        [Fact]
+        public void TypedGainsAndFrequenciesAreClampedAndReportedWhenTheUserLeavesTheBox()
+        {
+            EQBandControl band = new EQBandControl { MaxGain = 12, MinGain = -12 };
+            int gains = 0, frequencies = 0;
+            band.GainChanged += (sender, e) => gains++;
+            band.FrequencyChanged += (sender, e) => frequencies++;
+            using (Form form = new Form())
+            {
+                form.Controls.Add(band);
+                form.Show();
+                TextBox gainBox = Field<TextBox>(Field<GainControl>(band, "gainControl"), "m_gainTextBox");
+                TextBox frequencyBox = Field<TextBox>(Field<BandwidthControl>(band, "bandwidth"), "textBoxFrequency");
+                gainBox.Focus();
+                gainBox.Text = "7x";
+                Assert.Equal("0.00", gainBox.Text);
+                gainBox.Text = "75";
+                frequencyBox.Focus();
+                ((TextBox)frequencyBox).Text = "1000";
+                gainBox.Focus();
+            }
+            Assert.Equal(12, band.Gain);
+            Assert.Equal(1, gains);
+            Assert.Equal(1000, band.Frequency);
+            Assert.Equal(1, frequencies);
+        }
+
+        static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
         [Fact]

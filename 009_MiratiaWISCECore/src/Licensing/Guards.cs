@@ -1,5 +1,5 @@
-// Tamper guards and the per-type runtime licence check the core's classes call (lead's decision: the
-// hash of the assembly's public-key token must match a fixed value; in an unsigned build it never does).
+// Tamper guards and the per-type runtime licence check the core's classes call: the hash of the
+// assembly's public-key token must match a fixed value; in an unsigned build it never does.
 using System;
 using System.Security.Cryptography;
 using System.Text;

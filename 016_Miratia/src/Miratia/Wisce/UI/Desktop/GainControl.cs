@@ -115,8 +115,26 @@ namespace Miratia.Wisce.UI.Desktop
 		#endregion
 
 		#region Event handlers
+		/// <summary>
+		/// Text that is no number in the making goes back to the last accepted text; Enter in the
+		/// multiline box applies the typed gain.
+		/// </summary>
 		private void m_gainTextBox_TextChanged(object sender, EventArgs e)
 		{
+			double typed;
+			if(m_gainTextBox.Text.IndexOf('\n') >= 0)
+			{
+				m_gainTextBox.Text = m_gainTextBox.Text.Replace("\r","").Replace("\n","");
+				FormatTextInput();
+			}
+			else if(m_gainTextBox.Text == "" || m_gainTextBox.Text == "-" || double.TryParse(m_gainTextBox.Text, out typed))
+			{
+				m_sOldGainTextBoxText = m_gainTextBox.Text;
+			}
+			else
+			{
+				m_gainTextBox.Text = m_sOldGainTextBoxText;
+			}
 		}
 
 		/// <summary>
@@ -145,6 +163,7 @@ namespace Miratia.Wisce.UI.Desktop
 
 		private void m_gainTextBox_Leave(object sender, EventArgs e)
 		{
+			FormatTextInput();
 		}
 
 		protected virtual void OnGainChanged(EventArgs e)
@@ -154,6 +173,7 @@ namespace Miratia.Wisce.UI.Desktop
 		
 		private void m_gainTrackbar_Scroll(object sender, EventArgs e)
 		{
+			this.Gain = m_gainTrackbar.Value;
 		}
 		#endregion
 

@@ -121,6 +121,16 @@ namespace Miratia.Wisce.UI.Desktop
 		#endregion
 
 		#region ModifyCandidateWindow
+		/// <summary>
+		/// Closing the popup hides it, so its text box shows it again on the next press.
+		/// </summary>
+		protected override void OnFormClosing(FormClosingEventArgs e)
+		{
+			base.OnFormClosing(e);
+			e.Cancel = true;
+			Hide();
+		}
+
 		protected override void OnVisibleChanged(EventArgs e)
 		{
 		}

@@ -60,7 +60,7 @@ namespace Miratia.Wisce.UI.Desktop
             get { return m_popup.Minimum; }
             // Both the base range and the popup range are set, so the text box validation and the
             // slider agree on the lower limit.
-            set { base.Minimum = m_popup.Minimum = value; }
+            set { base.Minimum = m_popup.Minimum = m_minimum = value; }
         }
         /// <summary>
         /// The value of the slider as appears in the textbox
@@ -96,7 +96,34 @@ namespace Miratia.Wisce.UI.Desktop
         /// </summary>
         private void OnLostFocus(object sender, EventArgs e)
         {
-            m_popup.Close();
+            if (!m_mousedown)
+                m_popup.Close();
+        }
+
+        /// <summary>
+        /// Pressing the box shows the slider under it, its thumb under the mouse; dragging moves
+        /// the value until the button is released
+        /// </summary>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            m_mousedown = true;
+            m_popup.Location = PointToScreen(new System.Drawing.Point(e.X - getPosition(Value), Height));
+            m_popup.Show();
+            Focus();
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            if (m_mousedown)
+                base.Value = getValue(PointToScreen(e.Location).X - m_popup.Left);
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            m_mousedown = false;
         }
 
         /// <summary>

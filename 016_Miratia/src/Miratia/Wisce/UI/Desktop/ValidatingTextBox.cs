@@ -259,7 +259,8 @@ namespace Miratia.Wisce.UI.Desktop
         {
             Double candidate;
             
-            if (Double.TryParse(Text, out candidate))
+            // The typed text stands in the display (base.Text); Text holds the last accepted one.
+            if (Double.TryParse(base.Text, out candidate))
             {
                 // Out-of-range input is replaced by the nearest limit, and no further formatting
                 // is applied.
@@ -281,19 +282,19 @@ namespace Miratia.Wisce.UI.Desktop
                 switch (m_type)
                 {
                     case ValueTypes.Double3DP:
-                        Text = String.Format("{0:0.000}", Text);
+                        Text = String.Format("{0:0.000}", base.Text);
                         break;
                     case ValueTypes.Double2DP:
-                        Text = String.Format("{0:0.00}", Text);
+                        Text = String.Format("{0:0.00}", base.Text);
                         break;
                     case ValueTypes.Double13DP:
-                        Text = (Numeric.IsWholeNumber(Value)) ? String.Format("{0:0}", Value) : String.Format("{0:0.0}", Text);
+                        Text = (Numeric.IsWholeNumber(candidate)) ? String.Format("{0:0}", candidate) : String.Format("{0:0.0}", base.Text);
                         break;
                     case ValueTypes.Double1DP:
-                        Text = String.Format("{0:0.0}", Text);
+                        Text = String.Format("{0:0.0}", base.Text);
                         break;
                     case ValueTypes.Int:
-                        Text = String.Format("{0:0}", (int)Value);
+                        Text = String.Format("{0:0}", (int)candidate);
                         break;
                 }
             }

@@ -16,6 +16,10 @@ namespace Miratia.Wisce.UI.Desktop.Controls
 	{
         #region Events
         /// <summary>
+        /// Frequency changed event.
+        /// </summary>
+        public event EventHandler FrequencyChanged;
+        /// <summary>
         /// Bandwidth changed event.
         /// </summary>
         public event EventHandler BandwidthChanged;
@@ -160,6 +164,7 @@ namespace Miratia.Wisce.UI.Desktop.Controls
 
 		private void textBoxFrequency_PropertyChanged(object sender, EventArgs e)
 		{
+			if (FrequencyChanged != null) FrequencyChanged(this, e);
 		}
 		private void textBoxBandwidth_PropertyChanged(object sender, EventArgs e)
 		{

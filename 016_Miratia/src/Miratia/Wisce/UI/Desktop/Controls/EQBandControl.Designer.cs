@@ -18,6 +18,7 @@ namespace Miratia.Wisce.UI.Desktop.Controls
 			this.gainControl.Dock = DockStyle.Fill;
 			this.gainControl.GainChanged += new EventHandler(this.gainControl_GainChanged);
 			this.bandwidth.Dock = DockStyle.Bottom;
+			this.bandwidth.FrequencyChanged += new EventHandler(this.bandwidth_FrequencyChanged);
 			this.bandwidth.BandwidthChanged += new EventHandler(this.bandwidth_BandwidthChanged);
 			this.bandwidth.AbsoluteBandwidthChanged += new EventHandler(this.bandwidth_AbsoluteBandwidthChanged);
 			this.bandwidth.BandPassModeChanged += new EventHandler(this.bandwidth_BandPassModeChanged);

@@ -21,6 +21,10 @@ namespace Miratia.Wisce.UI.Desktop.Controls
 	{
         #region Events
         /// <summary>
+        /// Centre frequency changed event.
+        /// </summary>
+        public event EventHandler FrequencyChanged;
+        /// <summary>
         /// Bandwidth changed event.
         /// </summary>
         public event EventHandler BandwidthChanged;
@@ -249,6 +253,11 @@ namespace Miratia.Wisce.UI.Desktop.Controls
             }
 		}
 
+		private void bandwidth_FrequencyChanged(object sender, EventArgs e)
+		{
+			if (FrequencyChanged != null) FrequencyChanged(this, e);
+			if (ValueChanged != null) ValueChanged(this, e);
+		}
 		private void bandwidth_BandwidthChanged(object sender, EventArgs e)
 		{
 			if (BandwidthChanged != null) BandwidthChanged(this, e);
