@@ -34,9 +34,8 @@ namespace Miratia.WISCE.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Block(Block parent, BlockDTO blockDTO, DataRegion region)
         {
-
-
             m_blockDTO = blockDTO;
+            m_blockDTO.Tag = this;
 
             m_blockDTO.CollectionChanged += this.OnCollectionChanged;
             m_blockDTO.ElementChanged += this.OnElementChanged;
@@ -46,6 +45,12 @@ namespace Miratia.WISCE.Core
 
             // set block region
             m_region = (region == null) ? parent.Region : region;
+
+            // the parts the definition holds: a block for each child block, a port for each port
+            foreach (BlockDTO child in blockDTO.Blocks ?? new BlockDTO[0])
+                new Block(this, child, m_region);
+            foreach (PortDTO port in blockDTO.Ports ?? new PortDTO[0])
+                port.Tag = new Port(this, port, m_region);
 
             UpdateBlock();
         }
@@ -124,7 +129,7 @@ namespace Miratia.WISCE.Core
             get
             {
                 List<Block> blocks = new List<Block>();
-                for (int block = 0; block < m_blockDTO.Blocks.Length; block++)
+                for (int block = 0; m_blockDTO.Blocks != null && block < m_blockDTO.Blocks.Length; block++)
                 {
                     blocks.Add((Block)m_blockDTO.Blocks[block].Tag);
                 }
@@ -138,7 +143,7 @@ namespace Miratia.WISCE.Core
             get
             {
                 List<Port> ports = new List<Port>();
-                for (int port = 0; port < m_blockDTO.Ports.Length; port++)
+                for (int port = 0; m_blockDTO.Ports != null && port < m_blockDTO.Ports.Length; port++)
                 {
                     ports.Add((Port)m_blockDTO.Ports[port].Tag);
                 }
@@ -213,7 +218,7 @@ namespace Miratia.WISCE.Core
         public Block AttachedTo
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return (Block)m_blockDTO.AttachedTo.Tag; }
+            get { return m_blockDTO.AttachedTo == null ? null : (Block)m_blockDTO.AttachedTo.Tag; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {

@@ -22,6 +22,15 @@ namespace Miratia.WISCE.Core
         private static string FileHeaderTemplate;
 
         /// <summary>
+        /// The panel a device definition describes, with its blocks and ports, over the device's region.
+        /// </summary>
+        public PanelData(Panel panel, DataRegion region)
+            : base(null, panel, region)
+        {
+            PanelDTO = panel;
+        }
+
+        /// <summary>
         /// Gets the currently loaded PanelDTO
         /// </summary>
         public virtual Panel PanelDTO { get; }
@@ -41,9 +50,8 @@ namespace Miratia.WISCE.Core
 		/// <param Name="fileName">The full path and filename of the file to save the PanelDTO as</param>
 		public WM_RESULT Save(string fileName)
 		{
-			// Returns WM_RESULT.NONE whatever fileName is given, so callers cannot tell from the
-			// result whether anything was written.
-			return WM_RESULT.NONE;
+			// Nothing is written: saving a panel file is not supported.
+			return WM_RESULT.WMR_UNSUPPORTED;
 		}
 
 		private void WriteBlock(XmlWriter writer, Block block, bool reportProblems)

@@ -49,6 +49,22 @@ namespace Miratia.WISCE.Entities
 
         #endregion // Members
 
+        /// <summary>
+        /// The entity of a block of the schema, inside its parent (a block or the device).
+        /// </summary>
+        public BlockEntity(Block definition, Entity parent)
+            : base(parent)
+        {
+            this.definition = definition;
+            Name = definition.Name;
+            Title = definition.Title;
+            connections = new ObservableCollection<ConnectionEntity>();
+            ports = new ObservableCollection<PortEntity>();
+            blocks = new ObservableCollection<BlockEntity>();
+            widgets = new ObservableCollection<WidgetEntity>();
+            attachments = new BlockEntity[0];
+        }
+
         #region <ownership>
 
         public void Dispose()
@@ -72,7 +88,7 @@ namespace Miratia.WISCE.Entities
 
         public virtual BlockEntity ParentBlock
         {
-            get { return null; }
+            get { return Parent as BlockEntity; }
         }
 
         /// <summary>
@@ -105,8 +121,7 @@ namespace Miratia.WISCE.Entities
         public virtual bool IsMainBlock
         {
             // A block counts as a main block when it has no parent or when the parent's definition
-            // is not compatible with this one. With ParentBlock always null here, every block is a
-            // main block.
+            // is not compatible with this one.
             get { return (ParentBlock == null || !ParentBlock.Definition.IsCompatibleWith(Definition)); }
         }
 
@@ -314,6 +329,28 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public void Expand()
         {
+            foreach (Port port in Definition.Ports)
+                Ports.Add(new PortEntity(port, this));
+            foreach (Block block in Definition.Blocks)
+            {
+                BlockEntity entity = new BlockEntity(block, this);
+                entity.Initialize(Region);
+                entity.Expand();
+                Blocks.Add(entity);
+            }
+
+            // a port names the ports it drives as "block.port" among this block's children
+            foreach (PortEntity source in Blocks.SelectMany(block => block.Ports).ToList())
+            {
+                foreach (string name in source.Definition.DTO.Connections)
+                {
+                    string[] parts = name.Split('.');
+                    BlockEntity block = Blocks.FirstOrDefault(b => b.Name == parts[0]);
+                    PortEntity sink = (block == null || parts.Length < 2) ? null : block.FindPortByName(parts[1]);
+                    if (sink != null)
+                        Connections.Add(new ConnectionEntity(source, sink));
+                }
+            }
         }
 
         public void Initialize(IDataRegion region)
@@ -503,7 +540,10 @@ namespace Miratia.WISCE.Entities
         #endregion // Methods
         public BlockEntity GetMainBlock()
         {
-            return null;
+            BlockEntity block = this;
+            while (block.ParentBlock != null)
+                block = block.ParentBlock;
+            return block;
         }
 
         public void BuildSummary()
@@ -512,7 +552,7 @@ namespace Miratia.WISCE.Entities
 
         public override string ToString()
         {
-            return null;
+            return Title ?? Name;
         }
     }
 }

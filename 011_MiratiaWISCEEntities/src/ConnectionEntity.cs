@@ -10,6 +10,8 @@ namespace Miratia.WISCE.Entities
         {
             Source = source;
             Sink = sink;
+            source.connectedTo(this);
+            sink.connectedTo(this);
         }
 
         public PortEntity Source { get; private set; }

@@ -202,9 +202,14 @@ namespace Miratia.WISCE.Entities
         [Persistable(Order = 6)]
         public List<PanelEntity> Panels
         {
-            // Marked Persistable with Order 6, but the getter returns null, so a caller reading
-            // this property gets no panel list.
-            get { return null; }
+            // The panels of the device definition, made on first read.
+            get
+            {
+                DataRegion region = _Region as DataRegion;
+                if (_PanelEntities == null && region != null && region.Device != null)
+                    _PanelEntities = (region.Device.Panels ?? new List<DTOs.Panels.Panel>()).ConvertAll(panel => new PanelEntity(this, new PanelData(panel, region)));
+                return _PanelEntities;
+            }
         }
 
         /// <summary>

@@ -11,5 +11,9 @@ namespace Miratia.WISCE.Entities
     [Licensed]
     public class DiagramEntity : PanelEntity
     {
+        public DiagramEntity(DeviceEntity device, PanelData panel)
+            : base(device, panel)
+        {
+        }
     }
 }

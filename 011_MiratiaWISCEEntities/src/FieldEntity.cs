@@ -155,7 +155,7 @@ namespace Miratia.WISCE.Entities
         {
             get
             {
-                return 0;
+                return _element == null ? 0 : _element.MaxValue;
             }
         }
 
@@ -184,14 +184,23 @@ namespace Miratia.WISCE.Entities
         }
 
 
+        /// <summary>
+        /// The field's value on the device; setting it writes the field to the device.
+        /// </summary>
         public UInt64 Value
         {
             get
             {
-                return 0;
+                return _element == null ? _value : _element.Read();
             }
             set    
             {
+                _value = value;
+                if (_element != null)
+                {
+                    _element.UserValue = value;
+                    _element.Write();
+                }
             }
 
         }
@@ -238,6 +247,10 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public void Initialize(IDataRegion region)
         {
+            _region = region;
+            _element = region.LookupElement(Name);
+            if (_element == null)
+                throw new ArgumentException(String.Format(ElementNotFoundMessage, Name, region.Name));
         }
         #endregion
 
@@ -307,8 +320,7 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public override string ToString()
         {
-
-            return null;
+            return Name;
         }
     }
 }

@@ -1,13 +1,14 @@
 /*
- * Represents a panel as a kind of block, with private fields for a device, a current block, a
- * reference code, a group, a description and instructions. Every public accessor returns null, and
- * every setter discards the value it is given, so a read never reflects an earlier write. Enabling
+ * Represents a panel of a device as a kind of block: its blocks, ports and connections come from
+ * the panel's definition, and each control of the panel becomes a widget over its field. Enabling
  * is fixed, because IsEnabled always reports true and CanDisable always permits disabling.
  */
+using System.Collections.Generic;
 using Miratia.WISCE.Common.ICore;
 using Miratia.WISCE.Core;
 using Miratia.WISCE.DTOs;
 using Miratia.WISCE.DTOs.Diagramming;
+using Miratia.WISCE.DTOs.Panels;
 using Miratia.WISCE.Entities.Attributes;
 
 namespace Miratia.WISCE.Entities
@@ -21,39 +22,58 @@ namespace Miratia.WISCE.Entities
         private string _description;
         private string _instructions;
 
+        public PanelEntity(DeviceEntity device, PanelData panel)
+            : base(panel, device)
+        {
+            _device = device;
+            _referenceCode = panel.PanelDTO.ReferenceCode;
+            _group = panel.PanelDTO.Group;
+            _description = panel.PanelDTO.Description;
+            _instructions = panel.PanelDTO.Instructions;
+            Initialize(device.DataRegion);
+            Expand();
+            PanelControls controls = panel.PanelDTO.Controls;
+            foreach (ControlsControl control in (controls == null ? null : controls.Control) ?? new List<ControlsControl>())
+            {
+                FieldEntity field = new FieldEntity { Name = control.field };
+                field.Initialize(device.DataRegion);
+                Widgets.Add(new WidgetEntity { Definition = control, Title = control.field, Field = field, Location = control.Location });
+            }
+        }
+
         public DeviceEntity Device
         {
-            get { return null; }
+            get { return _device; }
         }
 
         public string ReferenceCode
         {
-            get { return null; }
-            set { }
+            get { return _referenceCode; }
+            set { _referenceCode = value; }
         }
 
         public string Group
         {
-            get { return null; }
-            set { }
+            get { return _group; }
+            set { _group = value; }
         }
 
         public string Description
         {
-            get { return null; }
-            set { }
+            get { return _description; }
+            set { _description = value; }
         }
 
         public string Instructions
         {
-            get { return null; }
-            set { }
+            get { return _instructions; }
+            set { _instructions = value; }
         }
 
         public BlockEntity CurrentBlock
         {
-            get { return null; }
-            set { }
+            get { return _currentBlock; }
+            set { _currentBlock = value; }
         }
 
         /// <summary>

@@ -1,10 +1,8 @@
 /*
  * Models a connection port on a block, holding a port definition, gain fields, a source field, a
- * connection list, a channel and default and optional flags. The connection checks IsConnected,
- * IsShared, IsValidSource, CanConnectTo, CanReconnectTo and CanDisconnect all report true, while
- * ConnectTo and the static ConnectPorts helper return null rather than a ConnectionResult.
- * Accessors return null or the default Side, and setters keep nothing. Initialize, Disconnect,
- * Dispose and the connectedTo and disconnectedFrom notifications do no work.
+ * connection list, a channel and default and optional flags. The port keeps the connections made
+ * to it and takes its side from them: a port that drives a connection sits on its block's right
+ * edge, one that a connection drives on its left.
  */
 using System;
 using System.Collections.Generic;
@@ -25,6 +23,15 @@ namespace Miratia.WISCE.Entities
         private string _channel;
         private bool _default;
         private bool _optional;
+        private Side _side;
+
+        public PortEntity(Port definition, BlockEntity parent)
+            : base(parent)
+        {
+            _definition = definition;
+            _conn = new List<ConnectionEntity>();
+            Name = definition.Name;
+        }
 
         public void Dispose()
         {
@@ -33,13 +40,13 @@ namespace Miratia.WISCE.Entities
         
         public Port Definition
         {
-            get { return null; }
+            get { return _definition; }
         }
         
         public Side Side
         {
-            get { return default(Side); }
-            set { }
+            get { return _side; }
+            set { _side = value; }
         }
 
         /// <summary>
@@ -58,7 +65,7 @@ namespace Miratia.WISCE.Entities
 
         public BlockEntity ParentBlock
         {
-            get { return null; }
+            get { return base.Parent as BlockEntity; }
         }
 
         public FieldEntity SourceField
@@ -94,13 +101,9 @@ namespace Miratia.WISCE.Entities
             set { }
         }
 
-        /// <summary>
-        /// Reports true for every port, so callers see each port as connected and, through
-        /// IsShared, as shared.
-        /// </summary>
         public bool IsConnected
         {
-            get { return true; }
+            get { return _conn.Count > 0; }
         }
 
         public bool IsShared
@@ -110,7 +113,7 @@ namespace Miratia.WISCE.Entities
 
         public IEnumerable<ConnectionEntity> Connections
         {
-            get { return null; }
+            get { return _conn; }
         }
 
         public void Initialize(IDataRegion region)
@@ -167,16 +170,15 @@ namespace Miratia.WISCE.Entities
         {
         }
 
-        /// <summary>
-        /// Takes the ConnectionEntity but changes no state, so the connection list does not grow
-        /// here or shrink in disconnectedFrom.
-        /// </summary>
         internal void connectedTo(ConnectionEntity connection)
         {
+            _conn.Add(connection);
+            Side = connection.Source == this ? Side.RightCenter : Side.LeftCenter;
         }
 
         internal void disconnectedFrom(ConnectionEntity connection)
         {
+            _conn.Remove(connection);
         }
 
         private void ParentDeleting(object sender, EventArgs e)
@@ -185,7 +187,7 @@ namespace Miratia.WISCE.Entities
 
         public override string ToString()
         {
-            return null;
+            return Name;
         }
         
         private FieldEntity GetFieldEntity(FieldDTO entity)

@@ -1,9 +1,11 @@
 /*
  * Declares diagram node views for commands, devices, panels, register maps and systems. Each view
- * derives from NodeView and is constructed from its matching entity. The system view nests a
- * multi-value converter that is built for one SystemEntity.
+ * derives from NodeView and is constructed from its matching entity, which it keeps as its tag: a
+ * system shows its name and, beneath it, its selected device; a device its register maps and
+ * panels. The system view nests a multi-value converter that is built for one SystemEntity.
  */
 using System;
+using System.Linq;
 using SourceGrid.Cells;
 using Miratia.WISCE.Entities;
 using Miratia.WISCE.MVVM.Bindings;
@@ -34,6 +36,12 @@ namespace Miratia.WISCE.UI.Views
     {
         public DeviceNodeView(DeviceEntity entity)
         {
+            Tag = entity;
+            Text = entity.Title ?? entity.Name;
+            foreach (RegisterMapEntity map in entity.RegisterMaps ?? new System.Collections.Generic.List<RegisterMapEntity>())
+                Nodes.Add(new RegisterMapNodeView(map));
+            foreach (PanelEntity panel in entity.Panels ?? new System.Collections.Generic.List<PanelEntity>())
+                Nodes.Add(new PanelNodeView(panel));
         }
     }
 
@@ -41,13 +49,17 @@ namespace Miratia.WISCE.UI.Views
     {
         public PanelNodeView(PanelEntity entity)
         {
-            }
+            Tag = entity;
+            Text = entity.ToString();
+        }
     }
 
     public class RegisterMapNodeView : NodeView
     {
         public RegisterMapNodeView(RegisterMapEntity entity)
         {
+            Tag = entity;
+            Text = entity.Name;
         }
     }
 
@@ -55,6 +67,14 @@ namespace Miratia.WISCE.UI.Views
     {
         public SystemNodeView(SystemEntity entity)
         {
+            Tag = entity;
+            CreateBinding().Source(entity, system => system.Name).Target(this, node => node.Text);
+            MultiBinding toolTip = CreateMultiBinding().AddSource(entity, system => system.Name).AddSource(entity, system => system.SelectedDevice)
+                .Target(this, node => node.ToolTipText);
+            toolTip.ValueConverter = new ObjectsToSystemToolTipConverter(entity);
+            Bind();
+            if (entity.SelectedDevice != null)
+                Nodes.Add(new DeviceNodeView(entity.SelectedDevice));
         }
 
         /// <summary>
@@ -67,11 +87,16 @@ namespace Miratia.WISCE.UI.Views
 
             public ObjectsToSystemToolTipConverter(SystemEntity entity)
             {
+                _entity = entity;
             }
 
+            /// <summary>
+            /// The system's name and its selected device, one to a line.
+            /// </summary>
             public object Convert(object[] values, Type destType)
             {
-                return null;
+                DeviceEntity device = values[1] as DeviceEntity;
+                return (values[0] ?? _entity.Name) + (device == null ? string.Empty : Environment.NewLine + (device.Title ?? device.Name));
             }
 
             /// <summary>

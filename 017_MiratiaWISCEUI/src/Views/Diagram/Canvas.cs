@@ -30,10 +30,30 @@ namespace Miratia.WISCE.UI.Views.Diagram
 
         public List<Element> Elements { get; private set; }
 
+        /// <summary>
+        /// The block the diagram shows: the diagram's background, and over it the block's panel with
+        /// its blocks, ports, connections and widgets.
+        /// </summary>
         public BlockEntity Root
         {
             get { return m_root; }
-            set { m_root = value; Invalidate(); }
+            set
+            {
+                m_root = value;
+                foreach (Control control in Controls.Cast<Control>().ToList())
+                    control.Dispose();
+                Elements.Clear();
+                DiagramView diagram = new DiagramView { Canvas = this, Entity = value, IsEmpty = value == null,
+                    DrawGridLines = AppEntity.DefaultNoDetection.Preferences.ShowDiagramGrid };
+                Elements.Add(diagram);
+                if (value != null)
+                {
+                    PanelView panel = new PanelView();
+                    diagram.Children.Add(panel);
+                    panel.Entity = value;
+                }
+                Invalidate();
+            }
         }
 
         public Point CanvasOrigin
@@ -43,7 +63,8 @@ namespace Miratia.WISCE.UI.Views.Diagram
 
         public IEnumerable<ICollidable> Collidables
         {
-            get { return Elements.OfType<ICollidable>(); }
+            // an element without area (the diagram's background) is no obstacle
+            get { return Elements.OfType<ICollidable>().Where(collidable => collidable.Area.Width > 0); }
         }
 
         public void DeselectTree()

@@ -14,6 +14,7 @@ using Miratia.WISCE.DTOs;
 using System.Windows.Forms;
 using Miratia.WISCE.Common;
 using Miratia.WISCE.Entities;
+using Miratia.WISCE.UI.Views.Diagram.Styling;
 
 namespace Miratia.WISCE.UI.Views.Diagram
 {
@@ -22,6 +23,19 @@ namespace Miratia.WISCE.UI.Views.Diagram
     /// </summary>
 	public class ConnectionView : BaseEntityView<ConnectionEntity>
     {
+        /// <summary>
+        /// The view of a connection from the source port's view to the sink port's view
+        /// </summary>
+        public ConnectionView(ConnectionEntity entity, PortView source, PortView sink)
+        {
+            Entity = entity;
+            Source = source;
+            Sink = sink;
+        }
+
+        public ConnectionView()
+        {
+        }
         /// <summary>
         /// Gets the <see cref="PortView"/> for the source of the connection
         /// </summary>
@@ -55,6 +69,19 @@ namespace Miratia.WISCE.UI.Views.Diagram
         /// <param name="flags"></param>
         protected override void Draw(Graphics graphics, VisualState state, DrawingFlags flags)
         {
+            Style style = Style.DefaultConnection;
+            Pen pen = (style.Draw[state] ?? style.Draw[VisualState.Normal]).Pen;
+            if (StartSegment == null)
+            {
+                // no route was found: straight across
+                graphics.DrawLine(pen, Source.ConnectionPoint, Sink.ConnectionPoint);
+                return;
+            }
+            graphics.DrawLine(pen, Source.ConnectionPoint, StartSegment.Start);
+            Segment last = StartSegment;
+            for (Segment segment = StartSegment; segment != null; last = segment, segment = segment.Next)
+                graphics.DrawLine(pen, segment.Start, segment.End);
+            graphics.DrawLine(pen, last.End, Sink.ConnectionPoint);
         }
 
         /// <summary>
@@ -66,7 +93,15 @@ namespace Miratia.WISCE.UI.Views.Diagram
         /// <returns></returns>
         public override bool IsHit(int x, int y, IDataObject data)
         {
-            return true;
+            for (Segment segment = StartSegment; segment != null; segment = segment.Next)
+            {
+                Rectangle line = Rectangle.FromLTRB(Math.Min(segment.Start.X, segment.End.X), Math.Min(segment.Start.Y, segment.End.Y),
+                    Math.Max(segment.Start.X, segment.End.X), Math.Max(segment.Start.Y, segment.End.Y));
+                line.Inflate(Segment.MARGIN, Segment.MARGIN);
+                if (line.Contains(x, y))
+                    return true;
+            }
+            return false;
         }
 
         private void MoveNode(ConnectionNode node, Point location)

@@ -11,6 +11,7 @@ using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
 using Miratia.WISCE.Entities;
+using Miratia.WISCE.UI.Views.Diagram.Styling;
 
 namespace Miratia.WISCE.UI.Views.Diagram
 {
@@ -199,7 +200,20 @@ namespace Miratia.WISCE.UI.Views.Diagram
 
     public class BaseEntityView<T> : Element where T : Entity
     {
-        public T Entity { get; set; }
+        private T m_entity;
+
+        /// <summary>Raised when the view is given another entity.</summary>
+        public event EventHandler EntityChanged;
+
+        public T Entity
+        {
+            get { return m_entity; }
+            set
+            {
+                m_entity = value;
+                if (EntityChanged != null) EntityChanged(this, EventArgs.Empty);
+            }
+        }
 
         public override string FullyQualifiedName
         {
@@ -210,6 +224,16 @@ namespace Miratia.WISCE.UI.Views.Diagram
     public class BaseBlockView : BaseEntityView<BlockEntity>, ICollidable
     {
         public Padding DetectionMargin { get; set; } = new Padding(RouterOptions.CONNECTION_ROUTING_MARGIN);
+
+        /// <summary>Fills and outlines the block in the default block style and writes its text in it.</summary>
+        protected override void Draw(Graphics graphics, VisualState state, DrawingFlags flags)
+        {
+            Style style = Style.DefaultBlock;
+            graphics.FillRectangle((style.Fill[state] ?? style.Fill[VisualState.Normal]).GetBrush(Area), Area);
+            graphics.DrawRectangle((style.Draw[state] ?? style.Draw[VisualState.Normal]).Pen, Area);
+            TextStyle text = style.Text[VisualState.Normal];
+            graphics.DrawString(Text, text.Font, text.Brush, Area, text.Format);
+        }
 
         public List<PortView> InterconnectionPorts
         {

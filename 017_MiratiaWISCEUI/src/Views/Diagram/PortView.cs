@@ -13,6 +13,7 @@ using Miratia.WISCE.Common;
 using Miratia.WISCE.DTOs;
 using Miratia.WISCE.DTOs.Diagramming;
 using Miratia.WISCE.Entities;
+using Miratia.WISCE.UI.Views.Diagram.Styling;
 
 namespace Miratia.WISCE.UI.Views.Diagram
 {
@@ -44,6 +45,19 @@ namespace Miratia.WISCE.UI.Views.Diagram
         /// <param name="flags"></param>
         protected override void Draw(Graphics graphics, VisualState state, DrawingFlags flags)
         {
+            if (state == VisualState.Normal && Entity != null && Entity.IsConnected)
+                state = VisualState.Connected;
+            Style style = Style.DefaultPort;
+            using (GraphicsPath path = CreateBackgroundPath())
+            {
+                graphics.FillPath((style.Fill[state] ?? style.Fill[VisualState.Normal]).GetBrush(Area), path);
+                graphics.DrawPath((style.Draw[state] ?? style.Draw[VisualState.Normal]).Pen, path);
+            }
+            // the name stands inside the block, beside the port
+            TextStyle text = Style.DefaultBlock.Text[VisualState.Normal];
+            SizeF size = graphics.MeasureString(Text, text.Font);
+            float x = Flow == FlowType.Input ? Right + 2 : Left - 2 - size.Width;
+            graphics.DrawString(Text, text.Font, text.Brush, x, Top + (m_height - size.Height) / 2);
         }
 
         /// <summary>
@@ -52,7 +66,9 @@ namespace Miratia.WISCE.UI.Views.Diagram
         /// <returns></returns>
         protected override GraphicsPath CreateBackgroundPath()
         {
-            return null;
+            GraphicsPath path = new GraphicsPath();
+            path.AddRectangle(Area);
+            return path;
         }
 
         /// <summary>

@@ -1,7 +1,10 @@
 /*
- * Defines the show-diagram-view command: it shows the diagram in a pane of the owning window.
+ * Defines the show-diagram-view command: it shows the diagram of the current device (its first
+ * panel) in a pane of the owning window.
  */
+using System.Linq;
 using System.Windows.Forms;
+using Miratia.WISCE.Entities;
 using Miratia.WISCE.UI.Views;
 using Miratia.WISCE.UI.Views.CustomControls;
 
@@ -19,6 +22,8 @@ namespace Miratia.WISCE.UI.WISCE.Commands
 		{
 			WISCEView view = Owner as WISCEView;
 			if (view == null) return;
+			DeviceEntity device = AppEntity.Default.CurrentDevice;
+			Singleton.ActiveProject.Root = (device == null || device.Panels == null) ? null : device.Panels.FirstOrDefault();
 			PaneView pane = new PaneView();
 			pane.Text = "Diagram";
 			pane.Controls.Add(new Views.Diagram.Diagram { Dock = DockStyle.Fill });

@@ -40,23 +40,34 @@ namespace Miratia.WISCE.UI.Views.Diagram.Styling
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public TextStyle(string fontName, float fontSize)
+            : this(fontName, fontSize, Color.Black)
         {
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public TextStyle(string fontName, float fontSize, Color colour)
+            : this(fontName, fontSize, FontStyle.Regular, colour)
         {
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public TextStyle(string fontName, float fontSize, FontStyle fontStyle, Color colour)
+            : this(fontName, fontSize, fontStyle, colour, CenteredTextFormat)
         {
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public TextStyle(string fontName, float fontSize, FontStyle fontStyle, uint colour)
+            : this(fontName, fontSize, fontStyle, new DrawStyle(colour).Colour)
         {
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public TextStyle(string fontName, float fontSize, FontStyle fontStyle, Color colour, StringFormat format)
         {
+            FontName = fontName;
+            FontSize = fontSize;
+            FontStyle = fontStyle;
+            Colour = colour;
+            Format = format;
+            Font = new Font(fontName, fontSize, fontStyle);
+            Brush = new SolidBrush(colour);
         }
 
         public string FontName

@@ -1,8 +1,7 @@
 /*
  * SliderWidget is a WidgetBase that holds a CustomTrackBar. It overrides LoadViewModel, Value,
  * UpdateTooltipText and DrawLabel, and declares sliderWidget_ValueChanged as its change handler.
- * As written, Value always reads 0 and ignores assignments, so the track bar position and the
- * reported value are independent.
+ * The track bar runs over the values of the widget's field; moving it changes the widget's value.
  */
 namespace Miratia.WISCE.UI.Views.Diagram.Widgets
 {
@@ -33,6 +32,7 @@ namespace Miratia.WISCE.UI.Views.Diagram.Widgets
         public SliderWidget()
             : base()
         {
+            InitializeComponent();
         }
 
         #region class methods
@@ -41,6 +41,9 @@ namespace Miratia.WISCE.UI.Views.Diagram.Widgets
         /// </summary>
         protected override void LoadViewModel()
         {
+            m_customTrackBar.Maximum = (int)ViewModel.Field.MaxValue;
+            m_customTrackBar.Value = (int)ViewModel.Field.Value;
+            UpdateTooltipText();
         }
 
         /// <summary>
@@ -48,15 +51,14 @@ namespace Miratia.WISCE.UI.Views.Diagram.Widgets
         /// </summary>
         public override ulong Value
         {
-            // The getter does not read m_customTrackBar.
             get
             {
-                // Always 0 regardless of the slider position.
-                return 0;
+                return (ulong)m_customTrackBar.Value;
             }
-            // Assigning neither moves the track bar nor raises ValueChanged.
+            // Moving the track bar raises ValueChanged through its handler.
             set
             {
+                m_customTrackBar.Value = (int)value;
             }
         }
 
@@ -70,14 +72,16 @@ namespace Miratia.WISCE.UI.Views.Diagram.Widgets
         /// will be triggered when the diagram has been started.</remarks>
         private void sliderWidget_ValueChanged(Object sender, EventArgs e)
         {
+            base.Value = (ulong)m_customTrackBar.Value;
+            UpdateTooltipText();
         }
 
         /// <summary>
-        /// This override is required by the abstract declaration in WidgetBase, and it leaves
-        /// TooltipText untouched.
+        /// The tooltip tells the field and the slider's value.
         /// </summary>
         protected override void UpdateTooltipText()
         {
+            TooltipText = ViewModel == null ? null : ViewModel.Title + " = " + m_customTrackBar.Value;
         }
 
         /// <summary>
@@ -94,6 +98,10 @@ namespace Miratia.WISCE.UI.Views.Diagram.Widgets
         /// </summary>
         private void InitializeComponent()
         {
+            m_customTrackBar = new CustomTrackBar { Dock = DockStyle.Fill, TickStyle = TickStyle.None };
+            m_customTrackBar.ValueChanged += sliderWidget_ValueChanged;
+            Controls.Add(m_customTrackBar);
+            Size = new Size(120, 30);
         }
         #endregion class methods
     }

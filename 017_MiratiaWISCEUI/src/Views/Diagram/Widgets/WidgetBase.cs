@@ -4,8 +4,8 @@
  * fields for the component container, ToolTip, and label offset, size, text and font. It exposes a
  * ValueChanged event along with virtual Value, TooltipText, ProjectLocation, LoadViewModel,
  * LoadLabel and DrawLabel members that subclasses override. UpdateTooltipText is abstract, so
- * every concrete widget must supply it. As written, Container, ViewModel and TooltipText read
- * null, Value reads 0 and ProjectLocation returns the origin, whatever is assigned.
+ * every concrete widget must supply it. Giving the widget its view model loads it; a new value
+ * raises ValueChanged.
  */
 namespace Miratia.WISCE.UI.Views.Diagram.Widgets
 {
@@ -105,32 +105,21 @@ namespace Miratia.WISCE.UI.Views.Diagram.Widgets
 		/// the parent to this WidgetBase. The RectangleView will be cast to an
 		/// instance of the implementation class on the call.
 		/// </summary>
-		public WidgetView Container
-		{
-			// The getter ignores any value previously assigned.
-			get
-			{
-				// Always null, so callers must handle a widget with no container.
-				return null;
-			}
-			set
-			{
-			}
-		}
+		public WidgetView Container { get; set; }
 
 		/// <summary>
 		/// Gets the view model for this WidgetBase.
 		/// </summary>
 		public WidgetEntity ViewModel
 		{
-			// The getter ignores m_viewModel.
 			get
 			{
-				// Always null, even after a view model is assigned.
-				return null;
+				return m_viewModel;
 			}
 			set
 			{
+				m_viewModel = value;
+				LoadViewModel();
 			}
 		}
 		#endregion implementation of IView
@@ -144,11 +133,11 @@ namespace Miratia.WISCE.UI.Views.Diagram.Widgets
 			// Virtual, so a widget can supply its own text.
 			get
 			{
-				// Returns null rather than m_tooltipText.
-				return null;
+				return m_tooltipText;
 			}
 			set
 			{
+				m_tooltipText = value;
 			}
 		}
 
@@ -157,10 +146,13 @@ namespace Miratia.WISCE.UI.Views.Diagram.Widgets
 		/// </summary>
 		public virtual UInt64 Value
 		{
-			// Always 0 in the base; subclasses override this member.
-			get { return 0; }
-			// Assignments are discarded, and ValueChanged is not raised.
-			set { }
+			get { return m_value; }
+			set
+			{
+				m_value = value;
+				if (ValueChanged != null)
+					ValueChanged(this, EventArgs.Empty);
+			}
 		}
 
 		/// <summary>
