@@ -1,8 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Miratia.WISCE.Common.Transports;
+using Miratia.WISCE.Core;
 using Miratia.WISCE.Entities;
+using Miratia.WISCE.Tests.Core;
 using Miratia.WISCE.UI;
 using Miratia.WISCE.UI.Views;
 using Miratia.WISCE.UI.Views.Diagram;
@@ -42,6 +45,20 @@ namespace Miratia.WISCE.Tests.UI
                 PanelCommandTests.Select(PanelCommandTests.CoreDevice);
                 Assert.True(Assert.IsType<DiagramView>(Assert.Single(ShowDiagram(view).Elements)).IsEmpty);
             }
+        }
+
+        [Fact]
+        public void TheSystemsViewNamesASystemAndShowsItsDeviceWithItsMapAndPanel()
+        {
+            ITransportDevice chip;
+            SystemEntity system = new AppEntity(WISCECore.Data).CreateStandaloneSystem("Bench");
+            system.SelectedDevice = DeviceEntity.Create(system, SystemTests.Region(out chip, SampleDevice));
+            SystemNodeView node = new SystemNodeView(system);
+            Assert.Equal("Bench", node.Text);
+            Assert.Equal("Bench" + Environment.NewLine + "MX100", node.ToolTipText);
+            Assert.Equal(new[] { "MX100", "Playback" }, node.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+            system.Name = "Bench 2";
+            Assert.Equal("Bench 2", node.Text);
         }
 
         [Fact]

@@ -77,11 +77,14 @@ namespace Miratia.WISCE.UI.Views.Diagram
                 graphics.DrawLine(pen, Source.ConnectionPoint, Sink.ConnectionPoint);
                 return;
             }
-            graphics.DrawLine(pen, Source.ConnectionPoint, StartSegment.Start);
+            // out of the port level to the lane the route starts on, and back into the sink the same way
+            Point start = new Point(StartSegment.Start.X, Source.ConnectionPoint.Y);
+            graphics.DrawLines(pen, new[] { Source.ConnectionPoint, start, StartSegment.Start });
             Segment last = StartSegment;
             for (Segment segment = StartSegment; segment != null; last = segment, segment = segment.Next)
                 graphics.DrawLine(pen, segment.Start, segment.End);
-            graphics.DrawLine(pen, last.End, Sink.ConnectionPoint);
+            Point end = new Point(last.End.X, Sink.ConnectionPoint.Y);
+            graphics.DrawLines(pen, new[] { last.End, end, Sink.ConnectionPoint });
         }
 
         /// <summary>

@@ -37,6 +37,7 @@ namespace Miratia.WISCE.UI.Views.Diagram
             this.MiniGraph.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             this.MiniGraph.Location = new System.Drawing.Point(460, 4);
             this.MiniGraph.Size = new System.Drawing.Size(120, 80);
+            this.MiniGraph.Canvas = this.viewArea;
             // 
             // Diagram
             // 

@@ -233,6 +233,9 @@ namespace Miratia.WISCE.UI.Views.Diagram
             hScrollBar.Maximum = Math.Max(0, Canvas.Size.Width - Width + SCROLLBAR_MARGIN);
             hScrollBar.LargeChange = Size.Width;
 
+            // The overview stays in the top right corner, beside the vertical bar.
+            MiniGraph.Location = new Point(vScrollBar.Left - MiniGraph.Width - 4, 4);
+
             // The canvas is shrunk to the area not covered by the two bars.
             Canvas.Size = new Size(Width - vScrollBar.Width, Height - hScrollBar.Height);
 

@@ -12,7 +12,7 @@ namespace Miratia.WISCE.UI.WISCE.Commands
             Views.WISCEView view = Owner as Views.WISCEView;
             if (view == null || Entities.AppEntity.Default == null)
                 return;
-            System.Windows.Forms.TreeView tree = new System.Windows.Forms.TreeView { Dock = System.Windows.Forms.DockStyle.Fill };
+            System.Windows.Forms.TreeView tree = new System.Windows.Forms.TreeView { Dock = System.Windows.Forms.DockStyle.Fill, ShowNodeToolTips = true };
             foreach (Entities.SystemEntity system in Entities.AppEntity.Default.Systems)
                 tree.Nodes.Add(new Views.SystemNodeView(system));
             Views.CustomControls.PaneView pane = new Views.CustomControls.PaneView();
