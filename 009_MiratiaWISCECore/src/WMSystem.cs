@@ -304,8 +304,12 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public WM_RESULT MoveDevice(DataRegion regionToMove, CONTROL_INTERFACE updatedControlInterface, int updatedDeviceAddress)
         {
-            // Any move reports a failure, and the list is left unchanged.
-            return WM_RESULT.WMR_FAILURE;
+            ITransportDevice device = regionToMove == null ? null : mTransport.MoveDevice(regionToMove.TransportDevice, updatedControlInterface, updatedDeviceAddress);
+            if (device == null)
+                return WM_RESULT.WMR_FAILURE;
+            regionToMove.TransportDevice = device;
+            mControlInterfaceAddresses[updatedControlInterface] = updatedDeviceAddress;
+            return WM_RESULT.WMR_SUCCESS;
         }
 
         /// <summary>

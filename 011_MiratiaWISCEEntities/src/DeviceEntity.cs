@@ -1,10 +1,11 @@
 /*
  * Models one audio device as an Entity that is also disposable and an ISubscriber, with members
  * for register maps, panels, tuning sets, a mixing diagram, register search, plugins, connection
- * state and XML output. Create, the region, register maps, active map, search and goto members
- * work; the other members return a fixed value: the list, text and entity getters give null, the
- * flags and VerifyDMCPanel give true, and the numeric getters give zero. Their setters, event
- * accessors and void methods take no action, so callers must check results for null.
+ * state and XML output. Create, the region and the device definition, interface, address and
+ * titles handed on from it, register maps, active map, search, goto, refresh, reset, move and the
+ * closing event work; the panel, diagram, tuning, feature, plugin and XML members take no action
+ * or return a fixed value (the panel list, diagram and CompareWith give null, the diagram checks
+ * give true).
  */
 using System;
 
@@ -22,6 +23,7 @@ using Miratia.WISCE.Entities.Attributes;
 
 using Miratia.WISCE.Common;
 using Miratia.WISCE.Common.ICore;
+using Miratia.WISCE.Common.Transports;
 
 using Miratia.WISCE.DTOs.Filters;
 
@@ -150,10 +152,8 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public event TuningEntityLoadedHandler TuningEntityLoaded
         {
-            // The add accessor drops the handler, so no subscriber is stored. Because the
-            // accessors are custom, this class cannot raise the event through its name either.
-            add { }
-            remove { }
+            add { _TuningEntityLoaded += value; }
+            remove { _TuningEntityLoaded -= value; }
         }
 
         /// <summary>
@@ -161,10 +161,8 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public event EventHandler DeviceClosing
         {
-            // The handler is discarded, as with TuningEntityLoaded, so subscribers are not told
-            // when the device closes.
-            add { }
-            remove { }
+            add { _DeviceClosing += value; }
+            remove { _DeviceClosing -= value; }
         }
 
         #endregion
@@ -212,7 +210,7 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public List<TuningEntity> TuningEntities
         {
-            get { return null; }
+            get { return _TunningEntities; }
         }
 
         /// <summary>
@@ -242,11 +240,11 @@ namespace Miratia.WISCE.Entities
         }
 
         /// <summary>
-        /// Always null, so code that opens a default view from this entity has nothing to show.
+        /// The entity whose view opens for this device: its active register map.
         /// </summary>
         public Entity DefaultEntity
         {
-            get { return null; }
+            get { return ActiveMap; }
         }
 
         /// <summary>
@@ -254,9 +252,12 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public string Title
         {
-            get { return null; }
-            // The private setter discards the value, so Title keeps returning null.
-            private set { }
+            get { return _Title; }
+            private set
+            {
+                _Title = value;
+                RaisePropertyChanged("Title");
+            }
         }
 
 
@@ -265,8 +266,19 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public string FullTitle
         {
-            // Null, like Title, so string concatenation with it adds empty text.
-            get { return null; }
+            get
+            {
+                WM_COMMS_PROTOCOL protocol = TransportDevice == null ? _Region.CommunicationsProtocol : TransportDevice.Protocol;
+                return Title + " (" + TransportUtils.GetConnectionDisplayString(ControlInterface, protocol, DeviceAddress) + ")";
+            }
+        }
+
+        /// <summary>
+        /// The transport device through which the region reaches the chip, if it has one.
+        /// </summary>
+        ITransportDevice TransportDevice
+        {
+            get { return _Region is DataRegion ? ((DataRegion)_Region).TransportDevice : null; }
         }
 
         /// <summary>
@@ -274,9 +286,7 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public Miratia.WISCE.Common.CONTROL_INTERFACE ControlInterface
         {
-            // Returns 0 cast to CONTROL_INTERFACE, which is the enum member whose value is zero,
-            // or an unnamed value if no member has that value.
-            get { return 0; }
+            get { return TransportDevice == null ? CONTROL_INTERFACE.CTRL_UNKNOWN : TransportDevice.ControlInterface; }
         }
 
         /// <summary>
@@ -284,8 +294,7 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public int DeviceAddress
         {
-            // Zero for every device, so every device reports the same address.
-            get { return 0; }
+            get { return TransportDevice == null ? TransportUtils.UnknownDeviceAddress : TransportDevice.DeviceAddress; }
         }
 
         /// <summary>
@@ -293,9 +302,7 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public DeviceInfo DeviceInfo
         {
-            // Returns null. Note that the property type DeviceInfo is not the WMDevice type of the
-            // _DeviceInfo field.
-            get { return null; }
+            get { return _DeviceInfo == null ? null : _DeviceInfo.DeviceInfo; }
         }
 
         /// <summary>
@@ -303,8 +310,7 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public bool IsUnknown
         {
-            // True for every device, so each device reports itself as unidentified.
-            get { return true; }
+            get { return _IsUnknown; }
         }
 
         /// <summary>
@@ -312,9 +318,8 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public string DeviceId
         {
-            get { return null; }
-            // The chip ID assigned here is dropped, and the getter returns null.
-            set { }
+            get { return _Id; }
+            set { _Id = value; }
         }
         
         /// <summary>
@@ -322,10 +327,8 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public bool IsConnected
         {
-            // The getter returns true whatever was last set, so a device reports itself as
-            // connected even after IsConnected = false.
-            get { return true; }
-            set { }
+            get { return _IsConnected; }
+            set { _IsConnected = value; }
         }
 
         /// <summary>
@@ -333,9 +336,8 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public bool IsBeingEdited
         {
-            // Always true, so a setter call such as IsBeingEdited = false has no visible effect.
-            get { return true; }
-            set { }
+            get { return _IsBeingEdited; }
+            set { _IsBeingEdited = value; }
         }
 
         /// <summary>
@@ -343,7 +345,7 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public object Owner
         {
-            get { return null; }
+            get { return this; }
         }
 
         /// <summary>
@@ -477,10 +479,8 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public MessageHandler OnMessage
         {
-            // Returns null, so invoking the returned handler without a null check throws
-            // NullReferenceException.
-            get { return null; }
-            set { }
+            get { return _OnMessage; }
+            set { _OnMessage = value; }
         }
 
         #endregion
@@ -495,17 +495,24 @@ namespace Miratia.WISCE.Entities
         {
             _Region = region;
             Name = region.Name;
+            _DeviceInfo = region is DataRegion ? ((DataRegion)region).Device : null;
+            _IsUnknown = _DeviceInfo == null;
+            _Id = region.ID.ToString("X");
+            _IsConnected = TransportDevice != null && TransportDevice.Transport.IsConnected;
+            _OnMessage = OnTopicMessage;
             _RegisterMapEntities = new List<RegisterMapEntity> { new RegisterMapEntity(this) { Name = region.Name } };
             _DSPRegisterMapEntities = new List<RegisterMapEntity>();
+            _TunningEntities = new List<TuningEntity>();
             ActiveMap = _RegisterMapEntities[0];
+            UpdateDeviceTitle();
         }
 
         /// <summary>
-        /// The body is empty, so changes in the region leave this device unchanged.
+        /// Tells the views of this device that its registers changed.
         /// </summary>
         void OnRegionChanged(object sender)
         {
-
+            RaisePropertyChanged("DataRegion");
         }
 
         /// <summary>
@@ -564,11 +571,11 @@ namespace Miratia.WISCE.Entities
         }
 
         /// <summary>
-        /// The body is empty, so Title and FullTitle stay null after this call.
+        /// Sets the title of the device from its name.
         /// </summary>
         public void UpdateDeviceTitle()
         {
-
+            Title = Name;
         }
 
         /// <summary>
@@ -603,15 +610,17 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public void Refresh()
         {
-
+            _Region.RefreshAll();
+            OnRegionChanged(this);
         }
 
         /// <summary>
-        /// Resets the device.
+        /// Resets the device and reads its registers back.
         /// </summary>
         public void Reset()
         {
-
+            _Region.HardReset();
+            OnRegionChanged(this);
         }
 
         /// <summary>
@@ -642,11 +651,11 @@ namespace Miratia.WISCE.Entities
         }
 
         /// <summary>
-        /// Does nothing when the system closes, so DeviceClosing is not raised from here.
+        /// Closes the device when its system closes.
         /// </summary>
         void OnSystemClosing(object sender, EventArgs e)
         {
-
+            NotifyClosing();
         }
 
         /// <summary>
@@ -657,9 +666,12 @@ namespace Miratia.WISCE.Entities
         /// <returns>The state of the device.</returns>
         public WM_RESULT MoveTo(CONTROL_INTERFACE controlInterface, string address)
         {
-            // Returns default(WM_RESULT) for any interface and address, without checking whether
-            // address is null or empty.
-            return default(WM_RESULT);
+            uint deviceAddress;
+            if (_System == null || !StringUtils.ParseHex32(address, out deviceAddress))
+                return WM_RESULT.WMR_FAILURE;
+            if (controlInterface == ControlInterface && (int)deviceAddress == DeviceAddress)
+                return WM_RESULT.WMR_SUCCESS;
+            return _System.WMSystem.MoveDevice((DataRegion)_Region, controlInterface, (int)deviceAddress);
         }
 
         /// <summary>
@@ -687,17 +699,16 @@ namespace Miratia.WISCE.Entities
         /// </returns>
         public override string ToString()
         {
-            // Returns null. In C#, concatenating a null string gives empty text, so "Device: " +
-            // device.ToString() gives just "Device: ".
-            return null;
+            return FullTitle;
         }
 
         /// <summary>
-        /// Topic messages received as an ISubscriber are ignored.
+        /// A change of this device's region, received as an ISubscriber, updates the device.
         /// </summary>
         void OnTopicMessage(object sender, ITopicMessage message)
         {
-
+            if (message.TopicName == TopicNames.DeviceChanged && message.Sender == _Region)
+                OnRegionChanged(sender);
         }
 
         /// <summary>
@@ -715,7 +726,9 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public override void NotifyClosing()
         {
-
+            if (_DeviceClosing != null)
+                _DeviceClosing(this, EventArgs.Empty);
+            base.NotifyClosing();
         }
 
         #endregion
@@ -725,9 +738,7 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         public override string EntityPath
         {
-            // Null, so code that builds paths from EntityPath gets no path segment for this
-            // device.
-            get { return null; }
+            get { return Name; }
         }
     }
 }

@@ -176,9 +176,19 @@ namespace Miratia.WISCE.UI.Views.Registers
 
             set
             {
-                // Store the register map
+                // Store the register map, and show its device's registers as read from the device
                 m_RegisterMap = value;
+                DeviceEntity device = value != null ? value.Parent as DeviceEntity : null;
+                if (device != null)
+                    device.Refresh();
                 FillGrid();
+                // A refresh or reset of the device (from any thread) redraws its values
+                if (device != null)
+                    device.PropertyChanged += (sender, e) =>
+                    {
+                        if (e.PropertyName == "DataRegion" && m_RegisterMap == value && IsHandleCreated)
+                            BeginInvoke((MethodInvoker)m_Grid.Invalidate);
+                    };
                 // A find or goto on the map selects a row: keep it and scroll it into view
                 if (value != null)
                     value.PropertyChanged += (sender, e) =>

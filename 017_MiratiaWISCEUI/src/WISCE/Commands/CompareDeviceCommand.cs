@@ -2,9 +2,9 @@
  * Coordinates a comparison run as an asynchronous UI command and keeps its state between calls.
  * One comparison log is created in the constructor and kept for the command's lifetime. Each run
  * empties the log, so results never carry over from one run to the next. Execute raises the
- * comparing flag, clears the log and then passes the command to the global behaviours. Only the
- * device-closing handler lowers the flag again, so a run counts as in progress until a device
- * closes.
+ * comparing flag, clears the log and then passes the command to the global behaviours. The end
+ * of the run, or the closing of the device, lowers the flag again; the end of the run shows the
+ * results.
  */
 namespace Miratia.WISCE.UI.WISCE.Commands
 {
@@ -98,8 +98,7 @@ public override void Invoke()
 protected override void Execute()
         {
             // Each run marks a comparison as in progress and empties the previous run's results,
-            // so a second Execute throws away the first run's log instead of adding to it. Only
-            // OnDeviceClosing lowers this flag, so it stays set if ExecuteAll throws.
+            // so a second Execute throws away the first run's log instead of adding to it.
             isComparing = true;
 
             // Clear the comparison log
@@ -125,6 +124,18 @@ private void CompareDevice(DeviceEntity device)
             foreach (KeyValuePair<string, ValueDifference> difference in currentDevice.DataRegion.CompareWith(device.DataRegion))
                 comparisonLog.Add(new CompareResultEntity(difference.Key, difference.Value));
         }
+        /// <summary>
+        /// Ends the run and shows its results.
+        /// </summary>
+        protected override void OnRunCompleted(UICommandCompletedEventArgs e)
+        {
+            isComparing = false;
+            currentDevice.DeviceClosing -= OnDeviceClosing;
+            MessageBox.Show(currentDevice.FullTitle + " / " + selectedDevice.FullTitle + "\n" + new CompareDeviceMultiConverter().Convert(Results.ToArray(), typeof(string)),
+                "Compare Devices", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            base.OnRunCompleted(e);
+        }
+
         /// <summary>
         /// Event handler for device closing
         /// </summary>

@@ -1,6 +1,6 @@
 /*
- * Provides the binding library's multi-value converter for comparison results; in both directions
- * it returns null for every input.
+ * Provides the binding library's multi-value converter for comparison results: Convert gives one
+ * line per result, ConvertBack returns null for every input.
  */
 namespace Miratia.WISCE.UI.WISCE.Commands
 {
@@ -21,9 +21,11 @@ using System.Runtime.CompilerServices;
         [MethodImpl(MethodImplOptions.NoInlining)]
 public object Convert(object[] values, Type destType)
         {
-            // Returns null whatever values and destType are passed, including a null or empty
-            // values array.
-            return null;
+            // Each result reads "name: value on the first device / value on the second"; a value
+            // a device lacks reads "-".
+            Func<ulong?, string> text = value => value.HasValue ? "0x" + value.Value.ToString("X") : "-";
+            return values.Length == 0 ? "No differences" : string.Join("\n", Array.ConvertAll(values, value =>
+                ((CompareResultEntity)value).Name + ": " + text(((CompareResultEntity)value).Difference.FirstValue) + " / " + text(((CompareResultEntity)value).Difference.SecondValue)));
         }
 
         /// <summary>

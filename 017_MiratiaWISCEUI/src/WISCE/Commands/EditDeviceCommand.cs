@@ -1,8 +1,9 @@
 /*
- * Opens the device configuration dialog for the current system's selected device, passing the
- * hardware along. The dialog's result is ignored, so unlike the system editor this command sends
- * no notification afterwards.
+ * Opens the device configuration dialog for the current system's selected device, with its
+ * definition, interface and address. On OK the device moves to the interface and address chosen.
  */
+using System.Windows.Forms;
+using Miratia.WISCE.Common;
 using Miratia.WISCE.UI.Views;
 using Miratia.WISCE.UI.Views.Commands;
 using Miratia.WISCE.UI.WISCE.PopUps;
@@ -22,7 +23,15 @@ namespace Miratia.WISCE.UI.WISCE.Commands
         protected override void Execute()
         {
             Entities.DeviceEntity device = (Entities.DeviceEntity)this.CurrentSystem.SelectedDevice;
-            new DeviceForm(this.CurrentSystem, device.DeviceInfo, device.ControlInterface, device.DeviceAddress, true).ShowDialog();
+            using (DeviceForm form = new DeviceForm(this.CurrentSystem, device.DeviceInfo, device.ControlInterface, device.DeviceAddress, true))
+            {
+                if (form.ShowDialog() != DialogResult.OK)
+                    return;
+                if (device.MoveTo(form.SelectedControlInterface.Interface, form.SelectedAddress) != WM_RESULT.WMR_SUCCESS)
+                    MessageBox.Show("Failed to move the device " + device.Name + " to " + form.SelectedAddress, "Edit Device", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                else
+                    Notify("DevicesUpdate");
+            }
         }
         #endregion Functions
     }
