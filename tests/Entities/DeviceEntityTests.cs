@@ -2,6 +2,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Miratia.WISCE.Common;
 using Miratia.WISCE.Common.Transports;
 using Miratia.WISCE.Core;
 using Miratia.WISCE.Core.Devices;
@@ -41,7 +42,8 @@ namespace Miratia.WISCE.Tests.Entities
             string folder = SystemTests.DeviceFolder();
             File.WriteAllText(Path.Combine(folder, "second.xml"), DrcTests.DeviceXml);
             WMDeviceLibrary.DeviceFolder = folder;
-            SystemEntity system = new AppEntity(WISCECore.Data).CreateStandaloneSystem("Bench");
+            // a system of its own, out of the core's list, so no detection of another test reaches it
+            SystemEntity system = new LocalSystemEntity(new WMSystem(WM_TRANSPORT_TYPE.WM_PORT_STANDALONE, CONTROL_INTERFACE.CTRL_UNKNOWN, null));
             system.WMSystem.Connect();
             system.SelectedDevice = DeviceEntity.Create(system, system.WMSystem.Devices[0]);
             Assert.Equal("MX100 (SMBUS - 0x34)", system.SelectedDevice.FullTitle);
