@@ -7,6 +7,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Miratia.WISCE.Entities;
 using Miratia.WISCE.UI.Views;
@@ -34,6 +35,7 @@ namespace Miratia.WISCE.UI.WISCE
         private readonly TabPage historyPage = new TabPage("History");
         private readonly CheckBox historyEnabled = new CheckBox();
         private RegisterMapControl registerMap;
+        private const Keys NewSystemKeys = Keys.Control | Keys.N;
 
         public WISCEAppView(AppEntity app)
         {
@@ -72,7 +74,7 @@ namespace Miratia.WISCE.UI.WISCE
 
             ToolStripMenuItem file = AddMenu("&File"), system = AddMenu("&System"), device = AddMenu("&Device"), view = AddMenu("&View"),
                 history = AddMenu("&History"), tools = AddMenu("&Tools"), help = AddMenu("&Help");
-            Item(file, "&New system", typeof(AddSystemCommand), Keys.Control | Keys.N);
+            ((ToolStripMenuItem)file.DropDownItems.Add("&New system", null, (s, e) => NewSystem())).ShortcutKeyDisplayString = new KeysConverter().ConvertToString(NewSystemKeys);
             Item(file, "&Open system...", typeof(LoadSystemCommand), Keys.Control | Keys.O);
             Item(file, "&Save system", typeof(SaveSystemCommand), Keys.Control | Keys.S);
             Item(file, "Save system &as...", typeof(SaveSystemAsCommand));
@@ -213,8 +215,28 @@ namespace Miratia.WISCE.UI.WISCE
                 form.ShowDialog(this);
         }
 
+        /// <summary>
+        /// The start dialog: a new system from a template, opening a system, or a template from the
+        /// current system; the command last picked there runs once it closes.
+        /// </summary>
+        private void NewSystem()
+        {
+            NewSystemForm form = new NewSystemForm();
+            ShowModal(form);
+            if (form.LastCommand != null)
+            {
+                form.LastCommand.Owner = this;
+                Run(form.LastCommand);
+            }
+        }
+
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
+            if (keyData == NewSystemKeys)
+            {
+                NewSystem();
+                return true;
+            }
             return UICommands.Default.ProcessKeys(keyData) || base.ProcessCmdKey(ref msg, keyData);
         }
 
@@ -287,27 +309,32 @@ namespace Miratia.WISCE.UI.WISCE
         }
 
         /// <summary>
-        /// Fills the systems view: each system with its selected device and that device's maps.
+        /// Fills the systems view: each system with its devices (the selected one as the system
+        /// holds it) and their maps, and picks the current entity, else the current system, again.
         /// </summary>
         private void RefreshSystems()
         {
             systemsView.BeginUpdate();
+            // unpicked first: removing the picked node picks a neighbour, which would become the current entity
+            systemsView.SelectedNode = null;
             systemsView.Nodes.Clear();
-            foreach (SystemEntity system in app.Systems)
+            foreach (SystemEntity system in app.Systems.ToList())
             {
                 TreeNode node = systemsView.Nodes.Add(system.Name);
                 node.Tag = system;
-                DeviceEntity device = system.SelectedDevice;
-                if (device == null)
-                    continue;
-                TreeNode deviceNode = node.Nodes.Add(device.Title);
-                deviceNode.Tag = device;
-                if (device.RegisterMaps != null)
-                    foreach (RegisterMapEntity map in device.RegisterMaps)
-                        deviceNode.Nodes.Add(map.Name).Tag = map;
+                foreach (Miratia.WISCE.Core.DataRegion region in system.WMSystem.Devices.ToList())
+                {
+                    DeviceEntity device = system.SelectedDevice != null && system.SelectedDevice.DataRegion == region ? system.SelectedDevice : DeviceEntity.Create(system, region);
+                    TreeNode deviceNode = node.Nodes.Add(device.Title);
+                    deviceNode.Tag = device;
+                    if (device.RegisterMaps != null)
+                        foreach (RegisterMapEntity map in device.RegisterMaps)
+                            deviceNode.Nodes.Add(map.Name).Tag = map;
+                }
                 node.ExpandAll();
             }
             systemsView.EndUpdate();
+            SelectNode(systemsView.Nodes, app.CurrentEntity ?? app.CurrentSystem);
         }
 
         #region Core UI callbacks

@@ -383,12 +383,8 @@ namespace Miratia.WISCE.Entities
             if (newWMSystem != null)
             {
                 // If we were able to create a valid system, the create the wrapper object
-                newSystem = new LocalSystemEntity(newWMSystem);
+                newSystem = Map(newWMSystem);
                 newSystem.LastFileName = fileName;
-                
-                // Unlike CreateTCPIPSystem, no SystemsChanged event is raised and HasSystems is
-                // not set here.
-                systems.Add(newSystem);
             }
 
             return newSystem;
@@ -505,7 +501,7 @@ namespace Miratia.WISCE.Entities
         public void RemoveCurrentSystem()
         {
             // When the application node itself is selected, every system is cleared and a Reset is
-            // raised; otherwise only the selection is cleared and Systems is left as it is.
+            // raised; otherwise the current system leaves Systems and the core, which destroys it.
             if (CurrentEntity is AppEntity)
             {
                 Systems.Clear();
@@ -522,7 +518,13 @@ namespace Miratia.WISCE.Entities
             }
             else
             {
+                if (CurrentSystem != null)
+                {
+                    Systems.Remove(CurrentSystem);
+                    systemManager.RemoveSystem(CurrentSystem.WMSystem);
+                }
                 CurrentEntity = null;
+                CurrentSystem = null;
             }
         }
 
@@ -645,10 +647,27 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         protected virtual void Systems_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
+            if (e.NewItems != null)
+                foreach (SystemEntity system in e.NewItems)
+                    system.PropertyChanged += System_PropertyChanged;
+
             // The collection's own sender is passed through, whereas Devices_CollectionChanged
             // passes this.
             if (SystemsChanged != null)
                 SystemsChanged(sender, e);
+        }
+
+        /// <summary>
+        /// A system tells of a change to its devices as "DevicesUpdate": it gets its first device
+        /// selected if it has none, and the change is raised as our DevicesChanged
+        /// </summary>
+        void System_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "DevicesUpdate")
+            {
+                Map(((SystemEntity)sender).WMSystem);
+                Devices_CollectionChanged(sender, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+            }
         }
 
         void Devices_CollectionChanged(object sender, NotifyCollectionChangedEventArgs args)

@@ -53,7 +53,7 @@ namespace Miratia.WISCE.Tests.Program
             Assert.Equal("R256 Clock", app.CurrentDevice.ActiveMap.SelectedElement.Name);
         }
 
-        static T Field<T>(object owner, string name)
+        internal static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
         }

@@ -1,8 +1,8 @@
 /*
  * Detects attached devices by connecting the hardware inside an asynchronous command, then raises
- * a DevicesUpdate completion. Both Invoke overloads record the target system in CurrentSystem and
- * System before calling the base Invoke, which leads to Execute. Execute brackets the Connect call
- * with progress reports at 25 and 75.
+ * a DevicesUpdate completion. Both Invoke overloads record the target system in System (by default
+ * the application's current system) before calling the base Invoke, which leads to Execute. Execute
+ * brackets the Connect call with progress reports at 25 and 75.
  */
 using System;
 using Miratia.WISCE.Entities;
@@ -30,8 +30,6 @@ namespace Miratia.WISCE.UI.WISCE.Commands
         /// </summary>
         public override void Invoke()
         {
-            // The current system is passed back in, so the overload reassigns CurrentSystem to
-            // itself and only System actually changes.
             this.Invoke(this.CurrentSystem);
         }
 
@@ -40,7 +38,6 @@ namespace Miratia.WISCE.UI.WISCE.Commands
         /// </summary>
         public void Invoke(SystemEntity system)
         {
-            this.CurrentSystem = system;
             this.System = system;
             base.Invoke();
         }
@@ -51,7 +48,7 @@ namespace Miratia.WISCE.UI.WISCE.Commands
         protected override void Execute()
         {
             this.RaiseExecutionPosition("Detecting devices...", 25);
-            this.Hardware.Connect();
+            this.System.WMSystem.Connect();
             this.RaiseExecutionPosition("Detecting devices...", 75);
 
             // The predicate returns true for every system, so the DevicesUpdate completion is not

@@ -20,6 +20,8 @@ namespace Miratia.WISCE.UI.WISCE.Commands
         /// </summary>
         protected override void Execute()
         {
+            if (this.CurrentSystem == null)
+                return;
             if (new SystemForm(this.CurrentSystem).ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 this.Notify("SystemUpdated");

@@ -70,10 +70,14 @@ InitializeComponent();
             //get the list of valid baud rates for our system and set up the combo box accordingly
             baudRates = system.Type.BaudRates.ToArray();
             baudList.Items.Clear();
+            foreach (double baudRate in baudRates)
+                baudList.Items.Add(baudRate);
+            baudList.SelectedItem = system.Baud;
             
             //get the list of low level timeouts which are valid for the system and populate the list
             lowLevelTimeouts = system.Type.LowLevelTimeouts.ToArray();
             lowLevelTimeoutControl.Minimum = (decimal)GetMinimumOf(lowLevelTimeouts, 0, nameof(SystemTypeEntity.LowLevelTimeouts));
+            lowLevelTimeoutControl.Value = (decimal)system.LowLevelPortTimeout;
 
             //keep track of the original baud rate and low level timeout so that we can ask the user to confirm a change if the system is on-line
             originalBaudRate = system.Baud;
@@ -81,6 +85,8 @@ InitializeComponent();
 
             //keep track of the maximum form caption length depending on whether the system has an asociated device file
             maxCaptionLength = system.LastFileName == null ? 20u : uint.MaxValue;
+            formTitle = Text;
+            Text = formTitle + " - " + (system.Name.Length > maxCaptionLength ? system.Name.Substring(0, (int)maxCaptionLength) : system.Name);
         }
 
         /// <summary>
@@ -118,10 +124,26 @@ protected override void Dispose(bool disposing)
         [MethodImpl(MethodImplOptions.NoInlining)]
 private void OnTextChanged(object sender, EventArgs e)
         {
+            //a timeout beyond the longest the system offers can't be saved
+            submitButton.Enabled = lowLevelTimeoutControl.Value <= (decimal)lowLevelTimeouts.Cast<double>().Max();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
 private void OnSave(object sender, EventArgs e)
         {
+            //a baud rate typed in rather than picked from the list leaves the system's own
+            double baudRate = baudList.SelectedItem == null ? originalBaudRate : (double)baudList.SelectedItem;
+            double timeout = (double)lowLevelTimeoutControl.Value;
+
+            //ask the user to confirm a change to a system that is on-line; if they don't, the form stays open
+            if ((baudRate != originalBaudRate || timeout != originalTimeout) && system.WMSystem.IsConnected &&
+                MessageBox.Show(this, "The system is on-line. Change its settings?", formTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+            {
+                DialogResult = DialogResult.None;
+                return;
+            }
+
+            system.Baud = baudRate;
+            system.LowLevelPortTimeout = timeout;
         }
 #region Windows Form Designer generated code
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -387,7 +409,8 @@ private void DrawComponent()
         [MethodImpl(MethodImplOptions.NoInlining)]
 private double GetMinimumOf(Array array, double converter, string name)
         {
-            return 0;
+            //nothing offered: the value given stands
+            return array.Length == 0 ? converter : array.Cast<object>().Min(value => Convert.ToDouble(value));
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
 private void ExecuteMethodW()
