@@ -16,6 +16,7 @@ namespace Miratia.WISCE.Core
         private DSPCoreDef m_coreDef;
         private Firmware m_loadedFirmware;
         private DSPLocking m_locking;
+        private DSPWatchdog m_watchdog;
         private List<IMemoryRegion> m_memoryRegions = new List<IMemoryRegion>();
 
         public DSPCore(DataRegion parent, DSPCoreDef coreDef)
@@ -34,7 +35,7 @@ namespace Miratia.WISCE.Core
         public string Prefix { get { return m_coreDef.Prefix; } }
         public IDSPFirmware LoadedFirmware { get { return m_loadedFirmware; } }
         public IMemoryRegionCollection MemoryRegions { get { return new MemoryRegionCollection(m_memoryRegions.ToArray()); } }
-        public IWatchdog Watchdog { get { return null; } }
+        public IWatchdog Watchdog { get { return m_watchdog ?? (m_watchdog = DSPWatchdog.Create(this)); } }
         public IDSPLocking Locking { get { return m_locking ?? (m_locking = new DSPLocking(m_parentRegion, Prefix)); } }
 
         public IMemoryRegion GetMemoryRegion(DSPMemoryRegionType regionType)

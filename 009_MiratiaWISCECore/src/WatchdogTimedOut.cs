@@ -32,7 +32,9 @@ namespace Miratia.WISCE.Core
         /// <param Name="isWarning">True if this is a watchdog warning, False if this is an actual watchdog timeout</param>
         public WatchdogTimedOut(IWatchdog watchdog, IDSPCore core, bool isWarning)
         {
-
+            this.watchdog = watchdog;
+            this.dspCore = core;
+            this.isWarning = isWarning;
         }
 
         /// <summary>
@@ -81,22 +83,22 @@ namespace Miratia.WISCE.Core
 	/// All timeout and warning messages share this single topic, and subscribers tell the two apart
 	/// with IsWarning.
 	/// </summary>
-	public static string TopicName { get; }
+	public static string TopicName { get; } = "WatchdogTimedOut";
 
         // Properties
         /// <summary>
         /// Returns the watchdog that has timed out
         /// </summary>
-        public virtual IWatchdog Watchdog { get; }
+        public virtual IWatchdog Watchdog { get { return watchdog; } }
 
         /// <summary>
         /// Returns the device that connected to the watchhdog
         /// </summary>
-        public virtual IDSPCore DSPCore { get; }
+        public virtual IDSPCore DSPCore { get { return dspCore; } }
 
         /// <summary>
         /// Returns the status of the watch dog, True indicated the message is a watchdog warning, False indicated the message is an actual watchdog timeout.
         /// </summary>
-        public virtual bool IsWarning { get; }
+        public virtual bool IsWarning { get { return isWarning; } }
     }
 }

@@ -134,6 +134,19 @@ namespace Miratia.WISCE.UI
         }
 
         /// <summary>
+        /// The first DSP core of the application's current device, null when it has none.
+        /// </summary>
+        protected static DSPCore CurrentCore
+        {
+            get
+            {
+                DeviceEntity device = AppEntity.Default != null ? AppEntity.Default.CurrentDevice : null;
+                Miratia.WISCE.Common.ICore.IDSPCoreCollection cores = device == null ? null : device.DataRegion.DSPCores;
+                return cores != null && cores.Count > 0 ? cores[0] as DSPCore : null;
+            }
+        }
+
+        /// <summary>
         /// Tells the listeners of the current system that the named part of it changed.
         /// </summary>
         protected void Notify(string change)

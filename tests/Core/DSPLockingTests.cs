@@ -87,6 +87,8 @@ namespace Miratia.WISCE.Tests.Core
             DataRegionDef definition;
             SimulatedDevice chip = Chip(out definition);
             ulong value = 0;
+            string state = null;
+            bool unlock = false;
             using (DSPLocking locking = new DSPLocking(new DataRegion(null, chip, definition), "DSP1"))
             using (Form form = new Form())
             {
@@ -97,12 +99,17 @@ namespace Miratia.WISCE.Tests.Core
                     ComboBox system = (ComboBox)panel.Controls.Find("systemComboBox", true)[0];
                     system.SelectedItem = DSPLocking.THIS_SYSTEM;
                     ((Button)panel.Controls.Find("lockButton", true)[0]).PerformClick();
+                    // the panel reads the state back: locked, so only Unlock is offered
+                    state = panel.Controls.Find("stateLabel", true)[0].Text;
+                    unlock = panel.Controls.Find("unlockButton", true)[0].Enabled;
                     form.Close();
                 };
                 Application.Run(form);
             }
             chip.ReadRegister(768, ref value);
             Assert.Equal(3UL, value);
+            Assert.Equal("State: Locked", state);
+            Assert.True(unlock);
         }
     }
 }

@@ -36,7 +36,7 @@ ram pm ProgramRam 1000
 define dsp register RegisterAddressOffset = 0x00020000
 ";
 
-        const string DspDevice = @"<?xml version=""1.0"" encoding=""utf-8""?>
+        internal const string DspDevice = @"<?xml version=""1.0"" encoding=""utf-8""?>
 <WMDevice version=""3.1"">
   <DeviceInfo>
     <Name>DSPTEST</Name>
@@ -46,6 +46,7 @@ define dsp register RegisterAddressOffset = 0x00020000
       <DeviceAddress>0x34</DeviceAddress>
     </ControlInterfaces>
   </DeviceInfo>
+  <DSPCores><DSPCore Name=""DSP1"" Prefix=""DSP1"" CoreType=""PGTTDCT_ALU"" /></DSPCores>
   <Registers name=""Main"" maxIndex=""65535"">
     <Register Address=""256"" Name=""DSP1 Control"">
       <Access Read=""true"" Write=""true"" />

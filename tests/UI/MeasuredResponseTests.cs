@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Miratia.WISCE.Filters;
 using Miratia.WISCE.Stubs.Audio;
 using Miratia.WISCE.UI;
 using Miratia.WISCE.UI.Views.MeasuredResponse;
@@ -49,8 +50,6 @@ namespace Miratia.WISCE.Tests.UI
                     seen.Add(acted.GetType().Name);
                     Field<Button>(acted, "buttonNext").PerformClick();
                 }
-                else if (acted is SpeakerCalibration)
-                    Field<Button>(acted, "reButton").PerformClick();
                 else if (acted is MeasurementSetup)
                 {
                     setupResult = Field<Label>(acted, "Left").Text;
@@ -68,10 +67,14 @@ namespace Miratia.WISCE.Tests.UI
                 try { command.Invoke(); }
                 finally { Application.Idle -= drive; }
             }
-            // the setup page shows the speaker calibration's measurement; the start page measures again and ends the wizard
+            // the speaker calibration measures once shown and the setup page shows it; the start page measures
+            // again and ends the wizard, which keeps the measured response among the shared filters
             Assert.Equal(new[] { "RecordingCalibration", "SpeakerCalibration", "MeasurementSetup", "MeasurementStart" }, seen);
             Assert.StartsWith("Left: PASS", setupResult);
             Assert.Equal(DialogResult.Yes, result);
+            Filter kept = Miratia.WISCE.Filters.FilterSet.Default.Filters.Last();
+            Assert.IsType<SimulatedSpeaker>(kept);
+            Assert.NotEmpty(kept.Response);
         }
 
         [Fact]

@@ -1,7 +1,7 @@
 /*
  * Soft-resets a DSP core as an asynchronous UI command. The core comes from the constructor or,
- * failing that, from the command's Owner. Execute shows a wait cursor for the length of the reset
- * call.
+ * failing that, from the command's Owner, else it is the current device's first DSP core. Execute
+ * shows a wait cursor for the length of the reset call.
  */
 using System;
 using Miratia.WISCE.UI.Views.Commands;
@@ -21,7 +21,8 @@ namespace Miratia.WISCE.UI.Views.Commands
         #region Constructors
 
         /// <summary>
-        /// With this constructor no core is stored, so Execute must find an IDSPCore2 in Owner.
+        /// With this constructor no core is stored, so Execute finds an IDSPCore2 in Owner or takes
+        /// the current device's core.
         /// </summary>
         public DSPSoftResetCommand()
         {
@@ -43,11 +44,16 @@ namespace Miratia.WISCE.UI.Views.Commands
         #endregion
         #region Protected Methods
 
+        public override void Refresh()
+        {
+            CanExecute = (_core ?? Owner as Miratia.WISCE.Common.ICore.IDSPCore2 ?? CurrentCore) != null;
+        }
+
 		protected override void Execute()
         {
             // An injected core takes precedence; Owner is only cast when none was passed, and a
-            // failed cast gives null rather than throwing.
-            var core = _core ?? Owner as Miratia.WISCE.Common.ICore.IDSPCore2;
+            // failed cast (the main window) falls back to the current device's core.
+            var core = _core ?? Owner as Miratia.WISCE.Common.ICore.IDSPCore2 ?? CurrentCore;
 
 
             // With no core from either source the command fails here instead of attempting a

@@ -1,6 +1,7 @@
 /*
  * Runs the calibration step of the speaker measurement and charts its progress. StartCalibration
- * configures the speaker from the shared MeasurementState and invokes its BeginMethod. Each
+ * configures the speaker from the shared MeasurementState and invokes its BeginMethod, once the
+ * page shows and again on Re-run. Each
  * refresh copies raw data, outlier points and the Limiter setting from that state into the page's
  * controls, first moving onto the UI thread when needed. On completion, a failed measurement
  * forces Stage 7 and a redraw. Finish is then clicked in code with a Yes result, and disposal

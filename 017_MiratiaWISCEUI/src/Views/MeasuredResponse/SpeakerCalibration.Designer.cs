@@ -30,6 +30,7 @@ namespace Miratia.WISCE.UI.Views.MeasuredResponse
             reButton = new Button { Bounds = new Rectangle(140, 290, 90, 23), Text = "Re-run" };
             reButton.Click += reButton_Click;
             Controls.AddRange(new Control[] { rawChart, Left, Right, limiterCheckBox, reButton });
+            Load += (s, e) => StartCalibration();
             WizardNext += (s, e) => NextPage();
             WizardFinish += PageCompleteRequest;
             measurementResults.Updated += SpeakerCalibration_UpdatePanels;

@@ -1,6 +1,7 @@
 /*
  * The display half of the locking panel: filling the system list, showing the lock state of the
- * controller's regions and the first bank's violation details, and clearing them.
+ * controller's regions and the violation details of the memory type chosen as the mode, and
+ * clearing them.
  */
 using System.Linq;
 using Miratia.WISCE.Common.ICore;
@@ -33,7 +34,7 @@ namespace Miratia.WISCE.UI.Views.Panels
                 lockButton.Enabled = hasLocking && !locked && systemComboBox.SelectedIndex >= 0;
                 unlockButton.Enabled = hasLocking && locked;
                 clearButton.Enabled = clearViolationsButton.Enabled = hasLocking;
-                string bank = hasLocking ? Locking.GetBankRegions().FirstOrDefault() : null;
+                string bank = hasLocking ? modeComboBox.SelectedItem as string : null;
                 if (bank == null)
                     return;
                 textBox1.Text = FieldText(Locking.GetViolationAddressFieldName(bank));

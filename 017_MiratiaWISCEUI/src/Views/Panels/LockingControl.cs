@@ -125,11 +125,17 @@ namespace Miratia.WISCE.UI.Views.Panels
         #region Private functions
 
         /// <summary>
-        /// The passed controller is not read here; the refresh is delegated to UpdateControls with
-        /// false.
+        /// Lists the controller's memory types as the modes, the first one chosen, and refreshes
+        /// the controls through UpdateControls with false.
         /// </summary>
         private void Populate(DSPLocking iLocking)
         {
+            _updating = true;
+            modeComboBox.Items.Clear();
+            modeComboBox.Items.AddRange(iLocking.GetMemoryTypes());
+            if (modeComboBox.Items.Count > 0)
+                modeComboBox.SelectedIndex = 0;
+            _updating = false;
             UpdateControls(false);
         }
 
@@ -245,7 +251,8 @@ namespace Miratia.WISCE.UI.Views.Panels
 
         /// <summary>
         /// Shared by the Lock and Unlock buttons, where true means lock. Every exception is caught
-        /// and shown, and the name falls back to "&lt;Unknown&gt;" when no controller is set.
+        /// and shown, and the name falls back to "&lt;Unknown&gt;" when no controller is set. The
+        /// state is read back from the device afterwards.
         /// </summary>
         private void SetBarrier(object sender, EventArgs e, bool iLock)
         {
@@ -253,6 +260,7 @@ namespace Miratia.WISCE.UI.Views.Panels
             {
                 // Set the barrier value
                 Locking.SetBarrierValue(iLock);
+                UpdateControls(true);
             }
             catch (Exception exception)
             {

@@ -91,12 +91,15 @@ namespace Miratia.WISCE.UI.Views.Panels
 
         /// <summary>
         /// Reads the stored field rather than the argument; the two are the same object when called
-        /// from the setter. The text becomes either "Last State: Searching" or "Last State: Idle".
+        /// from the setter. The text becomes either "Last State: Searching" or "Last State: Idle";
+        /// the time-out and warning values show beside it.
         /// </summary>
         private void UpdateDisplay(Watchdog iWatchdog)
         {
             // Set the display
             SetStatus("Last State: " + (_watchdog.Searching ? "Searching" : "Idle"));
+            textBox1.Text = _watchdog.Timeout;
+            textBox2.Text = _watchdog.Warning;
         }
 
         private void SetStatus(string iMessage)
@@ -183,6 +186,7 @@ namespace Miratia.WISCE.UI.Views.Panels
             this.label1.AutoSize = true;
             this.label1.Location = new System.Drawing.Point(6, 22);
             this.label1.Name = "label1";
+            this.label1.Text = "Timeout:";
             // textBox1
             this.textBox1.Location = new System.Drawing.Point(80, 19);
             this.textBox1.Name = "textBox1";
@@ -192,6 +196,7 @@ namespace Miratia.WISCE.UI.Views.Panels
             this.label2.AutoSize = true;
             this.label2.Location = new System.Drawing.Point(6, 48);
             this.label2.Name = "label2";
+            this.label2.Text = "Warning:";
             // textBox2
             this.textBox2.Location = new System.Drawing.Point(80, 45);
             this.textBox2.Name = "textBox2";
