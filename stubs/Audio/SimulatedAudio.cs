@@ -29,6 +29,7 @@ namespace Miratia.WISCE.Stubs.Audio
         public void UpdateSpeakerVolume(int newVolume) { volume = Math.Max(0, Math.Min(100, newVolume)); }
         public void PlayTone(double frequency) { Frequency = frequency; }
         public void CancelOut() { Frequency = 0; }
+        public void ClearAttenuationAbl(int position, bool left) { volume = 100; }
     }
 
     public class SimulatedMicrophone : IMicrophoneEndpoint

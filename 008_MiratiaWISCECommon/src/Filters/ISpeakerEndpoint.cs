@@ -32,5 +32,9 @@ namespace Miratia.WISCE.Common.Filters
         /// Stops the running output
         /// </summary>
         void CancelOut();
+        /// <summary>
+        /// Clears the attenuation the speaker's level control set at the position (0: left)
+        /// </summary>
+        void ClearAttenuationAbl(int position, bool left);
     }
 }

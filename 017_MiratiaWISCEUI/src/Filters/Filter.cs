@@ -38,6 +38,7 @@ namespace Miratia.WISCE.Filters
         public FilterConfiguration Configuration { get; set; }
         public FilterState ProcessingState { get; set; }
         public int FilterOrder { get; set; }
+        public bool Visible { get; set; }
         public double Fs { get; set; } = 48000;
         public List<WMMeasurement> Response { get; } = new List<WMMeasurement>();
         public double[] Coefficients { get; protected set; } = new double[0];

@@ -10,6 +10,13 @@ namespace Miratia.WISCE.UI.Views.MeasuredResponse
         private ChartLine leftRawLine, rightRawLine, leftResonanceLine, rightResonanceLine, leftDistortionLine, rightDistortionLine;
         private ChartPoints leftRawOutliers, rightRawOutliers, leftResonanceOutliers, rightResonanceOutliers, leftDistortionOutliers, rightDistortionOutliers;
         private ResultPanel Left, Right;
+        private ComboBox m_comboTypes;
+        private MeasurementState m_measurementState;
+
+        private Miratia.WISCE.UI.Common.Meas.WaveFileExt WaveFile
+        {
+            get { return m_measurementState.CalibrationWaveFile; }
+        }
 
         private void displayResult(ResultPanel panel, MeasurementState state, bool right = false)
         {
@@ -35,7 +42,12 @@ namespace Miratia.WISCE.UI.Views.MeasuredResponse
             rightDistortionOutliers = distortionChart.AddPoints(Color.LimeGreen);
             Left = new ResultPanel { Bounds = new Rectangle(8, 292, 240, 20) };
             Right = new ResultPanel { Bounds = new Rectangle(252, 292, 240, 20) };
-            Controls.AddRange(new Control[] { rawChart, resonanceChart, distortionChart, Left, Right });
+            m_measurementState = measurementResults;
+            // the signal types are those of a loaded calibration wave file
+            m_comboTypes = new ComboBox { Bounds = new Rectangle(8, 330, 240, 21), Visible = WaveFile != null };
+            m_comboTypes.SelectedIndexChanged += OnCalibrationSignalModified;
+            m_comboTypes.SelectionChangeCommitted += OnCalibrationSignalChanged;
+            Controls.AddRange(new Control[] { rawChart, resonanceChart, distortionChart, Left, Right, m_comboTypes });
             WizardNext += (s, e) => NextPage();
             WizardFinish += PageCompleteRequest;
             measurementResults.Updated += UpdateData;

@@ -7,32 +7,12 @@ using System.Windows.Forms;
 namespace Miratia.WISCE.UI.Views.MeasuredResponse
 {
 	/// <summary>
-	/// Measurement Wizard Variables step
+	/// Measurement Wizard Variables step: the signal-type handlers (the constructor and Dispose
+	/// are in MeasurementSetup.2.cs)
 	/// </summary>
 	public partial class MeasurementSetup : Wizard.UI.InternalWizardPage
 	{
-		/// <summary>
-		/// Constructor.
-		/// </summary>
-		/// <param name="state">For settings.</param>
-		public MeasurementSetup(MeasurementState state)
-		{
-			InitializeComponent();
-
-            m_comboTypes.VisibleItemCount = 12;
-
-			lzMeasurementSetup.Text = Miratia.WISCE.UI.GetResource("ID_WIZRDLEFT_Page_Setup");
-		}
-
         #region Implementation
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing)
-                RemoveHandler();
-
-            base.Dispose(disposing);
-        }
 
 		private MeasurementState MeasurementState
 		{
@@ -46,7 +26,7 @@ namespace Miratia.WISCE.UI.Views.MeasuredResponse
 
 		private void OnCalibrationSignalChanged(object sender, EventArgs e)
 		{
-			m_comboTypes.Text = Miratia.WISCE.UI.GetResource("ID_MEASWIZ_SIGNAL_TYPE") + ": " + m_comboTypes.SelectedItem as string ?? string.Empty;
+			m_comboTypes.Text = "Signal type" + ": " + m_comboTypes.SelectedItem as string ?? string.Empty;
 		}
 
 		private void OnCalibrationSignalModified(object sender, EventArgs e)

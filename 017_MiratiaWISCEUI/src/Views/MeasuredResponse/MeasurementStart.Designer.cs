@@ -6,9 +6,11 @@ namespace Miratia.WISCE.UI.Views.MeasuredResponse
     partial class MeasurementStart
     {
         private Label statusLabel;
+        private MeasurementState m_measurementState;
 
         private void InitializeComponent()
         {
+            m_measurementState = measurementResults;
             statusLabel = new Label { Bounds = new Rectangle(8, 8, 484, 40), Text = "Measuring..." };
             Controls.Add(statusLabel);
             finishButton.Enabled = false;

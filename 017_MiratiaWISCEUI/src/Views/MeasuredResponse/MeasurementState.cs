@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Miratia.WISCE.Common.Filters;
 using Miratia.WISCE.Filters;
 
@@ -25,6 +26,9 @@ namespace Miratia.WISCE.UI.Views.MeasuredResponse
         public Action BeginSetup { get; set; }
         public Action BeginMethod { get; set; }
         public SignalPath Signal { get; } = new SignalPath();
+        /// <summary>The wave file of the test signals, when one is loaded, and the wizard's settings.</summary>
+        public Miratia.WISCE.UI.Common.Meas.WaveFileExt CalibrationWaveFile { get; set; }
+        public MeasurementWizardSettings MeasurementWizard { get; } = new MeasurementWizardSettings();
 
         /// <summary>Raised by the measurement as new data arrives, a stage starts, or it ends.</summary>
         public event EventHandler Updated;
@@ -143,6 +147,18 @@ namespace Miratia.WISCE.UI.Views.MeasuredResponse
         public class SignalPath
         {
             public Filter Filter { get; set; } = new Filter();
+        }
+
+        /// <summary>The speaker calibration's DAC settings: its attenuation bits and step.</summary>
+        public class MeasurementWizardSettings
+        {
+            public CalibrationControl SpeakerCalibrationControl { get; } = new CalibrationControl();
+
+            public class CalibrationControl
+            {
+                public StrongBox<uint> AttenuationBits { get; } = new StrongBox<uint>(SpeakerCalibration.DEFAULT_ATTENUATION_BITS);
+                public StrongBox<uint> AttenuationIncrement { get; } = new StrongBox<uint>(SpeakerCalibration.DEFAULT_ATTENUATION_INCREMENT);
+            }
         }
 
         public class RawData

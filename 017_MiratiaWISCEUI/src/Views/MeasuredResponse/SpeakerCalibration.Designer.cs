@@ -11,6 +11,8 @@ namespace Miratia.WISCE.UI.Views.MeasuredResponse
         private ResultPanel Left, Right;
         private CheckBox limiterCheckBox;
         private Button reButton;
+        private Miratia.WISCE.UI.Common.Meas.RICOCHET_rowPanel controlDAC;
+        private MeasurementState m_measurementState;
 
         private void displayResult(ResultPanel panel, MeasurementState state, bool right = false)
         {
@@ -29,7 +31,13 @@ namespace Miratia.WISCE.UI.Views.MeasuredResponse
             limiterCheckBox = new CheckBox { Bounds = new Rectangle(8, 290, 120, 20), Text = "Limiter", Enabled = false };
             reButton = new Button { Bounds = new Rectangle(140, 290, 90, 23), Text = "Re-run" };
             reButton.Click += reButton_Click;
-            Controls.AddRange(new Control[] { rawChart, Left, Right, limiterCheckBox, reButton });
+            m_measurementState = measurementResults;
+            // the DAC settings come from the wizard's settings, and go back there when changed
+            controlDAC = new Miratia.WISCE.UI.Common.Meas.RICOCHET_rowPanel { Bounds = new Rectangle(240, 288, 250, 28) };
+            controlDAC.NBitsValue = (int)measurementResults.MeasurementWizard.SpeakerCalibrationControl.AttenuationBits.Value;
+            controlDAC.IncrementValue = (int)measurementResults.MeasurementWizard.SpeakerCalibrationControl.AttenuationIncrement.Value;
+            controlDAC.ValueChanged += OnSaveControlDACValue;
+            Controls.AddRange(new Control[] { rawChart, Left, Right, limiterCheckBox, reButton, controlDAC });
             Load += (s, e) => StartCalibration();
             WizardNext += (s, e) => NextPage();
             WizardFinish += PageCompleteRequest;
