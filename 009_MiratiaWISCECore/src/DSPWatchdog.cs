@@ -75,10 +75,10 @@ namespace Miratia.WISCE.Core
             if (field == null)
                 return WM_RESULT.WMR_UNSUPPORTED;
             DataElementValue labelled = field.Definition.ValueMap == null ? null : field.Definition.ValueMap.ToValues().FirstOrDefault(v => v.Label == value);
-            ulong number;
+            ulong number = 0;
             if (labelled == null && !ulong.TryParse(value, out number))
                 return WM_RESULT.WMR_INVALID_PARAMETER;
-            return Write(suffix, labelled != null ? labelled.Value : ulong.Parse(value));
+            return Write(suffix, labelled != null ? labelled.Value : number);
         }
 
         public WM_RESULT Enable() { return Write("ENA", 1); }

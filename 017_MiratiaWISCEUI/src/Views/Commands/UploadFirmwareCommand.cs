@@ -85,7 +85,7 @@ namespace Miratia.WISCE.UI.Views.Commands
 
         public override void Refresh()
         {
-            CanExecute = (DSPCore ?? CurrentCore) != null;
+            CanExecute = CurrentCore != null;
         }
 
         /// <summary>
@@ -119,6 +119,7 @@ namespace Miratia.WISCE.UI.Views.Commands
             }
             finally
             {
+                // lets go of the progress topic
                 Dispose(true);
                 IsUploading = false;
             }

@@ -1,6 +1,6 @@
 /*
- * Shows whether a Watchdog controller was searching at the moment it was assigned, and lets the
- * user restart its search. Assigning the controller through the private Watchdog property writes a
+ * Shows whether a Watchdog controller was searching at the moment it was assigned, with its
+ * time-out and warning values, and lets the user restart its search. Assigning the controller through the private Watchdog property writes a
  * "Last State" line into the read-only state box. The Restart button calls Search on the stored
  * controller without refreshing that text. Disposing clears the controller reference and
  * unsubscribes from the message broker.
