@@ -1,6 +1,6 @@
 /*
  * Defines a modal crash report form with send and cancel buttons, a screenshot check box, and a
- * labelled comment box. Callers obtain it as an IReportForm, show it through the interface's
+ * labelled comment box; made for an exception, it names the error. Callers obtain it as an IReportForm, show it through the interface's
  * ShowDialog, and afterwards read Status, Comment and TakeScreenshot.
  */
 using System;
@@ -31,6 +31,19 @@ namespace Miratia.WISCE.UI.WISCE
             InitializeComponent();
         }
 
+        /// <summary>
+        /// The form for the error that happened; it shows the error's type and message.
+        /// </summary>
+        public CrashReport(Exception exception)
+            : this()
+        {
+            if (exception != null)
+            {
+                mscrashtype = exception.GetType().Name;
+                mscrashmessage = exception.Message;
+            }
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         void sendButton_Click(object sender, EventArgs e)
         {
@@ -41,6 +54,8 @@ namespace Miratia.WISCE.UI.WISCE
         void CrashReport_Load(object sender, EventArgs e)
         {
             mslastReportStatus = ReportStatus.Cancelled;
+            if (mscrashmessage != null)
+                messageLabel.Text = "An error occurred in WISCE: " + mscrashtype + ": " + mscrashmessage;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

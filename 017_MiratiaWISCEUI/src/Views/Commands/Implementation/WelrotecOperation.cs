@@ -3,7 +3,8 @@
  * RemoveWISCELicense flag, and it carries the outcome back in Successful and ErrorMessage.
  * WelrotecOperationCommand is an asynchronous UI command that also implements ISubscriber. It holds
  * one such operation together with completion, progress and step-count fields, a MessageHandler
- * and a fixed preparation message. It can be constructed with or without an operation.
+ * and a fixed preparation message; Execute activates or deactivates the operation's identifiers
+ * through the licence manager. It can be constructed with or without an operation.
  */
 using Miratia.WISCE.Entities.Contracts;
 using Miratia.WISCE.Entities;
@@ -26,36 +27,36 @@ namespace Miratia.WISCE.UI.Views.Commands.Implementation
         private WelrotecOperationType _operation;
         public WelrotecOperationType Operation
         {
-            get{return default(WelrotecOperationType);}
-            set{}
+            get { return _operation; }
+            set { _operation = value; }
         }
 
         private string[] _identifiers;
         public string[] Identifiers
         {
-            get { return null; }
-            set { }
+            get { return _identifiers; }
+            set { _identifiers = value; }
         }
 
         private bool _removeWISCELicense;
         public bool RemoveWISCELicense
         {
-            get { return true; }
-            set { }
+            get { return _removeWISCELicense; }
+            set { _removeWISCELicense = value; }
         }
 
         private bool _successful;
         public bool Successful
         {
-            get { return true; }
-            set { }
+            get { return _successful; }
+            set { _successful = value; }
         }
 
         private string _errorMessage;
         public string ErrorMessage
         {
-            get { return null; }
-            set { }
+            get { return _errorMessage; }
+            set { _errorMessage = value; }
         }
     }
 
@@ -68,35 +69,39 @@ namespace Miratia.WISCE.UI.Views.Commands.Implementation
 
 		private WelrotecOperation GetOperation()
 		{
-			return default(WelrotecOperation);
+			return _operation;
 		}
 		private void SetOperation(WelrotecOperation value)
 		{
+			_operation = value;
 		}
 
 		private bool GetCompleted()
 		{
-			return true;
+			return _completed;
 		}
 		private void SetCompleted(bool value)
 		{
+			_completed = value;
 		}
 
 		private int _currentStep;
 
 		private int GetProgress()
 		{
-			return default(int);
+			return _progress;
 		}
 		private void SetProgress(int value)
 		{
+			_progress = value;
+			RaiseExecutionPosition(value);
 		}
 
 		private int _totalSteps;
 
 		public object Owner
 		{
-			get { return null; }
+			get { return this; }
 		}
 
 		private WelrotecOperation _operation;
@@ -110,8 +115,8 @@ namespace Miratia.WISCE.UI.Views.Commands.Implementation
 		private MessageHandler _onMessage;
 		public MessageHandler OnMessage
 		{
-			get{return default(MessageHandler);}
-			set{}
+			get { return _onMessage; }
+			set { _onMessage = value; }
 		}
 		#endregion
 
@@ -128,6 +133,7 @@ namespace Miratia.WISCE.UI.Views.Commands.Implementation
 
 		public WelrotecOperationCommand(WelrotecOperation operation)
 		{
+			SetOperation(operation);
 		}
 		#endregion
 
@@ -149,13 +155,38 @@ namespace Miratia.WISCE.UI.Views.Commands.Implementation
 		{
 		}
 
+		/// <summary>
+		/// Runs the operation through the licence manager; its outcome is left in the operation.
+		/// </summary>
 		protected override void Execute()
 		{
+			SetCompleted(false);
+			_currentStep = 0;
+			_totalSteps = 2;
+			RaiseExecutionPosition(PREPARING_MESSAGE, 0);
+			try
+			{
+				_currentStep++;
+				PerformOperation();
+				_currentStep++;
+				SetProgress(100 * _currentStep / _totalSteps);
+			}
+			finally
+			{
+				SetCompleted(true);
+			}
 		}
 
 		private bool PerformOperation()
 		{
-			return true;
+			WelrotecOperation operation = GetOperation();
+			string errorMessage = string.Empty;
+			bool successful = operation.Operation == WelrotecOperationType.Activate
+				? Miratia.WISCE.Licence.LicenseManager.ActivateFeatures(operation.Identifiers, ref errorMessage)
+				: Miratia.WISCE.Licence.LicenseManager.DeactivateFeatures(operation.Identifiers, operation.RemoveWISCELicense, ref errorMessage);
+			operation.Successful = successful;
+			operation.ErrorMessage = errorMessage;
+			return successful;
 		}
 
 		/// <summary>
