@@ -198,6 +198,9 @@ namespace Miratia.WISCE.Entities
                     if (ce is SystemEntity)
                     {
                         CurrentSystem = ce as SystemEntity;
+                        // A picked device becomes its system's selected device.
+                        if (currentEntity is DeviceEntity)
+                            CurrentSystem.SelectedDevice = (DeviceEntity)currentEntity;
                     }
 
                     ce = ce.Parent;

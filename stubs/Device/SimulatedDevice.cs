@@ -96,19 +96,27 @@ namespace Miratia.WISCE.Stubs.Device
 
         public void DetectDevices()
         {
+            List<ITransportDevice> known = m_devices;
             m_devices = new List<ITransportDevice>();
             string folder = m_deviceFolder();
             if (!Directory.Exists(folder))
                 return;
             foreach (string file in Directory.GetFiles(folder, "*.xml").OrderBy(f => f))
             {
+                // a chip already on the bus stays as it is: its registers and its address
+                SimulatedDevice chip = known.OfType<SimulatedDevice>().FirstOrDefault(d => d.File == file);
+                if (chip != null)
+                {
+                    m_devices.Add(chip);
+                    continue;
+                }
                 WMDevice definition;
                 try { definition = WMDevice.CreateDevice(file); }
                 catch (InvalidOperationException) { continue; }
                 ControlInterface ci = definition.DeviceInfo == null ? null : definition.DeviceInfo.ControlInterfaces;
                 if (ci == null || ci.DeviceAddress == null || ci.DeviceAddress.Count == 0 || CheckDeviceAt(ci.Interface, (int)StringUtils.ParseValue(ci.DeviceAddress[0])) != null)
                     continue;
-                m_devices.Add(new SimulatedDevice(this, definition, ci.Interface, (int)StringUtils.ParseValue(ci.DeviceAddress[0])));
+                m_devices.Add(new SimulatedDevice(this, definition, ci.Interface, (int)StringUtils.ParseValue(ci.DeviceAddress[0])) { File = file });
             }
         }
 
@@ -163,6 +171,8 @@ namespace Miratia.WISCE.Stubs.Device
         public uint SubID { get; set; }
         public uint Vendor { get; set; }
         public CommunicationParameters Parameters { get; private set; }
+        /// <summary>The device file the chip was made from</summary>
+        internal string File { get; set; }
         /// <summary>The serial flash behind the chip's EEPROM transport: raw streams go to it.</summary>
         public SimulatedSerialFlash Flash { get; } = new SimulatedSerialFlash();
 
