@@ -241,10 +241,17 @@ namespace Miratia.WISCE.UI.WISCE
         }
 
         /// <summary>
-        /// Shows a tool form or pane as a tab of the pane area; closing the form removes its tab.
+        /// Shows a tool form or pane as a tab of the pane area, a form shown before in its own tab
+        /// again; closing the form removes its tab.
         /// </summary>
         public override void ShowDockedForm<T>(T form)
         {
+            if (form.Parent is TabPage)
+            {
+                ShowPage((TabPage)form.Parent);
+                form.Visible = true;
+                return;
+            }
             form.TopLevel = false;
             form.FormBorderStyle = FormBorderStyle.None;
             form.Dock = DockStyle.Fill;

@@ -222,7 +222,7 @@ namespace Miratia.WISCE.Core
         public virtual string Name { get { return m_name; } }
         public virtual int ID { get { return m_id; } }
         public virtual int ReportedID { get { return m_id; } }
-        public virtual int BitWidth { get { return 32; } }
+        public virtual int BitWidth { get { return m_definition == null ? 32 : (int)m_definition.BitWidth; } }
         public virtual WM_COMMS_PROTOCOL CommunicationsProtocol { get; set; }
         public bool Standalone { get { return m_system == null && m_parentRegion == null; } }
         public WMSystem RegionSystem { get { return RootRegion.m_system; } }

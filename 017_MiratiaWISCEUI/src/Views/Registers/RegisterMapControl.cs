@@ -17,6 +17,7 @@ using Miratia.WISCE.Common;
 using Miratia.WISCE.Common.ICore;
 using Miratia.WISCE.Entities;
 using Miratia.WISCE.MVVM.Bindings;
+using Miratia.WISCE.UI.WISCE.Commands;
 
 namespace Miratia.WISCE.UI.Views.Registers
 {
@@ -189,13 +190,15 @@ namespace Miratia.WISCE.UI.Views.Registers
                         if (e.PropertyName == "DataRegion" && m_RegisterMap == value && IsHandleCreated)
                             BeginInvoke((MethodInvoker)m_Grid.Invalidate);
                     };
-                // A find or goto on the map selects a row: keep it and scroll it into view
+                // A find or goto on the map selects a row: keep it, bring the map forward where it
+                // is open and scroll the row into view
                 if (value != null)
                     value.PropertyChanged += (sender, e) =>
                     {
                         if (e.PropertyName != "SelectedIndex" || m_RegisterMap != value || value.SelectedIndex == null)
                             return;
                         SelectedIndex = value.SelectedIndex;
+                        UICommands.Default.Get<ShowIfOpenCommand>().Invoke(value);
                         m_Grid.AutoScrollPosition = new Point(0, m_Grid.GetCellRectangle(new Position(value.SelectedIndex.RegisterIndex + 1, 0)).Y - m_Grid.AutoScrollPosition.Y);
                     };
             }

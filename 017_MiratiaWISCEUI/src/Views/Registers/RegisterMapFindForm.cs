@@ -1,7 +1,8 @@
 /*
  * A find dialog that collects search text and a search direction, then hands the search to one
- * listener and hides itself. The owner subscribes to SearchTextChanged, shows the form, and reads
- * SearchText and SearchOrientation inside its handler. Find copies the text box and radio state
+ * listener and hides itself; a text the search did not select keeps it up with an error. The
+ * owner subscribes to SearchTextChanged, shows the form, and reads SearchText and
+ * SearchOrientation inside its handler. Find copies the text box and radio state
  * into those properties before it raises the event. Find and Escape both hide the form instead of
  * closing it, so the same instance and its entered text can be shown again.
  */
@@ -38,6 +39,7 @@ namespace Miratia.WISCE.UI.Views.Registers
         private GroupBox grpDirection;
         private RadioButton rbSearchUp;
         private RadioButton rbSearchDown;
+        private ErrorProvider errorProvider;
 
         /// <summary>
         /// Initialises a new instance of <see cref="RegisterMapFindForm"/>.
@@ -96,6 +98,10 @@ namespace Miratia.WISCE.UI.Views.Registers
             if (_searchText != null && _searchText.Length > 0)
                 OnSearchTextChanged(new EventArgs());
 
+            // A text the search did not find keeps the form up with its error text.
+            if (!ValidateFormData(string.Format("No register or bit field named \"{0}\" found", _searchText)))
+                return;
+
             // Hide the form so we can use it again. 
             this.Hide();
         }
@@ -116,13 +122,22 @@ namespace Miratia.WISCE.UI.Views.Registers
 
         #region Validation methods
 
+        /// <summary>
+        /// Empty text passes; any other text must be held by the name of the element the search
+        /// selected in the current device's map, otherwise failedMessage becomes the error text.
+        /// </summary>
         private bool ValidateFormData(string failedMessage)
         {
-            return true;
+            DeviceEntity device = _viewModel == null ? null : _viewModel.CurrentDevice;
+            Miratia.WISCE.Common.ICore.IDataElement selected = device == null || device.ActiveMap == null ? null : device.ActiveMap.SelectedElement;
+            bool valid = string.IsNullOrEmpty(_searchText) || (selected != null && selected.Name.IndexOf(_searchText, StringComparison.OrdinalIgnoreCase) >= 0);
+            SetErrorText(valid ? string.Empty : failedMessage);
+            return valid;
         }
 
         private void SetErrorText(string failedMessage)
         {
+            errorProvider.SetError(tbSearchText, failedMessage);
         }
 
         #endregion
@@ -164,8 +179,13 @@ namespace Miratia.WISCE.UI.Views.Registers
         }
 
 
+        /// <summary>
+        /// Error texts show beside the search text.
+        /// </summary>
         private void InitView()
         {
+            components = new System.ComponentModel.Container();
+            errorProvider = new ErrorProvider(components) { ContainerControl = this };
         }
     }
 }

@@ -4,6 +4,8 @@ namespace Miratia.WISCE.UI.Views.Registers
     {
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
+            this.errorProvider = new System.Windows.Forms.ErrorProvider(this.components);
             this.lblAddress = new System.Windows.Forms.Label();
             this.tbAddress = new System.Windows.Forms.TextBox();
             this.btnGoto = new System.Windows.Forms.Button();
@@ -32,6 +34,10 @@ namespace Miratia.WISCE.UI.Views.Registers
             this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.btnCancel.Location = new System.Drawing.Point(165, 44);
             this.btnCancel.Text = "Cancel";
+            // 
+            // errorProvider
+            // 
+            this.errorProvider.ContainerControl = this;
             // 
             // RegisterMapGotoForm
             // 

@@ -3,6 +3,7 @@
  * AppEntity passed to its constructor.
  */
 using System.Windows.Forms;
+using Miratia.WISCE.Common;
 using Miratia.WISCE.Entities;
 
 #pragma warning disable 0168
@@ -22,6 +23,7 @@ namespace Miratia.WISCE.UI.Views.Registers
         private Button btnGoto;
         private TextBox tbAddress;
         private Label lblAddress;
+        private ErrorProvider errorProvider;
         
         public RegisterMapGotoForm(AppEntity app)
         {
@@ -30,19 +32,29 @@ namespace Miratia.WISCE.UI.Views.Registers
             // Kept for the lifetime of the form, in the same way the find form holds its
             // AppEntity.
             _viewModel = app;
-            // Go to selects the register at the typed address in the current device's map
-            btnGoto.Click += (sender, e) => { if (_viewModel.CurrentDevice != null) _viewModel.CurrentDevice.Goto(tbAddress.Text); };
+            // Go to selects the register at the typed address in the current device's map; an
+            // address without a register is refused with its error beside the address box
+            btnGoto.Click += (sender, e) => { if (ValidateFormData(string.Format("No register at address \"{0}\"", tbAddress.Text))) _viewModel.CurrentDevice.Goto(tbAddress.Text); };
         }
 
         #region Validation methods
 
+        /// <summary>
+        /// The typed address must be a hexadecimal number at which the current device has a
+        /// register; otherwise failedMessage becomes the error text.
+        /// </summary>
         private bool ValidateFormData(string failedMessage)
         {
-            return true;
+            uint address;
+            bool valid = _viewModel.CurrentDevice != null && _viewModel.CurrentDevice.DataRegion != null
+                && StringUtils.ParseHex32(tbAddress.Text, out address) && _viewModel.CurrentDevice.DataRegion.GetElement(address) != null;
+            SetErrorText(valid ? string.Empty : failedMessage);
+            return valid;
         }
 
         private void SetErrorText(string failedMessage)
         {
+            errorProvider.SetError(tbAddress, failedMessage);
         }
 
         #endregion

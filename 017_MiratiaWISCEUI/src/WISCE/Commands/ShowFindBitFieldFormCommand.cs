@@ -1,6 +1,6 @@
 /*
- * Defines the find-bit-field form command as a UI command with no fields, whose Execute override
- * has an empty body.
+ * Shows the find-bit-field form docked in the owning WISCEView: one form, made on the first run
+ * and shown again on later runs.
  */
 using Miratia.WISCE.UI.Views;
 using Miratia.WISCE.UI.Views.Registers;
@@ -12,6 +12,7 @@ namespace Miratia.WISCE.UI.WISCE.Commands
 	/// </summary>
 	public class ShowFindBitFieldFormCommand : UICommandBase
 	{
+		private RegisterMapFindForm _form;
 		
 		public ShowFindBitFieldFormCommand()
 			: base()
@@ -22,7 +23,12 @@ namespace Miratia.WISCE.UI.WISCE.Commands
 		{
 			WISCEView view = Owner as WISCEView;
 			if (view == null) return;
-			RegisterMapFindForm form = new RegisterMapFindForm(Entities.AppEntity.Default);
+			if (_form != null && !_form.IsDisposed)
+			{
+				view.ShowDockedForm(_form);
+				return;
+			}
+			RegisterMapFindForm form = _form = new RegisterMapFindForm(Entities.AppEntity.Default);
 			// Each Find hands the text and direction to the current device, which searches its maps.
 			form.SearchTextChanged += (sender, e) =>
 			{

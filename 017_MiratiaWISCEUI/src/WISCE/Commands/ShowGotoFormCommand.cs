@@ -1,5 +1,6 @@
 /*
- * Opens a new GotoForm docked inside the owning WISCEView, and returns without showing anything
+ * Shows the go-to form docked inside the owning WISCEView: one form, made on the first run and
+ * shown again on later runs (a new one once it was closed). Returns without showing anything
  * when the command's owner is not a WISCEView.
  */
 using Miratia.WISCE.UI.Views.Commands;
@@ -12,14 +13,17 @@ namespace Miratia.WISCE.UI.WISCE.Commands
 {
     public class ShowGotoFormCommand : UICommandBase
     {
+        private RegisterMapGotoForm _form;
+
         protected override void Execute()
         {
             WISCEView wiscev = Owner as WISCEView;
             if (wiscev == null) return;
 
-            RegisterMapGotoForm gotof = new RegisterMapGotoForm(AppEntity.Default);
+            if (_form == null || _form.IsDisposed)
+                _form = new RegisterMapGotoForm(AppEntity.Default);
 
-            wiscev.ShowDockedForm<RegisterMapGotoForm>(gotof);
+            wiscev.ShowDockedForm<RegisterMapGotoForm>(_form);
         }
     }
 }

@@ -1,7 +1,8 @@
 /*
  * Editor of a register grid cell: gives the text the cell shows for its role (action name,
- * register name, value or bit) and lets the value cells be edited as text.
+ * address, register name, value or bit) and lets the value cells be edited as text.
  */
+using Miratia.WISCE.Common;
 using SourceGrid.Cells.Models;
 using SourceGrid.Cells.Values;
 
@@ -29,8 +30,8 @@ namespace SourceGrid.Cells.Editors
                 case WISCEModel.ModelType.Write: return cellValue.IsResetAction ? WISCEValue.CELL_RESET_ACTION_TEXT : WISCEValue.CELL_WRITE_ACTION_TEXT;
                 case WISCEModel.ModelType.Value: return cellValue.HexText;
                 case WISCEModel.ModelType.Bit: return cellValue.BitText;
-                case WISCEModel.ModelType.Field: return cellValue.DisplayText;
-                default: return cellValue.AddressText;
+                case WISCEModel.ModelType.Field: return cellValue.AddressText;
+                default: return cellValue.DataElement == null ? string.Empty : StringUtils.ToString(cellValue.DataElement.Address, DisplayFormat.DisplayHex);
             }
         }
     }
