@@ -34,6 +34,7 @@ namespace Miratia.WISCE.UI.WISCE
         private readonly TabPage registersPage = new TabPage("Registers");
         private readonly TabPage historyPage = new TabPage("History");
         private readonly CheckBox historyEnabled = new CheckBox();
+        private readonly ListBox historyList = new ListBox();
         private RegisterMapControl registerMap;
         private const Keys NewSystemKeys = Keys.Control | Keys.N;
 
@@ -64,6 +65,13 @@ namespace Miratia.WISCE.UI.WISCE
             historyPanel.Controls.Add(CommandButton("Save history", typeof(SaveHistoryCommand)));
             historyPanel.Controls.Add(CommandButton("Clear history", typeof(ClearHistoryCommand)));
             historyPage.Controls.Add(historyPanel);
+            historyList.Dock = DockStyle.Fill;
+            historyPage.Controls.Add(historyList);
+            historyList.BringToFront();
+            historyPanel.Dock = DockStyle.Top;
+            historyPanel.AutoSize = true;
+            app.History.PropertyChanged += (s, e) => { if (IsHandleCreated) BeginInvoke((Action)ShowHistory); };
+            app.History.HistoryCleared += (s, e) => ShowHistory();
             panes.TabPages.Add(registersPage);
             panes.TabPages.Add(historyPage);
 
@@ -319,6 +327,14 @@ namespace Miratia.WISCE.UI.WISCE
         /// Fills the systems view: each system with its devices (the selected one as the system
         /// holds it) and their maps, and picks the current entity, else the current system, again.
         /// </summary>
+        /// <summary>
+        /// Lists the history's entries, one line each.
+        /// </summary>
+        private void ShowHistory()
+        {
+            historyList.DataSource = app.History.Entries.Select(c => string.Format("0x{0:X4} 0x{1:X4} {2}  {3}", c.AddressValue, c.Value, c.Operation, c.Identifier)).ToList();
+        }
+
         private void RefreshSystems()
         {
             systemsView.BeginUpdate();

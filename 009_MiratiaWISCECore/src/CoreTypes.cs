@@ -32,10 +32,25 @@ namespace Miratia.WISCE.Core
     }
 
     /// <summary>
-    /// A register map region change, as recorded in the command history.
+    /// A register map region change, as recorded in the command history: published on TopicName
+    /// when a region's change bracket ends.
     /// </summary>
-    public struct RegionChange
+    public struct RegionChange : Miratia.WISCE.Common.ICore.IRegionChange
     {
+        public const string TopicName = "RegionChanged";
+
+        public RegionChange(Miratia.WISCE.Common.ICore.RegionChangeOp operation, DataRegion region, RegionChangeList elements)
+        {
+            Operation = operation;
+            Region = region;
+            Elements = elements;
+        }
+
+        public Miratia.WISCE.Common.ICore.RegionChangeOp Operation { get; }
+        public DataRegion Region { get; }
+        public RegionChangeList Elements { get; }
+        Miratia.WISCE.Common.ICore.IDataRegion Miratia.WISCE.Common.ICore.IRegionChange.Region { get { return Region; } }
+        Miratia.WISCE.Common.ICore.IRegionChangeList Miratia.WISCE.Common.ICore.IRegionChange.Elements { get { return Elements; } }
     }
 
     /// <summary>

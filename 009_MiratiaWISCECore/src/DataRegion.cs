@@ -27,6 +27,8 @@ namespace Miratia.WISCE.Core
         private int m_changeDepth;
         private List<DataElement> m_changes = new List<DataElement>();
         private List<DataElement> m_lastChanges = new List<DataElement>();
+        private RegionChangeList m_changeList = new RegionChangeList();
+        private RegionChangeOp m_changeOp;
         private IDSPCoreCollection m_dspCores;
 
         /// <summary>
@@ -89,14 +91,23 @@ namespace Miratia.WISCE.Core
         {
             if (!m_changes.Exists(e => e == element))
                 m_changes.Add(element);
+            m_changeOp = operation;
+            m_changeList.Add(element, element.GetCallerValue());
         }
 
+        /// <summary>
+        /// Ends a change bracket; the outermost end publishes the bracket's changes as a
+        /// RegionChange on its topic.
+        /// </summary>
         public void EndChange(object sender)
         {
             if (m_changeDepth > 0 && --m_changeDepth == 0)
             {
                 m_lastChanges = m_changes;
                 m_changes = new List<DataElement>();
+                RegionChange change = new RegionChange(m_changeOp, this, m_changeList);
+                m_changeList = new RegionChangeList();
+                WISCECore.Data.Notifications.SendMessage(RegionChange.TopicName, change);
             }
         }
 
@@ -159,7 +170,12 @@ namespace Miratia.WISCE.Core
             ulong value = register.GetCallerValue();
             WM_RESULT result = m_transportDevice.WriteRegister(register.Address, value);
             if (result == WM_RESULT.WMR_SUCCESS)
+            {
                 register.UpdateValue(register, value);
+                StartChange(sender);
+                AddChange(sender, RegionChangeOp.Write, register, 1);
+                EndChange(sender);
+            }
             if (register != element)
                 register.SetStatus(sender, result);
             return result;

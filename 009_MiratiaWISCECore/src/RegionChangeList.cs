@@ -33,7 +33,7 @@ namespace Miratia.WISCE.Core
 
         private void InternalInit()
         {
-            this.m_weakList = new List<IRegionChangeElement>();
+            this.m_weakList = BaseList;
         }
 
         /// <summary>

@@ -52,11 +52,18 @@ namespace Miratia.WISCE.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         public WMBackgroundWorker()
         {
+            Initialize();
         }
 
+        /// <summary>
+        /// The base worker's events are passed on to the handlers stored in this instance's list.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Initialize()
         {
+            base.DoWork += (sender, e) => GetHandler<DoWorkEventHandler>(EventDoWork)?.Invoke(this, e);
+            base.ProgressChanged += (sender, e) => GetHandler<ProgressChangedEventHandler>(EventProgressChanged)?.Invoke(this, e);
+            base.RunWorkerCompleted += (sender, e) => GetHandler<RunWorkerCompletedEventHandler>(EventRunWorkerCompleted)?.Invoke(this, e);
         }
 
         #endregion
@@ -74,10 +81,12 @@ namespace Miratia.WISCE.Core
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
+                eventHandlers.AddHandler(EventDoWork, value);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
+                eventHandlers.RemoveHandler(EventDoWork, value);
             }
         }
 
@@ -86,10 +95,12 @@ namespace Miratia.WISCE.Core
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
+                eventHandlers.AddHandler(EventProgressChanged, value);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
+                eventHandlers.RemoveHandler(EventProgressChanged, value);
             }
         }
 
@@ -98,10 +109,12 @@ namespace Miratia.WISCE.Core
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
+                eventHandlers.AddHandler(EventRunWorkerCompleted, value);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
+                eventHandlers.RemoveHandler(EventRunWorkerCompleted, value);
             }
         }
         #endregion
@@ -114,6 +127,7 @@ namespace Miratia.WISCE.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RunWorkerAsync(object argument)
         {
+            base.RunWorkerAsync(argument);
         }
 
         /// <summary>
@@ -122,6 +136,7 @@ namespace Miratia.WISCE.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RunWorkerAsync()
         {
+            base.RunWorkerAsync();
         }
 
         /// <summary>
@@ -131,7 +146,7 @@ namespace Miratia.WISCE.Core
         private T GetHandler<T>(object key)
             where T : class
         {
-            return null;
+            return eventHandlers[key] as T;
         }
 
         /// <summary>
@@ -141,6 +156,10 @@ namespace Miratia.WISCE.Core
         [HandleProcessCorruptedStateExceptions]
         protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
+            if (!disposed && disposing)
+                eventHandlers.Dispose();
+            disposed = true;
+            base.Dispose(disposing);
         }
 
         #endregion

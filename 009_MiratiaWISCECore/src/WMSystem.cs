@@ -418,8 +418,19 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public WM_RESULT LoadFile(String fileName, string dspCore)
         {
-            // Every call reports a failure, whatever the file or DSP core.
-            return WM_RESULT.WMR_FAILURE;
+            // The file's operations go to the named DSP core of the current device, else to the
+            // device; the result is the file's once it has been processed.
+            DataRegion region = CurrentDevice;
+            if (region != null && dspCore != null)
+                region = region.DSPCores.OfType<DataRegion>().FirstOrDefault(core => core.Name == dspCore) ?? region;
+            if (region == null)
+                return WM_RESULT.WMR_DEVICE_NOT_PRESENT;
+            RegisterFile file = new RegisterFile(region);
+            WM_RESULT result = file.StartFileProcessing(fileName);
+            if (result != WM_RESULT.WMR_SUCCESS)
+                return result;
+            file.CompletionEvent.WaitOne();
+            return file.LoadResult;
         }
 
         /// <summary>
@@ -427,7 +438,7 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public virtual WM_RESULT LoadFile(String fileName)
         {
-            return WM_RESULT.WMR_FAILURE;
+            return LoadFile(fileName, null);
         }
 
         /// <summary>

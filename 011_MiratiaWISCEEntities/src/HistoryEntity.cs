@@ -1,9 +1,11 @@
 /*
  * Presents the saved command history, held in a CommandHistory, as an entity. A flag controls
- * whether history is enabled. Events report changes to that flag and the clearing of the history.
+ * whether history is enabled. Events report changes to that flag and the clearing of the history;
+ * a change of its entries is raised as a change of Entries.
  * SaveHistoryFile writes the history to a given path and reports the outcome as a WM_RESULT.
  */
 using System;
+using System.Linq;
 using Miratia.WISCE.Core.TextFiles;
 using Miratia.WISCE.Common.ICore;
 using Miratia.WISCE.Common;
@@ -31,6 +33,8 @@ namespace Miratia.WISCE.Entities
             : base(null)
         {
             _history = history;
+            // The history records a change first, then this entity tells of it.
+            _history.OnMessage += delegate { OnHistoryChanged(); };
         }
 
         #region Events
@@ -85,6 +89,15 @@ namespace Miratia.WISCE.Entities
         /// </summary>
         private void OnHistoryChanged()
         {
+            OnPropertyChanged("Entries");
+        }
+
+        /// <summary>
+        /// The recorded commands, oldest first.
+        /// </summary>
+        public RegisterCmd[] Entries
+        {
+            get { return Enumerable.Range(0, _history.Count).Select(_history.GetEntry).ToArray(); }
         }
 
         public void Clear()

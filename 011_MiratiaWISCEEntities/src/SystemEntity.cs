@@ -40,7 +40,7 @@ namespace Miratia.WISCE.Entities
         public object ActiveSignal { get; set; }
 
         /// <summary>
-        /// The device selected on this system
+        /// The device selected on this system, which becomes the core system's current device
         /// </summary>
         public DeviceEntity SelectedDevice
         {
@@ -48,6 +48,8 @@ namespace Miratia.WISCE.Entities
             set
             {
                 activeDevice = value;
+                if (value != null && value.DataRegion is DataRegion)
+                    WMSystem.CurrentDevice = (DataRegion)value.DataRegion;
                 Changed();
             }
         }

@@ -7,6 +7,7 @@ using Miratia.WISCE.Common.Transports;
 using Miratia.WISCE.Core;
 using Miratia.WISCE.Core.Devices;
 using Miratia.WISCE.Core.TextFiles;
+using Miratia.WISCE.Entities;
 using Miratia.WISCE.Stubs.Device;
 using Miratia.WISCE.Tests.DTOs;
 using Xunit;
@@ -101,6 +102,49 @@ namespace Miratia.WISCE.Tests.Core
             Assert.Equal(WM_RESULT.WMR_READ_ONLY, file.ProcessFileString("R0 0x1 2wire Write\n"));
             chip.ReadRegister(0, ref value);
             Assert.Equal(0x1234UL, value);
+        }
+
+        [Fact]
+        public void RegisterAndCommandFilesLoadOntoTheSystemsDeviceAndItsWritesAreSavedInTheHistory()
+        {
+            WMDeviceLibrary.DeviceFolder = DeviceFolder();
+            WMSystem system = new WMSystem(WM_TRANSPORT_TYPE.WM_PORT_STANDALONE, CONTROL_INTERFACE.CTRL_UNKNOWN, null);
+            system.Connect();
+            ITransportDevice chip = system.CurrentDevice.TransportDevice;
+            HistoryEntity history = AppEntity.Default.History;
+            history.Clear();
+            IWMSystem loader = system;
+            string registers = Path.GetTempFileName(), commands = Path.GetTempFileName(), saved = Path.GetTempFileName();
+            File.WriteAllText(registers, "0x100 0x0043 SMbus_16_bit_data Write 0x34\n");
+            File.WriteAllText(commands, "// command file\nCLK_SRC 1\nwait 1\nquit\nR256 0x0\n");
+
+            Assert.Equal(WM_RESULT.WMR_SUCCESS, loader.LoadFile(registers));
+            ulong value = 0;
+            chip.ReadRegister(256, ref value);
+            Assert.Equal(0x43UL, value);
+            Assert.Equal(WM_RESULT.WMR_SUCCESS, loader.LoadFile(commands));
+            chip.ReadRegister(256, ref value);
+            Assert.Equal(0x41UL, value);
+
+            // a bad line is reported and the good ones are still applied
+            File.WriteAllText(commands, "R256 0x3 SMbus_16_bit_data Frob\nCLK_ENA 0\n");
+            Assert.Equal(WM_RESULT.WMR_INVALID_COMMAND, loader.LoadFile(commands));
+            chip.ReadRegister(256, ref value);
+            Assert.Equal(0x1UL, value);
+            Assert.Equal(WM_RESULT.WMR_FILE_NOT_FOUND, loader.LoadFile(registers + ".none"));
+
+            for (int wait = 0; wait < 100 && !history.Entries.Any(c => c.Value == 0x1); wait++)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
+            }
+            history.SaveHistoryFile(saved);
+            string text = File.ReadAllText(saved);
+            Assert.Matches(@"0x0100 0x0043 \S+ Write 0x34  R256 Clock", text);
+            Assert.Matches(@"0x0100 0x0041 \S+ Write 0x34  R256 Clock", text);
+            Assert.Matches(@"0x0100 0x0001 \S+ Write 0x34  R256 Clock", text);
+            history.Clear();
+            Assert.Empty(history.Entries);
         }
     }
 }

@@ -231,6 +231,12 @@ namespace Miratia.WISCE.Core.TextFiles
         {
             Resize(1000);
             m_enabled = true;
+            // The history hears every region change on the core's topic.
+            INotificationManager notifications = Miratia.WISCE.Core.WISCECore.Data.Notifications;
+            if (Array.IndexOf(notifications.GetTopicNames(), RegionChange.TopicName) < 0)
+                notifications.AddTopic(RegionChange.TopicName);
+            OnMessage = HandleRegChanges;
+            notifications.Subscribe(this, RegionChange.TopicName);
         }
 
         /// <summary>
@@ -345,8 +351,13 @@ namespace Miratia.WISCE.Core.TextFiles
             return RegisterFile.RegWriteCommands(filePath, entries);
         }
 
+        /// <summary>
+        /// Registers written to a device are recorded, one write command each.
+        /// </summary>
         private void HandleRegChanges(object e, ITopicMessage t)
         {
+            if (t.Message is RegionChange && ((RegionChange)t.Message).Operation == RegionChangeOp.Write)
+                RegionSingleRegister((RegionChange)t.Message);
         }
 
         private void WesStream_RegionBitFieldModified(RegionChange e)
@@ -364,6 +375,17 @@ namespace Miratia.WISCE.Core.TextFiles
 
         private void RegionChangeTypeMask(RegionChange e, REG_OP t)
         {
+            foreach (RegionChangeElement element in e.Elements)
+            {
+                RegisterCmd command = new RegisterCmd
+                {
+                    AccessType = e.Region.TransportDevice == null ? "Default" : e.Region.TransportDevice.Protocol.ToString(),
+                    DeviceAddress = e.Region.TransportDevice == null ? 0 : e.Region.TransportDevice.DeviceAddress
+                };
+                ChangesToRegisterCmd(command, element);
+                command.Operation = t;
+                Add(command);
+            }
         }
 
         private void RegionBitSet(RegionChange e)
@@ -372,6 +394,7 @@ namespace Miratia.WISCE.Core.TextFiles
 
         private void RegionSingleRegister(RegionChange e)
         {
+            RegionChangeTypeMask(e, REG_OP.OP_WRITE);
         }
 
         private void WesStream_FirmwareLoadAborted(FirmwareChange e)

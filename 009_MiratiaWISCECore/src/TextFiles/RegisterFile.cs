@@ -470,7 +470,10 @@ namespace Miratia.WISCE.Core.TextFiles
             {
                 result = Miratia.WM_RESULT.WMR_OPEN_FAILED;
             }
-            completionEvent.Set();
+            finally
+            {
+                completionEvent.Set();
+            }
         }
 #endregion
 #endregion

@@ -25,7 +25,10 @@ namespace Miratia.WISCE.UI.Views.Properties {
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
-                return null;
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    resourceMan = new global::System.Resources.ResourceManager("Miratia.WISCE.UI.Views.Properties.Resources", typeof(Resources).Assembly);
+                }
+                return resourceMan;
             }
         }
         
@@ -388,13 +391,13 @@ namespace Miratia.WISCE.UI.Views.Properties {
         
         internal static string LoadFileFormatError {
             get {
-                return null;
+                return ResourceManager.GetString("LoadFileFormatError", resourceCulture);
             }
         }
         
         internal static string LoadFileNotValid {
             get {
-                return null;
+                return ResourceManager.GetString("LoadFileNotValid", resourceCulture);
             }
         }
         

@@ -1,9 +1,11 @@
 /*
  * Loads one file, chosen by the user or passed in, and adds the resulting filter or signal to the
- * shared State. The parameterless Invoke shows an open-file dialog and forwards the chosen name to
+ * shared State, or applies a register or command file to the current system's device. The parameterless Invoke shows an open-file dialog and forwards the chosen name to
  * Invoke(string), which stores it and starts the base asynchronous run that ends in Execute.
  * Execute picks a loader by file extension: .eqfir builds an FIR filter, .frf builds a filter and
- * configures it through ConfigureFRFCommand, and any other file is loaded as an active signal.
+ * configures it through ConfigureFRFCommand, .act and .wav files are loaded as active signals, and
+ * any other file is loaded onto the current device as a register or command file; a failure is
+ * shown when the command completes.
  * Progress events from every loader are forwarded through OnForwarding.
  */
 using System;
@@ -25,6 +27,11 @@ namespace Miratia.WISCE.UI.WISCE.Commands
         /// The name of the file to be loaded.
         /// </summary>
         private string fileName;
+
+        /// <summary>
+        /// The failure of a register or command file, shown when the command completes.
+        /// </summary>
+        private string failure;
         #endregion Variables
 
         #region Functions
@@ -34,9 +41,10 @@ namespace Miratia.WISCE.UI.WISCE.Commands
         public override void Invoke()
         {
             // The first entry lists every supported type but matches *.*, so any file can be
-            // picked. Files ending in .act or .wav, and any unlisted extension, reach the
-            // active-signal branch.
-            string filter = "All Supported Types (*.act,*.eqfir,*.frf,*.wav)|*.*|" +
+            // picked. Files ending in .act or .wav reach the active-signal branch, any unlisted
+            // extension the register and command file branch.
+            string filter = "All Supported Types (*.act,*.eqfir,*.frf,*.txt,*.wav)|*.*|" +
+                "Register and Command Files (*.txt)|*.txt|" +
                 "WISCE Active Signal (*.act)|*.act|WISCE Equalisation Filter (*.eqfir)|*.eqfir|" +
                 "WISCE FRF (*.frf)|*.frf|Wave Format Data (*.wav)|*.wav|All Files|*.*";
 
@@ -100,14 +108,31 @@ namespace Miratia.WISCE.UI.WISCE.Commands
                     configureCommand.Invoke();
                     this.State.AddFilter(frfFilter);
                     break;
-                default:
+                case ".act":
+                case ".wav":
                     this.RaiseExecutionPosition("Loading Active Signal...");
                     Sounds.ActiveSignal activeSoundScript = new Sounds.ActiveSignal();
                     activeSoundScript.ExecutionUpdated += this.OnForwarding;
                     activeSoundScript.Load(this.fileName);
                     this.State.AddSoundScript(activeSoundScript);
                     break;
+                default:
+                    this.RaiseExecutionPosition("Loading File...");
+                    this.failure = null;
+                    WM_RESULT result = this.CurrentSystem.WMSystem.LoadFile(this.fileName);
+                    if (result == WM_RESULT.WMR_BAD_FILE_FORMAT || result == WM_RESULT.WMR_INVALID_COMMAND || result == WM_RESULT.WMR_UNSUPPORTED)
+                        this.failure = string.Format(Views.Properties.Resources.LoadFileFormatError, this.fileName, result);
+                    else if (result != WM_RESULT.WMR_SUCCESS)
+                        this.failure = string.Format(Views.Properties.Resources.LoadFileNotValid, this.fileName, result);
+                    break;
             }
+        }
+
+        protected override void OnRunCompleted(UICommandCompletedEventArgs e)
+        {
+            if (this.failure != null)
+                MessageBox.Show(this.failure, "Load File", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            base.OnRunCompleted(e);
         }
         #endregion
     }
