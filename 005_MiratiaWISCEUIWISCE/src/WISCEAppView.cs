@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Miratia.WISCE.Core.TextFiles;
 using Miratia.WISCE.Entities;
 using Miratia.WISCE.UI.Views;
 using Miratia.WISCE.UI.Views.Commands;
@@ -332,7 +333,8 @@ namespace Miratia.WISCE.UI.WISCE
         /// </summary>
         private void ShowHistory()
         {
-            historyList.DataSource = app.History.Entries.Select(c => string.Format("0x{0:X4} 0x{1:X4} {2}  {3}", c.AddressValue, c.Value, c.Operation, c.Identifier)).ToList();
+            historyList.DataSource = app.History.Entries.Select(c => string.Format("0x{0:X4} 0x{1:X4} {2}  {3}", c.AddressValue, c.Value,
+                c.Operation == REG_OP.OP_READ ? "Read" : c.Operation == REG_OP.OP_MASK ? "RModW" : "Write", c.Identifier)).ToList();
         }
 
         private void RefreshSystems()
