@@ -10,6 +10,32 @@ using Xunit;
 // the program keeps one log and one core per process: tests that touch them run one at a time
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+namespace System.Runtime.CompilerServices
+{
+    [AttributeUsage(AttributeTargets.Method, Inherited = false)]
+    sealed class ModuleInitializerAttribute : Attribute { }
+}
+
+namespace Miratia.WISCE.Tests
+{
+    static class CoreSetup
+    {
+        // As Program.Main does, the core is made on the forms thread before any control: its
+        // notifications are then delivered on their own thread, in order. Under Mono every
+        // WindowsFormsSynchronizationContext posts to one control, made on the thread that first
+        // uses the type, so that thread is the one the tests run on.
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void MakeCoreOnTheTestThread()
+        {
+            System.Threading.SynchronizationContext context = System.Threading.SynchronizationContext.Current;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+            Miratia.WISCE.Core.WISCECore.Data.ToString();
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(System.Windows.Forms.WindowsFormsSynchronizationContext).TypeHandle);
+            System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+        }
+    }
+}
+
 namespace Miratia.WISCE.Tests.Common
 {
     public class VersionTests

@@ -97,7 +97,8 @@ namespace Miratia.WISCE.Tests.Entities
         public void CloseSystemRemovesThePickedSystemFromTheProgramAndTheCore()
         {
             WMDeviceLibrary.DeviceFolder = SystemTests.DeviceFolder();
-            AppEntity app = AppEntity.Default;
+            // without the start's detection in the background, which would reach these systems too
+            AppEntity app = AppEntity.DefaultNoDetection;
             SystemEntity kept = app.CreateStandaloneSystem("Kept"), closed = app.CreateStandaloneSystem("Closed");
             app.CurrentEntity = closed;
             UICommands.Default.Get<CloseSystemCommand>().Invoke();
@@ -111,17 +112,22 @@ namespace Miratia.WISCE.Tests.Entities
         public void DetectDevicesRunsOnEachSystemPickedAndTellsOfItsDevices()
         {
             WMDeviceLibrary.DeviceFolder = TwoDevices();
-            AppEntity app = AppEntity.Default;
+            AppEntity app = AppEntity.DefaultNoDetection;
             SystemEntity first = app.CreateStandaloneSystem("First"), second = app.CreateStandaloneSystem("Second");
             DetectDevicesCommand detect = UICommands.Default.Get<DetectDevicesCommand>();
-            bool told = false;
+            bool told = false, done = false;
             app.DevicesChanged += (s, e) => told = true;
+            detect.RunCompleted += (s, e) => done = true;
             foreach (SystemEntity system in new[] { first, second })
             {
                 app.CurrentEntity = system;
+                done = false;
                 detect.Invoke();
-                for (int i = 0; i < 100 && system.SelectedDevice == null; i++)
+                for (int i = 0; i < 100 && !(done && system.SelectedDevice != null); i++)
+                {
+                    Application.DoEvents();
                     Thread.Sleep(50);
+                }
             }
             Assert.Equal(2, first.WMSystem.Devices.Count);
             Assert.Equal(2, second.WMSystem.Devices.Count);
@@ -133,7 +139,7 @@ namespace Miratia.WISCE.Tests.Entities
         public void ASystemOpenedFromItsFileShowsItsDevicesInTheSystemsView()
         {
             WMDeviceLibrary.DeviceFolder = TwoDevices();
-            AppEntity app = AppEntity.Default;
+            AppEntity app = AppEntity.DefaultNoDetection;
             SystemEntity saved = app.CreateStandaloneSystem("Saved");
             saved.WMSystem.DetectDevices();
             string file = Path.GetTempFileName();
