@@ -1,6 +1,6 @@
 /*
- * Opens the same configuration dialog used for devices, but for the whole current system. The
- * SystemUpdated notification is sent to listeners only when the user accepts with OK; cancelling
+ * Opens the system dialog (the one Add system shows) on the current system, and disposes it when
+ * it closes. The SystemUpdated notification is sent to listeners only when the user accepts with OK; cancelling
  * changes nothing here.
  */
 using Miratia.WISCE.UI.Views;
@@ -22,9 +22,12 @@ namespace Miratia.WISCE.UI.WISCE.Commands
         {
             if (this.CurrentSystem == null)
                 return;
-            if (new SystemForm(this.CurrentSystem).ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            using (SystemForm form = new SystemForm(this.CurrentSystem))
             {
-                this.Notify("SystemUpdated");
+                if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                {
+                    this.Notify("SystemUpdated");
+                }
             }
         }
         #endregion Functions
