@@ -31,6 +31,10 @@ namespace Resources
             {
                 if (disposing)
                 {
+                    if (this.Md5 != null && this.Md5 != Md5Holder.Value)
+                    {
+                        ((System.IDisposable)this.Md5).Dispose();
+                    }
                     this.Md5 = Md5Holder.Value;
                 }
                 base.Dispose3(disposing);
