@@ -159,7 +159,7 @@ namespace Resources
       {
         try
         {
-          this.isCancelled = true;
+          this.isCancelled = false;
           if (this.ShouldBypassProxy())
           {
             this.UploadFileExternal(resume, localFolder, fileName, policy, statusDelegate, statusUserData);
@@ -216,7 +216,7 @@ namespace Resources
     {
       attemptNumber = 0U;
       out_bFileNotFound = false;
-      while (attemptNumber <= upload.Identifier)
+      while (attemptNumber <= this.maxRetries)
       {
         HttpWebResponse httpWebResponse = (HttpWebResponse) null;
         try
@@ -234,7 +234,7 @@ namespace Resources
             if (bJustCheckRemoteFileExists)
               FileTransfer.OnResponseReceived(this, (int) httpWebResponse.StatusCode, httpWebResponse);
             if ((int) httpWebResponse.StatusCode != 200)
-              throw ElvavelException.ToClientException((int) httpWebResponse.StatusCode, string.Format(Strings.comm_http_request_response_failure, (object) upload.HttpResponse.StatusCode, (object) upload.HttpResponse.StatusDescription));
+              throw ElvavelException.ToClientException((int) httpWebResponse.StatusCode, string.Format(Strings.comm_http_request_response_failure, (object) httpWebResponse.StatusCode, (object) httpWebResponse.StatusDescription));
             upload.ExpectedLength = httpWebResponse.ContentLength;
             upload.LastWriteTimeUtc = httpWebResponse.LastModified.ToUniversalTime();
             break;
