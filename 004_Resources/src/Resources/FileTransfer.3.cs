@@ -131,7 +131,6 @@ namespace Resources
                 AppendHeaders(request, customHeaders);
                 if (upload.RemoteLength.HasValue && upload.RemoteLength.Value > 0)
                 {
-                    request.ContentLength -= upload.RemoteLength.Value;
                     request.Headers.Add("X-CalcEngine-Range", string.Format(SR.RangeHeaderFormatString, upload.RemoteLength.Value, upload.Length - 1, upload.Length));
                 }
 
@@ -185,6 +184,14 @@ namespace Resources
                     upload.finished.Set();
                 }
             }
+            finally
+            {
+                if (stream != null)
+                {
+                    try { stream.Close(); }
+                    catch (Exception) { }
+                }
+            }
         }
 
         private static void OnRangedStreamReady(IAsyncResult asynchronousResult)
@@ -207,6 +214,14 @@ namespace Resources
                 {
                     upload.Error = ex;
                     upload.finished.Set();
+                }
+            }
+            finally
+            {
+                if (stream != null)
+                {
+                    try { stream.Close(); }
+                    catch (Exception) { }
                 }
             }
         }
@@ -245,6 +260,7 @@ namespace Resources
                 {
                     HttpWebResponse response = webex.Response as HttpWebResponse;
                     int errorCode = response == null ? (int)WebExceptionStatus.UnknownError : (int)response.StatusCode;
+                    if (response != null) response.Close();
 
                     if (upload.RemoteLength.HasValue)
                     {
