@@ -306,8 +306,8 @@ namespace Resources
                         m_pause = true;
                     }
                     if (m_cancelAll || m_pause ||
-                        (status == TaskState.Executed || status == TaskState.Error || status == TaskState.Cancelled) &&
-                        (m_currentTask is IContinueOnError))
+                        (status == TaskState.Error || status == TaskState.Cancelled) &&
+                        !(m_currentTask is IContinueOnError))
                         break;
                     m_currentTaskIndex += 1;
                 }
