@@ -128,6 +128,10 @@ namespace Resources
             }
             connection = null;
             response = null;
+            if (finished != null)
+            {
+                finished.Close();
+            }
             finished = null;
             GC.SuppressFinalize(this);
             // The flag is set last, so any later Dispose call returns at the first check.
