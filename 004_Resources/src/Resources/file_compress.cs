@@ -215,7 +215,7 @@ namespace Resources
 				{
 					read = unzip.Read(buf, 0, bufSize);
 					if (read > 0) decompStreamZip.Write(buf, 0, read);
-				} while (read >= bufSize);
+				} while (read > 0);
 
 				outStr = decompStreamZip;
 			} // decompress
