@@ -73,6 +73,15 @@ namespace Miratia.WISCE.Common
 
             return result;
         }
+
+        /// <summary>
+        /// Hash code consistent with Equals, based on Register.Address.
+        /// </summary>
+        /// <returns>Hash code of the address</returns>
+        public override int GetHashCode()
+        {
+            return Address.GetHashCode();
+        }
         #endregion
 
         #region IComparible Members
