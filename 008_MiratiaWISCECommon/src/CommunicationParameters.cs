@@ -212,7 +212,7 @@ namespace Miratia.WISCE.Common
                 {
                     object val = m_userValues[key];
 
-                    if (val != null && val.GetType() == typeof(T))
+                    if (val is T)
                     {
                         result = (T)val;
                     }
