@@ -26,7 +26,7 @@ namespace Miratia.WISCE.Common
             byte[] p_bytes = new byte[temp.Length];
             for (int i = 0; i < temp.Length; i++)
             {
-                p_bytes[i] = Convert.ToByte(temp[i]);
+                p_bytes[i] = temp[i] <= 0xFF ? Convert.ToByte(temp[i]) : (byte)'?';
             }
             Data = p_bytes;
         }
