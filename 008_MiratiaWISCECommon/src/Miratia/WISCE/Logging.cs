@@ -207,8 +207,11 @@ namespace Miratia.WISCE
 
         public static void FlushLog()
         {
-            if (Writer != null)
-                Writer.Flush();
+            lock (sm_logLock)
+            {
+                if (Writer != null)
+                    Writer.Flush();
+            }
         }
 
         /// <summary>
@@ -221,17 +224,20 @@ namespace Miratia.WISCE
 
         private static void CloseLog(string logCloseMessage, bool resetErrors)
         {
-            if (Writer != null)
+            lock (sm_logLock)
             {
-                Writer.Write(String.Format(LOG_ENTRY_FORMAT, GetDateTimeLogString(System.DateTime.Now), logCloseMessage));
+                if (Writer != null)
+                {
+                    Writer.Write(String.Format(LOG_ENTRY_FORMAT, GetDateTimeLogString(System.DateTime.Now), logCloseMessage));
 
-                FlushLog();
-                Writer.Close();
-                Writer = null;
-                sm_open = false;
+                    FlushLog();
+                    Writer.Close();
+                    Writer = null;
+                    sm_open = false;
 
-                if(resetErrors)
-                    ResetErrorCount();
+                    if(resetErrors)
+                        ResetErrorCount();
+                }
             }
         }
 
