@@ -64,8 +64,8 @@ namespace Miratia.WISCE.Common
             if( CommsProtocol.ProtocolNeedsDeviceAddress( protocol ) ||
                 ( ( CommsProtocol.ProtocolOptionalDeviceAddress( protocol ) && TransportUtils.UnknownDeviceAddress != deviceAddress ) ||
                     ( WM_COMMS_PROTOCOL.P_UNKNOWN == protocol &&
-                        ( ( CONTROL_INTERFACE.CTRL_2WIRE == controlInterface ) ||
-                        ( ( CONTROL_INTERFACE.CTRL_3WIRE == controlInterface ) || ( CONTROL_INTERFACE.CTRL_4WIRE == controlInterface ) )
+                        ( ( ( CONTROL_INTERFACE.CTRL_2WIRE == controlInterface ) ||
+                        ( ( CONTROL_INTERFACE.CTRL_3WIRE == controlInterface ) || ( CONTROL_INTERFACE.CTRL_4WIRE == controlInterface ) ) )
                         && TransportUtils.UnknownDeviceAddress != deviceAddress )
                     )
                 ) )
