@@ -186,7 +186,7 @@ namespace Miratia.WISCE.Common
                 {
                     foreach (DeviceData dd in wisceBridgeParameter.Devices)
                     {
-                        Devices.Add(dd);
+                        Devices.Add(new DeviceData(dd.DeviceAddress, dd.DeviceID, dd.BridgeID, dd.DeviceName));
                     }
                 }
             }
