@@ -56,6 +56,10 @@ namespace Miratia.WISCE.Common
                                 {
                                     returnValue = (T)Enum.Parse(typeof(T), regValue.ToString());
                                 }
+                                else
+                                {
+                                    returnValue = (T)System.Convert.ChangeType(regValue.ToString(), typeof(T));
+                                }
                             }
                             else
                             {
@@ -66,6 +70,10 @@ namespace Miratia.WISCE.Common
                     catch (Exception e)
                     {
                         Logging.InternalError(string.Format("Win32RegistryAccess: Exception trying to read (from rootkey '{0}'): {1}", rootKeyName, e.ToString()));
+                    }
+                    finally
+                    {
+                        subkey.Close();
                     }
                 }
             }
@@ -129,6 +137,10 @@ namespace Miratia.WISCE.Common
                     {
                         Logging.InternalError(string.Format("Win32RegistryAccess: Exception trying to write (to rootkey '{0}'): {1}", rootKeyName, e.ToString()));
                     }
+                    finally
+                    {
+                        subkey.Close();
+                    }
                 }
             }
 
@@ -160,6 +172,10 @@ namespace Miratia.WISCE.Common
                     catch (Exception e)
                     {
                         Logging.InternalError(string.Format("Win32RegistryAccess: Exception trying to delete value (rootkey '{0}'): {1}", rootKeyName, e.ToString()));
+                    }
+                    finally
+                    {
+                        subkey.Close();
                     }
                 }
                 else
@@ -202,6 +218,10 @@ namespace Miratia.WISCE.Common
                     {
                         Logging.InternalError(string.Format("Win32RegistryAccess: Exception trying to delete key (rootkey '{0}'): {1}", rootKeyName, e.ToString()));
                     }
+                    finally
+                    {
+                        subkey.Close();
+                    }
                 }
                 else
                 {
@@ -240,6 +260,10 @@ namespace Miratia.WISCE.Common
                     catch (Exception e)
                     {
                         Logging.InternalError(string.Format("Win32RegistryAccess: Exception trying to get subkey names (rootkey '{0}'): {1}", rootKeyName, e.ToString()));
+                    }
+                    finally
+                    {
+                        subkey.Close();
                     }
                 }
             }
