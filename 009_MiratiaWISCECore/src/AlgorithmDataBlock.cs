@@ -93,9 +93,9 @@ namespace Miratia.WISCE.Core
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public AlgorithmDataBlock(Firmware firmware)
         {
-            // Name and description are left null here, so DataLength, NameLength, the padding
-            // properties and the writer all throw until both strings are assigned.
-            this.Initialise(firmware, DSPAlgorithmDef.UnknownAlgorithmID, null, null);
+            // Name and description start empty, so DataLength and the name and description
+            // setters can measure them before both strings are assigned.
+            this.Initialise(firmware, DSPAlgorithmDef.UnknownAlgorithmID, string.Empty, string.Empty);
         }
         #endregion
 
@@ -717,6 +717,7 @@ namespace Miratia.WISCE.Core
             // false.
             coefficientBlock.AddressOf = false;
             coefficientBlock.OffsetOf = false;
+            this.m_CoefficientBlocks.Add(coefficientBlock);
         }
         
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
