@@ -28,6 +28,14 @@ namespace Miratia.WISCE.Core
 		protected object m_caller;
 
 		/// <summary>
+		/// Builds a proxy whose transparent proxy is of type T.
+		/// </summary>
+		public BaseProxy()
+			: base(typeof(T))
+		{
+		}
+
+		/// <summary>
 		/// Hook to force the custom libraries to be valid before the constructors can
 		/// be referenced.
 		/// </summary>
