@@ -9,6 +9,7 @@ using Miratia.WISCE.Common.ICore;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Xml;
+using System.Globalization;
 
 namespace Miratia.WISCE.Core
 {
@@ -377,6 +378,7 @@ namespace Miratia.WISCE.Core
             using (XmlTextReader xr = new XmlTextReader(fileName))
             {
                 xr.XmlResolver = null;
+                xr.MoveToContent();
                 return ReadBlock(xr);
             }
         }
@@ -437,40 +439,74 @@ namespace Miratia.WISCE.Core
             if (e.Name.Trim('/') == "ProtectedBlock")
             {
                 name = e.GetAttribute("Name");
-
-
-                #region Connections
+                string title = e.GetAttribute("Title");
+                Location loc = ReadLocation(e);
 
                 List<Connection> connectionList = new List<Connection>();
-                ReadConnections(e, connectionList);
+                List<Port> portList = new List<Port>();
+                List<Block> blockList = new List<Block>();
+                ReadElements(e, connectionList, portList, blockList);
+
+                #region Connections
 
                 Connection[] connections = connectionList.ToArray();
                 #endregion
 
                 #region Ports
 
-                List<Port> portList = new List<Port>();
-                ReadPorts(e, portList);
-
                 Port[] ports = portList.ToArray();
                 #endregion
 
                 #region Blocks
 
-                List<Block> blockList = new List<Block>();
-                ReadBlocks(e, blockList, name);
-
                 Block[] blocks = blockList.ToArray();
                 #endregion
-
-                string title = e.GetAttribute("Title");
-                Location loc = ReadLocation(e);
 
                 retVal = new Block(name, title,
                               loc, blocks, ports, null, connections);
             }
 
             return retVal;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void ReadElements(XmlReader e, List<Connection> connectionList, List<Port> portList, List<Block> blockList)
+        {
+            using (XmlReader innerReader = e.ReadSubtree())
+            {
+                innerReader.Read();
+                while (innerReader.Read())
+                {
+                    if (innerReader.IsStartElement())
+                    {
+                        switch (innerReader.Name.Trim('/'))
+                        {
+                            case "Connection":
+                                Connection connection = ReadConnection(innerReader);
+                                if (connection != null)
+                                {
+                                    connectionList.Add(connection);
+                                }
+                                break;
+                            case "Port":
+                                Port port = ReadPort(innerReader);
+                                if (port != null)
+                                {
+                                    portList.Add(port);
+                                }
+                                break;
+                            case "ProtectedBlock":
+                                Block block = ReadBlock(innerReader);
+                                if (block != null)
+                                {
+                                    block.m_parent = null;
+                                    blockList.Add(block);
+                                }
+                                break;
+                        }
+                    }
+                }
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -599,8 +635,8 @@ namespace Miratia.WISCE.Core
 
                 if (coordinates.Length == 2)
                 {
-                    retVal = new Location(double.Parse(coordinates[0]),
-                                            double.Parse(coordinates[1]));
+                    retVal = new Location(double.Parse(coordinates[0], CultureInfo.InvariantCulture),
+                                            double.Parse(coordinates[1], CultureInfo.InvariantCulture));
                 }
             }
 
