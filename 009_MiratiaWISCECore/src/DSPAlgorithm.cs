@@ -210,7 +210,7 @@ namespace Miratia.WISCE.Core
 		{
 			get
 			{
-				return true;
+				return VendorID != null;
 			}
 		}
 
@@ -666,8 +666,8 @@ namespace Miratia.WISCE.Core
 
 				if (m_core != null)
 				{
-					if (m_core.ResourceMgr != null)
-						m_core.ResourceMgr.Dispose();
+					// The Resource Manager is shared by the core and its other algorithms, so only
+					// the reference to the core is released here.
 					m_core = null;
 				}
 			}
