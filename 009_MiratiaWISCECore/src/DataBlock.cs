@@ -22,8 +22,8 @@ namespace Miratia.WISCE.Core
         // Load a data block from a file
         public DataBlock(Firmware firmware, BinaryReader reader)
         {
-			// The firmware argument is not stored here, so FirmwareFile stays null for blocks
-			// loaded this way.
+			// The firmware argument is stored so FirmwareFile reports the source firmware.
+			m_firmware = firmware;
 			ReadFromFile(reader);
         }
 
