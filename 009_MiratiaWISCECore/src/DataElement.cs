@@ -105,6 +105,11 @@ namespace Miratia.WISCE.Core
         /// </summary>
         private bool m_locked;
 
+        /// <summary>
+        /// Guards every test and change of m_locked.
+        /// </summary>
+        private readonly object m_lockSync = new object();
+
         private List<DataElement> m_registerList;
         /// <summary>
         /// Elements that show this element somewhere else; UpdateViewElements pushes recomputed
@@ -247,14 +252,19 @@ namespace Miratia.WISCE.Core
         /// </summary>
         public bool LockEnterInternal()
         {
-            if (m_locked)
+            // Wait
+            while (true)
             {
-                // Wait
-                while (m_locked) System.Threading.Thread.Sleep(1);
+                lock (m_lockSync)
+                {
+                    if (!m_locked)
+                    {
+                        m_locked = true;
+                        return true;
+                    }
+                }
+                System.Threading.Thread.Sleep(1);
             }
-            m_locked = true;
-
-            return true;
         }
 
         public void LockExit()
@@ -264,7 +274,10 @@ namespace Miratia.WISCE.Core
 
         public void LockExitInternal()
         {
-            m_locked = false;
+            lock (m_lockSync)
+            {
+                m_locked = false;
+            }
         }
 
         protected ulong GetShift(DataElement field)
