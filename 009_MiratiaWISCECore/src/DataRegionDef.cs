@@ -220,8 +220,8 @@ namespace Miratia.WISCE.Core
         WMDevice device;
         Register basicRegister;
         DataElementDef defaultElement;
-        Dictionary<uint, DataElementDef> structuredElements;
-        Dictionary<uint, DataElementDef> atomicElements;
+        Dictionary<uint, DataElementDef> structuredElements = new Dictionary<uint, DataElementDef>();
+        Dictionary<uint, DataElementDef> atomicElements = new Dictionary<uint, DataElementDef>();
         Dictionary<uint, DataRegionDef> overlayDefs;
         bool disposed;
         Dictionary<CONTROL_INTERFACE, ProtocolDef> interfaces;
@@ -267,10 +267,10 @@ namespace Miratia.WISCE.Core
 
         public int DeviceRevision
         {
-            // Convert.ToInt32 throws OverflowException when revision is above Int32.MaxValue, for
-            // example InvalidAddress.
+            // A revision above Int32.MaxValue, for example InvalidAddress, reads back as its
+            // negative bit pattern.
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return Convert.ToInt32(revision); }
+            get { return unchecked((int)revision); }
         }
 
         public int HardwareRevision
@@ -366,8 +366,9 @@ namespace Miratia.WISCE.Core
                 {
                     // The masked address is matched against each field's inclusive
                     // StartBit..EndBit range, and the first match wins. If no field matches, Field
-                    // keeps whatever the previous lookup left in it.
+                    // is left null.
                     shift = address & device.AddressMask;
+                    defaultElement.Field = null;
                     foreach (DTOs.Fields.Field fld in device.Fields.Fields)
                     {
                         if ((Convert.ToUInt32(fld.StartBit) <= shift) && (Convert.ToUInt32(fld.EndBit) >= shift))
@@ -376,13 +377,13 @@ namespace Miratia.WISCE.Core
                             break;
                         }
                     }
-
-                    // A structured element stored at the index takes precedence over the shared
-                    // default element.
-                    element = StructuredElement(index);
-                    if (element == null)
-                        element = defaultElement;
                 }
+
+                // A structured element stored at the index takes precedence over the shared
+                // default element.
+                element = StructuredElement(index);
+                if (element == null)
+                    element = defaultElement;
             }
             return element;
         }
@@ -615,7 +616,7 @@ namespace Miratia.WISCE.Core
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
         {
             // The disposed flag makes repeated calls do nothing. When a default element exists,
-            // only that element is disposed in this pass and the tables are left as they are.
+            // it is disposed first, and the tables are then released as well.
             if (!disposed && A_0)
             {
                 if (defaultElement != null)
@@ -623,7 +624,6 @@ namespace Miratia.WISCE.Core
                     defaultElement.Dispose();
                     defaultElement = null;
                 }
-                else
                 {
                     if (structuredElements != null)
                     {
@@ -693,7 +693,7 @@ namespace Miratia.WISCE.Core
 
                     interfaces = null;
                 }
-                // The string fields are dropped in both branches. After disposal, Name returns
+                // The string fields are then dropped. After disposal, Name returns
                 // null.
                 name = null;
                 hardwareRevisionField = null;
