@@ -272,7 +272,6 @@ namespace Miratia.WISCE.Core
             m_FullName = (Utility.CombineDeviceIDAndSubIDStrings(m_DeviceID, m_SubID)) + m_MetalLayers;
 
             m_Revision = revision;
-            m_ReportedRevision = revision;
         }
 
         /// <summary>
@@ -302,7 +301,7 @@ namespace Miratia.WISCE.Core
             {
                 deviceInfo += "." + Utility.SubIDIntToString(SubID);
 
-                if (SubID != ReportedID)
+                if (DeviceID != ReportedID)
                 {
                     deviceInfo += ", Reported " + Utility.SubIDIntToString(ReportedID);
                 }
