@@ -365,20 +365,21 @@ namespace Miratia.WISCE.Core
                             byte[] existingData = block.Buffer;
                             byte[] prevBlockData = prevBlock.Buffer;
 
-                            // Copy in old buffer data (this block first, then previous block)
-                            Array.Copy(existingData, 0, newBuffer, 0, existingData.Length);
-                            // The higher block's bytes are copied first, followed by the lower
-                            // block's, and the result is kept at the higher block's base offset.
-                            Array.Copy(prevBlockData, 0, newBuffer, existingData.Length, prevBlockData.Length);
+                            // Copy in old buffer data (previous block first, then this block)
+                            Array.Copy(prevBlockData, 0, newBuffer, 0, prevBlockData.Length);
+                            // The lower block's bytes are copied first, followed by the higher
+                            // block's, and the result is kept at the lower block's base offset.
+                            Array.Copy(existingData, 0, newBuffer, prevBlockData.Length, existingData.Length);
 
                             // Store the new buffer
-                            block.Buffer = newBuffer;
+                            prevBlock.Buffer = newBuffer;
 
-                            // Cleanup previous data block resources
-                            prevBlock.Dispose();
+                            // Cleanup this data block's resources
+                            block.Dispose();
 
-                            // Remove the datablock that we merged into the earlier one
-                            newRegion.DataBlocks.Remove(prevBlock);
+                            // Remove the datablock that we merged into the lower one
+                            newRegion.DataBlocks.Remove(block);
+                            i -= 1;
                         }
                     }
                 }
@@ -542,7 +543,8 @@ namespace Miratia.WISCE.Core
 
             // Valid vendor ID's are customer-specific, so assume any non-predefined value is
             // valid.
-            return (Firmware.UNSPECIFIED_VENDOR_ID != (m_MemorySizes[DSPMemoryRegionType.AudioIfacePeriphAddr] >> 16));
+            uint vendorID = m_MemorySizes[DSPMemoryRegionType.AudioIfacePeriphAddr] >> 16;
+            return (Firmware.UNSPECIFIED_VENDOR_ID != vendorID) && (Firmware.CUSTOMER_DEFAULT_VENDOR_ID != vendorID);
         }
         
 
@@ -677,10 +679,16 @@ namespace Miratia.WISCE.Core
             if (m_headerBlock != null)
                 m_headerBlock.Dispose();
             // The new header is read with this firmware as its owner. If the read throws, the
-            // reader is not closed and the old header has already been disposed.
-            m_headerBlock = new HeaderBlock(this, reader);
-            // Only the header is read, not the memory regions.
-            reader.Close();
+            // reader is still closed, but the old header has already been disposed.
+            try
+            {
+                m_headerBlock = new HeaderBlock(this, reader);
+            }
+            finally
+            {
+                // Only the header is read, not the memory regions.
+                reader.Close();
+            }
 
             // Save the file path
             m_sFileName = filePath;
@@ -774,6 +782,8 @@ namespace Miratia.WISCE.Core
             UInt32 nextAddress = 0;
             // This appends to m_MemorySizes. CreateFirmware does not clear it first, so a second
             // build adds onto the first one's sizes.
+            try
+            {
             while (reader.Peek() >= 0)
             {
                 // The line is lower-cased before any tag or keyword is compared against it.
@@ -872,8 +882,12 @@ namespace Miratia.WISCE.Core
                 }
             }
             
-            // Close the file
-            reader.Close();
+            }
+            finally
+            {
+                // Close the file
+                reader.Close();
+            }
         }
         #endregion
 

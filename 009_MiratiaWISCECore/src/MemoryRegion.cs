@@ -267,6 +267,8 @@ namespace Miratia.WISCE.Core
             UInt32 lastAddress = UInt32.MaxValue;
             DataBlock thisBlock = commonRegisters;
             // Peek returns -1 at end of stream, so the loop stops cleanly on an empty file.
+            try
+            {
             while (regmap.Peek() >= 0)
             {
                 // Get next line
@@ -365,9 +367,12 @@ namespace Miratia.WISCE.Core
                     }
                 }
             }
-            // The reader is closed only on a normal exit; if a parse throws, it is left for the
-            // garbage collector.
-            regmap.Close();
+            }
+            finally
+            {
+                // The reader is closed also when a parse throws.
+                regmap.Close();
+            }
         }
 
         /// <summary>
@@ -434,6 +439,8 @@ namespace Miratia.WISCE.Core
         {
             StreamReader regMap = new StreamReader(filePath);
             String line;
+            try
+            {
             while (regMap.Peek() >= 0)
             {
                 // Get next line
@@ -490,9 +497,13 @@ namespace Miratia.WISCE.Core
                     }
                 }
             }
+            }
+            finally
+            {
+                regMap.Close();
+            }
             // The method returns true whether or not an ID was found; callers read CoreType to
             // find out.
-            regMap.Close();
 
             // Default some settings, regardless
             return true;
