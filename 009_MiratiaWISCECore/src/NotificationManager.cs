@@ -450,9 +450,8 @@ namespace Miratia.WISCE.Core
                 }
                 finally
                 {
-                    // If just sending a message then forget about it
-                    if (workItem.WaitForMessageSent)
-                        workItem.Dispose();
+                    // Release the work item once it has been handled
+                    workItem.Dispose();
                 }
             }
         }
@@ -545,10 +544,14 @@ namespace Miratia.WISCE.Core
         {
             if (disposing)
             {
-                // Clears pending items but neither stops the work thread nor disposes the dropped
-                // work items.
+                // Stops the work thread, then disposes and clears the pending work items.
+                ShutDown();
                 lock (m_workItemQueue)
+                {
+                    foreach (WorkItem item in m_workItemQueue)
+                        item.Dispose();
                     m_workItemQueue.Clear();
+                }
             }
         }
         #endregion
