@@ -206,6 +206,14 @@ namespace Miratia.WISCE.Core
                     }
                     return dllName.Contains(new FileInfo(dllName).Name);
                 }
+                try
+                {
+                    AssemblyName.GetAssemblyName(dllName);
+                }
+                catch (BadImageFormatException)
+                {
+                    return false;
+                }
                 return true;
             }
             return false;
