@@ -41,7 +41,7 @@ namespace Miratia.WISCE.Core
         /// <summary>
         /// Gets the topic name for plugin library change notifications.
         /// </summary>
-        public static string PluginLibraryChangeTopic { get; }
+        public static string PluginLibraryChangeTopic { get; } = typeof(PluginLibraryChange).FullName;
 
         static PluginLibraryChange()
         {

@@ -110,7 +110,7 @@ namespace Miratia.WISCE.Core
         /// Gets the topic name.
         /// </summary>
         /// <value>The topic for the observer to subscribe to for reciept of all progress messages.</value>
-        public static string TopicName { get; }
+        public static string TopicName { get; } = TopicType.Progress;
 
         /// <summary>
         /// Returns the progress message
