@@ -661,6 +661,11 @@ namespace Miratia.WISCE.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void Dispose(bool bDisposing)
         {
+            if (bDisposing && m_blockDTO != null)
+            {
+                m_blockDTO.CollectionChanged -= this.OnCollectionChanged;
+                m_blockDTO.ElementChanged -= this.OnElementChanged;
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -192,7 +192,7 @@ namespace Miratia.WISCE.Core
             m_parent = e;
 
             // set block region
-            m_region = (e == null) ? (e == null) ? x : e.Region : x;
+            m_region = (x == null) ? (e == null) ? x : e.Region : x;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -221,6 +221,10 @@ namespace Miratia.WISCE.Core
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void Dispose(bool bDisposing)
         {
+            if (bDisposing && m_portDTO != null)
+            {
+                m_portDTO.ElementChanged -= this.OnElementChanged;
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
