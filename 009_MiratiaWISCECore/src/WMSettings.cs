@@ -183,6 +183,8 @@ namespace Miratia.WISCE.Core
                 // For "a:b:c" this gives "b:c" and recurses into child "a". For "a" alone it gives
                 // null, so child "a" reads its own settings.
                 string remainingProfile = profileNamespaces.Length > 1 ? System.String.Join(":", profileNamespaces, 1, profileNamespaces.Length - 1) : null;
+                if (profileNamespaces.Length == 0)
+                    return this.m_settings[settingName];
                 return this.m_profiles[profileNamespaces[0]].GetProfileSetting(settingName, remainingProfile);
             }
         }
@@ -202,7 +204,10 @@ namespace Miratia.WISCE.Core
             {
                 string[] profileNamespaces = profile.Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
                 string remainingProfile = profileNamespaces.Length > 1 ? System.String.Join(":", profileNamespaces, 1, profileNamespaces.Length - 1) : null;
-                this.m_profiles[profileNamespaces[0]].ClearProfile(remainingProfile);
+                if (profileNamespaces.Length == 0)
+                    this.ClearProfile(null);
+                else
+                    this.m_profiles[profileNamespaces[0]].ClearProfile(remainingProfile);
             }
         }
 
