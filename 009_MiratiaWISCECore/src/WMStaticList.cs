@@ -74,9 +74,8 @@ namespace Miratia.WISCE.Core
         {
             foreach (T item in BaseList)
             {
-                // Matches on hash code only, so unequal objects with equal hashes count as found,
-                // and a null argument throws. A null item makes this throw as well.
-                if (item.GetHashCode() == @object.GetHashCode())
+                // Matches by equality; a null argument matches only a null item.
+                if (object.Equals(item, @object))
                     return true;
             }
             return false;
