@@ -72,10 +72,10 @@ namespace Miratia.WISCE.DTOs.Algorithms
 		public DSPCoreType Core
 		{
 			get { return m_core; }
-			// Unlike the other setters, changing the core does not set the change flag.
+			// Like the other setters, changing the core sets the change flag.
 			set
 			{
-				m_core = value; 
+				m_core = value; m_changeFlag = true;
 			}
 		}
 
@@ -388,7 +388,7 @@ namespace Miratia.WISCE.DTOs.Algorithms
 			switch (regionType)
 			{
 				case DSPMemoryRegionType.Control:
-					ret = (coreType == DSPCoreType.DSP3) ? "Control Data XM" : "Control Data YM";
+					ret = (coreType == DSPCoreType.DSP3 || coreType == DSPCoreType.DSP3C) ? "Control Data XM" : "Control Data YM";
 					break;
 				case DSPMemoryRegionType.Performance:
 					ret = (coreType == DSPCoreType.DSP3) ? "Control Data YDI1" : "Performance Control Data";
