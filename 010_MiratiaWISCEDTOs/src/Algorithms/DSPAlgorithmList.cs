@@ -48,9 +48,10 @@ namespace Miratia.WISCE.DTOs.Algorithms
 		/// <param name="algorithms">Collection of elements to be added</param>
 		public void AddAlgorithms(Dictionary<string, uint> algorithms)
 		{
-			// Keeps the caller's dictionary itself rather than copying it, so later changes by
-			// either side are shared. The change flag is not set.
-			m_algorithms = (Dictionary<string, uint>)algorithms;
+			// Copies the caller's entries into this list, so later changes by either side are not
+			// shared. The change flag is not set.
+			foreach (KeyValuePair<string, uint> kv in algorithms)
+				m_algorithms[kv.Key] = kv.Value;
 		}
 
 		/// <summary>
