@@ -366,11 +366,9 @@ namespace Miratia.WISCE.DTOs.Diagramming
                 // names compare below any non-null name.
                 return Comparer<String>.Default.Compare(ToString(), other.ToString());
             }
-            // This branch is taken only when the other item has an index that differs from this
-            // one. If this index is null it counts as 0, so a null index (as 0) against 5 gives a
-            // negative result.
-            if (((thisIndex != other.Index) 
-                        && (other.Index != null)))
+            // This branch is taken only when the two indices differ. A null index on either side
+            // counts as 0, so a null index (as 0) against 5 gives a negative result.
+            if ((thisIndex.GetValueOrDefault() != otherIndex.GetValueOrDefault()))
             {
                 // Example: Index 2 against Index 5 gives a negative result, so the item with index
                 // 2 sorts first.
