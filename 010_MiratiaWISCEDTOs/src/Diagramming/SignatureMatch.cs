@@ -79,16 +79,17 @@ namespace Miratia.WISCE.DTOs.Diagramming
         }
 
         /// <summary>
-        /// Gets the type.
+        /// Gets or sets the type.
         /// </summary>
         /// <value>
         /// The type.
         /// </value>
         public string Type
         {
-            // Has no setter and no code here assigns _type, so Type is always null and ToString
+            // Type is null until assigned, and ToString then
             // shows an empty Type.
             get { return _type; }
+            set { _type = value; }
         }
 
         /// <summary>
