@@ -35,10 +35,10 @@ namespace Miratia.WISCE.DTOs.MPU
 
         [XmlIgnore]
         public UInt64 AvailableBanksMask {
-            // Throws NullReferenceException when AvailableBanks is unset, as when the element is
-            // missing from the XML.
-            get { return this.availableBanks.Mask; }
-            set { this.availableBanks.Mask = value; }
+            // Reads as zero when AvailableBanks is unset, as when the element is
+            // missing from the XML; setting the mask creates it.
+            get { return this.availableBanks == null ? 0UL : this.availableBanks.Mask; }
+            set { if (this.availableBanks == null) this.availableBanks = new Default(); this.availableBanks.Mask = value; }
         }
 
         /// <summary>
