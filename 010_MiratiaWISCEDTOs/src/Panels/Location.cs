@@ -51,10 +51,15 @@ namespace Miratia.WISCE.DTOs.Panels
 
         /// <summary>
         /// A value with "%" marks the coordinate as a percentage, so "50%" gives X 50 and percent
-        /// true. A null X formats as "" and the setter needs a numeric string; "" or null cannot be
-        /// parsed back.
+        /// true. A null X formats as "" and setting "" or null sets X back to null.
         /// </summary>
         public string XString { get { return m_x == null ? "" : m_x + (m_xIsPercent ? "%" : ""); } set {
+            if (string.IsNullOrEmpty(value))
+            {
+                m_xIsPercent = false;
+                X = null;
+                return;
+            }
             if (value.Contains("%"))
             {
                 m_xIsPercent = true;
@@ -69,6 +74,12 @@ namespace Miratia.WISCE.DTOs.Panels
         } }
 
         public string YString { get { return m_y == null ? "" : m_y + (m_yIsPercent ? "%" : ""); } set {
+            if (string.IsNullOrEmpty(value))
+            {
+                m_yIsPercent = false;
+                Y = null;
+                return;
+            }
             if (value.Contains("%"))
             {
                 m_yIsPercent = true;
