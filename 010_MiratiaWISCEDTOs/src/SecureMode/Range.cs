@@ -32,8 +32,8 @@ namespace Miratia.WISCE.DTOs.SecureMode
                 // just shortcut the cast, we don't really want to revise DTOs to allow for cast operators, just get the damn thing built
                 uint tempStart;
                 // Strips every "0x", not just a prefix, then parses as hex in the current culture.
-                // A failed parse or empty text gives 0, and a null StartString throws here.
-                uint.TryParse(this.StartString.Replace("0x", string.Empty), System.Globalization.NumberStyles.AllowHexSpecifier, System.Globalization.CultureInfo.CurrentCulture, out tempStart);
+                // A failed parse, empty text or a null StartString gives 0.
+                uint.TryParse((this.StartString ?? string.Empty).Replace("0x", string.Empty), System.Globalization.NumberStyles.AllowHexSpecifier, System.Globalization.CultureInfo.CurrentCulture, out tempStart);
 
                 return tempStart;
             }
@@ -69,9 +69,9 @@ namespace Miratia.WISCE.DTOs.SecureMode
 
                 try
                 {
-                    // Parses like Start: an unparsable End reads as 0 and a null EndString throws.
+                    // Parses like Start: an unparsable End or a null EndString reads as 0.
                     // The empty finally changes nothing.
-                    uint.TryParse(this.EndString.Replace("0x", string.Empty), System.Globalization.NumberStyles.AllowHexSpecifier, System.Globalization.CultureInfo.CurrentCulture, out tempEnd);
+                    uint.TryParse((this.EndString ?? string.Empty).Replace("0x", string.Empty), System.Globalization.NumberStyles.AllowHexSpecifier, System.Globalization.CultureInfo.CurrentCulture, out tempEnd);
 
                     return tempEnd;
                 }
@@ -87,11 +87,10 @@ namespace Miratia.WISCE.DTOs.SecureMode
         public override string ToString()
         {
             string parentString = base.ToString();
-            // The stored strings already carry "0x" once set through Start or End, so this can
-            // print "0x0x1000".
-            parentString += "0x" + this.StartString;
+            // The parsed values are printed with a single "0x" prefix, e.g. "0x1000".
+            parentString += string.Format("0x{0:X}", this.Start);
             parentString += " to ";
-            parentString += "0x" + this.EndString;
+            parentString += string.Format("0x{0:X}", this.End);
 
             return parentString;
         }
