@@ -117,7 +117,7 @@ namespace Miratia.WISCE.DTOs.Utility
                 // headers to convert from the encryption markup.
                 byte[] diDataEncrypted = Convert.FromBase64String(encryptedText);
 
-                MemoryStream destStream;
+                Stream destStream;
 
                 result = Encryption.DecryptStream(new MemoryStream(diDataEncrypted),out destStream);
 
@@ -130,7 +130,7 @@ namespace Miratia.WISCE.DTOs.Utility
                 // UTF-8 should work as a code page for most of the world.
                 UTF8Encoding enc = new UTF8Encoding();
 
-                string xmlString = enc.GetString(destStream.ToArray());
+                string xmlString = enc.GetString(((MemoryStream)destStream).ToArray());
 
                 if (xmlString == null)
                 {
