@@ -282,8 +282,8 @@ namespace Miratia.WISCE.DTOs
         }
 
         /// <summary>
-        /// Get-only, so XmlSerializer writes this element but cannot restore it on load; it is set
-        /// only by CreateDMC.
+        /// Written to the file and restored on load by XmlSerializer; CreateDMC replaces it with an
+        /// empty panel.
         /// </summary>
         [Category( "Device" )]
         [XmlElement( Form = XmlSchemaForm.Unqualified )]
@@ -291,6 +291,7 @@ namespace Miratia.WISCE.DTOs
         public Panel DMC
         {
             get { return m_dmc; }
+            set { m_dmc = value; }
         }
 
         /// <summary>
