@@ -56,6 +56,7 @@ namespace Miratia.WISCE.Entities
             : base(parent)
         {
             this.definition = definition;
+            isEnabled = true;
             Name = definition.Name;
             Title = definition.Title;
             connections = new ObservableCollection<ConnectionEntity>();
@@ -97,15 +98,15 @@ namespace Miratia.WISCE.Entities
         [Persistable(Order = 2)]
         public virtual bool IsEnabled
         {
-            // The getter always returns true whatever the setter does, because "true ||"
-            // short-circuits and the isEnabled field is never read.
-            get { return true || isEnabled; }
+            // The getter returns the state last stored by the setter.
+            get { return isEnabled; }
             set
             {
                 // Mandatory blocks ignore the assignment silently; no exception is raised and
                 // Enable or Disable is not called.
                 if (CanDisable)
                 {
+                    isEnabled = value;
                     if (value)
                     {
                         Enable();
