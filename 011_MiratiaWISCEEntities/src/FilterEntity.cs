@@ -51,13 +51,13 @@ namespace Miratia.WISCE.Entities
         }
 
         /// <summary>
-        /// Appends registers in a fixed order: interpolation, decimation, fine, then frequency. A
-        /// second call keeps earlier registers unless an interpolation filter is present, since
-        /// only that branch makes a new list.
+        /// Appends registers in a fixed order: interpolation, decimation, fine, then frequency. Each
+        /// call rebuilds the list from the chain's current filters.
         /// </summary>
         public void GenerateSettingsLists()
         {
             // Generate coefficients list
+            cofficientRegisters = null;
             if (chain.Algorithms.InterpolationFilter != null)
             {
                 // Copies into a new list so the AddRange calls below do not grow the filter's own
