@@ -121,7 +121,7 @@ namespace Miratia.WISCE.Entities.Persistence
 					if (property.IsIXmlSerializable) 
 						// Call the writexml function
 						((IXmlSerializable)value).WriteXml (writer);
-					else
+					else if (value != null)
 						writer.WriteValue (value);
 
 					writer.WriteEndElement();
@@ -235,7 +235,7 @@ namespace Miratia.WISCE.Entities.Persistence
                 DTOProperty property = (DTOProperty)elem.Element("Value");
                 
                 // see if the attribute has xml options
-                if (elem.Attribute(XName.Get("options", XMLSchemaNamespace)) != null)
+                if (property != null && elem.Attribute(XName.Get("options", XMLSchemaNamespace)) != null)
                 {
                     // get the options string
                     string options = null;
@@ -254,9 +254,9 @@ namespace Miratia.WISCE.Entities.Persistence
 					if (element == null) 
 						continue;
 
-					// Get the type from the attribute
+					// Create the list from the sub type attribute
 					prop.PropInfo.SetValue(entity,
-						entity.FindType(element.Attribute("type").Value), null);
+						Activator.CreateInstance(typeof(List<>).MakeGenericType(entity.FindType(element.Attribute("subType").Value))), null);
 
 					// Get the type
 					System.Type geneqtype = entity.FindType(element.Attribute("subType").Value);
@@ -493,6 +493,7 @@ namespace Miratia.WISCE.Entities.Persistence
                 return;
             
 			// Create xml reader for current stream
+			BackedUpState.Seek(0, SeekOrigin.Begin);
 			XDocument doc = XDocument.Load (BackedUpState);
 			XElement root = doc.Element (entity.GetType ().Name);
 
