@@ -65,7 +65,13 @@ namespace Miratia.WISCE.MVVM.Bindings
             if (subject == null)
                 throw new ArallBindingException("Subject argument may not be null.");
 
-            return new MemberPath(subject, CreateMemberChain((MemberExpression)pathExpr.Body));
+            MethodCallExpression call = pathExpr.Body as MethodCallExpression;
+            if (call == null)
+                return new MemberPath(subject, CreateMemberChain((MemberExpression)pathExpr.Body));
+
+            List<Member> members = CreateMemberChain(call.Object as MemberExpression);
+            members.Add(new Member(call.Method));
+            return new MemberPath(subject, members);
         }
         #endregion
 
