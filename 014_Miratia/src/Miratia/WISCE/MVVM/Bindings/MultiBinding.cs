@@ -33,7 +33,7 @@ namespace Miratia.WISCE.MVVM.Bindings
             get { return innumeratingValueConverter; }
             set
             {
-                if (innumeratingValueConverter != null)
+                if (value == null)
                     throw new ArallBindingException(InnumeracyConvertMessage);
 
                 innumeratingValueConverter = value;
