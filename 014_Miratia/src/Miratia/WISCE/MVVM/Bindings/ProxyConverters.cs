@@ -19,11 +19,21 @@ namespace Miratia.WISCE.MVVM.Bindings
 
         public object Convert(object[] values, Type destType)
         {
-            // A boxed zero only equals another boxed Int32 zero, so 0L, 0.0 or false count as
-            // non-zero here. An empty array gives false, or true when Negated.
+            // Numeric zeros of any primitive type and false count as zero. An empty array gives
+            // false, or true when Negated.
             return Negated
-                       ? !values.Any(item => item != null && !item.Equals(0))
-                       : values.Any(item => item != null && !item.Equals(0));
+                       ? !values.Any(IsNonZero)
+                       : values.Any(IsNonZero);
+        }
+
+        static bool IsNonZero(object item)
+        {
+            if (item == null)
+                return false;
+            TypeCode code = Type.GetTypeCode(item.GetType());
+            if (code >= TypeCode.Boolean && code <= TypeCode.Decimal && code != TypeCode.Char)
+                return System.Convert.ToDouble(item) != 0;
+            return true;
         }
 
         /// <summary>
