@@ -313,12 +313,13 @@ internal unsafe partial class Module1
 		return null;
     }
 	/// <summary>
-	/// Recurses once per character until the terminating '\0', so the call depth equals the string
-	/// length; "ab" returns 2.
+	/// Counts characters until the terminating '\0'; "ab" returns 2.
 	/// </summary>
 	internal static unsafe uint Length(char*/*[]*/ _First)
 	{	// find length of char NTBS
-		return (*_First == '\0' ? 0 : Length(_First + 1) + 1);
+		uint _Count = 0;
+		while (_First[_Count] != '\0') ++_Count;
+		return (_Count);
 	}
 	/// <summary>
 	/// Returns null when _Count is zero or no character in the range matches *_Ch.
