@@ -296,7 +296,7 @@ internal partial class Module1
 
 	internal unsafe static void CharBufferDestroy(CharBuffer* d)
 	{
-		StringConstruct(*(std.NarrowString**)d);
+		delete(*(void**)d);
 	}
 
 	internal unsafe static sbyte* CharBufferGet(CharBuffer* d)
