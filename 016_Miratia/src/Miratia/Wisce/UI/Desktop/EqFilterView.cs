@@ -43,7 +43,7 @@ namespace Miratia.Wisce.UI.Desktop
 		///Uses the default values from the common filter state object to create an Eq filter.
 		///</summary>
 		public EqFilterView() :
-			this( new FilterState() )
+			this( new EqFilterState() )
 		{
 		}
 		///<summary>

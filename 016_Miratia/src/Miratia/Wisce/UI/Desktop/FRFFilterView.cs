@@ -37,7 +37,7 @@ namespace Miratia.Wisce.UI.Desktop
 		///<summary>
 		///Default constructor for an frf filter view.
 		///</summary>
-		public FRFFilterView() : this( new FilterState() )
+		public FRFFilterView() : this( new FRFFilterState() )
 		{
 		}
 
