@@ -78,6 +78,7 @@ namespace Miratia.Wisce.UI.Desktop
 
         protected override void OnMouseLeave(EventArgs e)
         {
+            base.OnMouseLeave(e);
             
         }
 
@@ -99,6 +100,8 @@ namespace Miratia.Wisce.UI.Desktop
 
 		protected override void OnResize(EventArgs e)
 		{
+			base.OnResize(e);
+			LayoutTabs();
             
         }
 
@@ -114,6 +117,7 @@ namespace Miratia.Wisce.UI.Desktop
 
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
+			base.OnMouseMove(e);
             
         }
 
@@ -124,6 +128,7 @@ namespace Miratia.Wisce.UI.Desktop
 
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
+			base.OnMouseDown(e);
             
         }
 
