@@ -148,7 +148,7 @@ namespace Miratia.Wisce.UI.Desktop
 			{
 				if(m_gainTextBox.Text != "")
 				{
-					this.Gain = m_dGain + 0.01;
+					this.Gain = Math.Min(m_dGain + 0.01, m_dMaxGain);
 				}
 			}
 				
@@ -156,7 +156,7 @@ namespace Miratia.Wisce.UI.Desktop
 			{
 				if(m_gainTextBox.Text != "")
 				{
-					this.Gain = m_dGain - 0.01;
+					this.Gain = Math.Max(m_dGain - 0.01, m_dMinGain);
 				}
 			}
 		}
