@@ -68,12 +68,12 @@ namespace Miratia.Wisce.UI.Desktop
 		}
 
 		/// <summary>
-		/// Clicking the minimum label moves the slider to position 0, which ScaleToValue maps to
-		/// Minimum.
+		/// Clicking the minimum label moves the slider to the trackbar minimum, which ScaleToValue
+		/// maps to Minimum.
 		/// </summary>
 		private void Panel_MinLabel_MouseDown(object sender, MouseEventArgs e)
 		{
-			m_trackBar.Value = 0;
+			m_trackBar.Value = m_trackBar.Minimum;
 
 			ShowValueInTextBox(ScaleToValue(m_trackBar.Value));
 		}
@@ -262,26 +262,26 @@ namespace Miratia.Wisce.UI.Desktop
 
 		/// <summary>
 		/// This maps a trackbar position to a value and truncates it to two decimals. For example,
-		/// with Interval 0.5 and Minimum -10, position 7 gives -6.5. The cast to int truncates
+		/// with Interval 0.5, position -13 gives -6.5. The cast to int truncates
 		/// toward zero.
 		/// </summary>
 		private double ScaleToValue(int scale)
 		{
-			double value = ((double)scale * Interval) + Minimum;
+			double value = (double)scale * Interval;
 			value = ((int)(value * 100)) * 0.01;
 			return value;
 		}
 		
 		/// <summary>
 		/// This is the inverse of ScaleToValue. It truncates, so a value between steps lands on the
-		/// lower step for values above Minimum.
+		/// step nearer zero.
 		/// </summary>
 		private int ValueToScale(double value)
 		{
-			return (int)((value - Minimum) / Interval);
+			return (int)(value / Interval);
 		}
 
-		[DefaultValueAttribute(typeof(SettingControl.SliderAlignment), "0")]
+		[DefaultValueAttribute(typeof(SettingControl.SliderAlignment), "1")]
 		public SliderAlignment Alignment
 		{
 			get
@@ -378,8 +378,8 @@ namespace Miratia.Wisce.UI.Desktop
 		#endregion
 
 		/// <summary>
-		/// Bottom is 0, which matches the DefaultValue "0" on Alignment, even though the field
-		/// starts at Top.
+		/// Top is 1, which matches the DefaultValue "1" on Alignment and the field's starting
+		/// value.
 		/// </summary>
 		public enum SliderAlignment
 		{
