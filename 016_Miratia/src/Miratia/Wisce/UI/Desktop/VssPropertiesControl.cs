@@ -42,6 +42,7 @@ namespace Miratia.Wisce.UI.Desktop
 
         protected override void Dispose(bool disposing)
         {
+            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

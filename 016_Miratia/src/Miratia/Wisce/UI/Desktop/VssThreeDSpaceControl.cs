@@ -55,6 +55,7 @@ namespace Miratia.Wisce.UI.Desktop
 
         protected override void Dispose(bool disposing)
         {
+            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

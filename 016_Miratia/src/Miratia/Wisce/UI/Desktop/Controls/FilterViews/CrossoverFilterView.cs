@@ -49,6 +49,7 @@ namespace Miratia.Wisce.UI.Desktop.Controls.FilterViews
 
         protected override void Dispose(bool disposing)
         {
+            base.Dispose(disposing);
         }
 
         private void InitializeComponent()

@@ -69,6 +69,7 @@ namespace Miratia.Wisce.UI.Desktop.Controls.FilterViews
 
         protected override void Dispose(bool disposing)
         {
+            base.Dispose(disposing);
         }
 
         private void InitializeComponent()
