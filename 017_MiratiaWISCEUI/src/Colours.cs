@@ -104,7 +104,7 @@ namespace Miratia.WISCE.UI
 
             colourSettings.Add(ColouringStatus.StatusWarning, new ColourSettings(Color.Black, Colours.COLOUR_WARNING_BACKGROUND));
             colourSettings.Add(ColouringStatus.StatusErrorReadOnly, new ColourSettings(Color.Black, Colours.COLOUR_ERROR_BACKGROUND));
-            colourSettings.Add(ColouringStatus.StatusError, new ColourSettings(Color.Black, Color.White));
+            colourSettings.Add(ColouringStatus.StatusError, new ColourSettings(Color.Black, Colours.COLOUR_LIGHT_ROSE));
             colourSettings.Add(ColouringStatus.StatusOkReadOnly, new ColourSettings(Color.Black, SystemColors.ButtonFace));
             colourSettings.Add(ColouringStatus.StatusOk, new ColourSettings(SystemColors.WindowText, SystemColors.Window));
         }
