@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Miratia.WISCE.Common.Transports;
 using Miratia.WISCE.Core;
@@ -40,6 +41,12 @@ namespace Miratia.WISCE.Tests.UI
                 Assert.Equal("Clock.Out", connection.Source.Entity.ParentBlock.Name + "." + connection.Source.Entity.Name);
                 Assert.Equal("Volume.In", connection.Sink.Entity.ParentBlock.Name + "." + connection.Sink.Entity.Name);
                 Assert.NotNull(connection.StartSegment);
+
+                // Down in a diagram that fits its window leaves the diagram where it is
+                Diagram diagram = Assert.IsType<Diagram>(view.OwnedForms.Last().Controls[0]);
+                typeof(Diagram).GetMethod("DiagramControl_OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(diagram, new object[] { diagram, new KeyEventArgs(Keys.Down) });
+                Assert.Equal(0, canvas.Location.Y);
 
                 // a device without a panel has an empty diagram
                 PanelCommandTests.Select(PanelCommandTests.CoreDevice);

@@ -184,7 +184,7 @@ namespace Miratia.WISCE.UI.Views.Diagram
             if (newValue < bar.Minimum)
                 Scroll(bar, bar.Minimum);
             else if (newValue > bar.Maximum - bar.LargeChange)
-                Scroll(bar, bar.Maximum - bar.LargeChange);
+                Scroll(bar, Math.Max(bar.Minimum, bar.Maximum - bar.LargeChange));
             else
                 Scroll(bar, newValue);
         }
