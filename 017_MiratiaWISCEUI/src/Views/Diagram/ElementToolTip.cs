@@ -95,6 +95,8 @@ namespace Miratia.WISCE.UI.Views.Diagram
             m_element.MouseLeave -= new EventHandler(OnElementMouseLeave);
             m_timer.Tick -= new System.EventHandler(this.OnTimerTick);
             m_timer.Enabled = false;
+            m_timer.Dispose();
+            m_tooltip.Dispose();
         }
 
         private void OnTimerTick(object o, EventArgs e)
