@@ -28,6 +28,7 @@ namespace Miratia.WISCE.UI.Views.Diagram.Styling
             // which is also the style of a new Pen.
             this.pen = new Pen(ToColour(colour), 1);
             this.colour = ToColour(colour);
+            this.width = 1;
         }
 
         /// <summary>
@@ -67,6 +68,7 @@ namespace Miratia.WISCE.UI.Views.Diagram.Styling
         {
             this.pen = new Pen(colour, 1);
             this.colour = colour;
+            this.width = 1;
         }
         
         /// <summary>
