@@ -75,6 +75,13 @@ namespace Miratia.WISCE.Tests.UI
             Assert.NotSame(first, panel.SelectedBandingEntity);
             Assert.Equal(5, panel.SelectedBandingEntity.NegativeAttackTime);
             Assert.Same(first, entity.GetBand(0));
+
+            // the watched-channel buttons pick the channel the chart follows
+            WISCEChart chart = Part<WISCEChart>(panel, "AmplitudeGraph");
+            Part<RadioButton>(panel, "WatchNegativeRadioButton").Checked = true;
+            Assert.Equal(1, chart.WatchedChannel);
+            Part<RadioButton>(panel, "WatchPositiveRadioButton").Checked = true;
+            Assert.Equal(0, chart.WatchedChannel);
         }
     }
 }

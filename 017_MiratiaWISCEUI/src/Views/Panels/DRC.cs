@@ -433,6 +433,8 @@ namespace Miratia.WISCE.UI.Views.Panels
 
             WatchPositiveRadioButton.Dock = DockStyle.Left;
             WatchNegativeRadioButton.Dock = DockStyle.Left;
+            WatchPositiveRadioButton.CheckedChanged += (s, e) => { if (WatchPositiveRadioButton.Checked) WatchPositiveChannel(s); };
+            WatchNegativeRadioButton.CheckedChanged += (s, e) => { if (WatchNegativeRadioButton.Checked) WatchNegativeChannel(s); };
             WatchedChannelGroupBox.Controls.Add(WatchNegativeRadioButton);
             WatchedChannelGroupBox.Controls.Add(WatchPositiveRadioButton);
             WatchedChannelGroupBox.Dock = DockStyle.Top;
