@@ -252,7 +252,7 @@ namespace Miratia.WISCE.UIComponents
             AssociatedAxis.MinLimit = minimumValue;
             AssociatedAxis.MaxLimit = maximumValue;
 
-            double range = Math.Abs(((maximumValue - minimumValue) / 2.0) + minimumValue);
+            double range = ((maximumValue - minimumValue) / 2.0) + minimumValue;
             // A grid density of 2 matches the three labels, which sit at both ends and the middle.
             AssociatedAxis.GridDensity = 2;
 
