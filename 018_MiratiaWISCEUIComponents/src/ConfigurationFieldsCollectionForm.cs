@@ -68,8 +68,13 @@ namespace Miratia.WISCE.UIComponents
 		private void OnAddDevice(object sender,EventArgs e)
 		{
 			// The entry is read as hex, so "1A" gives 26; non-hex text or a value above FFFFFFFF
-			// throws here.
-			uint	newDeviceID		= System.UInt32.Parse(DeviceIDField.Text,System.Globalization.NumberStyles.HexNumber);
+			// is reported and nothing is added.
+			uint	newDeviceID;
+			if(!System.UInt32.TryParse(DeviceIDField.Text,System.Globalization.NumberStyles.HexNumber,System.Globalization.CultureInfo.CurrentCulture,out newDeviceID))
+			{
+				MessageBox.Show("Device ID must be a hexadecimal value up to FFFFFFFF - not added","DEIS") ;
+				return ;
+			}
 			uint	placeHolder	= 	0 ;
 			for(int	i = 0; i< DeviceIDs.Length;i++)
 			{
