@@ -394,6 +394,8 @@ namespace Miratia.WISCE.UIComponents
                 }
                 else
                 {
+                    if (BackColourBeforeError_Field == Color.Empty)
+                        BackColourBeforeError_Field = BackColor;
                     BackColor = System.Drawing.Color.FromArgb(244, 244, 196);
                     if (PluginControl != null)
                         if(!PluginControl.ErrorSymbol.Visible || PluginControl.ErrorSymbol.Parent != PluginControl)
@@ -418,9 +420,8 @@ namespace Miratia.WISCE.UIComponents
                 {
                     if (value == null)
                     {
-                        if (PluginControl != null)
+                        if (PluginControl != null && PluginControl.ErrorSymbol.Parent != null)
                         {
-                            // ErrorSymbol.Parent must be non-null here, or this throws.
                             PluginControl.ErrorSymbol.Parent.Controls.Remove(PluginControl.ErrorSymbol);
                             AutoSetError_Field = false;
                         }
@@ -450,7 +451,8 @@ namespace Miratia.WISCE.UIComponents
                                     < Left + Width)
                                 x = this.Width - (PluginControl.ErrorSymbol.Width + 2);
 
-                            PluginControl.ErrorSymbol.Location = new System.Drawing.Point(x, y);
+                            PluginControl.ErrorSymbol.Location = new System.Drawing.Point(Left + x, Top + y);
+                            PluginControl.ErrorSymbol.BringToFront();
                         }
                         // Save the colour only on the first error, so repeated errors do not
                         // record the error colour as the original.
@@ -464,7 +466,7 @@ namespace Miratia.WISCE.UIComponents
             {
                 if (value == null)
                 {
-                    if (PluginControl != null)
+                    if (PluginControl != null && PluginControl.ErrorSymbol.Parent != null)
                     {
                         PluginControl.ErrorSymbol.Parent.Controls.Remove(PluginControl.ErrorSymbol);
                         AutoSetError_Field = false;
@@ -486,7 +488,8 @@ namespace Miratia.WISCE.UIComponents
                                 < Left + Width)
                             x = this.Width - (PluginControl.ErrorSymbol.Width + 2);
 
-                        PluginControl.ErrorSymbol.Location = new System.Drawing.Point(x, y);
+                        PluginControl.ErrorSymbol.Location = new System.Drawing.Point(Left + x, Top + y);
+                        PluginControl.ErrorSymbol.BringToFront();
                     }
                     if (BackColourBeforeError_Field == Color.Empty)
                         BackColourBeforeError_Field = BackColor;
@@ -509,6 +512,7 @@ namespace Miratia.WISCE.UIComponents
                 this.PluginControl_Field = null;
                 if(DataSource != null)
                     DataSource.ValueChange -= DataSource_ValueChange;
+                toolTip1.Dispose();
             }
             base.Dispose(disposing);
         }
