@@ -223,7 +223,7 @@ namespace Miratia.WISCE.UIComponents
                 {
                     if (value == null)
                     {
-                        if (PluginControl != null)
+                        if (PluginControl != null && PluginControl.ErrorSymbol.Parent != null)
                         {
                             PluginControl.ErrorSymbol.Parent.Controls.Remove(PluginControl.ErrorSymbol);
                         }
@@ -250,7 +250,8 @@ namespace Miratia.WISCE.UIComponents
                                     < Left + Width)
                                 x = this.Width - (PluginControl.ErrorSymbol.Width + 2);
 
-                            PluginControl.ErrorSymbol.Location = new System.Drawing.Point(x, y);
+                            PluginControl.ErrorSymbol.Location = new System.Drawing.Point(Left + x, Top + y);
+                            PluginControl.ErrorSymbol.BringToFront();
                         }
                         BackColor = System.Drawing.Color.FromArgb(244, 244, 196);
                         toolTip1.SetToolTip(this, value);
@@ -260,7 +261,7 @@ namespace Miratia.WISCE.UIComponents
             {
                 if (value == null)
                 {
-                    if (PluginControl != null)
+                    if (PluginControl != null && PluginControl.ErrorSymbol.Parent != null)
                     {
                         PluginControl.ErrorSymbol.Parent.Controls.Remove(PluginControl.ErrorSymbol);
                     }
@@ -280,7 +281,8 @@ namespace Miratia.WISCE.UIComponents
                                 < Left + Width)
                             x = this.Width - (PluginControl.ErrorSymbol.Width + 2);
 
-                        PluginControl.ErrorSymbol.Location = new System.Drawing.Point(x, y);
+                        PluginControl.ErrorSymbol.Location = new System.Drawing.Point(Left + x, Top + y);
+                        PluginControl.ErrorSymbol.BringToFront();
                     }
                     BackColor = System.Drawing.Color.FromArgb(244, 244, 196);
                     toolTip1.SetToolTip(this, value);
@@ -300,6 +302,7 @@ namespace Miratia.WISCE.UIComponents
                 this.PluginControl_Field = null;
                 if (DataSource != null)
                     DataSource.ValueChange -= DataSource_ValueChange;
+                toolTip1.Dispose();
             }
             base.Dispose(disposing);
         }
