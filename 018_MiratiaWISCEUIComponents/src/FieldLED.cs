@@ -143,6 +143,10 @@ namespace Miratia.WISCE.UIComponents
                 e.Graphics.FillEllipse(isOn == true ? onbrush : offbrush, 0, 0, Width - 1, Height - 1);
                 e.Graphics.DrawEllipse(isOn == true ? onpen : offpen, 0, 0, Width - 1, Height - 1);
             }
+            offpen.Dispose();
+            onpen.Dispose();
+            offbrush.Dispose();
+            onbrush.Dispose();
         }
 
         /// <summary>
