@@ -34,10 +34,6 @@ namespace Miratia.WISCE.UIComponents
             this.dataSource = dataSource;
         }
 
-       /// <summary>
-       /// DefaultValue only tells the designer which value to treat as the default for
-       /// serialisation and reset. It does not initialise the field, so a new instance starts at 0.
-       /// </summary>
        [DefaultValue(500)]
        [Browsable(true), Category("WISCE™"), Description("The poll interval in milliseconds must be greater than 0")]
        public int PollingInterval { get { return pollingInterval; } set { pollingInterval = value; } }
@@ -108,7 +104,7 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         private int numberOfIntegerBits;
         private int numberOfFractionalBits;
-        private int pollingInterval;
+        private int pollingInterval = 500;
         private bool polling;
         private bool pollNotifyUnchanged;
         /// <summary>

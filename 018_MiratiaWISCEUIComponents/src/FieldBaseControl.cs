@@ -22,12 +22,7 @@ namespace Miratia.WISCE.UIComponents
         protected IFieldDataSource<T> m_dataSource;
         protected string m_fieldName;
         private bool _enableValueChange;       
-        /// <summary>
-        /// The DefaultValue(500) attribute on PollingInterval does not set this field. The
-        /// attribute only tells the designer which value to leave out of generated code and to
-        /// restore on Reset.
-        /// </summary>
-        private int _pollingPeriod;
+        private int _pollingPeriod = 500;
         private bool _polling = false;
         /// <summary>
         /// Like the other backing fields, this holds its own initial value. The DefaultValue

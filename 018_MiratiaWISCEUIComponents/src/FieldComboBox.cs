@@ -35,13 +35,9 @@ namespace Miratia.WISCE.UIComponents
         /// does nothing.
         /// </summary>
         ulong lastValue;
-        /// <summary>
-        /// Left false by the constructor, so writes through Value do not reach the data source
-        /// until this is turned on.
-        /// </summary>
-        Boolean valueChangeEnabled;
+        Boolean valueChangeEnabled = true;
 
-        int pollingInterval;
+        int pollingInterval = 500;
         bool polling;
         bool pollNotifyUnchanged;
 

@@ -26,9 +26,9 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         String displayType;
         String field;
-        Boolean valueChangeEnabled;
+        Boolean valueChangeEnabled = true;
 
-        int pollingInterval;
+        int pollingInterval = 500;
         bool polling;
         bool pollNotifyUnchanged;
         /// <summary>
@@ -183,6 +183,8 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="dataSource">data source</param>
         public void DataSource_ValueChange(object caller, IBaseDataSource dataSource)
         {
+            if (!valueChangeEnabled)
+                return;
             // With no display type, the label is blanked and shown in dark colours, so an
             // unconfigured label is easy to see.
             if (displayType == null)
