@@ -38,6 +38,7 @@ namespace Miratia.WISCE.UIComponents
         private bool _pollNotifyUnchanged;
         private ulong _checkedValue;
         private ulong? _unCheckedValue;
+        private bool _ownsDataSource;
 
         private System.ComponentModel.IContainer components;
 
@@ -91,7 +92,7 @@ namespace Miratia.WISCE.UIComponents
         /// <seealso cref="IFieldDataSource"/>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         [Browsable(false)]
-        public IFieldDataSource<ulong> DataSource { get { return _dataSource; } set { _dataSource = value; } }
+        public IFieldDataSource<ulong> DataSource { get { return _dataSource; } set { _dataSource = value; _ownsDataSource = false; } }
         #endregion
 
         #region Properties
@@ -162,6 +163,7 @@ namespace Miratia.WISCE.UIComponents
 
                     //Recreate with the new field.
                     _dataSource = WISCEPluginControl.CreateDataSource(value, this, false, null, 0, false, PollingInterval, Polling, PollNotifyUnchanged, DataSource_ValueChange);
+                    _ownsDataSource = true;
 
                 }
 
@@ -266,12 +268,20 @@ namespace Miratia.WISCE.UIComponents
             ulong value = ((IFieldDataSource<ulong>)dataSource).GetValue();
 
             // Checked only on an exact match with CheckedValue. For example, with CheckedValue 2 a
-            // field value of 2 checks the button and 0, 1 or 3 uncheck it. Setting Checked raises
-            // CheckedChanged, which can write the value back to the data source.
-            if (value != CheckedValue)
-                Checked = false;
-            else
-                Checked = true;
+            // field value of 2 checks the button and 0, 1 or 3 uncheck it. Writing back from
+            // CheckedChanged is suppressed while the state follows the data source.
+            ValueChangeEnabled = false;
+            try
+            {
+                if (value != CheckedValue)
+                    Checked = false;
+                else
+                    Checked = true;
+            }
+            finally
+            {
+                ValueChangeEnabled = true;
+            }
 
         }
 
@@ -297,6 +307,13 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing && _dataSource != null)
+            {
+                // Unsubscribe, and stop the polling of a data source the Field setter created.
+                _dataSource.ValueChange -= DataSource_ValueChange;
+                if (_ownsDataSource)
+                    _dataSource.Polling = false;
+            }
             base.Dispose(disposing);
         }
         /// <summary>
