@@ -38,6 +38,9 @@ namespace Miratia.WISCE.UIComponents
         private bool _polling;
         private bool _pollNotifyUnchanged;
         private const string _RESERVED = "Reserved";
+        private readonly object _scrollLock = new object();
+        private int _scrollSequence;
+        private bool _ownsDataSource;
         #endregion
 
         #region ISlideControlSettings Members
@@ -93,7 +96,7 @@ namespace Miratia.WISCE.UIComponents
 
             // Shrinking the range to 0..1 before setting Value to 0 keeps 0 inside the TrackBar
             // range; setting Value outside Minimum..Maximum throws.
-            if (ShowRange)
+            if (ShowRange || Minimum > 0 || Maximum < 0)
             {
                 Minimum = 0;
                 Maximum = 1;
@@ -101,12 +104,11 @@ namespace Miratia.WISCE.UIComponents
 
             Value = 0;
 
-            // The message is shown only if the label was already visible. ShowLabel is forced true
-            // afterwards, so a later call always shows its message.
+            // ShowLabel is forced true first, so the message is always shown.
+            ShowLabel = true;
+
             if (ShowLabel)
                 Text = value;
-
-            ShowLabel = true;
         }
         #endregion
         #region Property Update
@@ -180,6 +182,7 @@ namespace Miratia.WISCE.UIComponents
             set
             {
                 _dataSource = value;
+                _ownsDataSource = false;
             }
         }
 
@@ -225,6 +228,7 @@ namespace Miratia.WISCE.UIComponents
 
                     //Recreate with the new field.                    
                     _dataSource = WISCEPluginControl.CreateDataSource(value,this,true,null,0,false,PollingInterval,Polling, PollNotifyUnchanged, DataSource_ValueChange);
+                    _ownsDataSource = true;
                 }
 
                 _field = value;
@@ -624,9 +628,19 @@ namespace Miratia.WISCE.UIComponents
                 if (DataSource != null && DataSource.CanWrite == true)
                 {
                     // The write runs on a new thread per Scroll event so device I/O does not block
-                    // the UI. Dragging starts many threads, their writes may complete out of
-                    // order, and each thread reads the slider position from a non-UI thread.
-                    new System.Threading.Thread(delegate() { DataSource.SetValue(this,orientationSlider.Value); }).Start();   
+                    // the UI. The position is read here on the UI thread, and writes are serialised
+                    // so that only the newest position is written.
+                    IFieldDataSource<int> ds = DataSource;
+                    int position = orientationSlider.Value;
+                    int sequence = System.Threading.Interlocked.Increment(ref _scrollSequence);
+                    new System.Threading.Thread(delegate()
+                    {
+                        lock (_scrollLock)
+                        {
+                            if (sequence == System.Threading.Thread.VolatileRead(ref _scrollSequence))
+                                ds.SetValue(this, position);
+                        }
+                    }).Start();   
                 }
             }
         }
@@ -716,6 +730,14 @@ namespace Miratia.WISCE.UIComponents
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing && _dataSource != null)
+            {
+                // Unsubscribe, and stop the polling of a data source the Field setter created.
+                _dataSource.ValueChange -= DataSource_ValueChange;
+                if (_ownsDataSource)
+                    _dataSource.Polling = false;
+            }
+
             base.Dispose(disposing);
         }
 #endregion
