@@ -564,6 +564,7 @@ namespace Miratia.WISCE.UIComponents
         /// <remarks>See remarks on <see cref="UserControlDesignerEx.PreFilterProperties"/>.</remarks>
         protected override void OnControlAdded(ControlEventArgs e)
         {
+            base.OnControlAdded(e);
         }
 
         /// <summary>
@@ -626,6 +627,14 @@ namespace Miratia.WISCE.UIComponents
         /// <param name="disposing"><c>True</c> if the invocation originated from a <c>IDisposable.Dispose</c> invocation, <c>false</c> otherwise.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                if (this.components!=null)
+                    this.components.Dispose();
+                if (this.errorProvider!=null)
+                    this.errorProvider.Dispose();
+            }
+            base.Dispose(disposing);
         }
         
         #endregion
