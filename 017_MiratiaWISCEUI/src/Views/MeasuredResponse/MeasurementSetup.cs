@@ -8,7 +8,7 @@ namespace Miratia.WISCE.UI.Views.MeasuredResponse
 {
 	/// <summary>
 	/// Measurement Wizard Variables step: the signal-type handlers (the constructor and Dispose
-	/// are in MeasurementSetup.2.cs)
+	/// are in MeasurementSetup.Results.cs)
 	/// </summary>
 	public partial class MeasurementSetup : Wizard.UI.InternalWizardPage
 	{

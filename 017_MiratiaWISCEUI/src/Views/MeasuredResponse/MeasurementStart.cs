@@ -13,7 +13,7 @@ namespace Miratia.WISCE.UI.Views.MeasuredResponse
 {
     /// <summary>
     /// The measurement start page: its filter-visibility handler (the constructor, the completion
-    /// handler and Dispose are in MeasurementStart.2.cs)
+    /// handler and Dispose are in MeasurementStart.Completion.cs)
     /// </summary>
     public partial class MeasurementStart : Wizard.UI.InternalWizardPage
     {

@@ -14,7 +14,7 @@ namespace Miratia.WISCE.UI.Views.MeasuredResponse
 	/// <summary>
 	/// Measurement Wizard Speaker Calibration Step: clearing the DAC attenuation, saving the DAC
 	/// settings, and the calibration constants (the constructor, the speaker, the calibration and
-	/// Dispose are in SpeakerCalibration.2.cs)
+	/// Dispose are in SpeakerCalibration.Calibration.cs)
 	/// </summary>
 	public partial class SpeakerCalibration : Wizard.UI.InternalWizardPage
 	{
