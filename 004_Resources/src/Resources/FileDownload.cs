@@ -22,7 +22,7 @@ namespace Resources
             this.UserState = userState;
         }
 
-        protected override void Dispose3(bool disposing)
+        protected override void Dispose(bool disposing)
         {
             if (this.isDisposed)
             {
@@ -37,7 +37,7 @@ namespace Resources
                     }
                     this.Md5 = Md5Holder.Value;
                 }
-                base.Dispose3(disposing);
+                base.Dispose(disposing);
             }
         }
     }

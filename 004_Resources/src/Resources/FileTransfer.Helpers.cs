@@ -4,7 +4,7 @@
  * already matches the expected length and write time, and hash a finished file with MD5. The
  * progress helpers decide when to report, call the caller's status callback, and turn any answer
  * other than success into a typed exception, deleting the output file or aborting the request as
- * needed. A pair of flags read by CheckNotDisposed, one of them set by Dispose3, makes any use
+ * needed. A pair of flags read by CheckNotDisposed, one of them set by Dispose, makes any use
  * after disposal fail with ObjectDisposedException.
  */
 using System;
@@ -18,7 +18,7 @@ namespace Resources
 {
     internal sealed partial class FileTransfer : IComm, IUploader, IDisposable
     {
-        public void Dispose() { Dispose3(true); }
+        public void Dispose() { Dispose(true); }
         delegate void CompletionCallback(WebExchange reqresp, Stream tcpStream, byte[] requestData);
         /// <summary>
         /// Resets RemoteLength to 0 first, so a download with no LocalPath or no partial file on
@@ -273,7 +273,7 @@ namespace Resources
             return false;
         }
         /// <summary>
-        /// The first flag is the one Dispose3 sets; the second gives a separate message for a
+        /// The first flag is the one Dispose sets; the second gives a separate message for a
         /// connection closed by the server.
         /// </summary>
         private void CheckNotDisposed()
@@ -291,7 +291,7 @@ namespace Resources
         /// Returns at once when already disposed, so repeated calls do nothing. Fields are released
         /// only when disposing is true, but the disposed flag is set in either case.
         /// </summary>
-        void Dispose3(bool disposing)
+        void Dispose(bool disposing)
         {
             if (c5b08a6d820359a156d61c35c42dcc404)
             {

@@ -2,7 +2,7 @@
  * WebExchange holds one request and its response over HTTP, FTP or TCP, together with transfer
  * sizes, state and any error. The constructor picks Protocol from the runtime type of the
  * connection object. The typed properties cast connection or response back and return null on a
- * mismatch, and their setters write only when Protocol matches. Dispose3 closes whatever TCP
+ * mismatch, and their setters write only when Protocol matches. Dispose closes whatever TCP
  * connection or web response is still held, then clears the references.
  */
 using System;
@@ -104,9 +104,9 @@ namespace Resources
             Running,
             Completed,
         }
-        public void Dispose() { Dispose3(true); }
+        public void Dispose() { Dispose(true); }
         protected bool isDisposed;
-        protected virtual void Dispose3(bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
             if (isDisposed)
             {
