@@ -1,6 +1,6 @@
 // Stand-in for ChartDirector for .NET (netchartdir.dll, Advanced Software Engineering), a chart
 // renderer that NuGet does not serve. Plain stand-in: it holds the chart set-up and data that
-// 018 WISCEChart, MultiFieldChart and AxisZoomChartControl hand it and shows an empty viewer
+// The UI components' WISCEChart, MultiFieldChart and AxisZoomChartControl hand it and shows an empty viewer
 // control; it renders nothing. Only the members those callers use are here.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for the Welrotec licence runtime (the VelriVia client), which can't be had. The licence
-// wrapper (012 WelrotecLicenseProvider) only names these types; the runtime holds no licence, so
+// wrapper (the licence part's WelrotecLicenseProvider) only names these types; the runtime holds no licence, so
 // through it no feature, key or licence file is ever valid.
 using System.Collections.Generic;
 

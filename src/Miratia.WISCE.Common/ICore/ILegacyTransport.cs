@@ -1,7 +1,7 @@
 namespace Miratia.WISCE.Common.ICore
 {
     /// <summary>
-    /// A transport reached through a native session handle (009 UserPreferences.TempTransport).
+    /// A transport reached through a native session handle (the core's UserPreferences.TempTransport).
     /// </summary>
     public unsafe interface ILegacyTransport
     {
