@@ -33,7 +33,7 @@ namespace Resources
                 {
                     if (this.Md5 != null && this.Md5 != Md5Holder.Value)
                     {
-                        ((System.IDisposable)this.Md5).Dispose();
+                        this.Md5.Dispose();
                     }
                     this.Md5 = Md5Holder.Value;
                 }
