@@ -295,8 +295,8 @@ namespace Miratia.WISCE.Core
         {
             string deviceInfo = "Library Device '" + FullName + "' (Device " + Utility.SubIDIntToString(DeviceID);
 
-            // The sub ID, and the reported ID where it differs, are shown only when the sub ID is
-            // non-zero.
+            // The sub ID, and the reported ID where it differs from the device ID, are shown only
+            // when the sub ID is non-zero.
             if (SubID > 0)
             {
                 deviceInfo += "." + Utility.SubIDIntToString(SubID);

@@ -186,7 +186,8 @@ namespace Miratia.WISCE.Core
         
         /// <summary>
         /// Accepts names ending in .dll, .vshost.exe or .manifest, ignoring case; a .vshost.exe
-        /// counts only when the program runs from a folder whose path ends in bin.
+        /// counts only when the program runs from a folder whose path ends in bin, and any other
+        /// file only when it is a .NET assembly.
         /// </summary>
         public bool IsPluginDLL(string dllName)
         {

@@ -442,7 +442,7 @@ namespace Miratia.WISCE.UIComponents
 
                             // Symbol x defaults to 2. It moves to the right edge when it fits.
                             // Example: Width 100, symbol 16 wide gives x = 100 - 18 = 82, and y =
-                            // Height - 18.
+                            // Height - 18, both from Left and Top on the parent.
                             int x = 2;
                             int y = this.Height - (PluginControl.ErrorSymbol.Height + 2);
                             // Left appears on both sides, so this reduces to the symbol's current

@@ -242,8 +242,8 @@ namespace Miratia.WISCE.UIComponents
                             PluginControl.ErrorSymbol.Parent.Controls.Add(PluginControl.ErrorSymbol);
 
                             // The symbol goes at the right edge when its current X + width + 2 is
-                            // less than Width, otherwise at x = 2. Example: Width 100, symbol 16
-                            // gives x = 82.
+                            // less than Width, otherwise at x = 2, both from Left on the parent.
+                            // Example: Width 100, symbol 16 gives Left + 82.
                             int x = 2;
                             int y = this.Height - (PluginControl.ErrorSymbol.Height + 2);
                             if (Left + PluginControl.ErrorSymbol.Location.X + PluginControl.ErrorSymbol.Width + 2

@@ -40,7 +40,7 @@ namespace Miratia.Wisce.UI.Desktop
 		#region instance constructors
 
 		///<summary>
-		///Uses the default values from the common filter state object to create an Eq filter.
+		///Uses the default values from an Eq filter state object to create an Eq filter.
 		///</summary>
 		public EqFilterView() :
 			this( new EqFilterState() )

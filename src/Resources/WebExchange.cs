@@ -3,7 +3,7 @@
  * sizes, state and any error. The constructor picks Protocol from the runtime type of the
  * connection object. The typed properties cast connection or response back and return null on a
  * mismatch, and their setters write only when Protocol matches. Dispose closes whatever TCP
- * connection or web response is still held, then clears the references.
+ * connection, web response or wait handle is still held, then clears the references.
  */
 using System;
 using System.Net;

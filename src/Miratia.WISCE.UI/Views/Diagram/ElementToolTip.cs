@@ -3,7 +3,7 @@
  * subscribes to the element's MouseHover and MouseLeave events. A hover starts a timer, and the
  * first tick shows the tooltip and stops the timer, so each hover produces at most one tooltip.
  * Leaving the element hides the tooltip and cancels any pending tick. Dispose detaches all three
- * handlers.
+ * handlers, then disposes the timer and the tooltip.
  */
 using System;
 using System.Drawing;
