@@ -510,31 +510,6 @@ namespace Miratia.WISCE.Core
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void ReadBlocks(XmlReader e, List<Block> blockList, string parentName)
-        {
-            using (XmlReader innerReader = e.ReadSubtree())
-            {
-                while (innerReader.Read())
-                {
-                    if (innerReader.IsStartElement())
-                    {
-                        Block block = ReadBlock(innerReader);
-
-                        if (block != null)
-                        {
-                            block.m_parent = null;
-                        }
-
-                        if (block != null)
-                        {
-                            blockList.Add(block);
-                        }
-                    }
-                }
-            }
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static Connection ReadConnection(XmlReader e)
         {
             Connection retVal = null;
@@ -551,27 +526,6 @@ namespace Miratia.WISCE.Core
             }
 
             return retVal;
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void ReadConnections(XmlReader e, List<Connection> connectionList)
-        {
-            // Get Connections
-            using (XmlReader innerReader = e.ReadSubtree())
-            {
-                while (innerReader.Read())
-                {
-                    if (innerReader.IsStartElement())
-                    {
-                        Connection connection = ReadConnection(innerReader);
-
-                        if (connection != null)
-                        {
-                            connectionList.Add(connection);
-                        }
-                    }
-                }
-            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -598,27 +552,6 @@ namespace Miratia.WISCE.Core
             }
 
             return retVal;
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void ReadPorts(XmlReader e, List<Port> portList)
-        {
-            // Get Ports
-            using (XmlReader innerReader = e.ReadSubtree())
-            {
-                while (innerReader.Read())
-                {
-                    if (innerReader.IsStartElement())
-                    {
-                        Port port = ReadPort(innerReader);
-
-                        if (port != null)
-                        {
-                            portList.Add(port);
-                        }
-                    }
-                }
-            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
