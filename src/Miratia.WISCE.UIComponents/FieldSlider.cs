@@ -106,9 +106,7 @@ namespace Miratia.WISCE.UIComponents
 
             // ShowLabel is forced true first, so the message is always shown.
             ShowLabel = true;
-
-            if (ShowLabel)
-                Text = value;
+            Text = value;
         }
         #endregion
         #region Property Update
