@@ -22,23 +22,28 @@ namespace Miratia.WISCE.Core.Devices
 
         public static void CreateDataRegionDefsFromMappingFile()
         {
-            s_deviceFiles = new Dictionary<uint, string>();
-            s_deviceFilesFolder = DeviceFolder;
-            if (!Directory.Exists(DeviceFolder))
-                return;
-            foreach (string file in Directory.GetFiles(DeviceFolder, "*.xml", SearchOption.AllDirectories))
+            // Systems detected at the same time may each rebuild the table, so it is filled apart and
+            // only then shared.
+            string folder = DeviceFolder;
+            Dictionary<uint, string> deviceFiles = new Dictionary<uint, string>();
+            if (Directory.Exists(folder))
             {
-                try
+                foreach (string file in Directory.GetFiles(folder, "*.xml", SearchOption.AllDirectories))
                 {
-                    WMDevice device = WMDevice.CreateDevice(file);
-                    if (!s_deviceFiles.ContainsKey(device.ID))
-                        s_deviceFiles.Add(device.ID, file);
-                }
-                catch (InvalidOperationException)
-                {
-                    // Not a device definition
+                    try
+                    {
+                        WMDevice device = WMDevice.CreateDevice(file);
+                        if (!deviceFiles.ContainsKey(device.ID))
+                            deviceFiles.Add(device.ID, file);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // Not a device definition
+                    }
                 }
             }
+            s_deviceFiles = deviceFiles;
+            s_deviceFilesFolder = folder;
         }
 
         /// <summary>
