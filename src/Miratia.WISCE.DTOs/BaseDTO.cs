@@ -245,8 +245,9 @@ namespace Miratia.WISCE.DTOs
                     xmlTextWriter.Namespaces = false;
                     XmlSerializer xs = new XmlSerializer(dto.GetType());
                     // The object is serialized by its runtime type, not by T, so members added by
-                    // a derived class are written too.
-                    xs.Serialize(xmlTextWriter, dto);
+                    // a derived class are written too. It is written with no namespace
+                    // declarations, which a writer without namespaces refuses.
+                    xs.Serialize(xmlTextWriter, dto, s_namespace);
                     // flush the above xmlTextWriter to the stream
                     XmlDocument xd = new XmlDocument();
                     // The writer has to be flushed before the stream is rewound and read, or the
@@ -266,9 +267,8 @@ namespace Miratia.WISCE.DTOs
                     // Very crude, but gets the job done.
                     if (compress)
                     {
-                        // Compression runs before encryption. LoadDTO only decrypts and never
-                        // decompresses, so a file saved with compression cannot be read back by
-                        // LoadDTO.
+                        // Compression runs before encryption, so LoadDTO decompresses after it
+                        // decrypts.
                         Common.Crypto.WISCECrypto crypto = new Common.Crypto.WISCECrypto(true, sm_cryptoKeyPlaceholder, 0);
                         buffer = crypto.DoCompress(buffer);
                     }
@@ -339,6 +339,14 @@ namespace Miratia.WISCE.DTOs
                     // Mode 0 reverses mode 1 used in SaveDTO. The flag must match the one used
                     // when the file was saved, or the XML parse fails below.
                     dataBytes = crypto.DoCrypto(dataBytes, 0);
+                }
+
+                // A compressed file starts with the GZip magic bytes, which no XML text does.
+                if (dataBytes.Length > 1 && dataBytes[0] == 0x1f && dataBytes[1] == 0x8b)
+                {
+                    MemoryStream decompressed;
+                    DecompressStream(new MemoryStream(dataBytes), out decompressed);
+                    dataBytes = decompressed.ToArray();
                 }
 
                 using (MemoryStream ms = new MemoryStream(dataBytes))

@@ -77,5 +77,20 @@ namespace Miratia.WISCE.Tests.DTOs
             string file = WriteTemp(DeviceXml.Replace("</Registers>", ""));
             Assert.Throws<InvalidOperationException>(() => WMDevice.CreateDevice(file));
         }
+
+        public class SavedConfiguration : CoreConfigDTO
+        {
+            public string Note { get; set; }
+        }
+
+        [Fact]
+        public void AConfigurationSavedCompressedAndEncryptedLoadsBack()
+        {
+            string file = Path.GetTempFileName();
+            SavedConfiguration saved = new SavedConfiguration { Note = "two items" }, loaded;
+            Assert.Equal(Miratia.WM_RESULT.WMR_SUCCESS, saved.SaveDTO(saved, file, "brief", true, true));
+            Assert.Equal(Miratia.WM_RESULT.WMR_SUCCESS, BaseDTO.LoadDTO(file, true, out loaded));
+            Assert.Equal("two items", loaded.Note);
+        }
     }
 }
