@@ -46,8 +46,17 @@ namespace Miratia.WISCE.Tests.UI
             ConnectionView connection = new ConnectionView();
             typeof(ConnectionView).GetProperty("Source").SetValue(connection, output);
             typeof(ConnectionView).GetProperty("Sink").SetValue(connection, input);
+            // a neighbouring block, to the right, takes a second route from the output
+            BaseBlockView neighbour = new BaseBlockView { Left = 300, Top = 100, m_width = 80, m_height = 60, Canvas = canvas, Parent = new DiagramView() };
+            PortView neighbourInput = new PortView { Left = 290, Top = 120, m_width = 10, m_height = 10 };
+            neighbour.Children.Add(neighbourInput);
+            ConnectionView toNeighbour = new ConnectionView();
+            typeof(ConnectionView).GetProperty("Source").SetValue(toNeighbour, output);
+            typeof(ConnectionView).GetProperty("Sink").SetValue(toNeighbour, neighbourInput);
             canvas.Elements.Add(block);
+            canvas.Elements.Add(neighbour);
             canvas.Elements.Add(connection);
+            canvas.Elements.Add(toNeighbour);
             new Router(block);
 
             Segment first = connection.StartSegment, last = first;
@@ -62,6 +71,8 @@ namespace Miratia.WISCE.Tests.UI
             }
             Assert.Equal(input.RouterNode.Point, last.End);
             Assert.True(passesAbove);
+            // that route ends in the lane left of the neighbour, past the lanes of the block's own port
+            Assert.InRange(neighbourInput.RouterNode.X, 200, 289);
         }
     }
 }

@@ -125,19 +125,19 @@ namespace Miratia.WISCE.UI.Views.Diagram.Routing
 
                     // do either sides have a margin?
                     bool first = false;
-                    // first is set only when all three tests on the horizontal extents hold, with
-                    // each extent widened by its detection margin; it leads to a lane left of the
-                    // collidable.
-                    if (collidable.Area.Left - col.DetectionMargin.Left <= blockArea.Right + block.DetectionMargin.Right
-                        && collidable.Area.Right + col.DetectionMargin.Right >= blockArea.Left - block.DetectionMargin.Left
+                    // first is set when the vertical extents overlap and the collidable starts more
+                    // than the routing margin right of the block, with each extent widened by its
+                    // detection margin; it leads to a lane left of the collidable.
+                    if (collidable.Area.Top - col.DetectionMargin.Top <= blockArea.Bottom + block.DetectionMargin.Bottom
+                        && collidable.Area.Bottom + col.DetectionMargin.Bottom >= blockArea.Top - block.DetectionMargin.Top
                         && collidable.Area.Left - col.DetectionMargin.Left - (blockArea.Right + block.DetectionMargin.Right) > RouterOptions.CONNECTION_ROUTING_MARGIN)
                         first = true;
 
                     // second mirrors first with the block and the collidable swapped, and it leads
                     // to a lane right of the collidable.
                     bool second = false;
-                    if (blockArea.Left - block.DetectionMargin.Left <= collidable.Area.Right + col.DetectionMargin.Right
-                        && blockArea.Right + block.DetectionMargin.Right >= collidable.Area.Left - col.DetectionMargin.Left
+                    if (blockArea.Top - block.DetectionMargin.Top <= collidable.Area.Bottom + col.DetectionMargin.Bottom
+                        && blockArea.Bottom + block.DetectionMargin.Bottom >= collidable.Area.Top - col.DetectionMargin.Top
                         && blockArea.Left - block.DetectionMargin.Left - (collidable.Area.Right + col.DetectionMargin.Right) > RouterOptions.CONNECTION_ROUTING_MARGIN)
                         second = true;
 
@@ -212,9 +212,8 @@ namespace Miratia.WISCE.UI.Views.Diagram.Routing
 
             // vertical positions
             m_verticalPositions = new List<int>();
-            // Uses the same selection as the horizontal pass, with Top, Bottom and Y in place of
-            // Left, Right and X; first yields a lane above the collidable and second a lane below
-            // it.
+            // Uses the same selection as the horizontal pass with the two axes swapped; first
+            // yields a lane above the collidable and second a lane below it.
             foreach (ICollidable collidable in block.Node.Surface.Collidables)
             {
                 if (collidable is ICollidable && collidable != block)
@@ -223,14 +222,14 @@ namespace Miratia.WISCE.UI.Views.Diagram.Routing
 
                     // do either sides have a margin?
                     bool first = false;
-                    if (collidable.Area.Top - col.DetectionMargin.Top <= blockArea.Bottom + block.DetectionMargin.Bottom
-                        && collidable.Area.Bottom + col.DetectionMargin.Bottom >= blockArea.Top - block.DetectionMargin.Top
+                    if (collidable.Area.Left - col.DetectionMargin.Left <= blockArea.Right + block.DetectionMargin.Right
+                        && collidable.Area.Right + col.DetectionMargin.Right >= blockArea.Left - block.DetectionMargin.Left
                         && collidable.Area.Top - col.DetectionMargin.Top - (blockArea.Bottom + block.DetectionMargin.Bottom) > RouterOptions.CONNECTION_ROUTING_MARGIN)
                         first = true;
 
                     bool second = false;
-                    if (blockArea.Top - block.DetectionMargin.Top <= collidable.Area.Bottom + col.DetectionMargin.Bottom
-                        && blockArea.Bottom + block.DetectionMargin.Bottom >= collidable.Area.Top - col.DetectionMargin.Top
+                    if (blockArea.Left - block.DetectionMargin.Left <= collidable.Area.Right + col.DetectionMargin.Right
+                        && blockArea.Right + block.DetectionMargin.Right >= collidable.Area.Left - col.DetectionMargin.Left
                         && blockArea.Top - block.DetectionMargin.Top - (collidable.Area.Bottom + col.DetectionMargin.Bottom) > RouterOptions.CONNECTION_ROUTING_MARGIN)
                         second = true;
 
