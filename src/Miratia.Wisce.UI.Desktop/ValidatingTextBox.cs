@@ -227,19 +227,20 @@ namespace Miratia.Wisce.UI.Desktop
             {
                 case ValueTypes.Double3DP:
                     // Casting to int truncates toward zero, so 1.2349 becomes 1.234 and -1.2349
-                    // becomes -1.234.
-                    return String.Format("{0:0.000}", ((int)(value*1000))/1000.0);
+                    // becomes -1.234. The product is first rounded to six decimals, so that a
+                    // product such as 0.29 * 100 = 28.999999999999996 is not cut to 28.
+                    return String.Format("{0:0.000}", ((int)Math.Round(value*1000, 6))/1000.0);
 
                 case ValueTypes.Double2DP:
-                    return String.Format("{0:0.00}", ((int)(value*100))/100.0);
+                    return String.Format("{0:0.00}", ((int)Math.Round(value*100, 6))/100.0);
 
                 case ValueTypes.Double13DP:
                     // Whole numbers print with no decimals and others are truncated to one, so 2.0
                     // shows "2" and 2.57 shows "2.5".
-                    return (Numeric.IsWholeNumber(value)) ? String.Format("{0:0}", value) : String.Format("{0:0.0}", ((int)(value*10))/10.0) ;
+                    return (Numeric.IsWholeNumber(value)) ? String.Format("{0:0}", value) : String.Format("{0:0.0}", ((int)Math.Round(value*10, 6))/10.0) ;
                     
                 case ValueTypes.Double1DP:
-                    return String.Format("{0:0.0}", ((int)(value*10))/10.0);
+                    return String.Format("{0:0.0}", ((int)Math.Round(value*10, 6))/10.0);
                     
                 case ValueTypes.Int:
                     // The int cast truncates, so 2.9 shows "2" and -2.9 shows "-2".

@@ -50,6 +50,13 @@ namespace Miratia.WISCE.Tests.Filters
             Assert.Equal(1, frequencies);
         }
 
+        [Fact]
+        public void AValidatingTextBoxKeepsTheLastDecimalOfTheValueItFormats()
+        {
+            ValidatingTextBox box = new ValidatingTextBox { DataType = ValidatingTextBox.ValueTypes.Double2DP };
+            Assert.Equal(0.29.ToString("0.00"), box.FormatString(0.29));
+        }
+
         static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
