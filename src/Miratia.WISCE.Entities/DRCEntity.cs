@@ -507,19 +507,18 @@ namespace Miratia.WISCE.Entities
                     value_MinimumGainLevel = value;
                     NotifyPropertyChanged( () => MinimumGainLevel );
 
-                    // The minimum must stay strictly below the maximum. A value equal to or above
-                    // the maximum is not sent to the filter. Instead the setter assigns the
-                    // maximum to itself, which re-enters this setter.
-                    if ( MaximumGainValue > value_MinimumGainLevel )
+                    // The minimum must not go above the maximum. A value above the maximum is
+                    // not sent to the filter. Instead the setter assigns the maximum to itself,
+                    // which re-enters this setter and sends it.
+                    if ( MaximumGainValue >= value_MinimumGainLevel )
                     {
                         _filter.SetMinGain( MinimumGainLevel );
                     }
                     else
                     {
                         // Example: with a maximum of 5, setting 7 stores 7 and then re-enters with
-                        // 5. On that pass, 5 is not below 5, so it assigns 5 again, which is
-                        // unchanged and stops. The stored value ends at 5, the chart is notified
-                        // on each pass, and SetGainMin is not called.
+                        // 5. On that pass, 5 is not above 5, so SetMinGain(5) is called. The
+                        // stored value ends at 5, and the chart is notified on each pass.
                         MinimumGainLevel = MaximumGainValue;
                     }
 
@@ -555,18 +554,17 @@ namespace Miratia.WISCE.Entities
                     value_MaximumGainValue = value;
                     NotifyPropertyChanged( () => MaximumGainValue );
 
-                    // This mirrors MinimumGainLevel: the maximum must stay strictly above the
-                    // minimum. Otherwise the setter clamps itself to the minimum through a
-                    // re-entrant set, and the filter is not written on that path.
-                    if ( value_MaximumGainValue > MinimumGainLevel )
+                    // This mirrors MinimumGainLevel: the maximum must not go below the minimum.
+                    // Otherwise the setter clamps itself to the minimum through a re-entrant set,
+                    // which writes the filter.
+                    if ( value_MaximumGainValue >= MinimumGainLevel )
                     {
                         _filter.SetMaxGain( MaximumGainValue );
                     }
                     else
                     {
                         // Example: with a minimum of 3, setting 2 stores 2 and then re-enters with
-                        // 3. That pass finds 3 not above 3, reassigns 3, and stops. SetGainMax is
-                        // not called.
+                        // 3. That pass finds 3 not below 3 and calls SetMaxGain(3).
                         MaximumGainValue = MinimumGainLevel;
                     }
 
