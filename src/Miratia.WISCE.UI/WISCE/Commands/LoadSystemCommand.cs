@@ -34,7 +34,7 @@ namespace Miratia.WISCE.UI.WISCE.Commands
 
             if (this.Dialog("OFD", "WISCE Systems (*.wise)|*.wise|All Files|*.*") == System.Windows.Forms.DialogResult.OK)
             {
-                this.CurrentSystem = this.LoadSystem(this.Dialog()["FileName"]);
+                this.LoadSystem(this.Dialog()["FileName"]);
             }
         }
 
