@@ -219,7 +219,7 @@ namespace Miratia.WISCE.Core
 
         WMDevice device;
         Register basicRegister;
-        DataElementDef defaultElement;
+        DataElementDef defaultElement = new DataElementDef();
         Dictionary<uint, DataElementDef> structuredElements = new Dictionary<uint, DataElementDef>();
         Dictionary<uint, DataElementDef> atomicElements = new Dictionary<uint, DataElementDef>();
         Dictionary<uint, DataRegionDef> overlayDefs;
