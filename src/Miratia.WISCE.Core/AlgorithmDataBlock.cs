@@ -689,16 +689,16 @@ namespace Miratia.WISCE.Core
             {
                 coefficientBlock = new CoefficientBlock();
             }
-            // The new block's structure name is the field name, its Region is StructuralInfo, and
-            // its address offset is the single value passed as offset.
+            // The new block's structure name is the field name, and its region and address offset
+            // are the ones passed in.
             coefficientBlock.FirmwareFile = FirmwareFile;
             coefficientBlock.AlgorithmDataBlock = this;
             coefficientBlock.PresetName = names;
             coefficientBlock.DefinitionName = structureName;
             coefficientBlock.StructureName = field.Name;
             coefficientBlock.IDOffset = new uint[1] { 0 };
-            coefficientBlock.Region = DataRegion.StructuralInfo;
-            coefficientBlock.AddressOffset = new uint[1] { offset };
+            coefficientBlock.Region = region;
+            coefficientBlock.AddressOffset = addressOffset;
             coefficientBlock.MemoryRegion = memoryRegion;
             coefficientBlock.AlgorithmID = this.AlgorithmID;
             coefficientBlock.RAMVisibility = new VisibilityType[1] { 0 };
