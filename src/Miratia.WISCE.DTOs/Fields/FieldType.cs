@@ -10,8 +10,8 @@ using Miratia.WISCE.Common;
 namespace Miratia.WISCE.DTOs.Fields
 {
 	/// <summary>
-	/// Field type as it appears on an XML element, with every property stored as an attribute.
-	/// Compound is neither read nor written here.
+	/// Field type as it appears on an XML element, with every property stored as an attribute
+	/// and a compound type in a Compound child element.
 	/// </summary>
 	[Serializable]
 	[System.ComponentModel.LicenseProvider(typeof(ProtectedLicenseProvider))]
@@ -59,8 +59,8 @@ namespace Miratia.WISCE.DTOs.Fields
 		#region IXmlSerializable
 		/// <summary>
 		/// Each attribute is optional, and one that is missing leaves the current value unchanged.
-		/// The type is parsed case-insensitively, and an unknown name throws. The reader is left on
-		/// the last attribute it found, not moved past the element.
+		/// The type is parsed case-insensitively, and an unknown name throws. The reader is left
+		/// past the element.
 		/// </summary>
 		public void ReadXml(System.Xml.XmlReader reader)
 		{
