@@ -32,7 +32,7 @@ namespace Miratia.WISCE.Core
         {
             lockFields = region.Registers.SelectMany(r => r.Fields.Count == 0 ? new List<DataElement> { r } : r.Fields)
                 .Where(e => e.Name != null && e.Name.StartsWith(prefix) && e.Name.Contains("LOCK")).ToList();
-            statusFields = lockFields.FindAll(e => (e.Flags & DataElementFlags.Readable) != 0 && !dbanklockname.Any(e.Name.Contains));
+            statusFields = lockFields.FindAll(e => (e.Definition.Flags & DataElementFlags.Readable) != 0 && !dbanklockname.Any(e.Name.Contains));
             return lockFields.Count > 0;
         }
 

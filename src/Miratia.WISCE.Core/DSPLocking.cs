@@ -780,12 +780,13 @@ namespace Miratia.WISCE.Core
         /// <returns>true if the bank can be locked</returns>
         public virtual bool BankIsLockable(string bankRegion, int bankIndex)
         {
-            // A bank reached through the access combination reports itself as not lockable.
+            // Only a bank reached through the access combination can be locked, as in
+            // LockUnLockMPUBank.
             if (ViaBankAccessCombo(bankIndex, 0x1))
             {
-                return false;
+                return true;
             }
-            return true;
+            return false;
         }
         /// <summary>
         /// Locks a bank of memory.
@@ -830,9 +831,8 @@ namespace Miratia.WISCE.Core
             if (ViaBankAccessCombo(bankIndex, 0x1))
             {
                 elementholdingbankcombo = Element(GetAccessFieldName(bankRegion, bankIndex / 64), readFromDevice);
-                // Equals 1 only when the match mask is 1 and the bank's shifted bit is set. A
-                // wider mask seldom produces exactly 1.
-                return (((elementholdingbankcombo.MaxValue & (elementholdingbankcombo.DeviceValue >> (bankIndex % 64)))) == 1);
+                // The bank's own bit of the field, whatever the other banks' bits hold.
+                return (((1UL & (elementholdingbankcombo.DeviceValue >> (bankIndex % 64)))) == 1);
             }
             else
             {
@@ -1128,8 +1128,8 @@ namespace Miratia.WISCE.Core
                     // This blocks until the thread leaves its loop, which can take up to one
                     // polling interval.
                     m_pollingThreadExitEvent.WaitOne();
-                    // The event is never reset, so any later EndPolling returns at once without
-                    // waiting for the new thread.
+                    // Reset, so the next EndPolling waits for the next thread.
+                    m_pollingThreadExitEvent.Reset();
                     m_pollingThread = null;
                 }
                 else

@@ -39,11 +39,11 @@ namespace Miratia.WISCE.Tests.Core
 </WMDevice>
 ";
 
-        static SimulatedDevice Chip(out DataRegionDef definition)
+        static SimulatedDevice Chip(out DataRegionDef definition, string xml = LockDevice)
         {
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "lock.xml"), LockDevice);
+            File.WriteAllText(Path.Combine(folder, "lock.xml"), xml);
             definition = new DataRegionDef(Path.Combine(folder, "lock.xml"));
             SimulatedTransport transport = new SimulatedTransport(CommunicationParameters.CreateParameters(
                 WM_TRANSPORT_TYPE.WM_PORT_STANDALONE, CONTROL_INTERFACE.CTRL_UNKNOWN, "", null), () => folder);
@@ -78,6 +78,28 @@ namespace Miratia.WISCE.Tests.Core
                 locking.Clear();
                 chip.ReadRegister(770, ref value);
                 Assert.Equal(0UL, value);
+
+                // an MPU bank is lockable, and locked by its own bit whatever the other banks hold
+                Assert.True(locking.BankIsLockable("PM_W", 1));
+                chip.WriteRegister(769, 0x6);
+                Assert.True(locking.GetLockStatus("PM_W", 1, true));
+            }
+
+            // a core whose MPU access lock is read from software polls; polling started again
+            // stops with each EndPolling, so no poll comes after it
+            chip = Chip(out definition, LockDevice.Replace("DSP1_PM_R_VIOL_STS", "DSP1_PM_R_LOCK_STS"));
+            using (DSPLocking locking = new DSPLocking(new DataRegion(null, chip, definition), "DSP1"))
+            {
+                locking.UseNativeLockReread = true;
+                for (int i = 0; i < 3; i++)
+                {
+                    Assert.Equal(WM_RESULT.WMR_SUCCESS, locking.BeginPolling());
+                    System.Threading.Thread.Sleep(50);
+                    locking.EndPolling();
+                }
+                int polls = locking.GetPollCount();
+                System.Threading.Thread.Sleep(400);
+                Assert.Equal(polls, locking.GetPollCount());
             }
         }
 
