@@ -114,12 +114,14 @@ namespace Miratia.WISCE.Entities
             get { return value_DRCPath; }
             set
             {
-                // Only the stored value and its notice change here. The hardware enable is
-                // recalculated from the path in IsDRCEnabled.
+                // While the DRC is on, the hardware enable follows the path at once, as in
+                // IsDRCEnabled.
                 if ( value != value_DRCPath )
                 {
                     value_DRCPath = value;
                     NotifyPropertyChanged( () => DRCPath );
+                    if ( IsDRCEnabled )
+                        _filter.EnableDRC( EnableType.MasterEnable, DRCAudioChannel.AnyChannel, (DRCPath == 1) || (DRCPath == 3) );
                 }
             }
         }
@@ -139,9 +141,7 @@ namespace Miratia.WISCE.Entities
                     NotifyPropertyChanged( () => IsSignalDetectEnabled ); 
                     NotifyPropertyChanged( () => SignalDetectMode );
                     // The hardware enable is on only when the DRC is switched on and the path is 1
-                    // or 3. With path 2, for example, enabling the DRC still writes false. DRCPath
-                    // itself never writes to the filter, so a path change takes effect at the next
-                    // toggle of this flag.
+                    // or 3. With path 2, for example, enabling the DRC still writes false.
                     _filter.EnableDRC( EnableType.MasterEnable, DRCAudioChannel.AnyChannel, IsDRCEnabled && ((DRCPath == 1) || (DRCPath == 3)) );
 
                     // RWR-1000 : change CP filter channel - for now we just change the CP filter channel when we change the DRC path enable
