@@ -270,6 +270,8 @@ namespace Miratia.WISCE.UI.Views.CustomControls
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing && components != null)
+                components.Dispose();
             base.Dispose(disposing);
         }
 
