@@ -270,6 +270,11 @@ namespace Miratia.WISCE.UIComponents
                     // collection never linger.
                     this.Items.Clear();
                     FieldComboBox_DropDown(this, new EventArgs());
+                    // The cleared list lost the selection, which Value restores only for a
+                    // changed value: the shown value is selected again here.
+                    DataElementValueCollection found = dataValues == null ? null : dataValues.GetElementsByValue((UInt16)lastValue);
+                    if (found != null && found.Count == 1)
+                        this.SelectedItem = found[0].Label;
                 }
             }
             // One source may be both kinds. The names are loaded first so that Value can find a

@@ -15,6 +15,15 @@ namespace Miratia.WISCE.Tests.UIComponents
             ITransportDevice chip;
             DataRegion region = SystemTests.Region(out chip);
             DataElement clock = region.GetElement(256u);
+
+            // a combo box shows the field's named value, for a value of zero too, and again after
+            // an unchanged value rebuilds its names
+            FieldDataSource clockSource = new FieldDataSource { DataElement = region.GetElement("CLK_SRC") };
+            FieldComboBox combo = new FieldComboBox { DataSource = clockSource };
+            Assert.Equal("MCLK1", combo.SelectedItem);
+            combo.DataSource_ValueChange(null, clockSource);
+            Assert.Equal("MCLK1", combo.SelectedItem);
+
             clock.Value = 5;
             clock.Write();
 
