@@ -75,10 +75,15 @@ namespace Miratia.WISCE.Core.TextFiles
         /// prefix at the start of the string.  The passed string start pointer is
         /// updated so that it points to the character just after the integer.
         /// </summary>
-        public static unsafe UInt64 ParseInt(out string data)
+        public static unsafe UInt64 ParseInt(ref string data)
         {
-            data = null;
-            return 0;
+            data = data.TrimStart();
+            int end = 0;
+            while (end < data.Length && (Char.IsLetterOrDigit(data[end]) || data[end] == '_'))
+                end++;
+            UInt64 value = Common.StringUtils.ParseValue(data.Substring(0, end));
+            data = data.Substring(end);
+            return value;
         }
 
         /// <summary>
@@ -462,10 +467,12 @@ namespace Miratia.WISCE.Core.TextFiles
         /// <summary>
         /// Parse a hexadecimal byte
         /// </summary>
-        public static unsafe byte ParseHexByte(out string data)
+        public static unsafe byte ParseHexByte(ref string data)
         {
-            data = null;
-            return 0;
+            data = data.TrimStart();
+            byte value = Convert.ToByte(data.Substring(0, 2), 16);
+            data = data.Substring(2);
+            return value;
         }
 
         /// <summary>
